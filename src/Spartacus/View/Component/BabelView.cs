@@ -1,0 +1,31 @@
+using UnityEngine;
+using Assets.valdaren.framework.impl;
+using Assets.valdaren.Spartacus.Resources;
+using Assets.valdaren.framework.core;
+using Assets.valdaren.Spartacus.Event;
+
+namespace Assets.valdaren.Spartacus.View.Component
+{
+    /// <summary>
+    /// Screen built from the "View/Babel" layout text.
+    /// </summary>
+    class BabelView : ValdarenView
+    {
+        public BabelView()
+            : base()
+        {
+
+        }
+
+        public override void InitializeView(EventDispatcher eventDispatcher)
+        {
+            // 必须要调用此方法
+            base.InitializeView(eventDispatcher);
+            // Renaming or moving the asset breaks this load, because it returns null and ta.text
+            // then throws.
+            TextAsset ta = (TextAsset)Resources.Load("View/Babel", typeof(TextAsset));
+            this.MakeUIWithXML(ta.text);
+           
+        }
+    }
+}

@@ -1,0 +1,29 @@
+using UnityEngine;
+using Assets.valdaren.framework.impl;
+using Assets.valdaren.Spartacus.Resources;
+using Assets.valdaren.framework.core;
+using Assets.valdaren.Spartacus.Event;
+
+namespace Assets.valdaren.Spartacus.View.Component
+{
+    /// <summary>
+    /// Screen built from the "View/ChooseFightDifView" layout text.
+    /// </summary>
+    class ChooseFightDifView : ValdarenView
+    {
+        public ChooseFightDifView()
+            : base()
+        {
+        }
+
+        public override void InitializeView(EventDispatcher eventDispatcher)
+        {
+            // 必须要调用此方法
+            base.InitializeView(eventDispatcher);
+            // The path must match the asset name under Resources exactly, or Load returns null and
+            // ta.text throws.
+            TextAsset ta = (TextAsset)Resources.Load("View/ChooseFightDifView", typeof(TextAsset));
+            this.MakeUIWithXML(ta.text);
+        }
+    }
+}

@@ -1,0 +1,32 @@
+using UnityEngine;
+using Assets.valdaren.framework.impl;
+using Assets.valdaren.Spartacus.Signal;
+using Assets.valdaren.Spartacus.Event;
+using Assets.valdaren.Spartacus.Resources;
+using Assets.valdaren.framework.core;
+
+namespace Assets.valdaren.Spartacus.View.Component
+{
+    /// <summary>
+    /// Screen built from the "View/ExploreView" layout text.
+    /// </summary>
+    class ExploreView : ValdarenView
+    {
+        public ExploreView()
+            : base()
+        {
+
+        }
+
+        public override void InitializeView(EventDispatcher eventDispatcher)
+        {
+            // 必须要调用此方法
+            base.InitializeView(eventDispatcher);
+            // The layout is built after the base initialization; a missing asset makes ta null,
+            // and reading its text then throws.
+            TextAsset ta = (TextAsset)Resources.Load("View/ExploreView", typeof(TextAsset));
+            this.MakeUIWithXML(ta.text);
+        }
+        
+    }
+}

@@ -1,0 +1,31 @@
+using UnityEngine;
+using Assets.valdaren.framework.impl;
+using Assets.valdaren.Spartacus.Resources;
+using Assets.valdaren.framework.core;
+using Assets.valdaren.Spartacus.Event;
+
+namespace Assets.valdaren.Spartacus.View.Component
+{
+    /// <summary>
+    /// Screen built from the "View/FightResultView" layout text.
+    /// </summary>
+    class FightResultView : ValdarenView
+    {
+        public FightResultView()
+            : base()
+        {
+
+        }
+
+        public override void InitializeView(EventDispatcher eventDispatcher)
+        {
+            // 必须要调用此方法
+            base.InitializeView(eventDispatcher);
+            // The layout is built after the base initialization; a missing asset makes ta null,
+            // and this line then throws.
+            TextAsset ta = (TextAsset)Resources.Load("View/FightResultView", typeof(TextAsset));
+            this.MakeUIWithXML(ta.text);
+        }
+
+    }
+}

@@ -1,0 +1,31 @@
+using UnityEngine;
+using Assets.valdaren.framework.impl;
+using Assets.valdaren.Spartacus.Resources;
+using Assets.valdaren.framework.core;
+using Assets.valdaren.Spartacus.Event;
+using Assets.valdaren.Spartacus.Signal;
+using Assets.valdaren.Spartacus.Game;
+using Assets.valdaren.Player.Resources;
+namespace Assets.valdaren.Spartacus.View.Component
+{
+    /// <summary>
+    /// Screen built from the "View/FormationListDialog" layout text.
+    /// </summary>
+    class FormationListDialogView : ValdarenView
+    {
+        public FormationListDialogView()
+            : base()
+        {
+        }
+
+        public override void InitializeView(EventDispatcher eventDispatcher)
+        {
+            // 必须要调用此方法
+            base.InitializeView(eventDispatcher);
+            // The layout is built only after the base initialization has received the dispatcher;
+            // a missing asset makes ta null, and reading its text then throws.
+            TextAsset ta = (TextAsset)Resources.Load("View/FormationListDialog", typeof(TextAsset));
+            this.MakeUIWithXML(ta.text);
+        }
+    }
+}

@@ -1,0 +1,32 @@
+using UnityEngine;
+using Assets.valdaren.framework.impl;
+using Assets.valdaren.Spartacus.Resources;
+using Assets.valdaren.framework.core;
+using Assets.valdaren.Spartacus.Event;
+using Assets.valdaren.Spartacus.Signal;
+using Assets.valdaren.Player.Resources;
+
+namespace Assets.valdaren.Spartacus.View.Component
+{
+    /// <summary>
+    /// Screen built from the "View/LevelUpView" layout text.
+    /// </summary>
+    class LevelUpView : ValdarenView
+    {
+        public LevelUpView()
+            : base()
+        {
+
+        }
+
+        public override void InitializeView(EventDispatcher eventDispatcher)
+        {
+            // 必须要调用此方法
+            base.InitializeView(eventDispatcher);
+            // The layout is built only after the base initialization; a missing asset makes ta
+            // null, and reading its text then throws.
+            TextAsset ta = (TextAsset)Resources.Load("View/LevelUpView", typeof(TextAsset));
+            this.MakeUIWithXML(ta.text);
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using Assets.valdaren.framework.impl;
+
+using UnityEngine;
+
+namespace Assets.valdaren.Spartacus.View.Component
+{
+	class TaskView : ValdarenView
+	{
+		
+		public override void InitializeView (EventDispatcher eventDispatcher)
+		{
+			base.InitializeView(eventDispatcher);
+			
+			// The path is relative to a Resources folder; a missing asset makes the next line
+			// fail.
+			TextAsset asset = (TextAsset)Resources.Load ("View/TaskView", typeof(TextAsset));
+			
+			MakeUIWithXML(asset.text);
+			
+		}
+		
+	
+	}
+	
+}

@@ -1,0 +1,70 @@
+using System;
+using Assets.valdaren.framework.impl;
+using Assets.valdaren.Spartacus.View.Component;
+using Assets.valdaren.Spartacus.Config;
+using Assets.valdaren.Spartacus.impl;
+using Assets.valdaren.Spartacus.Model.vo;
+using Assets.valdaren.framework.ui;
+using Assets.valdaren.framework.util;
+using Assets.valdaren.framework.Net;
+using Assets.valdaren.framework.IO;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+namespace Assets.valdaren.Spartacus.View
+{
+    /// <summary>
+    /// Portrait picker dialog. It stores the chosen head in gameStatus and then closes.
+    /// </summary>
+    class SelectHeadMediator : ValdarenMediator
+    {
+        //ValdarenMediator
+        public new const string MEDIATOR_NAME = "Mediator_SelectHeadMediator";
+
+        private GameStatusVO gameStatus;
+        private MyInfoVo myInfo;
+        private SelectHeadView selectHeadView;
+        public SelectHeadMediator()
+            : base(MEDIATOR_NAME, new GameObject("SelectHeadView").AddComponent<SelectHeadView>())
+        {
+        
+        }
+        public override void OnRegister()
+        {
+            base.OnRegister();
+            myInfo = Facade.RetrieveProxy("Proxy_MyInfoProxy").Data as MyInfoVo;
+            gameStatus = Facade.RetrieveProxy("PROXY_GAMESTATUS").Data as GameStatusVO;
+        }
+
+        public override void OnInitializeViewCompleted(ValdarenView valdarenView)
+        {
+            base.OnInitializeViewCompleted(valdarenView);
+            selectHeadView = ViewComponent as SelectHeadView;
+        }
+        public override void OnClick(GameObject sender)
+        {
+            base.OnClick(sender);
+            string[] str = sender.name.Split('_');
+            switch (sender.name)
+            {
+                case "closeDialog":
+                    Facade.RemoveMediator(SelectHeadMediator.MEDIATOR_NAME);
+                    break;
+                default:
+                    if (str[0].Equals("headicon"))
+                    {
+                        // Portrait buttons are named "headicon_<n>", and n is stored as the
+                        // selected head.
+                        gameStatus.SelectHead = Convert.ToByte(str[1]);
+                        // Screens listening for CHANGEHEAD read SelectHead again. In the hero
+                        // screen, heads below 4 choose the male name list.
+                        SendNotification("CHANGEHEAD");
+                        
+                        Facade.RemoveMediator(SelectHeadMediator.MEDIATOR_NAME);
+                    }
+                    break;
+            }
+        }
+
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class StringHolder : ScriptableObject
+{
+    public string[] content;
+
+    public StringHolder()
+    {
+
+    }
+}
