@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using UnityEngine.SceneManagement;
 namespace Assets.valdaren.The3rdSide.I4.Sdki4
 {
     public class Sdki4 : MonoBehaviour

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using UnityEngine.SceneManagement;
 
 
 namespace Assets.valdaren.The3rdSide.TBT.TBT_IOS

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using UnityEngine.SceneManagement;
 namespace Assets.valdaren.The3rdSide.ZW_91SDK.ZW_91SDKutils
 {
     public class ZW_91SDKutils : MonoBehaviour

@@ -1,0 +1,86 @@
+using System.Collections.Generic;
+
+namespace Assets.valdaren.Spartacus.Model.vo
+{
+    /// <summary>
+    /// One soldier (hero) of a player, as the server sends it; the battle fields are filled by Fight.
+    /// </summary>
+    public class SoldierData
+    {
+        public class Skill
+        {
+            public short id;
+            public byte level;
+            public byte type;
+            public int delay;
+        }
+
+        public static int tmpLife;
+
+        public int sid;
+        public byte job;
+        public short hero;
+        public int heroface;
+        public string name;
+        public int level;
+        public int starLV;
+        public int breakthrough;
+        public int exp;
+        public int[] equipments;
+        public int[] property;
+        public int[] equipment_property;
+        public byte[][] constellation;
+        public Skill[] skills;
+        public Skill[] availibleSkills;
+        public int skillcount;
+        public int changeskillid;
+        public bool isFighting;
+        public bool istrain;
+        public bool isCombat;
+        public bool isdead;
+        public bool isdelect;
+        public int traintime;
+        public int traintype;
+        public int accompany;
+        public byte IncreaseLevel;
+        public short grownum;
+        public sbyte buffProperty;
+        public short buffValue;
+        public byte buffround;
+        public byte[] buff;
+        public int[] buff_value;
+        public List<int[]> buff_list;
+
+        public byte side;
+        public sbyte position;
+        public int teamIndex;
+        public int fight_index;
+        public int actdistance;
+        public int acttype;
+        public int life;
+        public int maxHp;
+        public int ShowLife;
+        public int delay;
+        public short nextAction;
+        public SoldierData forceAtkSoldier;
+
+        /// <summary>
+        /// Keeps the skills whose slot holds a skill (an id below 0 is an empty slot).
+        /// </summary>
+        public void checkAvailibleSkills()
+        {
+            List<Skill> list = new List<Skill>();
+            if (skills != null)
+            {
+                foreach (Skill skill in skills)
+                {
+                    if (skill != null && skill.id >= 0)
+                    {
+                        list.Add(skill);
+                    }
+                }
+            }
+            availibleSkills = list.ToArray();
+        }
+    }
+}
