@@ -3,7 +3,6 @@ using Assets.valdaren.framework.impl;
 using System;
 using System.Xml;
 using UnityEngine;
-using Assets.valdaren.framework.manage;
 using Assets.valdaren.framework.util;
 using Assets.valdaren.framework.ui;
 
@@ -11,10 +10,10 @@ using Assets.valdaren.framework.ui;
 /// Adapters that let calls written against the older NGUI API drive the newer one. Most methods
 /// just forward to a single property.
 /// </summary>
-public class NGUIFix26To35{
+public static class NGUIFix26To35{
 	
 	/**位置设置相关*/
-	public static void SetGridPositon(UIScrollView draggablePanel, UIGrid grid, Vector3 pos) {
+	public static void SetGridPositon(this UIScrollView draggablePanel, UIGrid grid, Vector3 pos) {
 		// The placement is applied now and again one frame later, so a grid reposition or scroll
 		// reset that runs in between cannot leave the grid off position.
 		SetGridPositon2 (draggablePanel, grid, pos);
@@ -37,7 +36,7 @@ public class NGUIFix26To35{
 	}
 	
 	/*拖拽区域自定义移动*/
-	public static void SetDraggablePanelScale(UIScrollView draggablePanel, Vector3 scale) {
+	public static void SetDraggablePanelScale(this UIScrollView draggablePanel, Vector3 scale) {
 		draggablePanel.movement = UIScrollView.Movement.Custom;
 		draggablePanel.customMovement = scale;
 	}
@@ -282,7 +281,7 @@ public class NGUIFix26To35{
 	}
 	
 	/**自动设置碰撞体*/
-	public static void AutoBoxCollider(GameObject widgetGo) {
+	public static void AutoBoxCollider(this GameObject widgetGo) {
 		UIWidget widget=widgetGo.GetComponent<UIWidget>();
 		if(null!=widget) {
 			BoxCollider box=widgetGo.GetComponent<BoxCollider>();
@@ -315,7 +314,7 @@ public class NGUIFix26To35{
 		DelaySettingLocalPosition.SetValue(label.gameObject, position, 0);
 	}
 
-	public static void SetUILabelOverflow(UILabel label, string overflowText) {
+	public static void SetUILabelOverflow(this UILabel label, string overflowText) {
 		label.overflowMethod = ParseOverflow (overflowText);
 	}
 
@@ -365,7 +364,7 @@ public class NGUIFix26To35{
 		panel.depth=depth;
 	}
 	
-	public static void SetUIPanelDepth(UIPanel panel) {
+	public static void SetUIPanelDepth(this UIPanel panel) {
 		ValdarenView view= NGUITools.FindInParents<ValdarenView>(panel.gameObject);
 		if(null!=view) {
 			UIPanel p=view.GetComponent<UIPanel>();
@@ -488,7 +487,7 @@ public class NGUIFix26To35{
 	
 	
 	
-	public static void AddWidgetForBoxCollider(GameObject colliderGo) {
+	public static void AddWidgetForBoxCollider(this GameObject colliderGo) {
 		Collider collider= colliderGo.GetComponent<Collider>();
 		if(null==collider) {
 			return;
@@ -520,7 +519,7 @@ public class NGUIFix26To35{
 		}
 	}
 
-	public static void SetRenderQueueByPanel(GameObject go){
+	public static void SetRenderQueueByPanel(this GameObject go){
 		// The panel is looked up now; the queue is applied two frames later, just after the
 		// panel's starting queue.
 		UIPanel panel = NGUITools.FindInParents<UIPanel> (go);
@@ -529,7 +528,7 @@ public class NGUIFix26To35{
 		});		
 	}
 
-	public static void SetFriendPanelClipRange(UIPanel friendPanel)	{
+	public static void SetFriendPanelClipRange(this UIPanel friendPanel)	{
 		friendPanel.clipRange = new Vector4 (337, 0, 790, 150);
 	}
 

@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using System.Xml;
-using valdaren.framework.tools;
 using UnityEngine;
 using PureMVC.Interfaces;
 namespace Assets.valdaren.Spartacus.Controller

@@ -9,7 +9,6 @@ using Assets.valdaren.framework.util;
 using Assets.valdaren.framework.Net;
 using Assets.valdaren.framework.IO;
 using System.Threading;
-using Assets.valdaren.Spartacus.Net.Socket;
 using PureMVC.Patterns;
 using UnityEngine;
 using Assets.valdaren.Spartacus.View;

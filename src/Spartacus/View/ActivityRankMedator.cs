@@ -5,12 +5,10 @@ using System.Collections.Generic;
 using Assets.valdaren.framework.impl;
  
 using Assets.valdaren.Spartacus.Model;
-using Assets.valdaren.Spartacus.Model.db;
  
 using Assets.valdaren.Spartacus.Model.vo;
  
 using Assets.valdaren.Spartacus.View.Component;
-using Assets.valdaren.Spartacus.View.Parts;
  
 using PureMVC.Interfaces;
 using UnityEngine;

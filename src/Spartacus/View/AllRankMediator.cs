@@ -6,7 +6,6 @@ using Assets.valdaren.framework.util;
 using Assets.valdaren.framework.Net;
 using Assets.valdaren.framework;
 using Assets.valdaren.Spartacus.impl;
-using Assets.valdaren.Spartacus.Model.proxy;
 using Assets.valdaren.Spartacus.Model.vo;
 using Assets.valdaren.Spartacus.View.Component;
 using System.Collections.Generic;

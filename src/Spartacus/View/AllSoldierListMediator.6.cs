@@ -5,10 +5,7 @@ using Assets.valdaren.Spartacus.Model.vo;
 using Assets.valdaren.framework;
 using Assets.valdaren.framework.Net;
 using Assets.valdaren.framework.impl;
-using valdaren.Spartacus.commanders;
 using Assets.valdaren.framework.util;
-using ProtoBuf;
-using Assets.Scripts.valdaren.Spartacus.Proto;
 using UnityEngine;
 
 namespace Assets.valdaren.Spartacus.View

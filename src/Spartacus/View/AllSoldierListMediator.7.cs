@@ -2,14 +2,11 @@ using UnityEngine;
 using Assets.valdaren.Spartacus;
 using Assets.valdaren.Spartacus.impl;
 using Assets.valdaren.framework.IO;
-using Assets.valdaren.framework.Net.Packet;
 using Assets.valdaren.framework;
 using Assets.valdaren.framework.impl;
 using Assets.valdaren.Spartacus.Model;
-using Assets.valdaren.Spartacus.Model.DataProxy;
 using Assets.valdaren.Spartacus.Model.vo;
 using Assets.valdaren.Spartacus.View.Component;
-using Assets.valdaren.Spartacus.View.Equiment;
 using Assets.valdaren.framework.util;
 
 

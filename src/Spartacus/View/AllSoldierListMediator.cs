@@ -9,7 +9,6 @@ using Assets.valdaren.framework.util;
 using Assets.valdaren.framework.IO;
 using Assets.valdaren.framework.Net;
 using Assets.valdaren.framework;
-using Assets.valdaren.Spartacus.View.Component.WindowsComponents;
 using Assets.valdaren.framework.ui;
 using Assets.valdaren.Spartacus.impl;
 using System.Linq;

@@ -10,7 +10,6 @@ using Assets.valdaren.framework.impl;
 using Assets.valdaren.framework.IO;
 using Assets.valdaren.framework.util;
 using Assets.valdaren.framework.Net;
-using Assets.valdaren.Spartacus.Model.proxy;
 using Assets.valdaren.Spartacus.Model.vo;
 using Assets.valdaren.Spartacus.View.Component;
 using Assets.valdaren.Spartacus.impl;

@@ -6,7 +6,6 @@ using System.Xml;
 using Assets.valdaren.framework.impl;
 using Assets.valdaren.framework.IO;
 using Assets.valdaren.framework.Net;
-using Assets.valdaren.framework.pool;
 using Assets.valdaren.framework.ui;
 using Assets.valdaren.framework.util;
 using Assets.valdaren.Spartacus.impl;

@@ -1,10 +1,8 @@
 using Assets.valdaren.framework.impl;
 using Assets.valdaren.framework.ui;
 using Assets.valdaren.framework.util;
-using Assets.valdaren.Spartacus.Command;
 using Assets.valdaren.Spartacus.Model;
 using Assets.valdaren.Spartacus.Model.vo;
-using Assets.valdaren.Spartacus.Service;
 using Assets.valdaren.Spartacus.View.Component;
 using UnityEngine;
 

@@ -6,7 +6,6 @@ using Assets.valdaren.framework.impl;
 using Assets.valdaren.framework.Net;
 using Assets.valdaren.Spartacus.Model.vo;
 using Assets.valdaren.Spartacus.impl;
-using Assets.valdaren.Spartacus.proxy;
 using Assets.valdaren.Spartacus.View.Component;
 using Assets.valdaren.framework.IO;
 using Assets.valdaren.framework.util;

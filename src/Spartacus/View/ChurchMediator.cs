@@ -9,7 +9,6 @@ using Assets.valdaren.Spartacus.impl;
 using Assets.valdaren.framework.interfaces;
 using Assets.valdaren.Spartacus.Model.vo;
 using Assets.valdaren.Spartacus.View.Component;
-using Assets.valdaren.Spartacus.Controller.proxy;
 using Assets.valdaren.framework.IO;
 using Assets.valdaren.Spartacus.Controller;
 using System.Xml;

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Assets.valdaren.Spartacus.Model.vo;
-using Assets.valdaren.Spartacus.Command;
 
 using Assets.valdaren.framework.ui;
 using Assets.valdaren.framework.impl;

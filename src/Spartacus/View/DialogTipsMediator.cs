@@ -7,7 +7,6 @@ namespace Assets.valdaren.Spartacus.View
 	using Assets.valdaren.framework.util;
 	using Assets.valdaren.Spartacus.impl;
 	using Assets.valdaren.Spartacus.Model.vo;
-	using Assets.valdaren.Spartacus.Sender;
 	using Assets.valdaren.Spartacus.View.Component;
 	using PureMVC.Interfaces;
 	using System.Collections;

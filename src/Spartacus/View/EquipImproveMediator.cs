@@ -12,7 +12,6 @@ using Assets.valdaren.framework.ui;
 using Assets.valdaren.Spartacus.View.Component;
 using Assets.valdaren.framework.impl;
 using Assets.valdaren.Spartacus.impl;
-using Assets.valdaren.Spartacus.Sender;
 using PureMVC.Interfaces;
 using System;
 

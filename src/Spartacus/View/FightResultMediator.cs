@@ -5,8 +5,6 @@ namespace Assets.valdaren.Spartacus.View
     using Assets.valdaren.framework.Net;
     using Assets.valdaren.framework.util;
     using Assets.valdaren.Spartacus.impl;
-    using Assets.valdaren.Spartacus.Model.cmd;
-    using Assets.valdaren.Spartacus.Model.proxy;
     using Assets.valdaren.Spartacus.Model.vo;
     using Assets.valdaren.Spartacus.View.Component;
     using PureMVC.Interfaces;

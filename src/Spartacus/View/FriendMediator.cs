@@ -2,21 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 using UnityEngine;
-using Assets.valdaren.Spartacus.Net;
 using Assets.valdaren.Spartacus.impl;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using Assets.valdaren.framework.impl;
 using Assets.valdaren.framework;
-using Assets.valdaren.framework.asset;
 using Assets.valdaren.framework.util;
-using Assets.valdaren.framework.asset.util;
 using Assets.valdaren.framework.Net;
 using Assets.valdaren.framework.IO;
-using Assets.valdaren.framework.impl.ui.list;
 using Assets.valdaren.Spartacus.Model.vo;
-using Assets.valdaren.Spartacus.impl.cmd;
-using Assets.valdaren.Spartacus.Model.proxy;
 
 namespace Assets.valdaren.Spartacus.View 
 {

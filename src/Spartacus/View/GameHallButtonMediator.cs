@@ -13,7 +13,6 @@ using Assets.valdaren.The3rdSide.AppStore.AppStore;
 using Assets.valdaren.Spartacus.Model.vo;
 using System.Collections.Generic;
 using Assets.valdaren.framework.IO;
-using UMSocialStat;
 using Umeng;
 
 namespace Assets.valdaren.Spartacus.View

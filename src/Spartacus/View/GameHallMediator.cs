@@ -1,11 +1,9 @@
 using UnityEngine;
 using System.Collections;
-using UMGameAnalyticsLibForAndroid;
 using Umeng;
 using PureMVC.Patterns;
 using PureMVC.Interfaces;
 using Assets.valdaren.framework.impl;
-using Assets.valdaren.Spartacus.model;
 using Assets.valdaren.Spartacus.impl;
 using Assets.valdaren.Spartacus.Model.vo;
 using Assets.valdaren.Spartacus.View.Component;

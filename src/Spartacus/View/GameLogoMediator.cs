@@ -1,5 +1,4 @@
 using Assets.valdaren.framework.impl;
-using Assets.valdaren.Spartacus.Command;
 using Assets.valdaren.Spartacus.View.Component;
 using UnityEngine;
 

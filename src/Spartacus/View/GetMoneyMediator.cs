@@ -1,6 +1,5 @@
 using Assets.valdaren.framework.impl;
 using Assets.valdaren.framework.util;
-using Assets.valdaren.Spartacus.Command;
 using Assets.valdaren.Spartacus.Model.vo;
 using Assets.valdaren.Spartacus.View.Component;
 using System.Collections;

@@ -10,7 +10,6 @@ namespace Assets.valdaren.Spartacus.View {
 	using Assets.valdaren.Spartacus.impl;
 	using Assets.valdaren.Spartacus.View.Component;
 	using Assets.valdaren.Spartacus.Model.vo;
-	using TNoodleLib;
 
 	class HandBookMediator:ValdarenMediator {
 		public const string MEDIATOR_NAME="MEDIATOR_HandBookMediator";

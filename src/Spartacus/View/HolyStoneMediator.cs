@@ -1,16 +1,13 @@
 using System;
 using System.Collections.Generic;
 using PureMVC.Interfaces;
-using Assets.valdaren.Spartacus.Model.proxy;
 using Assets.valdaren.Spartacus.Model.vo;
 using Assets.valdaren.Spartacus.View.Component;
 using UnityEngine;
 using Assets.valdaren.Spartacus.impl;
 using System.Collections;
-using Assets.valdaren.framework.Service;
 using Assets.valdaren.framework.util;
 using Assets.valdaren.framework.Net;
-using Assets.valdaren.framework.AMF;
 using Assets.valdaren.framework.IO;
 using Assets.valdaren.framework.impl;
 

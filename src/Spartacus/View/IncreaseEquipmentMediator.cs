@@ -10,7 +10,6 @@ using Assets.valdaren.framework.ui;
 using Assets.valdaren.Spartacus.Model.vo;
 using Assets.valdaren.Spartacus.View.Component;
 using Assets.valdaren.framework.Net;
-using Assets.valdaren.Spartacus.View.Core.Commands;
 using Assets.valdaren.framework.util;
 namespace Assets.valdaren.Spartacus.View
 {

@@ -9,7 +9,6 @@ using Assets.valdaren.Spartacus.Model.vo;
 using Assets.valdaren.Spartacus.View.Component;
 using Assets.valdaren.framework.Net;
 using Assets.valdaren.framework.util;
-using Assets.valdaren.Spartacus.View.Core.Commands;
 
 namespace Assets.valdaren.Spartacus.View
 {

@@ -6,7 +6,6 @@ using Assets.valdaren.Spartacus.View;
 using Assets.valdaren.framework.ui;
 using System.Collections.Generic;
 using Assets.valdaren.Spartacus.View.Component;
-using Assets.valdaren.Spartacus.View.OtherPlatform;
 using System.Xml;
 using Assets.valdaren.Spartacus.Model.vo;
 

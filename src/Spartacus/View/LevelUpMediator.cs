@@ -5,11 +5,9 @@ using UnityEngine;
 using Assets.valdaren.Spartacus.View;
 using Assets.valdaren.framework.ui;
 using Assets.valdaren.Spartacus.View.Component;
-using Assets.valdaren.Spartacus.Model.proxy;
 using Assets.valdaren.Spartacus.impl;
 using Assets.valdaren.Spartacus.Model.vo;
 using System.Collections;
-using Assets.valdaren.Spartacus.View.OtherPlatform;
 using Assets.valdaren.framework.util;
 
 namespace Assets.valdaren.Spartacus.View

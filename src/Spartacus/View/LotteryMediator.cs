@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Assets.valdaren.Spartacus.View.Component;
 using Assets.valdaren.Spartacus.Model.vo;
-using Assets.valdaren.Spartacus.Constant;
 using Assets.valdaren.framework.impl;
 using Assets.valdaren.Spartacus.impl;
 using Assets.valdaren.framework.IO;

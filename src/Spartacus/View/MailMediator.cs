@@ -10,7 +10,6 @@ using Assets.valdaren.Spartacus.View.Component;
 using Assets.valdaren.Spartacus.impl;
 using Assets.valdaren.framework.impl;
 using Assets.valdaren.Spartacus.Model.vo;
-using Assets.valdaren.Spartacus.Utils;
 using Assets.valdaren.framework.util;
 
 namespace Assets.valdaren.Spartacus.View

@@ -6,7 +6,6 @@ namespace Assets.valdaren.Spartacus.View
     using Assets.valdaren.framework.ui;
     using Assets.valdaren.framework.util;
     using Assets.valdaren.Spartacus.impl;
-    using Assets.valdaren.Spartacus.Model.proxy;
     using Assets.valdaren.Spartacus.Model.vo;
     using Assets.valdaren.Spartacus.View.Component;
     using PureMVC.Interfaces;

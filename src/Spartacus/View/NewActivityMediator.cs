@@ -1,17 +1,12 @@
 using System;
 using System.Collections.Generic;
 using Assets.valdaren.framework.IO;
-using Assets.valdaren.Spartacus.Constant;
-using Assets.valdaren.Spartacus.impl.Command;
 using Assets.valdaren.Spartacus.impl;
-using Assets.valdaren.Spartacus.Model.proxy;
-using Assets.valdaren.Spartacus.Model.vo.CmdParameter;
 using Assets.valdaren.Spartacus.Model.vo;
 using Assets.valdaren.Spartacus.Model.vo;
 using Assets.valdaren.Spartacus.View.Component;
 using PureMVC.Interfaces;
 using UnityEngine;
-using Assets.valdaren.Spartacus.View.component;
 using Assets.valdaren.framework.util;
 using Assets.valdaren.Spartacus.impl;
 using Assets.valdaren.framework.impl;

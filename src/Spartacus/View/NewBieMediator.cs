@@ -8,8 +8,6 @@ using Assets.valdaren.Spartacus.Model.vo;
 using Assets.valdaren.Spartacus.View.Component;
 using Assets.valdaren.framework.impl;
 using Assets.valdaren.framework.util;
-using Assets.valdaren.Spartacus.Model.Command;
-using Assets.valdaren.framework.Proxy;
 using Assets.valdaren.framework.IO;
 using Umeng;
 

@@ -8,11 +8,8 @@ using Assets.valdaren.Spartacus.View.Component;
 
 using Assets.valdaren.Spartacus.Model;
 
-using Assets.valdaren.Spartacus.Common;
 
 using Assets.valdaren.framework.impl;
-using Assets.valdaren.Spartacus.Model.dto;
-using Assets.valdaren.Spartacus.Model.vo.lys;
 using UnityEngine;
 
 namespace Assets.valdaren.Spartacus.View {

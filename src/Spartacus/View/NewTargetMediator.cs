@@ -5,9 +5,7 @@ using PureMVC.Interfaces;
 using Assets.valdaren.framework.impl;
 using Assets.valdaren.Spartacus.View.Component;
 using Assets.valdaren.Spartacus.Model.vo;
-using Assets.valdaren.Spartacus.ClientConstant;
 using Assets.valdaren.framework.util;
-using UMGameAnalyticsLib;
 using Assets.valdaren.framework.IO;
 namespace Assets.valdaren.Spartacus.View
 {

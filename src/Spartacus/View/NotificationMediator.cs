@@ -4,14 +4,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Assets.valdaren.framework.impl;
-using Assets.valdaren.framework.interfaces.view;
-using Assets.valdaren.Spartacus.Common;
-using Assets.valdaren.Spartacus.Common.enu;
-using Assets.valdaren.Spartacus.Common.util;
 using PureMVC.Interfaces;
 using Assets.valdaren.Spartacus.Model.vo;
-using Assets.valdaren.Spartacus.Common.vo;
-using Assets.valdaren.Spartacus.View.impl;
 
 namespace Assets.valdaren.Spartacus.View
 {

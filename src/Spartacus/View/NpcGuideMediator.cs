@@ -7,8 +7,6 @@
     using Assets.valdaren.framework.impl;
     using Assets.valdaren.framework.util;
     using Assets.valdaren.framework.ui;
-    using Assets.valdaren.Spartacus.Command;
-    using Assets.valdaren.Spartacus.model.vo;
 namespace Assets.valdaren.Spartacus.View
 {
     class NpcGuideMediator : ValdarenMediator

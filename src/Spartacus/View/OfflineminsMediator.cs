@@ -11,7 +11,6 @@ using Assets.valdaren.Spartacus.impl;
 using Assets.valdaren.Spartacus.Model.vo;
 using Assets.valdaren.Spartacus.Model;
 using Assets.valdaren.Spartacus.View.Component;
-using Assets.valdaren.Spartacus.Globalization;
 
 namespace Assets.valdaren.Spartacus.View
 {

@@ -7,13 +7,10 @@ using Assets.valdaren.framework.IO;
 using Assets.valdaren.framework.ui;
 using Assets.valdaren.framework.impl;
 using Assets.valdaren.framework.util;
-using Assets.valdaren.framework.Event;
 using Assets.valdaren.framework.Net;
 using Assets.valdaren.Spartacus.Model.vo;
 using Assets.valdaren.Spartacus.impl;
 using Assets.valdaren.Spartacus.View.Component;
-using Assets.valdaren.Spartacus.Command.utility;
-using LitJson;
 namespace Assets.valdaren.Spartacus.View
 {
     //排行榜
@@ -108,7 +105,7 @@ namespace Assets.valdaren.Spartacus.View
                 rankviw.AddLabel(obj, "getStars", string.Empty, Common.getLocaleString("cs_RankDialogMediator_129_0"), Color.yellow, new Vector3(50f, -18f, -1f), Vector3.one * 18, UILabel.Effect.Shadow, UIWidget.Pivot.Left);
                 // The collider and drag script let a drag that starts on a row still scroll the
                 // list.
-                obj.AddBoxCollider(new Vector3(0f, 0f, -1f), new Vector3(431f, 66f, 1f), Box_Collider);
+                Unity_Ex.AddBoxCollider(obj, new Vector3(0f, 0f, -1f), new Vector3(431f, 66f, 1f), qf);
                 obj.AddComponent<UIDragScrollView>();
             }
             // Lays out the grid once all rows exist, so rows added after this call would not be

@@ -8,7 +8,6 @@ using Assets.valdaren.framework.ui;
 using Assets.valdaren.framework.impl;
 using Assets.valdaren.framework.util;
 using Assets.valdaren.framework.util.CharGenerator;
-using Assets.valdaren.framework.Event;
 using Assets.valdaren.Spartacus.Model.vo;
 using Assets.valdaren.Spartacus.impl;
 using Assets.valdaren.Spartacus.View.Component;

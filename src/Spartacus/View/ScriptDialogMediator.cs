@@ -5,9 +5,7 @@ using System.Collections.Generic;
 using Assets.valdaren.framework.interfaces;
 using Assets.valdaren.framework.Net;
 using Assets.valdaren.framework.impl;
-using Assets.valdaren.framework.utils;
 using Assets.valdaren.Spartacus.impl;
-using Assets.valdaren.Spartacus.Controller.cmd;
 using Assets.valdaren.Spartacus.Model.vo;
 using Assets.valdaren.Spartacus.View.Component;
 

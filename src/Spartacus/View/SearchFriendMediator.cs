@@ -7,13 +7,8 @@ using Assets.valdaren.Spartacus.View.Component;
 using Assets.valdaren.Spartacus.Model.vo;
 using Assets.valdaren.Spartacus.impl;
 using Assets.valdaren.framework.util;
-using Assets.valdaren.framework.valdarenEvents;
 using System.Collections.Generic;
-using Assets.valdaren.framework.Data;
-using Assets.valdaren.Spartacus.Command;
-using Assets.valdaren.framework.Sound;
 using Assets.valdaren.framework.Net;
-using Assets.valdaren.Spartacus.Config;
 using Assets.valdaren.framework.ui;
 
 namespace Assets.valdaren.Spartacus.View

@@ -238,7 +238,7 @@ namespace Assets.valdaren.Spartacus.View
 
                 Common.setVisible(fbx, true);
 
-                fbx.GameObjectToParent(fourSoldiersPanel.gameObject);
+                Unity_Ex.GameObjectToParent(fbx, fourSoldiersPanel.gameObject);
                 fbx.transform.localPosition = soldierV[i];
 
                 fbx.transform.localRotation = Quaternion.Euler(new Vector3(0f, 180f, 0f));
@@ -288,7 +288,7 @@ namespace Assets.valdaren.Spartacus.View
 
             Common.setLayer(fbxBottomGO, Configration.Layer_GUI);
 
-            fbxBottomGO.GameObjectToParent(fourSoldiersPanel.gameObject);
+            Unity_Ex.GameObjectToParent(fbxBottomGO, fourSoldiersPanel.gameObject);
             // The effect starts under slot 0, which matches the description shown first.
             fbxBottomGO.transform.localPosition = soldierV[0];
 

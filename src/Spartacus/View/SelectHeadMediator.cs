@@ -1,7 +1,6 @@
 using System;
 using Assets.valdaren.framework.impl;
 using Assets.valdaren.Spartacus.View.Component;
-using Assets.valdaren.Spartacus.Config;
 using Assets.valdaren.Spartacus.impl;
 using Assets.valdaren.Spartacus.Model.vo;
 using Assets.valdaren.framework.ui;
@@ -23,9 +22,9 @@ namespace Assets.valdaren.Spartacus.View
 
         private GameStatusVO gameStatus;
         private MyInfoVo myInfo;
-        private SelectHeadView selectHeadView;
+        private HeadSelectView selectHeadView;
         public SelectHeadMediator()
-            : base(MEDIATOR_NAME, new GameObject("SelectHeadView").AddComponent<SelectHeadView>())
+            : base(MEDIATOR_NAME, new GameObject("SelectHeadView").AddComponent<HeadSelectView>())
         {
         
         }
@@ -39,7 +38,7 @@ namespace Assets.valdaren.Spartacus.View
         public override void OnInitializeViewCompleted(ValdarenView valdarenView)
         {
             base.OnInitializeViewCompleted(valdarenView);
-            selectHeadView = ViewComponent as SelectHeadView;
+            selectHeadView = ViewComponent as HeadSelectView;
         }
         public override void OnClick(GameObject sender)
         {

@@ -8,11 +8,9 @@ using Assets.valdaren.Spartacus.impl;
 using Assets.valdaren.framework.Net;
 using Assets.valdaren.framework.IO;
 using Assets.valdaren.framework.ui;
-using Assets.valdaren.Spartacus.View.Component.GameSetting;
 using System.Text.RegularExpressions;
 using PureMVC.Interfaces;
 using UnityEngine;
-using fastJSON;
 
 namespace Assets.valdaren.Spartacus.View
 {

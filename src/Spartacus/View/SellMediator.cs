@@ -9,7 +9,6 @@ using Assets.valdaren.Spartacus.Model;
 using UnityEngine;
 using PureMVC.Interfaces;
 using Assets.valdaren.Spartacus.View.Component;
-using Assets.valdaren.Spartacus.controller;
 using Assets.valdaren.framework.Net;
 using Assets.valdaren.framework.IO;
 

@@ -3,7 +3,6 @@
 using System.Collections.Generic;
 
 using Assets.valdaren.framework.impl;
-using Assets.valdaren.Spartacus.Model.proxy;
 using Assets.valdaren.Spartacus.Model.vo;
 using Assets.valdaren.Spartacus.View.Component;
 
@@ -15,7 +14,6 @@ using UnityEngine;
 #endregion
 
 namespace Assets.valdaren.Spartacus.View {
-    using NGUI;
 
     /// <summary>
     /// Mediator for the skill screen; creates its own view object and loads game status and player

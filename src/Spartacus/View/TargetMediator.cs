@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 using Assets.valdaren.framework.impl;
 using Assets.valdaren.framework.IO;
-using Assets.valdaren.Spartacus.Model.proxy;
 using Assets.valdaren.Spartacus.Model.vo;
 using Assets.valdaren.Spartacus.View.Component;
 
@@ -18,7 +17,6 @@ using Common = Assets.valdaren.framework.util.Common;
 #endregion
 
 namespace Assets.valdaren.Spartacus.View {
-    using NGUI;
 
     /// <summary>
     /// Help screen mediator: a grid of topic buttons, and per topic a list of entries with optional

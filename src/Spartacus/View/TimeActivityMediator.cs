@@ -8,11 +8,8 @@ using Assets.valdaren.framework.impl;
 using Assets.valdaren.Spartacus.impl;
 using Assets.valdaren.Spartacus.Model.vo;
 using Assets.valdaren.framework.Net;
-using Assets.valdaren.Spartacus.Proxy.Socket;
 using Assets.valdaren.Spartacus.View.Component;
-using Assets.valdaren.framework.net.socket;
 using System.Xml;
-using UMGAL;
 namespace Assets.valdaren.Spartacus.View
 {
     class TimeActivityMediator : ValdarenMediator

@@ -10,7 +10,6 @@ using Assets.valdaren.framework.util;
 using Assets.valdaren.framework.IO;
 using Assets.valdaren.framework.Net;
 using Assets.valdaren.Spartacus.impl;
-using Assets.valdaren.Spartacus.Controller.vo;
 
 namespace Assets.valdaren.Spartacus.View
 {

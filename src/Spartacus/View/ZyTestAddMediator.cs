@@ -4,11 +4,9 @@ using PureMVC.Interfaces;
 using System;
 using Assets.valdaren.Spartacus.impl;
 using Assets.valdaren.framework.impl;
-using Assets.valdaren.Spartacus.Common;
 
 using UnityEngine;
 using Assets.valdaren.The3rdSide.Kakao.Common;
-using Assets.valdaren.Spartacus.View.Facade;
 
 
 namespace Assets.valdaren.Spartacus.View

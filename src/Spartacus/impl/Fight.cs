@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using Assets.valdaren.Spartacus.Model.vo;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
-using Assets.valdaren.framework.core;
 using UnityEngine;
 using Assets.valdaren.Spartacus.View.Component;
-using Assets.valdaren.Spartacus.Command;
 using Assets.valdaren.framework.util;
 
 

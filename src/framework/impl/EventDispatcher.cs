@@ -1,5 +1,4 @@
 using UnityEngine;
-using Assets.valdaren.framework.impl.util;
 
 namespace Assets.valdaren.framework.impl
 {

@@ -4,7 +4,6 @@ using UnityEngine;
 using Assets.valdaren.framework.impl;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
-using Assets.valdaren.script;
 
 namespace Assets.valdaren.framework.impl
 {

@@ -10,7 +10,7 @@ using System.Text.RegularExpressions;
 
 namespace Assets.valdaren.framework.util
 {
-    public class Common
+    public static class Common
     {
         public enum SortType
         {
@@ -130,14 +130,14 @@ namespace Assets.valdaren.framework.util
             return array;
         }
 
-        public static void setVisible(GameObject _go, bool _visible)
+        public static void setVisible(this GameObject _go, bool _visible)
         {
             Renderer[] renders = _go.GetComponentsInChildren<Renderer>();
             foreach (Renderer render in renders)
                 render.enabled = _visible;
         }
 
-        public static void setLayer(GameObject _go, int _layer)
+        public static void setLayer(this GameObject _go, int _layer)
         {
             Transform[] trans = _go.GetComponentsInChildren<Transform>();
             foreach (Transform tran in trans)
@@ -201,7 +201,7 @@ namespace Assets.valdaren.framework.util
             return xml;
         }
 
-        public static string getLocaleString(string key)
+        public static string getLocaleString(this string key)
         {
             if (SpartacusMain.instance.LocaleDict != null)
             {

@@ -16,7 +16,6 @@ using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using Assets.valdaren.Spartacus.Model.vo;
 using System.Reflection;
-using Assets.valdaren.Spartacus.Controller.protocol;
 
 
 namespace Assets.valdaren.Spartacus.Model.vo

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Assets.valdaren.framework.impl;
-using Assets.valdaren.Player.Resources;
 
 namespace Assets.valdaren.Spartacus.View.Component
 {

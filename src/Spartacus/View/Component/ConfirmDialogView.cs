@@ -1,7 +1,5 @@
 using UnityEngine;
 using Assets.valdaren.framework.impl;
-using Assets.valdaren.Spartacus.Signal;
-using Assets.valdaren.Spartacus.Event;
 
 namespace Assets.valdaren.Spartacus.View.Component
 {

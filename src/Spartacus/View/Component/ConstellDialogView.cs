@@ -1,8 +1,5 @@
 using UnityEngine;
 using Assets.valdaren.framework.impl;
-using Assets.valdaren.Spartacus.Resources;
-using Assets.valdaren.framework.core;
-using Assets.valdaren.Spartacus.Event;
 
 namespace Assets.valdaren.Spartacus.View.Component
 {

@@ -1,9 +1,5 @@
 using UnityEngine;
 using Assets.valdaren.framework.impl;
-using Assets.valdaren.Spartacus.Signal;
-using Assets.valdaren.Spartacus.Event;
-using Assets.valdaren.Spartacus.Resources;
-using Assets.valdaren.framework.core;
 
 namespace Assets.valdaren.Spartacus.View.Component
 {

@@ -1,8 +1,5 @@
 using UnityEngine;
 using Assets.valdaren.framework.impl;
-using Assets.valdaren.Spartacus.Resources;
-using Assets.valdaren.framework.core;
-using Assets.valdaren.Spartacus.Player.Model;
 
 namespace Assets.valdaren.Spartacus.View.Component
 {
