@@ -66,6 +66,7 @@ public static class NGUIFix26To35{
 	
 	
 	/**设置文本框验证机制**/
+	public delegate char Validator(string text, char ch);
 	public static void SetUIInputValidator(UIInput input, Validator validator) {
 	}
 	

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Assets;
 using Assets.valdaren.framework.impl;
-using Assets.valdaren.framework.util.Common;
+using static Assets.valdaren.framework.util.Common;
 using Assets.valdaren.Spartacus.Model.vo;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;

@@ -22,7 +22,7 @@ public class UIScrollBarDelaySetting : MonoBehaviour {
 		this.frame++;
 	}
 	
-	public static void SetValue(UIScrollBar scrollBar, float scrollBarValue, int delayframe) {
+	public static void SetValue(UIScrollBar scrollBar, float scrollBarValue, int delayframe = 0) {
 		// Each call adds a separate component, so calls do not cancel each other.
 		delayframe++;
 		UIScrollBarDelaySetting go= scrollBar.gameObject.AddComponent<UIScrollBarDelaySetting>();

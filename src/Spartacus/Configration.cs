@@ -99,6 +99,18 @@ namespace Assets.valdaren.Spartacus
         public static int Layer_DEFAULT = 0;
 
         /// <summary>
+        /// The two depth bands of the 2D scene as ApplicationMediator fills them: views stack from 0
+        /// below the dialogs at 1700, and dialogs from 1700 below the notifications at 2200. Each band
+        /// has a name, a first depth and the boundary it stays under.
+        /// </summary>
+        public const string STR_RESOURCE_LAYER_FIRST = "view";
+        public const int NUM_RESOURCE_LAYER_FIRST = 0;
+        public const int NUM_RESOURCE_LAYER_BOUNDARY_FIRST = 1700;
+        public const string STR_RESOURCE_LAYER_SECOND = "dialog";
+        public const int NUM_RESOURCE_LAYER_SECOND = 1700;
+        public const int NUM_RESOURCE_LAYER_BOUNDARY_SECOND = 2200;
+
+        /// <summary>
         /// horizontalNum and verticalNum are bytes, so each value must stay within 0 to 255.
         /// </summary>
         public static byte horizontalNum = 3;
@@ -146,6 +158,11 @@ namespace Assets.valdaren.Spartacus
         /// Only three property colours exist, so any index above 2 throws.
         /// </summary>
         public static string[] equippropertyColor = { "[ffffff]", "[00ff00]", "[ffff00]" };
+
+        /// <summary>
+        /// Heal symbol written after a heal amount in the battle's floating numbers.
+        /// </summary>
+        public const string candySymbol = "+";
 
         public static Dictionary<short, XmlElement> equipmentAllInfo = new Dictionary<short, XmlElement>();
 
@@ -555,6 +572,18 @@ namespace Assets.valdaren.Spartacus
             
         }
 
+        /// <summary>
+        /// Item type codes, the @type of an Equipment config element (Equipment.type): 0 to 5 use
+        /// equipAtlas; 6, 7, 10, 18, 20 and 22 materialAtlas; the others mallAtlas.
+        /// </summary>
+        public enum EquipmentType
+        {
+            DRIVERLICENSE = 0, CLOTH = 1, FUNCTION = 2, SPECIALitem = 3, SPECIALcake = 4, SPECIALradio = 5,
+            NUMBER = 6, NUMBERnocp = 7, COUPON = 10, SPECIALblueprint = 18, SPECIALengine = 20, EQUIPMENT = 22,
+            NUMBEROTHNBR = 8, SPECIALshop = 9, BULL = 11, SPECIALback = 14, SPECIALhouse = 15, CONSUMABLE = 16,
+            SPECIALjid = 17, number = 19, SPECIALtools = 21
+        }
+
        /// <summary>
        /// Maps star level to level cap, with 20 levels per star: starLv 3 gives 60. Only 0 to 5 are
        /// valid; any other value throws IndexOutOfRangeException.
@@ -616,7 +645,7 @@ namespace Assets.valdaren.Spartacus
         /// and the int is the pixel offset, so 0 with 10 means 10 px in from the target's left or
         /// bottom edge.
         /// </summary>
-        public static void setAnchor(UISprite ui, UISprite bgui, int leftnum, int rightnum, int bottomnum, int topnum, float leftcustom, float rightcustom, float bottomcustom, float topcustom)
+        public static void setAnchor(UISprite ui, UISprite bgui, int leftnum, int rightnum, int bottomnum, int topnum, float leftcustom = 0, float rightcustom = 0, float bottomcustom = 0, float topcustom = 0)
         {
             ui.leftAnchor = new UIRect.AnchorPoint();
             ui.leftAnchor.target = bgui.transform;

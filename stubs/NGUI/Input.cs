@@ -45,6 +45,11 @@ public class UIInput : MonoBehaviour
 
 public class UIInputSaved : UIInput
 {
+    /// <summary>Keeps the submitted text in PlayerPrefs under the input's name, as a saved input does.</summary>
+    public void SubmitCallBack()
+    {
+        PlayerPrefs.SetString(name, value);
+    }
 }
 
 public class UIInputValidator : MonoBehaviour

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using Assets.valdaren.framework.util.Common;
+using Assets.valdaren.framework.util;
 using System.Collections.Generic;
 using Assets.valdaren.Spartacus;
 using Assets.valdaren.Spartacus.View.Component;

@@ -50,12 +50,12 @@ namespace Assets.valdaren.Spartacus.View
         {
             base.OnRegister();
              
-           // The loading indicator stays up until MSG_ACTIVITYLIST is answered.
-           SendNotification(Notice.MEDIATOR_NAME_SHOW_LOADING);
+           // The loading indicator stays up until MSG_ACTIVITYMISSION_STATUS is answered.
+           SendNotification(LoadingMediator.SHOW_LOADING);
 
-           gameStatus = Facade.RetrieveProxy(Proxy.PROXY_GAMESTATUS)
+           gameStatus = Facade.RetrieveProxy("PROXY_GAMESTATUS")
                    .Data as GameStatusVO;
-           myInfo = Facade.RetrieveProxy(Proxy.Proxy_MyInfoProxy).Data as MyInfoVo;
+           myInfo = Facade.RetrieveProxy("Proxy_MyInfoProxy").Data as MyInfoVo;
         }
 
          public override void OnRemove()
@@ -73,10 +73,10 @@ namespace Assets.valdaren.Spartacus.View
          public override IList<string> ListNotificationInterests()
          {
              List<String> list = new List<String>();
-             list.Add(MSG_Define.MSG_HEADER_NAME[(int)MSG_HEADER.MSG_ACTIVITY]);
-             list.Add(MSG_Define.MSG_HEADER_NAME[(int)MSG_HEADER.MSG_SHOP]);
-             list.Add(MSG_Define.MSG_HEADER_NAME[(int)MSG_HEADER.MSG_HALL]);
-             list.Add(Notice.NOTIFICATION_MYINFO_CHANGED);
+             list.Add(MSG_Define.MSG_HEADER_NAME[(int)MSG_Define.MSG_ACTIVITY]);
+             list.Add(MSG_Define.MSG_HEADER_NAME[(int)MSG_Define.MSG_SHOP]);
+             list.Add(MSG_Define.MSG_HEADER_NAME[(int)MSG_Define.MSG_HALL]);
+             list.Add(NotificationDefine.NOTIFICATION_MYINFO_CHANGED);
              return list;
          }
 
@@ -134,7 +134,7 @@ namespace Assets.valdaren.Spartacus.View
             labGold = activityView.getLabel("labGold") ;
             // The gold label is filled through the same notification that later price changes use.
             // labGold must already be assigned at this point.
-            SendNotification(Notice.NOTIFICATION_MYINFO_CHANGED);
+            SendNotification(NotificationDefine.NOTIFICATION_MYINFO_CHANGED);
             for (int i = 0; i < pullbaUI.Length; i++)
             {
                 pullbaUI[i] = activityView.getImage("pullbanum_" + i);
@@ -151,11 +151,11 @@ namespace Assets.valdaren.Spartacus.View
 
             // The list request and the invite count request go out one after another. Each reply
             // is handled in processActivity by its command byte.
-            Message message = new Message((int)MSG_HEADER.MSG_ACTIVITY, (int)MSG_ACTIVITY.MSG_ACTIVITYLIST);
-            Facade.RetrieveProxy(Proxy.PROXY_SOCKET).Data = message;
+            Message message = new Message((int)MSG_Define.MSG_ACTIVITY, (int)MSG_Define.MSG_ACTIVITYMISSION_STATUS);
+            Facade.RetrieveProxy("PROXY_SocketProxy").Data = message;
 
-            Message message4 = new Message((int)MSG_HEADER.MSG_ACTIVITY, (int)MSG_ACTIVITY.MSG_INVITERNUM);
-            Facade.RetrieveProxy(Proxy.PROXY_SOCKET).Data = message4;
+            Message message4 = new Message((int)MSG_Define.MSG_ACTIVITY, (int)MSG_Define.MSG_ACTIVITY_INVITER_COUNTER);
+            Facade.RetrieveProxy("PROXY_SocketProxy").Data = message4;
          
         }
 
@@ -187,8 +187,8 @@ namespace Assets.valdaren.Spartacus.View
         {
            
             byte cmd = dis.readByte();
-            // Only the MSG_BODY reply is handled. Other hall commands are ignored.
-            if(cmd != (byte)MSG_HALL.MSG_BODY )
+            // Only the MSG_HALL_GETPOWER reply is handled. Other hall commands are ignored.
+            if(cmd != (byte)MSG_Define.MSG_HALL_GETPOWER )
             {
                 return ;
             }
@@ -204,11 +204,11 @@ namespace Assets.valdaren.Spartacus.View
                 if (Facade.HasMediator("MEDIATOR_DialogTipsMediator"))	//窗口类的mediator都要加如下判断
                 {
                     Facade.RemoveMediator("MEDIATOR_DialogTipsMediator");
-                    SendNotification(Notice.SHOW_TIPS);
+                    SendNotification(DialogTipsMediator.SHOW_TIPS);
                 }
                 else
                 {
-                    SendNotification(Notice.CMD_PopupMenuCommand, typeof(DialogTipsMediator));
+                    SendNotification("CMD_PopupMenuCommand", typeof(DialogTipsMediator));
                 }
             }
             else
@@ -220,11 +220,11 @@ namespace Assets.valdaren.Spartacus.View
                 if (Facade.HasMediator("MEDIATOR_DialogTipsMediator"))	//窗口类的mediator都要加如下判断
                 {
                     Facade.RemoveMediator("MEDIATOR_DialogTipsMediator");
-                    SendNotification(Notice.SHOW_TIPS);
+                    SendNotification(DialogTipsMediator.SHOW_TIPS);
                 }
                 else
                 {
-                    SendNotification(Notice.CMD_PopupMenuCommand, typeof(DialogTipsMediator));
+                    SendNotification("CMD_PopupMenuCommand", typeof(DialogTipsMediator));
                 }
             }
         }
@@ -238,7 +238,7 @@ namespace Assets.valdaren.Spartacus.View
             switch (cmd)
             {
 
-                case (byte)MSG_ACTIVITY.MSG_ACTIVITYLIST:
+                case (byte)MSG_Define.MSG_ACTIVITYMISSION_STATUS:
                     short count = dis.readShort();
                     status = new int[count];
                     activityid = new short[count];
@@ -253,9 +253,9 @@ namespace Assets.valdaren.Spartacus.View
                     // Tab indices 0 and 1 map to the activity types 1 and 2 stored in the
                     // ACTVAL_TYPE column.
                     initActivityList(initType + 1);
-                    SendNotification(Notice.MEDIATOR_NAME_HIDE_LOADING);
+                    SendNotification(LoadingMediator.HIDE_LOADING);
                     break;
-                case (byte)MSG_ACTIVITY.MSG_ACTIVITYCDKEY:
+                case (byte)MSG_Define.MSG_ACTIVITY_INVITER_ID:
                     short result = dis.readShort();
                     UnityEngine.Debug.LogWarning("result=" + result);
                     if (result == 0)
@@ -267,11 +267,11 @@ namespace Assets.valdaren.Spartacus.View
                         if (Facade.HasMediator("MEDIATOR_DialogTipsMediator"))	//窗口类的mediator都要加如下判断
                         {
                             Facade.RemoveMediator("MEDIATOR_DialogTipsMediator");
-                            SendNotification(Notice.SHOW_TIPS);
+                            SendNotification(DialogTipsMediator.SHOW_TIPS);
                         }
                         else
                         {
-                            SendNotification(Notice.CMD_PopupMenuCommand, typeof(DialogTipsMediator));
+                            SendNotification("CMD_PopupMenuCommand", typeof(DialogTipsMediator));
                         }
 
                     }
@@ -283,17 +283,17 @@ namespace Assets.valdaren.Spartacus.View
                         if (Facade.HasMediator("MEDIATOR_DialogTipsMediator"))	//窗口类的mediator都要加如下判断
                         {
                             Facade.RemoveMediator("MEDIATOR_DialogTipsMediator");
-                            SendNotification(Notice.SHOW_TIPS);
+                            SendNotification(DialogTipsMediator.SHOW_TIPS);
                         }
                         else
                         {
-                            SendNotification(Notice.CMD_PopupMenuCommand, typeof(DialogTipsMediator));
+                            SendNotification("CMD_PopupMenuCommand", typeof(DialogTipsMediator));
                         }
 
                     }
                     
                     break;
-                case (byte)MSG_ACTIVITY.MSG_GETACTIVITY:
+                case (byte)MSG_Define.MSG_ACTIVITY_REWARD:
                     byte tresult  = dis.readByte();
                     UnityEngine.Debug.LogWarning("result" + tresult);
                     // id comes from the clicked "but_*_id" button, so status is indexed from 1.
@@ -301,7 +301,7 @@ namespace Assets.valdaren.Spartacus.View
                     status[id - 1] = tresult;
                    
                     break;
-                case (byte)MSG_ACTIVITY.MSG_INVITERNUM:
+                case (byte)MSG_Define.MSG_ACTIVITY_INVITER_COUNTER:
                     inviternum = dis.readNumber();
                     inviternumlab.text = Common.getLocaleString("cs_ActivityMediator_95_0") + inviternum;
                     break;
@@ -314,7 +314,7 @@ namespace Assets.valdaren.Spartacus.View
             switch (cmd)
             {
               
-                case (byte)MSG_SHOP.MSG_PULLBAG:
+                case (byte)MSG_Define.MSG_SHOP_BUYGOLDTICKET_INFO:
                     curpulltype = dis.readByte();
                     UnityEngine.Debug.Log("curpulltype = " + curpulltype);
                     // The server sends the current draw tier. Values 0 to 4 index pullmoney; any
@@ -330,7 +330,7 @@ namespace Assets.valdaren.Spartacus.View
                     }
                     
                     break;
-                case (byte)MSG_SHOP.MSG_PULLBAGWIN:
+                case (byte)MSG_Define.MSG_SHOP_BUYGOLDTICKET:
                     short presult = dis.readShort();
                     UnityEngine.Debug.LogWarning("result=" + presult);
                     if (presult == 0)
@@ -362,16 +362,16 @@ namespace Assets.valdaren.Spartacus.View
                         if (Facade.HasMediator("MEDIATOR_DialogTipsMediator"))	//窗口类的mediator都要加如下判断
                         {
                             Facade.RemoveMediator("MEDIATOR_DialogTipsMediator");
-                            SendNotification(Notice.SHOW_TIPS);
+                            SendNotification(DialogTipsMediator.SHOW_TIPS);
                         }
                         else
                         {
-                            SendNotification(Notice.CMD_PopupMenuCommand, typeof(DialogTipsMediator));
+                            SendNotification("CMD_PopupMenuCommand", typeof(DialogTipsMediator));
                         }
 
                     }
                     break;
-                case (byte)MSG_SHOP.MSG_CHANGECDKEY:
+                case (byte)MSG_Define.MSG_SHOP_CDKEY:
                     short cdresult = dis.readShort();
                     if (cdresult == 0)
                     {
@@ -382,11 +382,11 @@ namespace Assets.valdaren.Spartacus.View
                         if (Facade.HasMediator("MEDIATOR_DialogTipsMediator"))	//窗口类的mediator都要加如下判断
                         {
                             Facade.RemoveMediator("MEDIATOR_DialogTipsMediator");
-                            SendNotification(Notice.SHOW_TIPS);
+                            SendNotification(DialogTipsMediator.SHOW_TIPS);
                         }
                         else
                         {
-                            SendNotification(Notice.CMD_PopupMenuCommand, typeof(DialogTipsMediator));
+                            SendNotification("CMD_PopupMenuCommand", typeof(DialogTipsMediator));
                         }
 
                     }
@@ -398,11 +398,11 @@ namespace Assets.valdaren.Spartacus.View
                         if (Facade.HasMediator("MEDIATOR_DialogTipsMediator"))	//窗口类的mediator都要加如下判断
                         {
                             Facade.RemoveMediator("MEDIATOR_DialogTipsMediator");
-                            SendNotification(Notice.SHOW_TIPS);
+                            SendNotification(DialogTipsMediator.SHOW_TIPS);
                         }
                         else
                         {
-                            SendNotification(Notice.CMD_PopupMenuCommand, typeof(DialogTipsMediator));
+                            SendNotification("CMD_PopupMenuCommand", typeof(DialogTipsMediator));
                         }
 
                     }
@@ -432,7 +432,7 @@ namespace Assets.valdaren.Spartacus.View
                     dis.setPosition(1);
                     this.processShop(); 
                     break;
-                case Notice.NOTIFICATION_MYINFO_CHANGED:
+                case NotificationDefine.NOTIFICATION_MYINFO_CHANGED:
                     labGold.text = "" + myInfo.Gold;
                     break;
 
@@ -475,8 +475,8 @@ namespace Assets.valdaren.Spartacus.View
                     {
                         pullbag.SetActive(true);
                         //预留
-                        Message message = new Message((int)MSG_HEADER.MSG_SHOP, (int)MSG_SHOP.MSG_PULLBAG);
-                        Facade.RetrieveProxy(Proxy.PROXY_SOCKET).Data = message;
+                        Message message = new Message((int)MSG_Define.MSG_SHOP, (int)MSG_Define.MSG_SHOP_BUYGOLDTICKET_INFO);
+                        Facade.RetrieveProxy("PROXY_SocketProxy").Data = message;
                     }
 
                 }
@@ -539,7 +539,7 @@ namespace Assets.valdaren.Spartacus.View
                         activityView.AddImage(GoodsName, "activityIcon", "activityAtlas", "activityicon_" + Configration.activityId[i][ACTVAL_PIC_ID], Vector3.zero,
                                 Vector3.one, UISprite.Type.Simple, UIWidget.Pivot.Center, UISprite.FillDirection.Horizontal);
                         Unity_Ex.AddBoxCollider(GoodsName, Vector3.zero,
-                                        new Vector3(150, 80, 1), this.fireLevelComplete);
+                                        new Vector3(150, 80, 1), qf);
                         GoodsName.AddComponent<UIDragScrollView>();
                     }
                 }
@@ -668,11 +668,11 @@ namespace Assets.valdaren.Spartacus.View
                         if (Facade.HasMediator("MEDIATOR_DialogTipsMediator"))	//窗口类的mediator都要加如下判断
                         {
                             Facade.RemoveMediator("MEDIATOR_DialogTipsMediator");
-                            SendNotification(Notice.SHOW_TIPS);
+                            SendNotification(DialogTipsMediator.SHOW_TIPS);
                         }
                         else
                         {
-                            SendNotification(Notice.CMD_PopupMenuCommand, typeof(DialogTipsMediator));
+                            SendNotification("CMD_PopupMenuCommand", typeof(DialogTipsMediator));
                         }
                         UnityEngine.Debug.Log("curpulltype = " + curpulltype);
 
@@ -708,8 +708,8 @@ namespace Assets.valdaren.Spartacus.View
                     Facade.RemoveMediator(MEDIATOR_NAME);
                     break;
                 case "getpower":
-                    Message message1 = new Message((int)MSG_HEADER.MSG_HALL, (int)MSG_HALL.MSG_BODY);
-                    Facade.RetrieveProxy(Proxy.PROXY_SOCKET).Data = message1;
+                    Message message1 = new Message((int)MSG_Define.MSG_HALL, (int)MSG_Define.MSG_HALL_GETPOWER);
+                    Facade.RetrieveProxy("PROXY_SocketProxy").Data = message1;
                     break;
                 case "tovip":
                     Dictionary<string, string> dictionary10 = new Dictionary<string, string>();
@@ -720,7 +720,7 @@ namespace Assets.valdaren.Spartacus.View
                     // together.
                     Facade.RemoveMediator(MEDIATOR_NAME);
                     gameStatus.IsVip = false;
-                    SendNotification(Notice.CMD_PopupMenuCommand, typeof(VipViewMediator));
+                    SendNotification("CMD_PopupMenuCommand", typeof(VipViewMediator));
                     
                     break;
               
@@ -734,11 +734,11 @@ namespace Assets.valdaren.Spartacus.View
                         if (Facade.HasMediator("MEDIATOR_DialogTipsMediator"))	//窗口类的mediator都要加如下判断
                         {
                             Facade.RemoveMediator("MEDIATOR_DialogTipsMediator");
-                            SendNotification(Notice.SHOW_TIPS);
+                            SendNotification(DialogTipsMediator.SHOW_TIPS);
                         }
                         else
                         {
-                            SendNotification(Notice.CMD_PopupMenuCommand, typeof(DialogTipsMediator));
+                            SendNotification("CMD_PopupMenuCommand", typeof(DialogTipsMediator));
                         }
                     }
                     else
@@ -747,8 +747,8 @@ namespace Assets.valdaren.Spartacus.View
                         // sends one draw request. It is turned back on after a failed result or
                         // after the animation ends.
                         pullbabutton.gameObject.GetComponent<BoxCollider>().enabled = false;
-                        Message message4 = new Message((int)MSG_HEADER.MSG_SHOP, (int)MSG_SHOP.MSG_PULLBAGWIN);
-                        Facade.RetrieveProxy(Proxy.PROXY_SOCKET).Data = message4;
+                        Message message4 = new Message((int)MSG_Define.MSG_SHOP, (int)MSG_Define.MSG_SHOP_BUYGOLDTICKET);
+                        Facade.RetrieveProxy("PROXY_SocketProxy").Data = message4;
                     }
                     break;
                 case "butTab_0":
@@ -770,10 +770,10 @@ namespace Assets.valdaren.Spartacus.View
                     initActivityList(initType + 1);
                     break;
                 case "cdkey" :
-                    Message message44 = new Message((int)MSG_HEADER.MSG_SHOP, (int)MSG_SHOP.MSG_CHANGECDKEY);
+                    Message message44 = new Message((int)MSG_Define.MSG_SHOP, (int)MSG_Define.MSG_SHOP_CDKEY);
                     // num1 stays null until something is typed into txtnum1.
                     message44.writeShortString(num1);
-                    Facade.RetrieveProxy(Proxy.PROXY_SOCKET).Data = message44;
+                    Facade.RetrieveProxy("PROXY_SocketProxy").Data = message44;
                     break;
                 case "key" :
                     // A code of 0 or below, which includes one never entered, shows a tip instead
@@ -783,11 +783,11 @@ namespace Assets.valdaren.Spartacus.View
                         
                         if (gameStatus.IsCDKey)
                         {
-                            Message message18 = new Message((int)MSG_HEADER.MSG_ACTIVITY,
-                                                                    (int)MSG_ACTIVITY.MSG_ACTIVITYCDKEY);
+                            Message message18 = new Message((int)MSG_Define.MSG_ACTIVITY,
+                                                                    (int)MSG_Define.MSG_ACTIVITY_INVITER_ID);
                             UnityEngine.Debug.LogWarning("id" + num);
                             message18.writeInt(num);
-                            Facade.RetrieveProxy(Proxy.PROXY_SOCKET).Data = message18;
+                            Facade.RetrieveProxy("PROXY_SocketProxy").Data = message18;
                         }
                     }
                     else
@@ -798,11 +798,11 @@ namespace Assets.valdaren.Spartacus.View
                         if (Facade.HasMediator("MEDIATOR_DialogTipsMediator"))	//窗口类的mediator都要加如下判断
                         {
                             Facade.RemoveMediator("MEDIATOR_DialogTipsMediator");
-                            SendNotification(Notice.SHOW_TIPS);
+                            SendNotification(DialogTipsMediator.SHOW_TIPS);
                         }
                         else
                         {
-                            SendNotification(Notice.CMD_PopupMenuCommand, typeof(DialogTipsMediator));
+                            SendNotification("CMD_PopupMenuCommand", typeof(DialogTipsMediator));
                         }
                     }
                     break;
@@ -819,14 +819,14 @@ namespace Assets.valdaren.Spartacus.View
                     }
                     else if (temp[0].Equals("but"))
                     {
-                        Message message3 = new Message((int)MSG_HEADER.MSG_ACTIVITY,
-                                                            (int)MSG_ACTIVITY.MSG_GETACTIVITY);
+                        Message message3 = new Message((int)MSG_Define.MSG_ACTIVITY,
+                                                            (int)MSG_Define.MSG_ACTIVITY_REWARD);
                         // Button names are split on '_' and the third part is the activity id. A
                         // name with fewer parts makes this index throw.
                         id = Convert.ToInt16(temp[2]);
                         UnityEngine.Debug.LogWarning("id=" + id);
                         message3.writeShort(id);
-                        Facade.RetrieveProxy(Proxy.PROXY_SOCKET).Data = message3;
+                        Facade.RetrieveProxy("PROXY_SocketProxy").Data = message3;
 
                     }
                     break;

@@ -7,6 +7,7 @@ using Assets.valdaren.framework.ui;
 using Assets.valdaren.framework.util;
 using Assets.valdaren.framework.Net;
 using Assets.valdaren.Spartacus.Model.vo;
+using Assets.valdaren.Spartacus.impl;
 using Assets.valdaren.Spartacus.View.Component;
 
 namespace Assets.valdaren.Spartacus.View
@@ -534,7 +535,7 @@ namespace Assets.valdaren.Spartacus.View
 			int n = 0;
 			List<int> editEquipmentType = new List<int>();
 			
-			for(; n <= (int)EquipmentType.SABRE; n++)
+			for(; n <= 5; n++)
 			{
 				
 				foreach(Equipment equip in myInfo.Equipments.Values)
@@ -555,7 +556,7 @@ namespace Assets.valdaren.Spartacus.View
 						}
 					}
 					//排除职业不一样的
-					else if(Configration.equipmentConfig[equip.configId][0] == myInfo.Soldiers[gameStatus.soldierId].job && equip.type == (EquipmentType)n)
+					else if(Configration.equipmentConfig[equip.configId][0] == myInfo.Soldiers[gameStatus.soldierId].job && equip.type == n)
 					{
 						editEquipmentType.Add((int)equip.type);
 					}
@@ -774,7 +775,7 @@ namespace Assets.valdaren.Spartacus.View
 			case "butDown":
 				// The message is: soldier id, the id currently worn in the slot of EquipId's type,
 				// then the new item id. A new id of 0 takes the item off.
-				Message upEquipTakeOff = new Message(2,(int)MessageID.ID_C2SUseEquipMessage);
+				Message upEquipTakeOff = new Message(2,MSG_Define.MSG_HALL_CHANGEEQUIPMENT);
 				upEquipTakeOff.writeInt(gameStatus.soldierId);
 				upEquipTakeOff.writeInt( myInfo.Soldiers[gameStatus.soldierId].equipments[(int)myInfo.Equipments[gameStatus.EquipId].type]);
 				upEquipTakeOff.writeInt(0);
@@ -784,7 +785,7 @@ namespace Assets.valdaren.Spartacus.View
 				break;
 			case "butChange":
 				//更换装备
-				Message upEquip = new Message(2,(int)MessageID.ID_C2SUseEquipMessage);
+				Message upEquip = new Message(2,MSG_Define.MSG_HALL_CHANGEEQUIPMENT);
 				upEquip.writeInt(gameStatus.soldierId);
 				upEquip.writeInt(myInfo.Soldiers[gameStatus.soldierId].equipments[(int)myInfo.Equipments[gameStatus.EquipId].type]);
 				// Sends the picked item as the new one. EquipId was updated when the list item was

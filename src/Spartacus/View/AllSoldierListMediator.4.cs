@@ -1739,15 +1739,15 @@ namespace Assets.valdaren.Spartacus.View
                         {
                             boxColliderName += "3_";
                         }
-                        GameObject tempGameObject1 = drawSoldierInfo(soldierListg, boxColliderName + sdata.sid, sdata, 1, 0,0);
-                        tempGameObject1.name = tempGameObject1.name + "_" + 0;
+                        GameObject tempGameObject2 = drawSoldierInfo(soldierListg, boxColliderName + sdata.sid, sdata, 1, 0,0);
+                        tempGameObject2.name = tempGameObject2.name + "_" + 0;
                         if (myInfo.Soldiers.Count > 5)
                         {
-                            tempGameObject1.AddComponent<UIDragScrollView>();
+                            tempGameObject2.AddComponent<UIDragScrollView>();
                         }
                         if (sdata.isFighting && sdata.istrain)
                         {
-                            UISprite[] sprites0 = tempGameObject1.GetComponentsInChildren<UISprite>();
+                            UISprite[] sprites0 = tempGameObject2.GetComponentsInChildren<UISprite>();
                             foreach (UISprite i in sprites0)
                             {
                                 if (i.name.Equals("bg"))
@@ -1756,18 +1756,18 @@ namespace Assets.valdaren.Spartacus.View
                                     i.color = Color.yellow;
                                 }
                             }
-                            allSoldierView.AddImage(tempGameObject1, "fighticon", "soldierAtlas", "fighticon", new Vector3(-75, 40, 0), new Vector3(24, 24, 1), UISprite.Type.Sliced);
-                            allSoldierView.AddImage(tempGameObject1, "trainicon", "soldierAtlas", "trainicon", new Vector3(-75, 15, 0), new Vector3(24, 24, 1), UISprite.Type.Sliced);
+                            allSoldierView.AddImage(tempGameObject2, "fighticon", "soldierAtlas", "fighticon", new Vector3(-75, 40, 0), new Vector3(24, 24, 1), UISprite.Type.Sliced);
+                            allSoldierView.AddImage(tempGameObject2, "trainicon", "soldierAtlas", "trainicon", new Vector3(-75, 15, 0), new Vector3(24, 24, 1), UISprite.Type.Sliced);
                         }
                         else if (sdata.isCombat && sdata.istrain)
                         {
-                            allSoldierView.AddImage(tempGameObject1, "combaticon", "soldierAtlas", "combaticon", new Vector3(-75, 40, 0), new Vector3(24, 24, 1), UISprite.Type.Sliced);
-                            allSoldierView.AddImage(tempGameObject1, "trainicon", "soldierAtlas", "trainicon", new Vector3(-75, 15, 0), new Vector3(24, 24, 1), UISprite.Type.Sliced);
+                            allSoldierView.AddImage(tempGameObject2, "combaticon", "soldierAtlas", "combaticon", new Vector3(-75, 40, 0), new Vector3(24, 24, 1), UISprite.Type.Sliced);
+                            allSoldierView.AddImage(tempGameObject2, "trainicon", "soldierAtlas", "trainicon", new Vector3(-75, 15, 0), new Vector3(24, 24, 1), UISprite.Type.Sliced);
                         }
                         else if (sdata.isFighting && !sdata.istrain)
                         {
 
-                            UISprite[] sprites0 = tempGameObject1.GetComponentsInChildren<UISprite>();
+                            UISprite[] sprites0 = tempGameObject2.GetComponentsInChildren<UISprite>();
                             foreach (UISprite i in sprites0)
                             {
                                 if (i.name.Equals("bg"))
@@ -1776,17 +1776,17 @@ namespace Assets.valdaren.Spartacus.View
                                     i.color = Color.yellow;
                                 }
                             }
-                            allSoldierView.AddImage(tempGameObject1, "fighticon", "soldierAtlas", "fighticon", new Vector3(-75, 40, 0), new Vector3(24, 24, 1), UISprite.Type.Sliced);
+                            allSoldierView.AddImage(tempGameObject2, "fighticon", "soldierAtlas", "fighticon", new Vector3(-75, 40, 0), new Vector3(24, 24, 1), UISprite.Type.Sliced);
                         }
                         else if (!sdata.isFighting && sdata.istrain)
                         {
-                            allSoldierView.AddImage(tempGameObject1, "trainicon", "soldierAtlas", "trainicon", new Vector3(-75, 40, 0), new Vector3(24, 24, 1), UISprite.Type.Sliced);
+                            allSoldierView.AddImage(tempGameObject2, "trainicon", "soldierAtlas", "trainicon", new Vector3(-75, 40, 0), new Vector3(24, 24, 1), UISprite.Type.Sliced);
                         }
                         else if (sdata.isCombat)
                         {
-                            allSoldierView.AddImage(tempGameObject1, "combaticon", "soldierAtlas", "combaticon", new Vector3(-75, 40, 0), new Vector3(24, 24, 1), UISprite.Type.Sliced);
+                            allSoldierView.AddImage(tempGameObject2, "combaticon", "soldierAtlas", "combaticon", new Vector3(-75, 40, 0), new Vector3(24, 24, 1), UISprite.Type.Sliced);
                         }
-                        allSoldierView.AddBoxCollider(tempGameObject1, new Vector3(0, 0, -1), new Vector3(190, 140, allSoldierView.getBoxColliderZValue()));
+                        allSoldierView.AddBoxCollider(tempGameObject2, new Vector3(0, 0, -1), new Vector3(190, 140, allSoldierView.getBoxColliderZValue()));
 
                         break;
                 }

@@ -118,7 +118,7 @@ namespace Assets.valdaren.Spartacus.View
 					allSoldierView.AddImage(obj,"delectok","newgeneralAtlas","everyok",new Vector3(70,-38,-1), Vector3.one, UISprite.Type.Simple, UIWidget.Pivot.Center).enabled = false;
 				}
 			}
-			allSoldierView.AddLabel(obj, "name", string.Empty, sdata.name, Configration.soldierNameColor[sdata.starLV-1] as Color32?, new Vector3(0f, -43,-1), Vector3.one*16, UILabel.Effect.Shadow, UIWidget.Pivot.Center);
+			allSoldierView.AddLabel(obj, "name", string.Empty, sdata.name, Configration.soldierNameColor[sdata.starLV-1], new Vector3(0f, -43,-1), Vector3.one*16, UILabel.Effect.Shadow, UIWidget.Pivot.Center);
 			allSoldierView.AddLabel(obj, "job", string.Empty, Common.getLocaleString("cs_AllSoldierListMediator_1656") + Configration.jobNames[sdata.job], Color.black, new Vector3(-7, 33,-1), Vector3.one*15, UILabel.Effect.None, UIWidget.Pivot.Left);
 			allSoldierView.AddLabel(obj, "level", string.Empty, Common.getLocaleString("cs_AllSoldierListMediator_1657") + "Lv" + sdata.level, Color.black, new Vector3(-7, 10,-1), Vector3.one*15, UILabel.Effect.None, UIWidget.Pivot.Left);
 			UILabel showLabel = allSoldierView.AddLabel(obj, "showLabel", string.Empty, Common.getLocaleString("cs_AllSoldierListMediator_1655") + Configration.getCombatNum(sdata), Color.black, new Vector3(-7, -13,-1), Vector3.one*15, UILabel.Effect.None, UIWidget.Pivot.Left);

@@ -176,9 +176,9 @@ namespace Assets.valdaren.Spartacus.View
 
 		public override void OnRegister()
 		{
-            SendNotification(Constant.MEDIATOR_NAME_SHOW_LOADING);
+            SendNotification(LoadingMediator.SHOW_LOADING);
             base.OnRegister();
-			gameStatus=Facade.RetrieveProxy(GlobalProxys.PROXY_GAMESTATUS).Data as GameStatusVO;
+			gameStatus=Facade.RetrieveProxy("PROXY_GAMESTATUS").Data as GameStatusVO;
 			myInfo = Facade.RetrieveProxy("Proxy_MyInfoProxy").Data as MyInfoVo;
 		}
 
@@ -190,7 +190,7 @@ namespace Assets.valdaren.Spartacus.View
             if (!isremove)
             {
                 if(gameStatus.ShowSoldierType == SHOW_TYPE.AllSoldier)
-                    SendNotification(HeroHeadMediator.SHOW_SOLDIER);
+                    SendNotification("SHOW_SOLDIER");
             }
         }
 		
@@ -356,10 +356,10 @@ namespace Assets.valdaren.Spartacus.View
 			
 			if(gameStatus.ShowSoldierType==SHOW_TYPE.AllSoldier)
 			{
-				SendNotification(HeroHeadMediator.HIDE_SOLDIER);
+				SendNotification("HIDE_SOLDIER");
 			}
 				
-			SendNotification(Constant.MEDIATOR_NAME_HIDE_LOADING);
+			SendNotification(LoadingMediator.HIDE_LOADING);
 		}
 		
 		/// <summary>
@@ -485,7 +485,7 @@ namespace Assets.valdaren.Spartacus.View
 			base.HandleNotification(notification);
 			switch(notification.Name)
 			{
-			case GlobalMsgDefine.MSG_SOLDIER:
+			case "MSG_SOLDIER":
 				dis.setBuffer(notification.Body as byte[]);
 				
 				// Every server reply is read from byte 1, so the leading header byte is skipped.
@@ -497,7 +497,7 @@ namespace Assets.valdaren.Spartacus.View
 				
 				break;
 			
-			case Assets.valdaren.Spartacus.Model.Constant.MSG_HALL:
+			case "MSG_HALL":
 
                 dis.setBuffer(notification.Body as byte[]);
 				
@@ -552,7 +552,7 @@ namespace Assets.valdaren.Spartacus.View
 						Debug.Log("delect ="+delectSoldierID[i]);
 					}
 					
-					SendNotification(Constant.SHOW_DELECTENTER);
+					SendNotification(SoldierMenuMediator.SHOW_DELECTENTER);
 					
 					if(gameStatus.ShowSoldierType == SHOW_TYPE.DelectSoldier)
 					{
@@ -582,7 +582,7 @@ namespace Assets.valdaren.Spartacus.View
 					{
 						Facade.RemoveMediator("MEDIATOR_DialogTipsMediator");
 						
-						SendNotification(Constant.SHOW_TIPS);
+						SendNotification(DialogTipsMediator.SHOW_TIPS);
 					}
 					else
 					{
@@ -633,7 +633,7 @@ namespace Assets.valdaren.Spartacus.View
 					{
 						Facade.RemoveMediator("MEDIATOR_DialogTipsMediator");
 						
-						SendNotification(Constant.SHOW_TIPS);
+						SendNotification(DialogTipsMediator.SHOW_TIPS);
 					}
 					else
 					{
@@ -674,7 +674,7 @@ namespace Assets.valdaren.Spartacus.View
 					{
 						Facade.RemoveMediator("MEDIATOR_DialogTipsMediator");
 						
-						SendNotification(Constant.SHOW_TIPS);
+						SendNotification(DialogTipsMediator.SHOW_TIPS);
 					}
 					else
 					{
@@ -692,7 +692,7 @@ namespace Assets.valdaren.Spartacus.View
 					{
 						Facade.RemoveMediator("MEDIATOR_DialogTipsMediator");
 						
-						SendNotification(Constant.SHOW_TIPS);
+						SendNotification(DialogTipsMediator.SHOW_TIPS);
 					}
 					else
 					{
@@ -705,13 +705,13 @@ namespace Assets.valdaren.Spartacus.View
 					
 					if(myInfo.Soldiers[gameStatus.soldierId].isFighting == true)
 					{
-						SendNotification(Constant.SHOW_FORMATION);
+						SendNotification(NewFormationMediator.SHOW_FORMATION);
 						
 						Facade.RemoveMediator(MEDIATOR_NAME);
 					}
 					else if(myInfo.Soldiers[gameStatus.soldierId].isFighting == false)
 					{
-						SendNotification(Constant.SHOW_FORMATION);
+						SendNotification(NewFormationMediator.SHOW_FORMATION);
 						
 						Facade.RemoveMediator(MEDIATOR_NAME);
 					}
@@ -736,7 +736,7 @@ namespace Assets.valdaren.Spartacus.View
 					{
 						Facade.RemoveMediator("MEDIATOR_DialogTipsMediator");
 						
-						SendNotification(Constant.SHOW_TIPS);
+						SendNotification(DialogTipsMediator.SHOW_TIPS);
 					}
 					else
 					{
@@ -744,7 +744,7 @@ namespace Assets.valdaren.Spartacus.View
 					}
 				}
 				
-				SendNotification(Constant.SHOW_ACCOMPANYMENU);
+				SendNotification(NewFormationMediator.SHOW_ACCOMPANYMENU);
 
 				Facade.RemoveMediator(MEDIATOR_NAME);
 				

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Xml;
 using Assets.valdaren.framework.impl;
 using Assets.valdaren.Spartacus.impl;
+using Assets.valdaren.Spartacus.Model;
+using Assets.valdaren.Spartacus.Controller;
 using Assets.valdaren.Spartacus.Model.vo;
 using Assets.valdaren.framework.Net;
 using UnityEngine;
@@ -89,17 +91,17 @@ namespace Assets.valdaren.Spartacus.View
 
             // The loading screen is hidden again at the end of OnInitializeViewCompleted, once the
             // view is wired up.
-            SendNotification(Consts.MEDIATOR_NAME_SHOW_LOADING);
-            myInfo = Facade.RetrieveProxy(Proxy_MyInfoProxy.PROXY_MYINFOPROXY).Data as MyInfoVo;
+            SendNotification(LoadingMediator.SHOW_LOADING);
+            myInfo = Facade.RetrieveProxy(MyInfoProxy.PROXY_NAME).Data as MyInfoVo;
             base.OnRegister();
         }
 
         public override IList<string> ListNotificationInterests()
         {
             IList<string> arr = new List<string>();
-            arr.Add(MSG_Define.MSG_HEADER_NAME[(int)HEADER_NAME.COMMAND_HEADER]);
-            arr.Add(NotificationConstant.NOTIFICATION_MYINFO_CHANGED);
-            arr.Add(NotificationConstant.NOTIFICATION_GUIDE_CHANGED);
+            arr.Add(MSG_Define.MSG_HEADER_NAME[(int)MSG_Define.MSG_ARENA]);
+            arr.Add(NotificationDefine.NOTIFICATION_MYINFO_CHANGED);
+            arr.Add(NotificationDefine.NOTIFICATION_GUIDE_CHANGED);
             return arr;
         }
 
@@ -111,7 +113,7 @@ namespace Assets.valdaren.Spartacus.View
         public override void OnInitializeViewCompleted(ValdarenView view)
         {
             base.OnInitializeViewCompleted(view);
-            gameStatus = Facade.RetrieveProxy(GameStatusProxy.PROXY_GAMESTATUS).Data as GameStatusVO;
+            gameStatus = Facade.RetrieveProxy(GameStatusProxy.PROXY_NAME).Data as GameStatusVO;
             arenaView = ViewComponent as ArenaView;
             title = arenaView.getLabel("title");
             // ChallengeType is used as an array index; a value outside 0 to 3 throws here.
@@ -119,18 +121,18 @@ namespace Assets.valdaren.Spartacus.View
             Debug.LogWarning("type=" + gameStatus.ChallengeType);
             labMoney = arenaView.getLabel("labMoney");
             labGold = arenaView.getLabel("labGold");
-            SendNotification(NotificationConstant.NOTIFICATION_MYINFO_CHANGED);
+            SendNotification(NotificationDefine.NOTIFICATION_MYINFO_CHANGED);
             // Message (11, 1) asks for the slot list of one challenge type. The same request is
             // sent again after a failed sign-up or challenge and on "refresh", so the slots get
             // redrawn from server state.
             Message arenaMsg = new Message(11, 1);
             arenaMsg.writeByte(gameStatus.ChallengeType);
-            Facade.RetrieveProxy(SocketProxy.PROXY_SOCKETPROXY).Data = arenaMsg;
+            Facade.RetrieveProxy(SocketProxy.PROXY_NAME).Data = arenaMsg;
             for (int i = 0; i < 3; i++)
             {
                 arenaButton[i] = arenaView.getImageButton("arenaButton_" + i);
             }
-            SendNotification(Consts.MEDIATOR_NAME_HIDE_LOADING);
+            SendNotification(LoadingMediator.HIDE_LOADING);
         }
         /// <summary>
         /// Redraws all three slots from arenainfo. Status 0 is open, 1 is held, 2 and 3 are ongoing
@@ -294,7 +296,7 @@ namespace Assets.valdaren.Spartacus.View
 
             switch (dis.readByte())
             {
-                case (byte)ARENA_COMMAND.ARENA_INIT:
+                case (byte)MSG_Define.MSG_ARENA_INFO:
                     {
                         for (int i = 0; i < 3; i++)
                         {
@@ -324,12 +326,12 @@ namespace Assets.valdaren.Spartacus.View
                         Debug.LogWarning("sfsdfsfs");
                         break;
                     }
-                case (byte)ARENA_COMMAND.ARENA_ADD:
+                case (byte)MSG_Define.MSG_ARENA_REGISTER:
                     {
                         bool check = dis.readBool();
                         if (check)
                         {
-                            gameStatus.TipsType = (int)Consts.Tips_View_TYPE.TIPS_TYPE_ERROR;
+                            gameStatus.TipsType = (int)DialogTipsMediator.TIPS_TYPE.ReadString;
                             gameStatus.dialogTips = Common.getLocaleString("cs_ArenaMediator_204_0");
                             // If a tips dialog is already registered, it is removed and re-shown
                             // with SHOW_TIPS. Otherwise it is opened through the popup command.
@@ -337,65 +339,65 @@ namespace Assets.valdaren.Spartacus.View
                             if (Facade.HasMediator(DialogTipsMediator.MEDIATOR_NAME))
                             {
                                 Facade.RemoveMediator(DialogTipsMediator.MEDIATOR_NAME);
-                                SendNotification(Consts.SHOW_TIPS);
+                                SendNotification(DialogTipsMediator.SHOW_TIPS);
                             }
                             else
                             {
-                                SendNotification(Consts.CMD_POPUPMENUCOMMAND, typeof(DialogTipsMediator));
+                                SendNotification(PopupMenuCommand.COMMAND_NAME, typeof(DialogTipsMediator));
                             }
                         }
                         else
                         {
-                            gameStatus.TipsType = (int)Consts.Tips_View_TYPE.TIPS_TYPE_ERROR;
+                            gameStatus.TipsType = (int)DialogTipsMediator.TIPS_TYPE.ReadString;
                             gameStatus.dialogTips = dis.readString();
                             if (Facade.HasMediator(DialogTipsMediator.MEDIATOR_NAME))
                             {
                                 Facade.RemoveMediator(DialogTipsMediator.MEDIATOR_NAME);
-                                SendNotification(Consts.SHOW_TIPS);
+                                SendNotification(DialogTipsMediator.SHOW_TIPS);
                             }
                             else
                             {
-                                SendNotification(Consts.CMD_POPUPMENUCOMMAND, typeof(DialogTipsMediator));
+                                SendNotification(PopupMenuCommand.COMMAND_NAME, typeof(DialogTipsMediator));
                             }
                             // After a failed sign-up the slot list is requested again so the
                             // screen matches server state.
                             Message arenaMsg = new Message(11, 1);
                             arenaMsg.writeByte(gameStatus.ChallengeType);
-                            Facade.RetrieveProxy(SocketProxy.PROXY_SOCKETPROXY).Data = arenaMsg;
+                            Facade.RetrieveProxy(SocketProxy.PROXY_NAME).Data = arenaMsg;
                         }
 
                         break;
                     }
 
-                case (byte)ARENA_COMMAND.ARENA_FIGHT:
+                case (byte)MSG_Define.MSG_ARENA_CHALLENGE:
                     {
                         bool check = dis.readBool();
                         if (check)
                         {
                             // On a successful challenge the battle starts, and no slot refresh is
                             // requested.
-                            SendNotification(Consts.COMMAND_STARTBATTLECOMMAND);
+                            SendNotification(StartBattleCommand.COMNAMD_NAME);
                         }
                         else
                         {
-                            gameStatus.TipsType = (int)Consts.Tips_View_TYPE.TIPS_TYPE_ERROR;
+                            gameStatus.TipsType = (int)DialogTipsMediator.TIPS_TYPE.ReadString;
                             gameStatus.dialogTips = dis.readString();
                             if (Facade.HasMediator(DialogTipsMediator.MEDIATOR_NAME))
                             {
                                 Facade.RemoveMediator(DialogTipsMediator.MEDIATOR_NAME);
-                                SendNotification(Consts.SHOW_TIPS);
+                                SendNotification(DialogTipsMediator.SHOW_TIPS);
                             }
                             else
                             {
-                                SendNotification(Consts.CMD_POPUPMENUCOMMAND, typeof(DialogTipsMediator));
+                                SendNotification(PopupMenuCommand.COMMAND_NAME, typeof(DialogTipsMediator));
                             }
                             Message arenaMsg = new Message(11, 1);
                             arenaMsg.writeByte(gameStatus.ChallengeType);
-                            Facade.RetrieveProxy(SocketProxy.PROXY_SOCKETPROXY).Data = arenaMsg;
+                            Facade.RetrieveProxy(SocketProxy.PROXY_NAME).Data = arenaMsg;
                         }
                         break;
                     }
-                case (byte)ARENA_COMMAND.ARENA_GET:
+                case (byte)MSG_Define.MSG_ARENA_REWARD:
                     {
                         bool check = dis.readBool();
                         if (check)
@@ -403,30 +405,30 @@ namespace Assets.valdaren.Spartacus.View
                             // Uses the slot saved in OnClick; the reply itself carries no slot
                             // number.
                             arenaButton[index].gameObject.SetActive(false);
-                            gameStatus.TipsType = (int)Consts.Tips_View_TYPE.TIPS_TYPE_ERROR;
+                            gameStatus.TipsType = (int)DialogTipsMediator.TIPS_TYPE.ReadString;
                             gameStatus.dialogTips = Common.getLocaleString("cs_ArenaMediator_277_0");
                             if (Facade.HasMediator(DialogTipsMediator.MEDIATOR_NAME))
                             {
                                 Facade.RemoveMediator(DialogTipsMediator.MEDIATOR_NAME);
-                                SendNotification(Consts.SHOW_TIPS);
+                                SendNotification(DialogTipsMediator.SHOW_TIPS);
                             }
                             else
                             {
-                                SendNotification(Consts.CMD_POPUPMENUCOMMAND, typeof(DialogTipsMediator));
+                                SendNotification(PopupMenuCommand.COMMAND_NAME, typeof(DialogTipsMediator));
                             }
                         }
                         else
                         {
-                            gameStatus.TipsType = (int)Consts.Tips_View_TYPE.TIPS_TYPE_ERROR;
+                            gameStatus.TipsType = (int)DialogTipsMediator.TIPS_TYPE.ReadString;
                             gameStatus.dialogTips = dis.readString();
                             if (Facade.HasMediator(DialogTipsMediator.MEDIATOR_NAME))
                             {
                                 Facade.RemoveMediator(DialogTipsMediator.MEDIATOR_NAME);
-                                SendNotification(Consts.SHOW_TIPS);
+                                SendNotification(DialogTipsMediator.SHOW_TIPS);
                             }
                             else
                             {
-                                SendNotification(Consts.CMD_POPUPMENUCOMMAND, typeof(DialogTipsMediator));
+                                SendNotification(PopupMenuCommand.COMMAND_NAME, typeof(DialogTipsMediator));
                             }
                         }
                         break;
@@ -444,7 +446,7 @@ namespace Assets.valdaren.Spartacus.View
             dis.setPosition(1);
             switch (notification.Name)
             {
-                case MSG_Define.MSG_ARENA:
+                case "MSG_ARENA":
                     {
                         processArena(notification.Body as byte[]);
                         // addList runs after every arena reply, including error replies that did
@@ -453,14 +455,14 @@ namespace Assets.valdaren.Spartacus.View
                         addList();
                         break;
                     }
-                case NotificationConstant.NOTIFICATION_MYINFO_CHANGED:
+                case NotificationDefine.NOTIFICATION_MYINFO_CHANGED:
                     {
                         Debug.Log("inin");
                         labMoney.text = myInfo.Money + "";
                         labGold.text = myInfo.Gold + "";
                         break;
                     }
-                case NotificationConstant.NOTIFICATION_GUIDE_CHANGED:
+                case NotificationDefine.NOTIFICATION_GUIDE_CHANGED:
                     {
                         break;
                     }
@@ -479,7 +481,7 @@ namespace Assets.valdaren.Spartacus.View
                     {
                         Message arenaMsg = new Message(11, 1);
                         arenaMsg.writeByte(gameStatus.ChallengeType);
-                        Facade.RetrieveProxy(SocketProxy.PROXY_SOCKETPROXY).Data = arenaMsg;
+                        Facade.RetrieveProxy(SocketProxy.PROXY_NAME).Data = arenaMsg;
                         break;
                     }
                 case "closeMenu":
@@ -487,7 +489,7 @@ namespace Assets.valdaren.Spartacus.View
                         Facade.RemoveMediator(ArenaMediator.MEDIATOR_NAME);
                         if (!Facade.HasMediator(GameHallMediator.MEDIATOR_NAME))
                         {
-                            SendNotification(Consts.CMD_CHANGESCREENCOMMAND, typeof(GameHallMediator));
+                            SendNotification(ChangeScreenCommand.COMMAND_NAME, typeof(GameHallMediator));
                         }
                         break;
                     }
@@ -502,12 +504,12 @@ namespace Assets.valdaren.Spartacus.View
                             // is sent as 5. This assumes three slots per type.
                             arenaMsg.writeByte(indexs+gameStatus.ChallengeType*3);
                             arenaMsg.writeByte(0);
-                            Facade.RetrieveProxy(SocketProxy.PROXY_SOCKETPROXY).Data = arenaMsg;
+                            Facade.RetrieveProxy(SocketProxy.PROXY_NAME).Data = arenaMsg;
 
                         }
                         else if (argss[0].Equals("fight"))
                         {
-                            gameStatus.SkipValue = (int)Consts.SKIP_STATUS.SKIP_REPLAY_NO;
+                            gameStatus.SkipValue = 0;
                             byte indexs = Convert.ToByte(argss[1]);
                             Message arenaMsg = new Message(11, 3);
                             arenaMsg.writeByte(indexs + gameStatus.ChallengeType * 3);
@@ -515,7 +517,7 @@ namespace Assets.valdaren.Spartacus.View
                             // The challenge carries the current holder's id from the last init
                             // reply. If the slot changed since then, the server sees the old id.
                             arenaMsg.writeInt(arenainfo[indexs].fightid);
-                            Facade.RetrieveProxy(SocketProxy.PROXY_SOCKETPROXY).Data = arenaMsg;
+                            Facade.RetrieveProxy(SocketProxy.PROXY_NAME).Data = arenaMsg;
 
                         }
                         else if (argss[0].Equals("get"))
@@ -525,7 +527,7 @@ namespace Assets.valdaren.Spartacus.View
                             index = Convert.ToByte(argss[1]);
                             Message arenaMsg = new Message(11, 4);
                             arenaMsg.writeByte(index  + gameStatus.ChallengeType*3 );
-                            Facade.RetrieveProxy(SocketProxy.PROXY_SOCKETPROXY).Data = arenaMsg;
+                            Facade.RetrieveProxy(SocketProxy.PROXY_NAME).Data = arenaMsg;
 
                         }
                         break;

@@ -158,7 +158,7 @@ namespace Assets.valdaren.Spartacus.View
 			XmlElement xmlp = Configration.equipmentAllInfo[equip.configId];
 			labSellGoldInfo.text = "" + int.Parse( xmlp.GetAttribute("sellmoney"));
 			string atlasname=null;
-			switch(equip.type)
+			switch((sbyte)equip.type)
 			{
 				case (sbyte)0:
 				case (sbyte)1:
@@ -629,7 +629,7 @@ namespace Assets.valdaren.Spartacus.View
 									OpenWindowParmVO.OpenMode.Popup,
 									typeof(OptionDialogMediator),
 									OptionDialogMediator.DialogType.YesNo,
-									onDialogCallback,
+									qf,
 									Common.getLocaleString("cs_BagItemMSGMediator_349_0"),
 									Common.getLocaleString("cs_BagItemMSGMediator_349_1")
 				                              +"["+Configration.equipnameColor[equip1.property_lv]+equip1.name+"[-]]?\n"
@@ -640,7 +640,7 @@ namespace Assets.valdaren.Spartacus.View
 									OpenWindowParmVO.OpenMode.Popup,
 									typeof(OptionDialogMediator),
 									OptionDialogMediator.DialogType.YesNo,
-									onDialogCallback,
+									qf,
 									Common.getLocaleString("cs_BagItemMSGMediator_349_0"),
 									Common.getLocaleString("cs_BagItemMSGMediator_349_1")
 				                              +"["+Configration.equipnameColor[equip1.property_lv]+equip1.name+"[-]]?\n"

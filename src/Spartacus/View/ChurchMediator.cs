@@ -294,8 +294,8 @@ namespace Assets.valdaren.Spartacus.View
             // Both server replies arrive as notifications named by the message header.
             // HandleNotification matches them by the literal strings "MSG_SOLDIER" and "MSG_SHOP",
             // so these header names must stay equal to those literals.
-            list.Add(MSG_Define.MSG_HEADER_NAME[(int)MSG_Define.MSG_HEADER.MSG_SOLDIER]);
-            list.Add(MSG_Define.MSG_HEADER_NAME[(int)MSG_Define.MSG_HEADER.MSG_SHOP]);
+            list.Add(MSG_Define.MSG_HEADER_NAME[(int)MSG_Define.MSG_SOLDIER]);
+            list.Add(MSG_Define.MSG_HEADER_NAME[(int)MSG_Define.MSG_SHOP]);
             list.Add("NOTIFICATION_GUIDE_CHANGED");
             list.Add(ADD_LIGHTS_IN_CHURCHMediator);
             list.Add(REMOVE_LIGHTS_IN_CHURCHMediator);
@@ -851,7 +851,7 @@ namespace Assets.valdaren.Spartacus.View
             dis.setPosition(1);
             switch (dis.readByte())
             {
-                case (byte)Configration.SOLDIER_CMD.COMMIT_TONGRENXING:
+                case (byte)MSG_Define.MSG_SOLDIER_FIRE:
                     // On success the reward shown is looked up by the hero's star and level, both
                     // 1-based. The hero is then removed from the local roster under the id of the
                     // last recruited hero.
@@ -952,7 +952,7 @@ namespace Assets.valdaren.Spartacus.View
             dis.setPosition(1);
             switch (dis.readByte())
             {
-                case (byte)Configration.SHOP_CMD.RECRUIT_CMD:
+                case (byte)MSG_Define.MSG_SHOP_CALLSOLDIER:
                     if (dis.readBool())
                     {
                         // Refreshes the normal-recruit cost display after a recruit, using the
@@ -1123,7 +1123,7 @@ namespace Assets.valdaren.Spartacus.View
                         {
                             gameStatus.NewbieGuideStep++;
                             gameStatus.saveUserProfile();
-                            Message newbieGuide = new Message((byte)MSG_Define.MSG_HEADER.MSG_COMMON, 0x11);
+                            Message newbieGuide = new Message((byte)MSG_Define.MSGSORT_LOGIN, 0x11);
                             newbieGuide.writeByte(gameStatus.NewbieGuideStep);
                             Facade.RetrieveProxy("PROXY_SocketProxy").Data = newbieGuide;
                             int fightingSid = 0;
@@ -1142,7 +1142,7 @@ namespace Assets.valdaren.Spartacus.View
                                     }
                                 }
                             }
-                            Message fightMsg = new Message((byte)MSG_Define.MSG_HEADER.MSG_SOLDIER, 6);
+                            Message fightMsg = new Message((byte)MSG_Define.MSG_SOLDIER, 6);
                             fightMsg.writeByte(1);
                             fightMsg.writeByte(1);
                             fightMsg.writeInt(fightingSid);
@@ -1202,7 +1202,7 @@ namespace Assets.valdaren.Spartacus.View
                         }
                     }
                     break;
-                case (byte)Configration.SHOP_CMD.RECRUIT_CMD2:
+                case (byte)MSG_Define.MSG_SHOP_REFRESH10TIMES:
                     bool flag = dis.readBool();
                     if (flag)
                     {
@@ -1445,7 +1445,7 @@ namespace Assets.valdaren.Spartacus.View
                 case "tenRecruitButton":
                     recruitType = 1;
                     magicType = 1;
-                    Message msg2 = new Message((byte)MSG_Define.MSG_HEADER.MSG_SHOP, (byte)Configration.SHOP_CMD.RECRUIT_CMD2);
+                    Message msg2 = new Message((byte)MSG_Define.MSG_SHOP, (byte)MSG_Define.MSG_SHOP_REFRESH10TIMES);
 
                     Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg2;
                     break;
@@ -1472,7 +1472,7 @@ namespace Assets.valdaren.Spartacus.View
                     {
                         SendNotification(REMOVE_ALLBUTTONBOXCOLLODER);
                         recruitType = 0;
-                        Message msg = new Message((byte)MSG_Define.MSG_HEADER.MSG_SHOP, (byte)Configration.SHOP_CMD.RECRUIT_CMD);
+                        Message msg = new Message((byte)MSG_Define.MSG_SHOP, (byte)MSG_Define.MSG_SHOP_CALLSOLDIER);
                         msg.writeByte((byte)this.recruitType);
 
                         Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
@@ -1482,7 +1482,7 @@ namespace Assets.valdaren.Spartacus.View
                     SendNotification(REMOVE_ALLBUTTONBOXCOLLODER);
                     magicType = 0;
                     recruitType = 1;
-                    Message msg1 = new Message((byte)MSG_Define.MSG_HEADER.MSG_SHOP, (byte)Configration.SHOP_CMD.RECRUIT_CMD);
+                    Message msg1 = new Message((byte)MSG_Define.MSG_SHOP, (byte)MSG_Define.MSG_SHOP_CALLSOLDIER);
                     msg1.writeByte((byte)this.recruitType);
 
                     Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg1;
@@ -1492,7 +1492,7 @@ namespace Assets.valdaren.Spartacus.View
                     if (myInfo.ShopValue >= 100)
                     {
                         recruitType = 2;
-                        Message msg3 = new Message((byte)MSG_Define.MSG_HEADER.MSG_SHOP, (byte)Configration.SHOP_CMD.RECRUIT_CMD);
+                        Message msg3 = new Message((byte)MSG_Define.MSG_SHOP, (byte)MSG_Define.MSG_SHOP_CALLSOLDIER);
                         msg3.writeByte((byte)this.recruitType);
                         Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg3;
                     }
@@ -1746,7 +1746,7 @@ namespace Assets.valdaren.Spartacus.View
                         gameStatus.NewbieGuideStep++;
                         gameStatus.saveUserProfile();
 
-                        Message newbieGuide1 = new Message((byte)MSG_Define.MSG_HEADER.MSG_COMMON, 0x11);
+                        Message newbieGuide1 = new Message((byte)MSG_Define.MSGSORT_LOGIN, 0x11);
                         newbieGuide1.writeByte(gameStatus.NewbieGuideStep);
                         Facade.RetrieveProxy("PROXY_SocketProxy").Data = newbieGuide1;
                         SendNotification("NOTIFICATION_GUIDE_RETURN");
@@ -1784,7 +1784,7 @@ namespace Assets.valdaren.Spartacus.View
             {
                 SendNotification(REMOVE_ALLBUTTONBOXCOLLODER);
                 recruitType = 0;
-                Message msg = new Message((byte)MSG_Define.MSG_HEADER.MSG_SHOP, (byte)Configration.SHOP_CMD.RECRUIT_CMD);
+                Message msg = new Message((byte)MSG_Define.MSG_SHOP, (byte)MSG_Define.MSG_SHOP_CALLSOLDIER);
                 msg.writeByte((byte)this.recruitType);
 
                 Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
@@ -1794,7 +1794,7 @@ namespace Assets.valdaren.Spartacus.View
             {
                 SendNotification(REMOVE_ALLBUTTONBOXCOLLODER);
                 recruitType = 1;
-                Message msg = new Message((byte)MSG_Define.MSG_HEADER.MSG_SHOP, (byte)Configration.SHOP_CMD.RECRUIT_CMD);
+                Message msg = new Message((byte)MSG_Define.MSG_SHOP, (byte)MSG_Define.MSG_SHOP_CALLSOLDIER);
                 msg.writeByte((byte)this.recruitType);
 
                 Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
@@ -1804,7 +1804,7 @@ namespace Assets.valdaren.Spartacus.View
             {
                 SendNotification(REMOVE_ALLBUTTONBOXCOLLODER);
                 recruitType = 2;
-                Message msg = new Message((byte)MSG_Define.MSG_HEADER.MSG_SHOP, (byte)Configration.SHOP_CMD.RECRUIT_CMD);
+                Message msg = new Message((byte)MSG_Define.MSG_SHOP, (byte)MSG_Define.MSG_SHOP_CALLSOLDIER);
                 msg.writeByte((byte)this.recruitType);
 
                 Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
@@ -1815,7 +1815,7 @@ namespace Assets.valdaren.Spartacus.View
                 
                     // Offers the currently shown hero, sdata, back to the server. Clicks are
                     // blocked until the reply and replay.
-                    Message msg = new Message((byte)MSG_Define.MSG_HEADER.MSG_SOLDIER, (byte)Configration.SOLDIER_CMD.COMMIT_TONGRENXING);
+                    Message msg = new Message((byte)MSG_Define.MSG_SOLDIER, (byte)MSG_Define.MSG_SOLDIER_FIRE);
                     msg.writeInt(sdata.sid);
                     Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
 

@@ -33,14 +33,14 @@ namespace Assets.valdaren.Spartacus.View
         }
         public override void OnRegister()
         {
-            myInfo = Facade.RetrieveProxy(MyInfoProxy.NAME).Data as MyInfoVo;
-            gameStatus = Facade.RetrieveProxy(GameStatusProxy.NAME).Data as GameStatusVO;
+            myInfo = Facade.RetrieveProxy("Proxy_MyInfoProxy").Data as MyInfoVo;
+            gameStatus = Facade.RetrieveProxy("PROXY_GAMESTATUS").Data as GameStatusVO;
             base.OnRegister();
         }
         public override IList<string> ListNotificationInterests()
         {
             List<string> messageList = new List<string>();
-            messageList.Add(MSG_Define.MSG_HEADER_NAME[(int)MSG_Define.HEADER.SOLDIER]);
+            messageList.Add(MSG_Define.MSG_HEADER_NAME[(int)MSG_Define.MSG_SOLDIER]);
             return messageList;
         }
         public override void OnInitializeViewCompleted(ValdarenView view)
@@ -86,7 +86,7 @@ namespace Assets.valdaren.Spartacus.View
                 case "changeconstell":
                     {
                         Message msg = new Message(4, 20);
-                        Facade.RetrieveProxy(SocketProxy.NAME).Data = msg;
+                        Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
                         break;
                     }
                 case "returnbut":
@@ -120,7 +120,7 @@ namespace Assets.valdaren.Spartacus.View
                     soldier.constellation[gameStatus.selectConstellID][0] = gameStatus.constellID;
                     soldier.constellation[gameStatus.selectConstellID][1] = 1;
                     soldier.constellation[gameStatus.selectConstellID][2] = dis.readByte();
-                    SendNotification(Constance.NOTIFICATION_CONSTELLATION_CHANGED);
+                    SendNotification(NotificationDefine.NOTIFICATION_CONSTELLATION_CHANGED);
                     Facade.RemoveMediator(ConstellDialogMediator.MEDIATOR_NAME);
                 }
                 else
@@ -135,10 +135,10 @@ namespace Assets.valdaren.Spartacus.View
                     if (Facade.HasMediator(DialogTipsMediator.MEDIATOR_NAME))
                     {
                         Facade.RemoveMediator(DialogTipsMediator.MEDIATOR_NAME);
-                        SendNotification(ViewMediator.SHOW_TIPS);
+                        SendNotification(DialogTipsMediator.SHOW_TIPS);
                     }
                     else
-                        SendNotification(ApplicationFacade.CMD_PopupMenu, typeof(DialogTipsMediator));
+                        SendNotification("CMD_PopupMenuCommand", typeof(DialogTipsMediator));
                 }
             }
         }

@@ -43,8 +43,8 @@ namespace Assets.valdaren.Spartacus.View
             List<string> messageList = new List<string>();
             messageList.Add(SHOW_CRYSTALTOGOLDMEDIATOR);
             messageList.Add(HIDE_CRYSTALTOGOLDMEDIATOR);
-            messageList.Add(Constance.NOTIFICATION_MYINFO_CHANGED);
-            messageList.Add(MSG_Define.MSG_HEADER_NAME[(int)MSG_Define.HEADER.HALL]);
+            messageList.Add(NotificationDefine.NOTIFICATION_MYINFO_CHANGED);
+            messageList.Add(MSG_Define.MSG_HEADER_NAME[(int)MSG_Define.MSG_HALL]);
             return messageList;
         }
 
@@ -52,9 +52,9 @@ namespace Assets.valdaren.Spartacus.View
         {
             base.OnRegister();
             // Loading stays visible until the view has been built and its labels are filled.
-            this.SendNotification(Constance.MEDIATOR_NAME_SHOW_LOADING);
-            myInfo = Facade.RetrieveProxy(MyInfoProxy.NAME).Data as MyInfoVo;
-            gameStatus = Facade.RetrieveProxy(GameStatusProxy.NAME).Data as GameStatusVO;
+            this.SendNotification(LoadingMediator.SHOW_LOADING);
+            myInfo = Facade.RetrieveProxy("Proxy_MyInfoProxy").Data as MyInfoVo;
+            gameStatus = Facade.RetrieveProxy("PROXY_GAMESTATUS").Data as GameStatusVO;
         }
 
         public override void OnInitializeViewCompleted(ValdarenView valdarenView)
@@ -67,7 +67,7 @@ namespace Assets.valdaren.Spartacus.View
             labgold.text = "" + Configration.money[myInfo.Level - 10];
             num = crystalToGoldView.getLabel("countNum");
             num.text = myInfo.GoldCount + "/3";
-            this.SendNotification(Constance.MEDIATOR_NAME_HIDE_LOADING);
+            this.SendNotification(LoadingMediator.HIDE_LOADING);
         }
 
        public override void OnAllTweenOver()
@@ -77,7 +77,7 @@ namespace Assets.valdaren.Spartacus.View
             if (isLeaving)
                 Facade.RemoveMediator(CrystalToGoldMediator.MEDIATOR_NAME);
             else
-                this.SendNotification(Constance.MEDIATOR_NAME_HIDE_LOADING);
+                this.SendNotification(LoadingMediator.HIDE_LOADING);
         }
 
         /// <summary>
@@ -101,10 +101,10 @@ namespace Assets.valdaren.Spartacus.View
                     if (Facade.HasMediator(DialogTipsMediator.MEDIATOR_NAME))
                     {
                         Facade.RemoveMediator(DialogTipsMediator.MEDIATOR_NAME);
-                        SendNotification(ViewMediator.SHOW_TIPS);
+                        SendNotification(DialogTipsMediator.SHOW_TIPS);
                     }
                     else
-                        SendNotification(ApplicationFacade.CMD_PopupMenu, typeof(DialogTipsMediator));
+                        SendNotification("CMD_PopupMenuCommand", typeof(DialogTipsMediator));
                 }
                 else
                 {
@@ -113,10 +113,10 @@ namespace Assets.valdaren.Spartacus.View
                     if (Facade.HasMediator(DialogTipsMediator.MEDIATOR_NAME))
                     {
                         Facade.RemoveMediator(DialogTipsMediator.MEDIATOR_NAME);
-                        SendNotification(ViewMediator.SHOW_TIPS);
+                        SendNotification(DialogTipsMediator.SHOW_TIPS);
                     }
                     else
-                        SendNotification(ApplicationFacade.CMD_PopupMenu, typeof(DialogTipsMediator));
+                        SendNotification("CMD_PopupMenuCommand", typeof(DialogTipsMediator));
                 }
             }
         }
@@ -131,7 +131,7 @@ namespace Assets.valdaren.Spartacus.View
                         processCrystalToGold(notification.Body as byte[]);
                         break;
                     }
-                case Constance.NOTIFICATION_MYINFO_CHANGED:
+                case NotificationDefine.NOTIFICATION_MYINFO_CHANGED:
                     {
                         // The counter is refreshed from player info, which changes elsewhere after
                         // a trade; nothing in this class changes GoldCount.
@@ -163,7 +163,7 @@ namespace Assets.valdaren.Spartacus.View
             if (result.Equals("okey"))
             {
                 Message msg = new Message(2, 16);
-                Facade.RetrieveProxy(SocketProxy.NAME).Data = msg;
+                Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
             }
         }
 
@@ -185,7 +185,7 @@ namespace Assets.valdaren.Spartacus.View
                         if (myInfo.GoldCount < 3)
                         {
                             Message msg = new Message(2, 16);
-                            Facade.RetrieveProxy(SocketProxy.NAME).Data = msg;
+                            Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
                         }
                         else
                         {
@@ -194,10 +194,10 @@ namespace Assets.valdaren.Spartacus.View
                             if (Facade.HasMediator(DialogTipsMediator.MEDIATOR_NAME))
                             {
                                 Facade.RemoveMediator(DialogTipsMediator.MEDIATOR_NAME);
-                                SendNotification(ViewMediator.SHOW_TIPS);
+                                SendNotification(DialogTipsMediator.SHOW_TIPS);
                             }
                             else
-                                SendNotification(ApplicationFacade.CMD_PopupMenu, typeof(DialogTipsMediator));
+                                SendNotification("CMD_PopupMenuCommand", typeof(DialogTipsMediator));
                         }
                         break;
                     }

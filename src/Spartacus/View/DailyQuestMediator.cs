@@ -311,8 +311,8 @@ namespace Assets.valdaren.Spartacus.View
 					boxImage.gameObject.AddComponent<BoxCollider>().size
 						= Vector3.one;
 					boxImage.gameObject.AddComponent<UIButtonScale>();
-					boxImage.gameObject.AddComponent<EventHandler>().EventDispatcher = 
-						OnClickHandler;
+					boxImage.gameObject.AddComponent<Assets.valdaren.framework.impl.EventHandler>().EventDispatcher = 
+						qf;
 				}
 			}
 			

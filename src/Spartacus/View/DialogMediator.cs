@@ -18,6 +18,18 @@ namespace Assets.valdaren.Spartacus.View
 		new  public const string MEDIATOR_NAME	= "MEDIATOR_DialogMediator";
 		private string caption;
 		
+		/// <summary>
+		/// The fighting types whose results SocketProxy reads differently (GameStatusVO.FightingType): 3 is a search
+		/// fight and 5 a babel tower fight, as BattleFieldMediator shows them.
+		/// </summary>
+		public enum FIGHTINGTYPE
+		{
+			PVE = 0,
+			SEARCH = 3,
+			BABAL = 5,
+			SOLDIERTRAIN = 6
+		}
+		
 		public enum DIALOG_TYPE 
 		{
 			Information,

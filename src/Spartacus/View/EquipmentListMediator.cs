@@ -130,7 +130,7 @@ namespace Assets.valdaren.Spartacus.View
         {
             for (int i = 0; i < num; i++)
             {
-                GameObject equip = this.equipmentlistView.AddSprite(((Component)this.equipmentgrid).gameObject, "EquipmentList_" + equipnum[i].ToString("x4"), Vector3.zero, Vector3.one);
+                GameObject equip = this.equipmentlistView.AddSprite(((UnityEngine.Component)this.equipmentgrid).gameObject, "EquipmentList_" + equipnum[i].ToString("x4"), Vector3.zero, Vector3.one);
                 //背景图片
                 this.equipmentlistView.AddImage(equip, "box", "newgeneralAtlas", "box", Vector3.zero, Vector3.one, UISprite.Type.Simple, UIWidget.Pivot.Center, UISprite.FillDirection.Horizontal);
 

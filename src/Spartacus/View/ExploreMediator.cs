@@ -112,9 +112,9 @@ namespace Assets.valdaren.Spartacus.View
         public override IList<string> ListNotificationInterests()
         {
             List<string> list = new List<string>();
-            list.Add(MSG_Define.MSG_HEADER_NAME[(int)MSG_Define.MsgType.MSG_NEW_EXPLORE]);
-            list.Add(MSG_Define.MSG_HEADER_NAME[(int)MSG_Define.MsgType.EXPLORE]);
-            list.Add(MSG_Define.MSG_HEADER_NAME[(int)MSG_Define.MsgType.MSG_HALL]);
+            list.Add(MSG_Define.MSG_HEADER_NAME[(int)MSG_Define.MSG_NEW_EXPLORE]);
+            list.Add(MSG_Define.MSG_HEADER_NAME[(int)MSG_Define.MSG_EXPLORE]);
+            list.Add(MSG_Define.MSG_HEADER_NAME[(int)MSG_Define.MSG_HALL]);
             list.Add("NOTIFICATION_MYINFO_CHANGED");
             list.Add(REMOVE);
             return list;
@@ -515,7 +515,7 @@ namespace Assets.valdaren.Spartacus.View
             dis.setPosition(1);
             switch (dis.readByte())
             {
-                case MSG_Define.TYPE_EXPLORE:
+                case MSG_Define.MSG_NEW_EXPLORE_EXPLORE:
                 // Pending loads from an earlier explore stop here, so that they cannot add actors
                 // or trigger ExploreComplete again.
                 mapLoop.StopAllCoroutines();
@@ -620,7 +620,7 @@ namespace Assets.valdaren.Spartacus.View
 
                     }
                     break;
-                case MSG_Define.TYPE_EXPLORE_OPEN:
+                case MSG_Define.MSG_NEW_EXPLORE_OPENBOX:
 
                     short opensuccess = dis.readShort();
                     if (opensuccess == 0)
@@ -635,7 +635,7 @@ namespace Assets.valdaren.Spartacus.View
                         Umeng.Analytics.Event("addstatistical64", opendictionary, 1);
                     }
                     break;
-                case MSG_Define.TYPE_NEW_GOOD_FRIEND:
+                case MSG_Define.MSG_NEW_EXPLORE_USE_ADDFRIEND:
 
                     short reply = dis.readShort();
                     if (reply == 0)
@@ -671,7 +671,7 @@ namespace Assets.valdaren.Spartacus.View
                         }
                     }
                     break;
-                case MSG_Define.TYPE_NEW_GOOD_FIGHT_FRIEND:
+                case MSG_Define.MSG_NEW_EXPLORE_USER_FIGHT:
 
                     short friendsuccess = dis.readShort();
                     if (friendsuccess == 0)
@@ -683,7 +683,7 @@ namespace Assets.valdaren.Spartacus.View
                         doDestory();
                         Facade.RemoveMediator(MEDIATOR_NAME);
                         SendNotification("SET_CAMERA2D_CLEARFLAG_TO_SOLIDCOLOR");
-                        Message message = new Message((int)MSG_Define.MsgType.EXPLORE, 0);
+                        Message message = new Message((int)MSG_Define.MSG_EXPLORE, 0);
 
                         Facade.RetrieveProxy("PROXY_SocketProxy").Data = message;
                     }
@@ -704,7 +704,7 @@ namespace Assets.valdaren.Spartacus.View
                     }
 
                     break;
-                case MSG_Define.TYPE_NEW_GOOD_FIGHT_MONSTER:
+                case MSG_Define.MSG_NEW_EXPLORE_MONSTER_FIGHT:
                     short fightsuccess = dis.readShort();
                     if (fightsuccess == 0)
                     {
@@ -717,7 +717,7 @@ namespace Assets.valdaren.Spartacus.View
                         doDestory();
                         Facade.RemoveMediator(MEDIATOR_NAME);
                         SendNotification("SET_CAMERA2D_CLEARFLAG_TO_SOLIDCOLOR");
-                        Message message = new Message((int)MSG_Define.MsgType.EXPLORE, 0);
+                        Message message = new Message((int)MSG_Define.MSG_EXPLORE, 0);
 
                         Facade.RetrieveProxy("PROXY_SocketProxy").Data = message;
                     }
@@ -737,7 +737,7 @@ namespace Assets.valdaren.Spartacus.View
                         }
                     }
                     break;
-                case MSG_Define.TYPE_NEW_GOOD_PRAISE:
+                case MSG_Define.MSG_NEW_EXPLORE_MONSTER_LAUD:
                     short praisesuccess = dis.readShort();
                     if (praisesuccess == 0)
                     {
@@ -768,14 +768,14 @@ namespace Assets.valdaren.Spartacus.View
                         // Only praising a type 4 boss leads on to the reward card draw.
                         if (gameStatus.NewExploreType == 4)
                         {
-                            Message message = new Message((int)MSG_Define.MsgType.MSG_NEW_EXPLORE, (int)MSG_Define.TYPE_NEW_GOOD_CARD_INIT);
+                            Message message = new Message((int)MSG_Define.MSG_NEW_EXPLORE, (int)MSG_Define.MSG_NEW_EXPLORE_CARD_INIT);
 
                             Facade.RetrieveProxy("PROXY_SocketProxy").Data = message;
                         }
                     }
                     break;
 
-                case MSG_Define.TYPE_NEW_GOOD_CARD_INIT:
+                case MSG_Define.MSG_NEW_EXPLORE_CARD_INIT:
                     Debug.LogWarning("card_init");
                     // The server always sends exactly six rewards, one for each card slot.
                     itemid = new short[6];
@@ -793,7 +793,7 @@ namespace Assets.valdaren.Spartacus.View
                     exploreDialog.SetActive(true);
                     break;
 
-                case MSG_Define.TYPE_NEW_GOOD_CARD_OPEN:
+                case MSG_Define.MSG_NEW_EXPLORE_CARD_OPEN:
                     Debug.LogWarning("CARD_OPEN");
                     short cardsuccess = dis.readShort();
                     Debug.LogWarning("opencardNum=" + opencardNum);
@@ -891,7 +891,7 @@ namespace Assets.valdaren.Spartacus.View
             byte type = dis.readByte();
             switch (type)
             {
-                case MSG_Define.TYPE_EXPLORE_ADD_BAG:
+                case MSG_Define.MSG_HALL_UPGRADEBAG:
                     int sucess;
                     if (dis.readBool())
                     {
@@ -960,7 +960,7 @@ namespace Assets.valdaren.Spartacus.View
             base.OnDialogResult(result);
             if (result.Equals("openbag"))
             {
-                Message message = new Message((int)MSG_Define.MsgType.MSG_HALL, (int)MSG_Define.TYPE_EXPLORE_ADD_BAG);
+                Message message = new Message((int)MSG_Define.MSG_HALL, (int)MSG_Define.MSG_HALL_UPGRADEBAG);
                 Facade.RetrieveProxy("PROXY_SocketProxy").Data = message;
 
             }
@@ -1021,7 +1021,7 @@ namespace Assets.valdaren.Spartacus.View
             else if (result.Equals("addpower"))
             {
 
-                Message message = new Message((int)MSG_Define.MsgType.MSG_HALL, (int)MSG_Define.TYPE_ADD_POWER);
+                Message message = new Message((int)MSG_Define.MSG_HALL, (int)MSG_Define.MSG_HALL_SUPPLEMENTPOWER);
                 // The flag byte is 0 when the player owns item 324 and 1 otherwise. The confirm
                 // text in OnClick is chosen the same way.
                 if (myInfo.countEquipmentById(324) != 0)
@@ -1242,7 +1242,7 @@ namespace Assets.valdaren.Spartacus.View
                         // The party starts running before the request is sent, so the scroll
                         // covers the wait for the reply.
                         Run();
-                        Message message = new Message((int)MSG_Define.MsgType.MSG_NEW_EXPLORE, (int)MSG_Define.TYPE_EXPLORE);
+                        Message message = new Message((int)MSG_Define.MSG_NEW_EXPLORE, (int)MSG_Define.MSG_NEW_EXPLORE_EXPLORE);
 
                         Facade.RetrieveProxy("PROXY_SocketProxy").Data = message;
                         
@@ -1250,13 +1250,13 @@ namespace Assets.valdaren.Spartacus.View
                     break;
                 case "exploreOpen":
                     Debug.LogWarning("开启");
-                    Message openmessage = new Message((int)MSG_Define.MsgType.MSG_NEW_EXPLORE, (int)MSG_Define.TYPE_EXPLORE_OPEN);
+                    Message openmessage = new Message((int)MSG_Define.MSG_NEW_EXPLORE, (int)MSG_Define.MSG_NEW_EXPLORE_OPENBOX);
 
                     Facade.RetrieveProxy("PROXY_SocketProxy").Data = openmessage;
                     break;
                 case "exploreFriend":
                     Debug.LogWarning("好友");
-                    Message friendmessage = new Message((int)MSG_Define.MsgType.MSG_NEW_EXPLORE, (int)MSG_Define.TYPE_NEW_GOOD_FRIEND);
+                    Message friendmessage = new Message((int)MSG_Define.MSG_NEW_EXPLORE, (int)MSG_Define.MSG_NEW_EXPLORE_USE_ADDFRIEND);
 
                     Facade.RetrieveProxy("PROXY_SocketProxy").Data = friendmessage;
                     // The party and the friend team cheer as soon as the request is sent, without
@@ -1269,14 +1269,14 @@ namespace Assets.valdaren.Spartacus.View
                     Debug.LogWarning("切搓");
                     // SkipValue is reset before each fight request from this screen.
                     gameStatus.SkipValue = 0;
-                    Message friendFightmessage = new Message((int)MSG_Define.MsgType.MSG_NEW_EXPLORE, (int)MSG_Define.TYPE_NEW_GOOD_FIGHT_FRIEND);
+                    Message friendFightmessage = new Message((int)MSG_Define.MSG_NEW_EXPLORE, (int)MSG_Define.MSG_NEW_EXPLORE_USER_FIGHT);
 
                     Facade.RetrieveProxy("PROXY_SocketProxy").Data = friendFightmessage;
                     break;
                 case "exploreFight":
                     Debug.LogWarning("战斗");
                     gameStatus.SkipValue = 0;
-                    Message fightmessage = new Message((int)MSG_Define.MsgType.MSG_NEW_EXPLORE, (int)MSG_Define.TYPE_NEW_GOOD_FIGHT_MONSTER);
+                    Message fightmessage = new Message((int)MSG_Define.MSG_NEW_EXPLORE, (int)MSG_Define.MSG_NEW_EXPLORE_MONSTER_FIGHT);
 
                     Facade.RetrieveProxy("PROXY_SocketProxy").Data = fightmessage;
                     break;
@@ -1304,7 +1304,7 @@ namespace Assets.valdaren.Spartacus.View
                         }
                         else
                         {
-                            Message goodmessage = new Message((int)MSG_Define.MsgType.MSG_NEW_EXPLORE, (int)MSG_Define.TYPE_NEW_GOOD_PRAISE);
+                            Message goodmessage = new Message((int)MSG_Define.MSG_NEW_EXPLORE, (int)MSG_Define.MSG_NEW_EXPLORE_MONSTER_LAUD);
                             Facade.RetrieveProxy("PROXY_SocketProxy").Data = goodmessage;
                         }
                     }
@@ -1325,7 +1325,7 @@ namespace Assets.valdaren.Spartacus.View
                     }
                     else
                     {
-                        Message goodmessage = new Message((int)MSG_Define.MsgType.MSG_NEW_EXPLORE, (int)MSG_Define.TYPE_NEW_GOOD_PRAISE);
+                        Message goodmessage = new Message((int)MSG_Define.MSG_NEW_EXPLORE, (int)MSG_Define.MSG_NEW_EXPLORE_MONSTER_LAUD);
                         Facade.RetrieveProxy("PROXY_SocketProxy").Data = goodmessage;
                     }
                     break;
@@ -1383,7 +1383,7 @@ namespace Assets.valdaren.Spartacus.View
                 default:
                     if (nameArray[0].Equals("cardlist") && opencardNum > 0)
                     {
-                        // Index holds only the last card clicked. The TYPE_NEW_GOOD_CARD_OPEN
+                        // Index holds only the last card clicked. The MSG_NEW_EXPLORE_CARD_OPEN
                         // reply flips cardOpenBegin[Index], so that reply is matched to the most
                         // recent click.
                         Index = int.Parse(nameArray[1]);
@@ -1394,7 +1394,7 @@ namespace Assets.valdaren.Spartacus.View
                         {
                             opencardNum--;
                             opencardIndex[Index] = 1;
-                            Message message = new Message((int)MSG_Define.MsgType.MSG_NEW_EXPLORE, (int)MSG_Define.TYPE_NEW_GOOD_CARD_OPEN);
+                            Message message = new Message((int)MSG_Define.MSG_NEW_EXPLORE, (int)MSG_Define.MSG_NEW_EXPLORE_CARD_OPEN);
                             // The card position 0..5 is the only payload and comes from the
                             // cardlist_i object name.
                             message.writeByte(Index);

@@ -326,7 +326,7 @@ namespace Assets.valdaren.Spartacus.View
                         UnityEngine.Object.Destroy(ringg);
                     }
                     ringg = exploremenuView.AddSprite(exploremenuView.gameObject, "ringg", new Vector3(270, -160, -29), Vector3.one);
-                    exploremenuView.AddImage(ringg, "ringui", "npcAtlas", "ringrect");
+                    exploremenuView.AddImage(ringg, "ringui", "npcAtlas", "ringrect", Vector3.zero);
                     // The ring starts by shrinking to 0.6 at alpha 150; OnObjectTweenOver then
                     // alternates it with 1.2 at full alpha.
                     addScaleAndColorTween(ringg, UITweener.Method.EaseInOut, 0.8f, Vector3.one * 0.6f, new Color32(255, 255, 255, 150));

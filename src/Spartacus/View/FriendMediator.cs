@@ -10,6 +10,8 @@ using Assets.valdaren.framework;
 using Assets.valdaren.framework.util;
 using Assets.valdaren.framework.Net;
 using Assets.valdaren.framework.IO;
+using Assets.valdaren.Spartacus.Model;
+using Assets.valdaren.Spartacus.Controller;
 using Assets.valdaren.Spartacus.Model.vo;
 
 namespace Assets.valdaren.Spartacus.View 
@@ -73,10 +75,10 @@ namespace Assets.valdaren.Spartacus.View
             result.Add(HIDE_FRIENDMEDIATOR);
             result.Add(CHANGE_MYINFOMEDIATOR);
 
-            result.Add(MSG_Define.MSG_HEADER_NAME[(byte)MSG_Define.MSG_HEADER.Friend]);
+            result.Add(MSG_Define.MSG_HEADER_NAME[(byte)MSG_Define.MSG_FRIEND]);
 
-            result.Add(NotificationList.NOTIFICATION_MYINFO_CHANGED);
-            result.Add(NotificationList.NOTIFICATION_FRIEND_CHANGED);
+            result.Add(NotificationDefine.NOTIFICATION_MYINFO_CHANGED);
+            result.Add(NotificationDefine.NOTIFICATION_FRIEND_CHANGED);
 
             return result;
         }
@@ -84,11 +86,11 @@ namespace Assets.valdaren.Spartacus.View
         public override void OnRegister()
         {
             // A loading screen is shown here and hidden at the end of OnInitializeViewCompleted.
-            SendNotification(NotificationList.MEDIATOR_NAME_SHOW_LOADING);
+            SendNotification(LoadingMediator.SHOW_LOADING);
             base.OnRegister();
 
-            myInfo = (this.Facade.RetrieveProxy(Proxy_MyInfoProxy.NAME).Data as MyInfoVo);
-            gameStatus = (Facade.RetrieveProxy(GameStatusProxy.NAME).Data as GameStatusVO);
+            myInfo = (this.Facade.RetrieveProxy(MyInfoProxy.PROXY_NAME).Data as MyInfoVo);
+            gameStatus = (Facade.RetrieveProxy(GameStatusProxy.PROXY_NAME).Data as GameStatusVO);
         }
 
         public override void OnRemove()
@@ -105,7 +107,7 @@ namespace Assets.valdaren.Spartacus.View
         {
             base.OnInitializeViewCompleted(view);
 
-            gameStatus = (Facade.RetrieveProxy(GameStatusProxy.NAME).Data as GameStatusVO);
+            gameStatus = (Facade.RetrieveProxy(GameStatusProxy.PROXY_NAME).Data as GameStatusVO);
 
             friendlView = (ViewComponent as Component.FriendView);
             friendPanel = friendlView.getPane("Friendmenu");
@@ -161,7 +163,7 @@ namespace Assets.valdaren.Spartacus.View
             {
                 AudioController.PlayMusic("bg_friend");            
             }
-            SendNotification(NotificationList.MEDIATOR_NAME_HIDE_LOADING);
+            SendNotification(LoadingMediator.HIDE_LOADING);
         }
 
         /// <summary>
@@ -314,9 +316,9 @@ namespace Assets.valdaren.Spartacus.View
                                                 Vector3.zero, myfriend[i].name, myfriend[i].level,
                                                 0, myfriend[i].isget);
                 friendlView.AddBoxCollider(stamp, new Vector3(0, 0, -1), new Vector3(100, 128, 1));
-                UIButtonScale UIButtonScaledarktubiao = stamp.AddComponent<UIButtonScale>();
-                UIButtonScaledarktubiao.pressed = Vector3.one * 1.02f;
-                UIButtonScaledarktubiao.hover = Vector3.one * 1.03f;
+                UIButtonScale UIButtonScaledarktubiao1 = stamp.AddComponent<UIButtonScale>();
+                UIButtonScaledarktubiao1.pressed = Vector3.one * 1.02f;
+                UIButtonScaledarktubiao1.hover = Vector3.one * 1.03f;
 
                 // This restores the selection kept in gameStatus after the list is rebuilt. The
                 // stored index is 1-based, so friend i matches index i + 1, and the friend's info
@@ -387,7 +389,7 @@ namespace Assets.valdaren.Spartacus.View
             {
                 UserInfo.removeFriendId((int)selectid);
                 isdelect = true;
-                SendNotification(NotificationList.NOTIFICATION_FRIEND_CHANGED);
+                SendNotification(NotificationDefine.NOTIFICATION_FRIEND_CHANGED);
             }
         }
 
@@ -400,14 +402,14 @@ namespace Assets.valdaren.Spartacus.View
             byte id = dis.readByte();
             switch (id)
             {                    
-                case (byte)MSG_FRIND.DEL_FRIEND_REQUEST:
+                case (byte)MSG_Define.MSG_FRIEND_DELETEFRIEND:
                     byte delectType =dis.readByte();
                     Debug.Log("delectType ="+delectType);
                     // Type 1 asks the player to confirm. The dialog buttons send "del" or "cancel"
                     // back to OnDialogResult; any other type shows a fixed tip instead.
                     if (delectType == (byte)1)
                     {
-                        SendNotification(NotificationList.CMD_PopupMenuCommand,
+                        SendNotification(PopupMenuCommand.COMMAND_NAME,
                                     new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator)
                                                     , OptionDialogMediator.DialogType.YesNo,
                                                     qf,
@@ -427,16 +429,16 @@ namespace Assets.valdaren.Spartacus.View
                         if (Facade.HasMediator(DialogTipsMediator.MEDIATOR_NAME)) 
                         {
                             Facade.RemoveMediator(DialogTipsMediator.MEDIATOR_NAME);
-                            SendNotification(NotificationList.SHOW_TIPS);
+                            SendNotification(DialogTipsMediator.SHOW_TIPS);
                         }
                         else
                         {
-                            SendNotification(NotificationList.CMD_PopupMenuCommand,
+                            SendNotification(PopupMenuCommand.COMMAND_NAME,
                                             typeof(DialogTipsMediator));
                         }                
                     }
                     break;
-                case (byte)MSG_FRIND.OP_FRIEND_REQUEST:
+                case (byte)MSG_Define.MSG_FRIEND_BOX:
                     byte opType=dis.readByte();
                     // opType 0 means failure, with the reason sent as a string by the server. 1
                     // means the gift box was opened. 2 means the box was opened and a battle
@@ -449,11 +451,11 @@ namespace Assets.valdaren.Spartacus.View
                         if (Facade.HasMediator(DialogTipsMediator.MEDIATOR_NAME))
                         {
                             Facade.RemoveMediator(DialogTipsMediator.MEDIATOR_NAME);
-                            SendNotification(NotificationList.SHOW_TIPS);
+                            SendNotification(DialogTipsMediator.SHOW_TIPS);
                         }
                         else
                         {
-                            SendNotification(NotificationList.CMD_PopupMenuCommand,
+                            SendNotification(PopupMenuCommand.COMMAND_NAME,
                                             typeof(DialogTipsMediator));
                         }                        
                     }
@@ -483,30 +485,30 @@ namespace Assets.valdaren.Spartacus.View
                         if (Facade.HasMediator(DialogTipsMediator.MEDIATOR_NAME))
                         {
                             Facade.RemoveMediator(DialogTipsMediator.MEDIATOR_NAME);
-                            SendNotification(NotificationList.SHOW_TIPS);
+                            SendNotification(DialogTipsMediator.SHOW_TIPS);
                         }
                         else
                         {
-                            SendNotification(NotificationList.CMD_PopupMenuCommand,
+                            SendNotification(PopupMenuCommand.COMMAND_NAME,
                                             typeof(DialogTipsMediator));
                         }
                         // The list is rebuilt so that this friend's box icon disappears, since
                         // Isget is now false.
-                        SendNotification(NotificationList.NOTIFICATION_FRIEND_CHANGED);
+                        SendNotification(NotificationDefine.NOTIFICATION_FRIEND_CHANGED);
                     }
                     else if (opType == 2)
                     {
                         myInfo.MaxFriendBoxNum = myInfo.MaxFriendBoxNum + 1;
                         UserInfo myfriend = UserInfo.getUserInfo(selectid);
                         myfriend.Isget = false;
-                        SendNotification(NotificationList.Command_StartBattleCommand);
+                        SendNotification(StartBattleCommand.COMNAMD_NAME);
                     }
                     break;
-                case (byte)MSG_FRIND.PK_ENEMY_REQUEST:
+                case (byte)MSG_Define.MSG_FRIEND_PK:
                     bool isok = dis.readBool();
                     if (isok)
                     {
-                        SendNotification(NotificationList.Command_StartBattleCommand);
+                        SendNotification(StartBattleCommand.COMNAMD_NAME);
                     }
                     else
                     {
@@ -516,11 +518,11 @@ namespace Assets.valdaren.Spartacus.View
                         if (Facade.HasMediator(DialogTipsMediator.MEDIATOR_NAME))
                         {
                             Facade.RemoveMediator(DialogTipsMediator.MEDIATOR_NAME);
-                            SendNotification(NotificationList.SHOW_TIPS);
+                            SendNotification(DialogTipsMediator.SHOW_TIPS);
                         }
                         else
                         {
-                            SendNotification(NotificationList.CMD_PopupMenuCommand,
+                            SendNotification(PopupMenuCommand.COMMAND_NAME,
                                             typeof(DialogTipsMediator));
                         }    
                     }
@@ -532,7 +534,7 @@ namespace Assets.valdaren.Spartacus.View
         {
             switch (notification.Name)
             {
-                case NotificationList.MSG_FRIEND:
+                case "MSG_FRIEND":
                     processFriend(notification.Body as byte[]);
                     break;
                 case CHANGE_MYINFOMEDIATOR:
@@ -618,10 +620,10 @@ namespace Assets.valdaren.Spartacus.View
                     pkbut.gameObject.SetActive(true);
                     delbut.gameObject.SetActive(true);
                     break;                
-                case NotificationList.NOTIFICATION_MYINFO_CHANGED:
+                case NotificationDefine.NOTIFICATION_MYINFO_CHANGED:
                     Debug.Log("inchangeMyInfo");
                     break;
-                case NotificationList.NOTIFICATION_FRIEND_CHANGED:
+                case NotificationDefine.NOTIFICATION_FRIEND_CHANGED:
                     // The friend array is rebuilt from UserInfo, then the list is redrawn and the
                     // top panel is reset.
                     if (myfriend.Length > 0)
@@ -682,19 +684,19 @@ namespace Assets.valdaren.Spartacus.View
 
                     if (!Facade.HasMediator(GameHallMediator.MEDIATOR_NAME))
                     {
-                        SendNotification(NotificationList.CMD_PopupMenuCommand,
+                        SendNotification(PopupMenuCommand.COMMAND_NAME,
                             typeof(GameHallMediator));
                     }
-                    SendNotification(NotificationList.GAMEHALLPLAY_SOUND);
+                    SendNotification(GameHallMediator.GAMEHALLPLAY_SOUND);
                     break;
                 case "searchbut":
                     if(Facade.HasMediator(SearchFriendMediator.MEDIATOR_NAME))
                     {
-                        SendNotification(NotificationList.SHOW_SEARCHFRIENDMEDIATOR);
+                        SendNotification(SearchFriendMediator.SHOW_SEARCHFRIENDMEDIATOR);
                     }
                     else
                     {
-                        SendNotification(NotificationList.CMD_PopupMenuCommand,
+                        SendNotification(PopupMenuCommand.COMMAND_NAME,
                                             typeof(SearchFriendMediator));
                     }
                     break;
@@ -708,11 +710,11 @@ namespace Assets.valdaren.Spartacus.View
                         if (Facade.HasMediator(DialogTipsMediator.MEDIATOR_NAME))
                         {
                             Facade.RemoveMediator(DialogTipsMediator.MEDIATOR_NAME);
-                            SendNotification(NotificationList.SHOW_TIPS);
+                            SendNotification(DialogTipsMediator.SHOW_TIPS);
                         }
                         else
                         {
-                            SendNotification(NotificationList.CMD_PopupMenuCommand,
+                            SendNotification(PopupMenuCommand.COMMAND_NAME,
                                             typeof(DialogTipsMediator));
                         } 
                     }
@@ -736,9 +738,9 @@ namespace Assets.valdaren.Spartacus.View
                         }
                         if (bfighting)
                         {
-                            Message request = new Message(Message.MSG_HEADER.Friend, (byte)MSG_FRIND.OP_FRIEND_REQUEST);
+                            Message request = new Message(MSG_Define.MSG_FRIEND, (byte)MSG_Define.MSG_FRIEND_BOX);
                             request.writeInt(selectid);
-                            Facade.RetrieveProxy(SocketProxy.NAME).Data = request;
+                            Facade.RetrieveProxy(SocketProxy.PROXY_NAME).Data = request;
                         }
                         else
                         {
@@ -748,11 +750,11 @@ namespace Assets.valdaren.Spartacus.View
                             if (Facade.HasMediator(DialogTipsMediator.MEDIATOR_NAME))
                             {
                                 Facade.RemoveMediator(DialogTipsMediator.MEDIATOR_NAME);
-                                SendNotification(NotificationList.SHOW_TIPS);
+                                SendNotification(DialogTipsMediator.SHOW_TIPS);
                             }
                             else
                             {
-                                SendNotification(NotificationList.CMD_PopupMenuCommand,
+                                SendNotification(PopupMenuCommand.COMMAND_NAME,
                                                 typeof(DialogTipsMediator));
                             } 
                         }
@@ -777,9 +779,9 @@ namespace Assets.valdaren.Spartacus.View
                     {
                         // SkipValue is reset before the battle request is sent.
                         gameStatus.SkipValue = (byte)(0);
-                        Message pkrequest = new Message(Message.MSG_HEADER.Friend, (byte)MSG_FRIND.PK_ENEMY_REQUEST);
+                        Message pkrequest = new Message(MSG_Define.MSG_FRIEND, (byte)MSG_Define.MSG_FRIEND_PK);
                         pkrequest.writeInt(selectid);
-                        Facade.RetrieveProxy(SocketProxy.NAME).Data = pkrequest;
+                        Facade.RetrieveProxy(SocketProxy.PROXY_NAME).Data = pkrequest;
                     }
                     else
                     {
@@ -789,11 +791,11 @@ namespace Assets.valdaren.Spartacus.View
                         if (Facade.HasMediator(DialogTipsMediator.MEDIATOR_NAME))
                         {
                             Facade.RemoveMediator(DialogTipsMediator.MEDIATOR_NAME);
-                            SendNotification(NotificationList.SHOW_TIPS);
+                            SendNotification(DialogTipsMediator.SHOW_TIPS);
                         }
                         else
                         {
-                            SendNotification(NotificationList.CMD_PopupMenuCommand,
+                            SendNotification(PopupMenuCommand.COMMAND_NAME,
                                             typeof(DialogTipsMediator));
                         }
                     }
@@ -801,9 +803,9 @@ namespace Assets.valdaren.Spartacus.View
                 case "delbut":
                     // Deletion first goes to the server; confirmation and local removal happen
                     // when the reply comes back in processFriend.
-                    Message dreqquest = new Message(Message.MSG_HEADER.Friend, (byte)MSG_FRIND.DEL_FRIEND_REQUEST);
+                    Message dreqquest = new Message(MSG_Define.MSG_FRIEND, (byte)MSG_Define.MSG_FRIEND_DELETEFRIEND);
                     dreqquest.writeInt(selectid);
-                    Facade.RetrieveProxy(SocketProxy.NAME).Data = dreqquest;
+                    Facade.RetrieveProxy(SocketProxy.PROXY_NAME).Data = dreqquest;
                     break;
                 default:
                     

@@ -81,11 +81,11 @@ namespace Assets.valdaren.Spartacus.View
 
             o.Add(MSG_Define.MSG_HEADER_NAME[2]);
             o.Add(MSG_Define.MSG_HEADER_NAME[1]);
-            o.Add(FightEvent.NOTIFICATION_GUIDE_CHANGED);
-            o.Add(FightEvent.NOTIFICATION_GUIDE_RETURN);
-            o.Add(FightEvent.NOTIFICATION_DELETE_ARROW);
-            o.Add(FightEvent.NOTIFICATION_SOLDIERMENU_SHOWING);
-            o.Add(FightEvent.NOTIFICATION_SOLDIERMENU_CLOSING);
+            o.Add(NotificationDefine.NOTIFICATION_GUIDE_CHANGED);
+            o.Add(NotificationDefine.NOTIFICATION_GUIDE_RETURN);
+            o.Add(NotificationDefine.NOTIFICATION_DELETE_ARROW);
+            o.Add(NotificationDefine.NOTIFICATION_SOLDIERMENU_SHOWING);
+            o.Add(NotificationDefine.NOTIFICATION_SOLDIERMENU_CLOSING);
             o.Add(MSG_Define.MSG_HEADER_NAME[6]);
             return o;
         }
@@ -245,7 +245,7 @@ namespace Assets.valdaren.Spartacus.View
                 if (gameStatus.NewbieGuideStep == 2||gameStatus.NewbieGuideStep==16)
                 {
                     gameStatus.NpcType = 10;
-                    SendNotification(FightEvent.CMD_PopupMenuCommand, typeof(NpcGuideMediator));
+                    SendNotification("CMD_PopupMenuCommand", typeof(NpcGuideMediator));
                 }
                 else if (gameStatus.NewbieGuideStep==4||
                     gameStatus.NewbieGuideStep == 5 || 
@@ -258,7 +258,7 @@ namespace Assets.valdaren.Spartacus.View
                     gameStatus.NewbieGuideStep == 23)
                 {
                     gameStatus.NpcType = 1;
-                    SendNotification(FightEvent.CMD_PopupMenuCommand, typeof(NpcGuideMediator));
+                    SendNotification("CMD_PopupMenuCommand", typeof(NpcGuideMediator));
                 }
             }
             else
@@ -267,7 +267,7 @@ namespace Assets.valdaren.Spartacus.View
                 if ((gameStatus.NewbieGuideStep == 25 && myInfo.Level == 10)||(gameStatus.NewbieGuideStep == 27 && myInfo.Level == 12))
                 {
                     gameStatus.NpcType = 1;
-                    SendNotification(FightEvent.CMD_PopupMenuCommand, typeof(NpcGuideMediator));
+                    SendNotification("CMD_PopupMenuCommand", typeof(NpcGuideMediator));
                     SendNotification(SHOW_BUILD);
                 }
                 // A refresh time of zero or less means a summon is free. The badge shows the fixed
@@ -406,7 +406,7 @@ namespace Assets.valdaren.Spartacus.View
             {
                 gamehallg.GetComponent<HandSmoothMove>().targetX = -520;
             }
-            SendNotification(FightEvent.NOTIFICATION_GUIDE_CHANGED);
+            SendNotification(NotificationDefine.NOTIFICATION_GUIDE_CHANGED);
         }
         /// <summary>
         /// Places the tutorial ring and arrow for a guide step and unlocks only the building that
@@ -426,8 +426,8 @@ namespace Assets.valdaren.Spartacus.View
                     Message msg = new Message(1, 17);
                     msg.writeByte(gameStatus.NewbieGuideStep);
                     Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
-                    SendNotification(FightEvent.CMD_PopupMenuCommand, typeof(NpcGuideMediator));
-                    SendNotification(FightEvent.NOTIFICATION_MYINFO_CHANGED);
+                    SendNotification("CMD_PopupMenuCommand", typeof(NpcGuideMediator));
+                    SendNotification(NotificationDefine.NOTIFICATION_MYINFO_CHANGED);
                     break;
                 // Step 16 guides the player to the hero building (hindBuildg[0]).
                 case 16://教教主去金币招募/universal_invitebutton
@@ -596,10 +596,10 @@ namespace Assets.valdaren.Spartacus.View
             dis.setPosition(1);
             switch (notification.Name)
             {
-                case FightEvent.NOTIFICATION_SOLDIERMENU_CLOSING:
+                case NotificationDefine.NOTIFICATION_SOLDIERMENU_CLOSING:
                     gamehallPanel.gameObject.SetActive(true);
                     break;
-                case FightEvent.NOTIFICATION_SOLDIERMENU_SHOWING:
+                case NotificationDefine.NOTIFICATION_SOLDIERMENU_SHOWING:
                     gamehallPanel.gameObject.SetActive(false);
                     break;
                 // "MSG_HALL" is matched as a literal here. The interest list registers MSG_Define
@@ -607,7 +607,7 @@ namespace Assets.valdaren.Spartacus.View
                 case "MSG_HALL":
                     processHall(notification.Body as byte[]);
                     break;
-                case FightEvent.NOTIFICATION_GUIDE_CHANGED:
+                case NotificationDefine.NOTIFICATION_GUIDE_CHANGED:
                     // NpcType 6 sends the unlock guide (80) instead of the current tutorial step.
                     if (gameStatus.NpcType == 6)
                     {
@@ -619,13 +619,13 @@ namespace Assets.valdaren.Spartacus.View
                         changeGuideStep(gameStatus.NewbieGuideStep);
                     }
                     break;
-                case FightEvent.NOTIFICATION_DELETE_ARROW:
+                case NotificationDefine.NOTIFICATION_DELETE_ARROW:
                     if (arrowFsa != null)
                     {
                         GameObject.Destroy(arrowFsa.gameObject);
                     }
                     break;
-                case FightEvent.NOTIFICATION_GUIDE_RETURN://新手指引返回
+                case NotificationDefine.NOTIFICATION_GUIDE_RETURN://新手指引返回
                     GuideRetuen(gameStatus.NewbieGuideStep);
                     break;
                 case GAMEHALLPLAY_SOUND://播放主城音乐
@@ -823,13 +823,13 @@ namespace Assets.valdaren.Spartacus.View
                 case 23:
                 case 4:
                     hideBuilding();
-                    SendNotification(FightEvent.CMD_PopupMenuCommand, typeof(NpcGuideMediator));
+                    SendNotification("CMD_PopupMenuCommand", typeof(NpcGuideMediator));
                     break;
                 default:
                     if ((returnCount == 25 && myInfo.Level >= 10) || (returnCount == 27 && myInfo.Level >= 12))
                     {
                         hideBuilding();
-                        SendNotification(FightEvent.CMD_PopupMenuCommand, typeof(NpcGuideMediator));
+                        SendNotification("CMD_PopupMenuCommand", typeof(NpcGuideMediator));
                         SendNotification(SHOW_BUILD);
                     }
                     else if (returnCount >= 25)
@@ -1029,8 +1029,8 @@ namespace Assets.valdaren.Spartacus.View
         {
             base.OnClick(sender);
             Facade.RemoveMediator("MEDIATOR_DialogTipsMediator");
-            SendNotification(FightEvent.HIDE_MYSTATUS_INFO);
-            SendNotification(FightEvent.HIDE_BUTTONDIALOG);
+            SendNotification(MyStatusMediator.HIDE_MYSTATUS_INFO);
+            SendNotification(GameHallButtonMediator.HIDE_BUTTONDIALOG);
             switch (sender.name)
             {
                 case "buildroom_mysteryshop_button":
@@ -1048,16 +1048,16 @@ namespace Assets.valdaren.Spartacus.View
                              }
                              else
                              {
-                                 SendNotification(FightEvent.CMD_PopupMenuCommand, typeof(DialogTipsMediator));
+                                 SendNotification("CMD_PopupMenuCommand", typeof(DialogTipsMediator));
                              }
                     }
                     else
                     {
-                        SendNotification(FightEvent.CMD_PopupMenuCommand, typeof(MysteryShopMediator));
+                        SendNotification("CMD_PopupMenuCommand", typeof(MysteryShopMediator));
                     }
                     break;
                 case "buildroom_hero_button":
-                    SendNotification(FightEvent.NOTIFICATION_DELETE_ARROW);
+                    SendNotification(NotificationDefine.NOTIFICATION_DELETE_ARROW);
                     // Tapping the hero building at step 16 completes that step before the summon
                     // panel opens.
                     if (gameStatus.NewbieGuideStep == 16)
@@ -1077,7 +1077,7 @@ namespace Assets.valdaren.Spartacus.View
                         msg.writeByte(gameStatus.NewbieGuideStep);
                         Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
                     }
-                    SendNotification(FightEvent.CMD_PopupMenuCommand, typeof(ChurchMediator));
+                    SendNotification("CMD_PopupMenuCommand", typeof(ChurchMediator));
                     break;
                 case "buildroom_compose_button":
                     if (myInfo.Level < 10)
@@ -1091,7 +1091,7 @@ namespace Assets.valdaren.Spartacus.View
                         }
                         else
                         {
-                            SendNotification(FightEvent.CMD_PopupMenuCommand, typeof(DialogTipsMediator));
+                            SendNotification("CMD_PopupMenuCommand", typeof(DialogTipsMediator));
                         }
                     }
                     else
@@ -1114,7 +1114,7 @@ namespace Assets.valdaren.Spartacus.View
                             msg.writeByte(gameStatus.NewbieGuideStep);
                             Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
                         }
-                        SendNotification(FightEvent.CMD_PopupMenuCommand, typeof(ComposeMediator));
+                        SendNotification("CMD_PopupMenuCommand", typeof(ComposeMediator));
                     }
                     break;
                 case "buildroom_smith_button":
@@ -1153,14 +1153,14 @@ namespace Assets.valdaren.Spartacus.View
                             }
                         }
                         gameStatus.soldierFirstId = minSid;
-                        SendNotification(FightEvent.NOTIFICATION_DELETE_ARROW);
+                        SendNotification(NotificationDefine.NOTIFICATION_DELETE_ARROW);
                         gameStatus.NewbieGuideStep++;
                         gameStatus.saveUserProfile();
                         Message msg = new Message(1, 17);
                         msg.writeByte(gameStatus.NewbieGuideStep);
                         Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
                     }
-                    SendNotification(FightEvent.CMD_PopupMenuCommand, typeof(SmithMediator));
+                    SendNotification("CMD_PopupMenuCommand", typeof(SmithMediator));
                     break;
                 case "buildroom_babel_button":
                     if (myInfo.Level < 20)
@@ -1174,7 +1174,7 @@ namespace Assets.valdaren.Spartacus.View
                         }
                         else
                         {
-                            SendNotification(FightEvent.CMD_PopupMenuCommand, typeof(DialogTipsMediator));
+                            SendNotification("CMD_PopupMenuCommand", typeof(DialogTipsMediator));
                         }
                     }
                     else
@@ -1202,7 +1202,7 @@ namespace Assets.valdaren.Spartacus.View
                             dict["玩家等级"] = "" + myInfo.Level;
                             // Usage event with the account name and level, counted once per open.
                             Umeng.Analytics.Event("addstatistical81", dict, 1);
-                            SendNotification(FightEvent.CMD_PopupMenuCommand, typeof(BabelMediator));
+                            SendNotification("CMD_PopupMenuCommand", typeof(BabelMediator));
                         }
                         else
                         {
@@ -1215,7 +1215,7 @@ namespace Assets.valdaren.Spartacus.View
                             }
                             else
                             {
-                                SendNotification(FightEvent.CMD_PopupMenuCommand, typeof(DialogTipsMediator));
+                                SendNotification("CMD_PopupMenuCommand", typeof(DialogTipsMediator));
                             }
                         }
                     }
@@ -1234,7 +1234,7 @@ namespace Assets.valdaren.Spartacus.View
                         }
                         else
                         {
-                            SendNotification(FightEvent.CMD_PopupMenuCommand, typeof(DialogTipsMediator));
+                            SendNotification("CMD_PopupMenuCommand", typeof(DialogTipsMediator));
                         }
                     }
                     else
@@ -1255,7 +1255,7 @@ namespace Assets.valdaren.Spartacus.View
                         }
                         if (isActiveHero1)
                         {
-                            SendNotification(FightEvent.CMD_PopupMenuCommand, typeof(NewFightRoomMediator));
+                            SendNotification("CMD_PopupMenuCommand", typeof(NewFightRoomMediator));
                         }
                         else
                         {
@@ -1268,7 +1268,7 @@ namespace Assets.valdaren.Spartacus.View
                             }
                             else
                             {
-                                SendNotification(FightEvent.CMD_PopupMenuCommand, typeof(DialogTipsMediator));
+                                SendNotification("CMD_PopupMenuCommand", typeof(DialogTipsMediator));
                             }
                         }
                     }
@@ -1285,7 +1285,7 @@ namespace Assets.valdaren.Spartacus.View
                         }
                         else
                         {
-                            SendNotification(FightEvent.CMD_PopupMenuCommand, typeof(DialogTipsMediator));
+                            SendNotification("CMD_PopupMenuCommand", typeof(DialogTipsMediator));
                         }
                     }
                     else
@@ -1294,7 +1294,7 @@ namespace Assets.valdaren.Spartacus.View
                         dict["游戏账号"] = gameStatus.Username;
                         Umeng.Analytics.Event("addstatistical56", dict, 1);
                         
-                        SendNotification(FightEvent.CMD_PopupMenuCommand, typeof(ExploreMenuMediator));
+                        SendNotification("CMD_PopupMenuCommand", typeof(ExploreMenuMediator));
                     }
                     break;
             }

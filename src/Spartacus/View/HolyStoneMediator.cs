@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using PureMVC.Interfaces;
+using Assets.valdaren.Spartacus.Model;
 using Assets.valdaren.Spartacus.Model.vo;
+using Assets.valdaren.Spartacus.Controller;
 using Assets.valdaren.Spartacus.View.Component;
 using UnityEngine;
 using Assets.valdaren.Spartacus.impl;
@@ -69,9 +71,9 @@ namespace Assets.valdaren.Spartacus.View
 
         public override void OnRegister()
         {
-            Facade.SendNotification(ValdarenMediator.MEDIATOR_NAME_SHOW_LOADING);
+            Facade.SendNotification(LoadingMediator.SHOW_LOADING);
             base.OnRegister();
-            myInfo = Facade.RetrieveProxy(MyInfoProxy.NAME).Data as MyInfoVo;
+            myInfo = Facade.RetrieveProxy(MyInfoProxy.PROXY_NAME).Data as MyInfoVo;
             gamestatus = Facade.RetrieveProxy("PROXY_GAMESTATUS").Data as GameStatusVO;
         }
         public override IList<string> ListNotificationInterests()
@@ -79,8 +81,8 @@ namespace Assets.valdaren.Spartacus.View
             List<String> nil = new List<String>();
             nil.Add(SHOW_HOLYSTONEMEDIATOR);
             nil.Add(HIDE_HOLYSTONEMEDIATOR);
-            nil.Add(NOTIFICATION_MYINFO_CHANGED);
-            nil.Add(MSG_Define.MSG_HEADER_NAME[MSG_Define.SOLDIER]);
+            nil.Add(NotificationDefine.NOTIFICATION_MYINFO_CHANGED);
+            nil.Add(MSG_Define.MSG_HEADER_NAME[MSG_Define.MSG_SOLDIER]);
             nil.Add(SHOW_SOLDIERHEAD);
             return nil;
         }
@@ -101,15 +103,15 @@ namespace Assets.valdaren.Spartacus.View
             
             // Fills the stone count labels now that they have been looked up above; the
             // notification is handled by this mediator itself.
-            Facade.SendNotification(NOTIFICATION_MYINFO_CHANGED);
+            Facade.SendNotification(NotificationDefine.NOTIFICATION_MYINFO_CHANGED);
 
             //--发送消息请求获取圣石数据和条件，刚进入界面的时候进行数据请求,27号协议发送的士兵ID
 
-            Message msg = new Message(Configration.SOLDIER, Configration.MSG_PMD_HOLYSTONEINFO);
+            Message msg = new Message(MSG_Define.MSG_SOLDIER, MSG_Define.MSG_SOLDIER_STONEINFO);
             msg.writeInt(gamestatus.soldierId);
             // Assigning a Message to the socket proxy's Data sends it; the reply arrives as
             // MSG_SOLDIER and is handled in processSoldier, which draws the stone rows.
-            Facade.RetrieveProxy(SocketProxy.NAME).Data = msg;
+            Facade.RetrieveProxy(SocketProxy.PROXY_NAME).Data = msg;
 
 
             showSelectSoilder();
@@ -129,9 +131,9 @@ namespace Assets.valdaren.Spartacus.View
             {
                 gamestatus.NewBuildOpen = true;
                 gamestatus.Firstarenafight = false;
-                Facade.SendNotification(CMD_PopupMenuCommand.NAME, typeof(NpcGuideMediator));
+                Facade.SendNotification(PopupMenuCommand.COMMAND_NAME, typeof(NpcGuideMediator));
             }
-            Facade.SendNotification(ValdarenMediator.MEDIATOR_NAME_HIDE_LOADING);
+            Facade.SendNotification(LoadingMediator.HIDE_LOADING);
         }
 
 
@@ -366,7 +368,7 @@ namespace Assets.valdaren.Spartacus.View
             dis.setPosition(1);
             switch (dis.readByte())
             {
-                case Configration.MSG_PMD_HOLYSTONEINFO:
+                case MSG_Define.MSG_SOLDIER_STONEINFO:
                     // The stone levels only follow when the code is 0; on error the body is not
                     // read further.
                     short code1 = dis.readShort();//如果是0认定是没有错误，如果不为0则有错误提示
@@ -393,7 +395,7 @@ namespace Assets.valdaren.Spartacus.View
                         }
                         else
                         {
-                            Facade.SendNotification(CMD_PopupMenuCommand.NAME, typeof(DialogTipsMediator));
+                            Facade.SendNotification(PopupMenuCommand.COMMAND_NAME, typeof(DialogTipsMediator));
                         }
                     }
                     // These labels are rebuilt even when the server returned an error, so they
@@ -450,7 +452,7 @@ namespace Assets.valdaren.Spartacus.View
                     showholystoneImgList();
 
                     break;
-                case Configration.MSG_PMD_HOLYSTONELVLUP:
+                case MSG_Define.MSG_SOLDIER_ADDSTONE:
                     short code = dis.readShort();
                     if (code != 0)
                     {
@@ -464,7 +466,7 @@ namespace Assets.valdaren.Spartacus.View
                         }
                         else
                         {
-                            Facade.SendNotification(CMD_PopupMenuCommand.NAME, typeof(DialogTipsMediator));
+                            Facade.SendNotification(PopupMenuCommand.COMMAND_NAME, typeof(DialogTipsMediator));
                         }
 
                     }
@@ -510,10 +512,10 @@ namespace Assets.valdaren.Spartacus.View
                         }
                         else
                         {
-                            Facade.SendNotification(CMD_PopupMenuCommand.NAME, typeof(DialogTipsMediator));
+                            Facade.SendNotification(PopupMenuCommand.COMMAND_NAME, typeof(DialogTipsMediator));
                         }
 
-                        Facade.SendNotification(NOTIFICATION_MYINFO_CHANGED);
+                        Facade.SendNotification(NotificationDefine.NOTIFICATION_MYINFO_CHANGED);
                     }
 
                     break;
@@ -533,7 +535,7 @@ namespace Assets.valdaren.Spartacus.View
                 case "MSG_SOLDIER":
                     processSoldier(notification.Body as byte[]);
                     break;
-                case NOTIFICATION_MYINFO_CHANGED:
+                case NotificationDefine.NOTIFICATION_MYINFO_CHANGED:
                     for (int i = 0; i < 4; i++)
                     {
                         labholystoneNum[i].text = "X" + myInfo.HolyStone[i];
@@ -551,9 +553,9 @@ namespace Assets.valdaren.Spartacus.View
 
                     //--发送消息请求获取圣石数据和条件，刚进入界面的时候进行数据请求,27号协议发送的士兵ID
 
-                    Message msg = new Message(Configration.SOLDIER, Configration.MSG_PMD_HOLYSTONEINFO);
+                    Message msg = new Message(MSG_Define.MSG_SOLDIER, MSG_Define.MSG_SOLDIER_STONEINFO);
                     msg.writeInt(gamestatus.soldierId);
-                    Facade.RetrieveProxy(SocketProxy.NAME).Data = msg;
+                    Facade.RetrieveProxy(SocketProxy.PROXY_NAME).Data = msg;
                     break;
                     
             }
@@ -619,7 +621,7 @@ namespace Assets.valdaren.Spartacus.View
                     if (!Facade.HasMediator(NewFightRoomMediator.MEDIATOR_NAME))
                     {
                        
-                        Facade.SendNotification(CMD_PopupMenuCommand.NAME, typeof(NewFightRoomMediator));
+                        Facade.SendNotification(PopupMenuCommand.COMMAND_NAME, typeof(NewFightRoomMediator));
                     }
                     break;
                 case "selectSolider":
@@ -638,7 +640,7 @@ namespace Assets.valdaren.Spartacus.View
                     // The sbyte 2 parameter is passed to the soldier list window along with the
                     // HolyStoneSoldier show type so it returns here.
                     vo.Paramers = new object[] { (sbyte)2 };
-                    SendNotification(CMD_PopupMenuCommand.NAME, vo);
+                    SendNotification(PopupMenuCommand.COMMAND_NAME, vo);
                     break;
                 case "leftbutton":
                     // Left stops at the first soldier; it does not wrap like the right button
@@ -665,9 +667,9 @@ namespace Assets.valdaren.Spartacus.View
 
                         //--发送消息请求获取圣石数据和条件，刚进入界面的时候进行数据请求,27号协议发送的士兵ID
 
-                        Message msgg = new Message(Configration.SOLDIER, Configration.MSG_PMD_HOLYSTONEINFO);
+                        Message msgg = new Message(MSG_Define.MSG_SOLDIER, MSG_Define.MSG_SOLDIER_STONEINFO);
                         msgg.writeInt(gamestatus.soldierId);
-                        Facade.RetrieveProxy(SocketProxy.NAME).Data = msgg;
+                        Facade.RetrieveProxy(SocketProxy.PROXY_NAME).Data = msgg;
                     }
                     break;
                 case "rightbutton":
@@ -698,9 +700,9 @@ namespace Assets.valdaren.Spartacus.View
                     showSoldierMSG();
                     //--发送消息请求获取圣石数据和条件，刚进入界面的时候进行数据请求,27号协议发送的士兵ID
 
-                    Message msgg1 = new Message(Configration.SOLDIER, Configration.MSG_PMD_HOLYSTONEINFO);
+                    Message msgg1 = new Message(MSG_Define.MSG_SOLDIER, MSG_Define.MSG_SOLDIER_STONEINFO);
                     msgg1.writeInt(gamestatus.soldierId);
-                    Facade.RetrieveProxy(SocketProxy.NAME).Data = msgg1;
+                    Facade.RetrieveProxy(SocketProxy.PROXY_NAME).Data = msgg1;
                     break;
                 default:
                     if (name[0].Equals("levelupbut"))
@@ -710,11 +712,11 @@ namespace Assets.valdaren.Spartacus.View
                         // is that index; it is kept in the field so the reply handler knows which
                         // stone to raise.
                         type = Convert.ToByte(name[1]);//设置发送出去的类型
-                        Message msg = new Message(Configration.SOLDIER, Configration.MSG_PMD_HOLYSTONELVLUP);
+                        Message msg = new Message(MSG_Define.MSG_SOLDIER, MSG_Define.MSG_SOLDIER_ADDSTONE);
                         msg.writeInt(gamestatus.soldierId);
                         msg.writeByte(type);
                         //--发送圣石升级请求,26号协议发送的士兵ID和圣石的类型
-                        Facade.RetrieveProxy(SocketProxy.NAME).Data = msg;
+                        Facade.RetrieveProxy(SocketProxy.PROXY_NAME).Data = msg;
                     }
                     break;
             }

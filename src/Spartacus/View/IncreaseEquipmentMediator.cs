@@ -77,8 +77,8 @@ namespace Assets.valdaren.Spartacus.View
             base.OnRegister();
             // Proxies are read here so initUI, run later from OnInitializeViewCompleted, can use
             // gamestatus and myInfo.
-            gamestatus = Facade.RetrieveProxy(ProxyName.PROXY_GAMESTATUS).Data as GameStatusVO;
-            myInfo = Facade.RetrieveProxy(ProxyName.Proxy_MyInfoProxy).Data as MyInfoVo;
+            gamestatus = Facade.RetrieveProxy("PROXY_GAMESTATUS").Data as GameStatusVO;
+            myInfo = Facade.RetrieveProxy("Proxy_MyInfoProxy").Data as MyInfoVo;
         }
         /// <summary>
         /// 侦听MSG_HALL消息及装备变化通知
@@ -87,7 +87,7 @@ namespace Assets.valdaren.Spartacus.View
         public override IList<string> ListNotificationInterests()
         {
             List<string> msgList = new List<string>();
-            msgList.Add(MSG_Define.MSG_HEADER_NAME[(int)MessageTypes.MSG_HALL]);
+            msgList.Add(MSG_Define.MSG_HEADER_NAME[(int)MSG_Define.MSG_HALL]);
             msgList.Add("NOTIFICATION_EQUIPMENT_CHANGE");
             return msgList;
         }
@@ -181,9 +181,9 @@ namespace Assets.valdaren.Spartacus.View
                         if (gamestatus.NewbieTask[2] == 0)//锻炼装备
                         {
                             gamestatus.NewBieTaskIndex = 2;
-                            Message msg = new Message(16, (byte)MessageTypes.CMD_NEWBIETASK);
+                            Message msg = new Message(16, (byte)MSG_Define.MSG_TASK_CLIENTFINISH);
                             msg.writeByte(gamestatus.NewBieTaskIndex);
-                            this.Facade.RetrieveProxy(ProxyName.PROXY_SocketProxy).Data = msg;
+                            this.Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
                         }
                         if (gamestatus.NewbieGuideStep == 14)
                         {
@@ -191,9 +191,9 @@ namespace Assets.valdaren.Spartacus.View
                             // return path in OnClick.
                             gamestatus.NewbieGuideStep++;//进入到第15步引导
                             gamestatus.saveUserProfile();
-                            Message msg = new Message((int)SocketModuleType.HALL,  (byte)MessageTypes.NEWBIEGUIDE_END);
+                            Message msg = new Message((int)MSG_Define.MSGSORT_LOGIN,  (byte)MSG_Define.MSG_LOGIN_NEWBIESTATUS);
                             msg.writeByte(gamestatus.NewbieGuideStep);
-                            this.Facade.RetrieveProxy(ProxyName.PROXY_SocketProxy).Data = msg;
+                            this.Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
                             // Guide success: reopen only the close button and move the ring and
                             // arrow to it.
                             increaseEquipmentView.getImageButton("closeButton").GetComponent<BoxCollider>().enabled = true;
@@ -228,19 +228,19 @@ namespace Assets.valdaren.Spartacus.View
                         if (Facade.HasMediator(DialogTipsMediator.MEDIATOR_NAME))
                         {
                             Facade.RemoveMediator(DialogTipsMediator.MEDIATOR_NAME);
-                            SendNotification(NotificationNames.SHOW_TIPS);
+                            SendNotification(DialogTipsMediator.SHOW_TIPS);
                         }
                         else
                         {
-                            SendNotification(CommandNames.CMD_PopupMenuCommand, typeof(DialogTipsMediator));
+                            SendNotification("CMD_PopupMenuCommand", typeof(DialogTipsMediator));
                         }
                     }
                     // Hides the loading overlay shown when the upgrade request was sent, for
                     // success and failure alike.
-                    SendNotification(NotificationNames.MEDIATOR_NAME_HIDE_LOADING);
+                    SendNotification(LoadingMediator.HIDE_LOADING);
                     
                     break;
-                case (byte)MessageTypes.GET_STRENGTHEN_EQUIPMENT_INFO://获取强化信息
+                case (byte)MSG_Define.MSG_HALL_INCREASEEQUIPMENT_INFO://获取强化信息
                     int errorCode = dis.readByte();
                     // Here errorCode 0 means a text reply; any other value is shown as the next
                     // level on the after label.
@@ -254,11 +254,11 @@ namespace Assets.valdaren.Spartacus.View
                         if (Facade.HasMediator(DialogTipsMediator.MEDIATOR_NAME))
                         {
                             Facade.RemoveMediator(DialogTipsMediator.MEDIATOR_NAME);
-                            SendNotification(NotificationNames.SHOW_TIPS);
+                            SendNotification(DialogTipsMediator.SHOW_TIPS);
                         }
                         else
                         {
-                            SendNotification(CommandNames.CMD_PopupMenuCommand, typeof(DialogTipsMediator));
+                            SendNotification("CMD_PopupMenuCommand", typeof(DialogTipsMediator));
                         }
                     }
                     else
@@ -400,9 +400,9 @@ namespace Assets.valdaren.Spartacus.View
             labAfterIncreaseLv.text = Common.getLocaleString("cs_IncreaseEquipmentMediator_66_0") + (vo.equiplv + 1);
 
             //给服务器发消息请求获取强化信息
-            Message msg = new Message((int)SocketModuleType.EQP, (byte)MessageTypes.GET_STRENGTHEN_EQUIPMENT_INFO);
+            Message msg = new Message((int)MSG_Define.MSG_HALL, (byte)MSG_Define.MSG_HALL_INCREASEEQUIPMENT_INFO);
             msg.writeInt(equipmentID);
-            this.Facade.RetrieveProxy(ProxyName.PROXY_SocketProxy).Data = msg;
+            this.Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
 
         }
         public override void OnObjectTweenOver(GameObject obj)
@@ -481,7 +481,7 @@ namespace Assets.valdaren.Spartacus.View
                     {
                         Facade.RemoveMediator(IncreaseEquipmentMediator.MEDIATOR_NAME);
                         Facade.RemoveMediator(SoldierMenuMediator.MEDIATOR_NAME);
-                        SendNotification(NotificationNames.NOTIFICATION_GUIDE_RETURN);
+                        SendNotification(NotificationDefine.NOTIFICATION_GUIDE_RETURN);
                     }
                     else
                     {
@@ -496,7 +496,7 @@ namespace Assets.valdaren.Spartacus.View
                     // if the label is not numeric.
                     if (int.Parse(increaseEquipmentView.getLabel("labNeedGoldNum").text) > myInfo.Money)
                     {
-                        SendNotification(CommandNames.CMD_PopupMenuCommand, typeof(GetMoneyMediator));
+                        SendNotification("CMD_PopupMenuCommand", typeof(GetMoneyMediator));
                     }
                     else
                     {
@@ -544,21 +544,21 @@ namespace Assets.valdaren.Spartacus.View
                             if (Facade.HasMediator(DialogTipsMediator.MEDIATOR_NAME))
                             {
                                 Facade.RemoveMediator(DialogTipsMediator.MEDIATOR_NAME);
-                                SendNotification(NotificationNames.SHOW_TIPS);
+                                SendNotification(DialogTipsMediator.SHOW_TIPS);
                             }
                             else
                             {
-                                SendNotification(CommandNames.CMD_PopupMenuCommand, typeof(DialogTipsMediator));
+                                SendNotification("CMD_PopupMenuCommand", typeof(DialogTipsMediator));
                             }
                         }
                         else if (vo.equiplv < (m +1)* 4)
                         {
-                            Message msg = new Message((int)SocketModuleType.EQP, (byte)MessageTypes.INCREASE_EQUIPMENT_LV);
+                            Message msg = new Message((int)MSG_Define.MSG_HALL, (byte)MSG_Define.MSG_HALL_INCREASEEQUIPMENT);
                             msg.writeInt(equipmentID);
                             msg.writeByte(useStone);
-                            this.Facade.RetrieveProxy(ProxyName.PROXY_SocketProxy).Data = msg;
+                            this.Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
                             // The loading overlay stays until the reply in processHall hides it.
-                            SendNotification(NotificationNames.MEDIATOR_NAME_SHOW_LOADING);
+                            SendNotification(LoadingMediator.SHOW_LOADING);
                         }
                         else
                         {
@@ -569,11 +569,11 @@ namespace Assets.valdaren.Spartacus.View
                             if (Facade.HasMediator(DialogTipsMediator.MEDIATOR_NAME))
                             {
                                 Facade.RemoveMediator(DialogTipsMediator.MEDIATOR_NAME);
-                                SendNotification(NotificationNames.SHOW_TIPS);
+                                SendNotification(DialogTipsMediator.SHOW_TIPS);
                             }
                             else
                             {
-                                SendNotification(CommandNames.CMD_PopupMenuCommand, typeof(DialogTipsMediator));
+                                SendNotification("CMD_PopupMenuCommand", typeof(DialogTipsMediator));
                             }
                         }
                     }

@@ -5,6 +5,7 @@ using UnityEngine;
 using Assets.valdaren.framework.impl;
 using PureMVC.Interfaces;
 using Assets.valdaren.framework.IO;
+using Assets.valdaren.Spartacus.Model;
 using Assets.valdaren.Spartacus.Model.vo;
 using Assets.valdaren.Spartacus.View.Component;
 using Assets.valdaren.framework.Net;
@@ -42,9 +43,9 @@ namespace Assets.valdaren.Spartacus.View
         {
             base.OnRegister();
             // Loading shown here is hidden in OnInitializeViewCompleted once the view is built.
-            SendNotification(NotificationNames.MEDIATOR_NAME_SHOW_LOADING);
-            myInfo = Facade.RetrieveProxy(ProxyName.Proxy_MyInfoProxy).Data as MyInfoVo;
-            gameStatus = Facade.RetrieveProxy(ProxyName.PROXY_GAMESTATUS).Data as GameStatusVO;
+            SendNotification(LoadingMediator.SHOW_LOADING);
+            myInfo = Facade.RetrieveProxy(MyInfoProxy.PROXY_NAME).Data as MyInfoVo;
+            gameStatus = Facade.RetrieveProxy(GameStatusProxy.PROXY_NAME).Data as GameStatusVO;
 
         }
 
@@ -53,7 +54,7 @@ namespace Assets.valdaren.Spartacus.View
             base.OnInitializeViewCompleted(valdarenView);
             inheritView = ViewComponent as InheritView;
             inherit = inheritView.getPane("InheritView").gameObject;
-            SendNotification(NotificationNames.MEDIATOR_NAME_HIDE_LOADING);
+            SendNotification(LoadingMediator.HIDE_LOADING);
 
         }
        

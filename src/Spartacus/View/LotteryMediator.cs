@@ -66,9 +66,9 @@ namespace Assets.valdaren.Spartacus.View {
 		
 		public override IList<string> ListNotificationInterests() {
 			List<string> list = new List<string>();
-			list.Add(MSG_Define.NOTIFICATION_MYINFO_CHANGED);
-			list.Add(MSG_Define.MSG_HEADER_NAME[(int)MSG_Define.MSG_HEI.MSG_SHOP]);
-			list.Add(MSG_Define.MSG_HEADER_NAME[(int)MSG_Define.MSG_HEI.MSG_USERINFO]);
+			list.Add(NotificationDefine.NOTIFICATION_MYINFO_CHANGED);
+			list.Add(MSG_Define.MSG_HEADER_NAME[MSG_Define.MSG_SHOP]);
+			list.Add(MSG_Define.MSG_HEADER_NAME[MSG_Define.MSG_USERINFO]);
 			return list;
 		}
 		    
@@ -183,7 +183,7 @@ namespace Assets.valdaren.Spartacus.View {
 			showItemList(chickType);
 			// This asks for the count behind the pool A cost label. The reply arrives as
 			// MSG_USERINFO sub-command 27.
-			Message msg = new Message((int)MSG_Define.MSG_HEI.MSG_USERINFO, 27);
+			Message msg = new Message(MSG_Define.MSG_USERINFO, 27);
 			msg.writeByte(41);
 			Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
 
@@ -207,9 +207,9 @@ namespace Assets.valdaren.Spartacus.View {
 
 			// Requests sent on opening are sub-command 10 and then sub-command 8 for pool A (byte
 			// 0), which matches chickType = 1 above.
-			Message msgLottery = new Message((int)MSG_Define.MSG_HEI.MSG_SHOP, 10);
+			Message msgLottery = new Message(MSG_Define.MSG_SHOP, 10);
 			Facade.RetrieveProxy("PROXY_SocketProxy").Data = msgLottery;
-			Message _msg = new Message((int)MSG_Define.MSG_HEI.MSG_SHOP, 8);
+			Message _msg = new Message(MSG_Define.MSG_SHOP, 8);
 			_msg.writeByte(0);
 			Facade.RetrieveProxy("PROXY_SocketProxy").Data = _msg;
 			SendNotification("MEDIATOR_NAME_HIDE_LOADING");
@@ -254,14 +254,14 @@ namespace Assets.valdaren.Spartacus.View {
 						// sub-command 8 reply gave, returned to the server unchanged.
 						if (chickType == 1)
 						{
-							Message _msg = new Message((int)MSG_Define.MSG_HEI.MSG_SHOP, 9);
+							Message _msg = new Message(MSG_Define.MSG_SHOP, 9);
 							_msg.writeByte(0);
 							_msg.writeInt(num);
 							Facade.RetrieveProxy("PROXY_SocketProxy").Data = _msg;
 						}
 						else if (chickType == 2)
 						{
-							Message _msg = new Message((int)MSG_Define.MSG_HEI.MSG_SHOP, 9);
+							Message _msg = new Message(MSG_Define.MSG_SHOP, 9);
 							_msg.writeByte(1);
 							_msg.writeInt(num);
 							Facade.RetrieveProxy("PROXY_SocketProxy").Data = _msg;
@@ -302,7 +302,7 @@ namespace Assets.valdaren.Spartacus.View {
 		public override void HandleNotification(INotification notification) {
 			base.HandleNotification(notification);
 			switch(notification.Name) {           
-				case MSG_Define.NOTIFICATION_MYINFO_CHANGED:
+				case NotificationDefine.NOTIFICATION_MYINFO_CHANGED:
 					labGold.text = ""+myInfo.Gold;
 					break;
 				case "MSG_SHOP":
@@ -433,7 +433,7 @@ namespace Assets.valdaren.Spartacus.View {
                     #region 抽奖提示
                     // The draw result is shown through the shared tips dialog. The text comes from
                     // the configuration string keyed by the won item id.
-                    gameStatus.TipsType = (byte)AlertConstants.DlgTipType.NORMAL;
+                    gameStatus.TipsType = 2;
 					gameStatus.dialogTips = Configration.getString(itemId);
 
 					// 显示提示
@@ -450,7 +450,7 @@ namespace Assets.valdaren.Spartacus.View {
 					#endregion
 					//刷新抽取到的翻牌机数量
 
-					Message _msgs = new Message((int)MSG_Define.MSG_HEI.MSG_SHOP, 8);
+					Message _msgs = new Message(MSG_Define.MSG_SHOP, 8);
 					if (chickType == 1)
 					{
 						_msgs.writeByte(0);
@@ -1249,11 +1249,11 @@ namespace Assets.valdaren.Spartacus.View {
 					// user-info request goes out only if a draw was started while the screen was
 					// open.
 					Facade.RemoveMediator(LotteryMediator.MEDIATOR_NAME);
-					Message _msg = new Message((int)MSG_Define.MSG_HEI.MSG_SHOP, 11);
+					Message _msg = new Message(MSG_Define.MSG_SHOP, 11);
 					Facade.RetrieveProxy("PROXY_SocketProxy").Data = _msg;
 					if (haveLotteryed)
 					{
-						Message _msgUser = new Message((int)MSG_Define.MSG_HEI.MSG_USER, 1);
+						Message _msgUser = new Message(MSG_Define.MSG_USERINFO, 1);
 						Facade.RetrieveProxy("PROXY_SocketProxy").Data = _msgUser;
 					}
 					break;
@@ -1270,7 +1270,7 @@ namespace Assets.valdaren.Spartacus.View {
 					{
 						chickType = 1;
 						showItemList(chickType);
-						Message msgA = new Message((int)MSG_Define.MSG_HEI.MSG_SHOP, 8);
+						Message msgA = new Message(MSG_Define.MSG_SHOP, 8);
 						msgA.writeByte(0);
 						Facade.RetrieveProxy("PROXY_SocketProxy").Data = msgA;
 					}
@@ -1286,7 +1286,7 @@ namespace Assets.valdaren.Spartacus.View {
 					{
 						chickType = 2;
 						showItemList(chickType);
-						Message msgB = new Message((int)MSG_Define.MSG_HEI.MSG_SHOP, 8);
+						Message msgB = new Message(MSG_Define.MSG_SHOP, 8);
 						msgB.writeByte(1);
 						Facade.RetrieveProxy("PROXY_SocketProxy").Data = msgB;
 					}
@@ -1314,7 +1314,7 @@ namespace Assets.valdaren.Spartacus.View {
 						int id = int.Parse(data[2]);
 						if (id != 159)
 						{
-							gameStatus.TipsType = (byte)AlertConstants.DlgTipType.EQUIPMENT;
+							gameStatus.TipsType = 9;
 							XmlElement element = Configration.getEquipmentConfig(id);
 							if (element != null)
 							{

@@ -64,7 +64,7 @@ namespace Assets.valdaren.Spartacus.View
         public override IList<string> ListNotificationInterests()
         {
             List<string> result = new List<string>();
-            result.Add(MSG_Define.MSG_HEADER_NAME[(int)Protocol.Code.MAIL]);
+            result.Add(MSG_Define.MSG_HEADER_NAME[MSG_Define.MSG_MAIL]);
             return result;
         }
 
@@ -77,15 +77,15 @@ namespace Assets.valdaren.Spartacus.View
             mailView.gameObject.transform.localPosition += Vector3.down * 20;
             initUI();
             //隐藏loading
-            SendNotification(MEDIATOR_NameDefine.MEDIATOR_NAME_HIDE_LOADING);
+            SendNotification(LoadingMediator.HIDE_LOADING);
 
             //请求邮件列表
-            Message mess = new Message((int)Protocol.Code.MAIL, (int)Protocol.Mail.LIST);
+            Message mess = new Message(MSG_Define.MSG_MAIL, MSG_Define.MSG_MAIL_LIST);
             // The list is always opened on page 1; later pages are requested by the paging
             // buttons.
             mess.writeByte(1);
 
-            IProxy proxySocket = Facade.RetrieveProxy(ProxyNameDefine.PROXY_SocketProxy);
+            IProxy proxySocket = Facade.RetrieveProxy("PROXY_SocketProxy");
 
             proxySocket.Data = mess;
         }
@@ -117,9 +117,9 @@ namespace Assets.valdaren.Spartacus.View
 		{
             case "butDelAllMail":
                     //popup a sure tips.
-                    SendNotification(MEDIATOR_NameDefine.CMD_PopupMenuCommand,
+                    SendNotification("CMD_PopupMenuCommand",
                         new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator),
-                        new object[] { OptionDialogMediator.DialogType.YesNo, evtDispatcher, Common.getLocaleString("cs_MailMediator_68_0"), Common.getLocaleString("cs_MailMediator_68_1"), new string[] { "delAll", "cancel" }  }));
+                        new object[] { OptionDialogMediator.DialogType.YesNo, qf, Common.getLocaleString("cs_MailMediator_68_0"), Common.getLocaleString("cs_MailMediator_68_1"), new string[] { "delAll", "cancel" }  }));
 				break;
 
 			case "closeButton": //close the mail view
@@ -138,32 +138,32 @@ namespace Assets.valdaren.Spartacus.View
 				break;
 			case "butRight": //the right page button
 
-                    Message mess1 = new Message((int)Protocol.Code.MAIL, (int)Protocol.Mail.LIST);
+                    Message mess1 = new Message(MSG_Define.MSG_MAIL, MSG_Define.MSG_MAIL_LIST);
                     // curPageNum is a byte, so the sum is an int; the right button is only shown
                     // while a later page exists.
                     mess1.writeByte(curPageNum + 1);
 
-                    IProxy proxySocket = Facade.RetrieveProxy(ProxyNameDefine.PROXY_SocketProxy);
+                    IProxy proxySocket = Facade.RetrieveProxy("PROXY_SocketProxy");
                     proxySocket.Data = mess1;
 
 				break;
 			case "butLeft": //the left page button
 
-                    Message mess = new Message((int)Protocol.Code.MAIL, (int)Protocol.Mail.LIST);
+                    Message mess = new Message(MSG_Define.MSG_MAIL, MSG_Define.MSG_MAIL_LIST);
                     // The left button is only shown when the current page is above 1.
                     mess.writeByte(curPageNum - 1);
 
-                    IProxy proxySocket1 = Facade.RetrieveProxy(ProxyNameDefine.PROXY_SocketProxy);
+                    IProxy proxySocket1 = Facade.RetrieveProxy("PROXY_SocketProxy");
                     proxySocket1.Data = mess;
 
 				break;
 			case "butGet":
 
-                    Message mess2 = new Message((int)Protocol.Code.MAIL, (int)Protocol.Mail.ATTACHMENT_GET);
+                    Message mess2 = new Message(MSG_Define.MSG_MAIL, MSG_Define.MSG_MAIL_GETATTACHMENT);
                     // Claims the attachments of the mail that is open in the detail view.
                     mess2.writeInt(selectedMailId);
 
-                    IProxy proxySocket2 = Facade.RetrieveProxy(ProxyNameDefine.PROXY_SocketProxy);
+                    IProxy proxySocket2 = Facade.RetrieveProxy("PROXY_SocketProxy");
                     proxySocket2.Data = mess2;
 
 				break;
@@ -178,9 +178,9 @@ namespace Assets.valdaren.Spartacus.View
                     dict["游戏账号"] = gameStatus.Username;
                     Umeng.Analytics.Event("addstatistical51", dict, 1);
                     //popup a sure tips.
-                    SendNotification(MEDIATOR_NameDefine.CMD_PopupMenuCommand,
+                    SendNotification("CMD_PopupMenuCommand",
                         new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator),
-                        new object[] { OptionDialogMediator.DialogType.YesNo, evtDispatcher, Common.getLocaleString("cs_MailMediator_68_0"), Common.getLocaleString("cs_MailMediator_106_0"), new string[] { "del_" + delid, "cancel" }  }));
+                        new object[] { OptionDialogMediator.DialogType.YesNo, qf, Common.getLocaleString("cs_MailMediator_68_0"), Common.getLocaleString("cs_MailMediator_106_0"), new string[] { "del_" + delid, "cancel" }  }));
                 }
                 else if (sender.name.StartsWith("mail_")) //show mail detail
                 {
@@ -200,11 +200,11 @@ namespace Assets.valdaren.Spartacus.View
                     }
                     if (mail != null)
                     {
-                        Message mess2 = new Message((int)Protocol.Code.MAIL, (int)Protocol.Mail.DETAIL);
-                        mess2.writeInt(mail.id);
+                        Message mess3 = new Message(MSG_Define.MSG_MAIL, MSG_Define.MSG_MAIL_INFO);
+                        mess3.writeInt(mail.id);
 
-                        IProxy proxySocket2 = Facade.RetrieveProxy(ProxyNameDefine.PROXY_SocketProxy);
-                        proxySocket2.Data = mess2;
+                        IProxy proxySocket3 = Facade.RetrieveProxy("PROXY_SocketProxy");
+                        proxySocket3.Data = mess3;
 
                         // Remembered here because the detail reply and the claim request both rely
                         // on it to know which mail they refer to.
@@ -221,11 +221,11 @@ namespace Assets.valdaren.Spartacus.View
         public override void OnRegister()
         {
             //显示loading
-            SendNotification(MEDIATOR_NameDefine.MEDIATOR_NAME_SHOW_LOADING);
+            SendNotification(LoadingMediator.SHOW_LOADING);
             base.OnRegister();
             // The game status proxy supplies the user name sent with every analytics event and the
             // tip fields used when a claim fails.
-            gameStatus = Facade.RetrieveProxy(ProxyNameDefine.PROXY_GAMESTATUS).Data as GameStatusVO;
+            gameStatus = Facade.RetrieveProxy("PROXY_GAMESTATUS").Data as GameStatusVO;
         }
         public override void OnRemove()
         {
@@ -233,8 +233,8 @@ namespace Assets.valdaren.Spartacus.View
 
             // Tells the server the mail screen has closed; it is sent from OnRemove, so it goes
             // out whenever the mediator is removed, not only through the Close button.
-            Message mess = new Message((int)Protocol.Code.MAIL, (int)Protocol.Mail.BACK);
-            IProxy proxySocket = Facade.RetrieveProxy(ProxyNameDefine.PROXY_SocketProxy);
+            Message mess = new Message(MSG_Define.MSG_MAIL, MSG_Define.MSG_MAIL_HASNEWMAIL);
+            IProxy proxySocket = Facade.RetrieveProxy("PROXY_SocketProxy");
             proxySocket.Data = mess;
         }
 
@@ -249,7 +249,7 @@ namespace Assets.valdaren.Spartacus.View
             int opt = dis.readByte();
             switch (opt)
             {
-                case (int)Protocol.Mail.LIST:
+                case MSG_Define.MSG_MAIL_LIST:
 
                     // Header order in the list reply: total mail count, current page, page count,
                     // mails on this page; all four are single bytes.
@@ -343,7 +343,7 @@ namespace Assets.valdaren.Spartacus.View
                         mailView.AddLabel(mailView.gameObject, "nomail", string.Empty, Common.getLocaleString("cs_MailMediator_218_0"), Color.white, new Vector3(0, 0, -1), new Vector3(22, 22, 1), UILabel.Effect.Shadow, UIWidget.Pivot.Center);
                     }
                     break;
-                case (int)Protocol.Mail.DETAIL:
+                case MSG_Define.MSG_MAIL_INFO:
                     // The detail reply carries no mail id, so the mail is matched by
                     // selectedMailId, which is set when the row was clicked; the reply is assumed
                     // to belong to a mail on the current page.
@@ -438,17 +438,17 @@ namespace Assets.valdaren.Spartacus.View
                     Umeng.Analytics.Event("addstatistical50", dict, 1);
                     break;
                 //删除邮件请求后返回
-                case (int)Protocol.Mail.DEL:
+                case MSG_Define.MSG_MAIL_DEL:
                     // After a delete the server is asked for the same page again, so counts, page
                     // numbers and rows are rebuilt from the server's state instead of being edited
                     // locally.
-                    Message mess4 = new Message((int)Protocol.Code.MAIL, (int)Protocol.Mail.LIST);
+                    Message mess4 = new Message(MSG_Define.MSG_MAIL, MSG_Define.MSG_MAIL_LIST);
                     mess4.writeByte(curPageNum);
 
-                    IProxy proxySocket4 = Facade.RetrieveProxy(ProxyNameDefine.PROXY_SocketProxy);
+                    IProxy proxySocket4 = Facade.RetrieveProxy("PROXY_SocketProxy");
                     proxySocket4.Data = mess4;
                     break;
-                case (int)Protocol.Mail.ATTACHMENT_GET:
+                case MSG_Define.MSG_MAIL_GETATTACHMENT:
                     bool result = dis.readBool();
 
                     if (result == false)
@@ -461,11 +461,11 @@ namespace Assets.valdaren.Spartacus.View
                         if (Facade.HasMediator(DialogTipsMediator.MEDIATOR_NAME))
                         {
                             Facade.RemoveMediator(DialogTipsMediator.MEDIATOR_NAME);
-                            SendNotification(MEDIATOR_NameDefine.SHOW_TIPS);
+                            SendNotification(DialogTipsMediator.SHOW_TIPS);
                         }
                         else
                         {
-                            SendNotification(MEDIATOR_NameDefine.CMD_PopupMenuCommand, typeof(DialogTipsMediator));
+                            SendNotification("CMD_PopupMenuCommand", typeof(DialogTipsMediator));
                         }
                     }
                     else
@@ -501,7 +501,7 @@ namespace Assets.valdaren.Spartacus.View
 
             if (result.Equals("delAll"))
             {
-                Message mess = new Message((int)Protocol.Code.MAIL, (int)Protocol.Mail.DEL);
+                Message mess = new Message(MSG_Define.MSG_MAIL, MSG_Define.MSG_MAIL_DEL);
 
                 // The request lists a count byte followed by every id on the current page, so
                 // "delete all" covers only the page being shown.
@@ -510,7 +510,7 @@ namespace Assets.valdaren.Spartacus.View
                 {
                     mess.writeInt(mails[i].id);
                 }
-                IProxy proxySocket = Facade.RetrieveProxy(ProxyNameDefine.PROXY_SocketProxy);
+                IProxy proxySocket = Facade.RetrieveProxy("PROXY_SocketProxy");
                 proxySocket.Data = mess;
                 Dictionary<string, string> dict = new Dictionary<string, string>();
                 dict["游戏账号"] = gameStatus.Username;
@@ -522,13 +522,13 @@ namespace Assets.valdaren.Spartacus.View
                 // 4 is the length of "del_"; the id was put into the dialog option name when the
                 // delete button was clicked.
                 int delId = int.Parse(result.Substring(4));
-                Message mess = new Message((int)Protocol.Code.MAIL, (int)Protocol.Mail.DEL);
+                Message mess = new Message(MSG_Define.MSG_MAIL, MSG_Define.MSG_MAIL_DEL);
                 // A single delete uses the same layout as delete-all: a count of 1 followed by one
                 // id.
                 mess.writeByte(1);
                 mess.writeInt(delId);
 
-                IProxy proxySocket = Facade.RetrieveProxy(ProxyNameDefine.PROXY_SocketProxy);
+                IProxy proxySocket = Facade.RetrieveProxy("PROXY_SocketProxy");
                 proxySocket.Data = mess;
                 Dictionary<string, string> dict = new Dictionary<string, string>();
                 dict["游戏账号"] = gameStatus.Username;
@@ -626,7 +626,7 @@ namespace Assets.valdaren.Spartacus.View
                 // The collider covers the whole row so a tap anywhere on it arrives in OnClick
                 // under the name "mail_" plus the id.
                 mailitem.AddComponent<BoxCollider>().size = new Vector3(460, 68, mailView.getBoxColliderZValue());
-                mailitem.AddComponent<Assets.valdaren.framework.impl.EventHandler>().EventDispatcher = evtDispatcher;
+                mailitem.AddComponent<Assets.valdaren.framework.impl.EventHandler>().EventDispatcher = qf;
 
 
                 //按钮完成统一的viewbuttonscale效果
@@ -888,7 +888,7 @@ namespace Assets.valdaren.Spartacus.View
             base.HandleNotification(notification);
             switch (notification.Name)
             {
-                case MSG_Define.MSG_MAIL:
+                case "MSG_MAIL":
 
                     processMail(notification.Body as byte[]);
                     break;

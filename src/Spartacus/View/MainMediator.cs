@@ -182,7 +182,7 @@ namespace Assets.valdaren.Spartacus.View
 			mList.Add ("SOCK_LOGINGATECONNECTED");
 			mList.Add ("SOCK_GROUPCONNECTED");
 			mList.Add ("SOCK_GAMECONNECTED");
-			mList.Add(MSG_Define.MSG_HEADER_NAME[(int)MSG_Define.MSGSORT.MSGSORT_LOGIN]);
+			mList.Add(MSG_Define.MSG_HEADER_NAME[(int)MSG_Define.MSGSORT_LOGIN]);
 			mList.Add(SHOW_LOGIN);
 			mList.Add(HIDE_LOGIN);
 			mList.Add(SHOW_REGISTER);
@@ -262,7 +262,7 @@ namespace Assets.valdaren.Spartacus.View
 			{
 				yield return new WaitForSeconds(0.5f);
 			}
-			Message msg=new Message(MSG_Define.MSGSORT.MSGSORT_LOGIN,52);
+			Message msg=new Message(MSG_Define.MSGSORT_LOGIN,52);
 			gameStatus.LastSelectedServerId=defaultServerID;
 			msg.writeByte(gameStatus.LastSelectedServerId);
 			msg.writeInt(Configration.version);
@@ -309,7 +309,7 @@ namespace Assets.valdaren.Spartacus.View
 	
 			switch(result)
 			{
-				case MSG_Define.MSGSORT_BULLETIN:
+				case MSG_Define.MSGSORT_GETBULLETIN:
 				if(!isGetedBulletin)//以防公告重连时重新显示公告
 				{
 					//隐藏等待界面
@@ -437,7 +437,7 @@ namespace Assets.valdaren.Spartacus.View
 						gameStatus.Password=password;
 						gameStatus.saveUserProfile();
 						UnityEngine.Debug.Log("reg success "+username);
-						Message registerMessage = new Message(MSG_Define.MSGSORT.MSGSORT_LOGIN, MSG_Define.MSGSORT_LOGIN);
+						Message registerMessage = new Message(MSG_Define.MSGSORT_LOGIN, MSG_Define.MSGSORT_LOGIN);
          				registerMessage.writeShortString(username);
 						registerMessage.writeShortString(password);
 						registerMessage.writeShortString(SystemInfo.deviceModel+" "+SystemInfo.operatingSystem);
@@ -483,7 +483,7 @@ namespace Assets.valdaren.Spartacus.View
 						&& !Configration.isDLIOSBuilding
 						&& !Configration.isSDKIOSBuilding
 						&& !Configration.isSDKAndroidBuilding){
-							Message registerMessage = new Message(MSG_Define.MSGSORT.MSGSORT_LOGIN, MSG_Define.MSGSORT_LOGIN);
+							Message registerMessage = new Message(MSG_Define.MSGSORT_LOGIN, MSG_Define.MSGSORT_LOGIN);
          					registerMessage.writeShortString(gameStatus.Username);
 							registerMessage.writeShortString(gameStatus.Password);
 							registerMessage.writeShortString(SystemInfo.deviceModel+" "+SystemInfo.operatingSystem);
@@ -536,7 +536,7 @@ namespace Assets.valdaren.Spartacus.View
 				break;
 				case "SOCK_LOGINGATECONNECTED":
 					Message registerMessage = new Message();
-			         registerMessage.newMessage(MSG_Define.MSGSORT.MSGSORT_LOGIN, MSG_Define.MSGSORT_BULLETIN);
+			         registerMessage.newMessage(MSG_Define.MSGSORT_LOGIN, MSG_Define.MSGSORT_GETBULLETIN);
 				
 			        registerMessage.writeShortString("spartacus");
 					if(Configration.isKaKaoBuilding){
@@ -1146,14 +1146,14 @@ namespace Assets.valdaren.Spartacus.View
 							"autologin ");
 						isInLoginUserState=true;
 						string usermmm=gameStatus.CmccID+"|"+gameStatus.CmBillingAndroidDemoExtraArguments;
-						Message loginMessage = new Message(MSG_Define.MSGSORT.MSGSORT_LOGIN, MSG_Define.MSGSORT_LOGIN);
-				        	loginMessage.writeShortString(gameStatus.Username);
-						loginMessage.writeShortString(gameStatus.Password);
-						loginMessage.writeShortString(SystemInfo.deviceModel+" "+SystemInfo.operatingSystem);
+						Message loginMessage2 = new Message(MSG_Define.MSGSORT_LOGIN, MSG_Define.MSGSORT_LOGIN);
+				        	loginMessage2.writeShortString(gameStatus.Username);
+						loginMessage2.writeShortString(gameStatus.Password);
+						loginMessage2.writeShortString(SystemInfo.deviceModel+" "+SystemInfo.operatingSystem);
 						usermmm = Configration.QUDAOID;
-						loginMessage.writeShortString(usermmm);
+						loginMessage2.writeShortString(usermmm);
 						
-						Facade.RetrieveProxy("PROXY_SocketProxy").Data = loginMessage;
+						Facade.RetrieveProxy("PROXY_SocketProxy").Data = loginMessage2;
 					}
 				break;
 				
@@ -1250,7 +1250,7 @@ namespace Assets.valdaren.Spartacus.View
 						regUserName=txtReUserName.value;
 						regPassword=txtRePassword.value;
 						
-						Message reloginMessage = new Message(MSG_Define.MSGSORT.MSGSORT_LOGIN, MSG_Define.MSGSORT_REG);
+						Message reloginMessage = new Message(MSG_Define.MSGSORT_LOGIN, MSG_Define.MSGSORT_REG);
 						reloginMessage.writeShortString(txtReUserName.value);
 						reloginMessage.writeShortString(txtRePassword.value);
 						
@@ -1267,7 +1267,7 @@ namespace Assets.valdaren.Spartacus.View
 				case "loginButton":
 					//等待界面
 					SendNotification("MEDIATOR_NAME_SHOW_LOADING");
-					Message loginMessage = new Message(MSG_Define.MSGSORT.MSGSORT_LOGIN, MSG_Define.MSGSORT_LOGIN);
+					Message loginMessage = new Message(MSG_Define.MSGSORT_LOGIN, MSG_Define.MSGSORT_LOGIN);
 			        	loginMessage.writeShortString(txtUserName.text);
 					loginMessage.writeShortString(txtPassword.text);
 					loginMessage.writeShortString(SystemInfo.deviceModel+" "+SystemInfo.operatingSystem);

@@ -360,23 +360,7 @@ namespace Assets.valdaren.Spartacus.View
                     newactivityView.AddImage(activityMarked, "activityOver", "newseverAtlas", "activityover", Vector3.zero, Vector3.one, UISprite.Type.Simple, UIWidget.Pivot.Center, UISprite.FillDirection.Horizontal);
                     activityMark.color = new Color32(50, 50, 50, 255);
                 }
-                Unity_Ex.AddBoxCollider(activityMarked, Vector3.zero, new Vector3(150, 80, 1),
-                    delegate(GameObject go)
-                    {
-                        String[] parser = go.name.Split('_');
-                        if (parser[0].Equals("activity"))
-                        {
-                            // Convert.ToByte limits the parsed position to 0 to 255, which matches
-                            // the byte-sized count.
-                            menuIndex = Convert.ToByte(parser[2]);
-                            Message msg = new Message(32, 2);
-                            msg.writeInt(activityID[menuIndex - 1]);
-                            Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
-                            activityMark = go.transform.FindChild("activityIcon").GetComponent<UISprite>();
-                            newactivityList(Convert.ToByte(parser[2]));
-                        }
-                    }
-                    );
+                Unity_Ex.AddBoxCollider(activityMarked, Vector3.zero, new Vector3(150, 80, 1), qf);
                 //拖拽框自动移动
                 activityMarked.AddComponent<UIDragScrollView>();
             }
@@ -427,10 +411,10 @@ namespace Assets.valdaren.Spartacus.View
                 default:
                     if (parser[0].Equals("activity"))
                     {
-                        menuIndex = Convert.ToByte(parser[1]);
+                        menuIndex = Convert.ToByte(parser[2]);
                         Debug.Log("menuIndex =" + menuIndex);
                         Message msg = new Message(32, 2);
-                        msg.writeInt(menuIndex);
+                        msg.writeInt(activityID[menuIndex - 1]);
                         Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
                         newactivityList(Convert.ToByte(parser[2]));
                     }

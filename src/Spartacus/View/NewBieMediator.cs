@@ -220,7 +220,7 @@ namespace Assets.valdaren.Spartacus.View
                         gotofightg.GetComponent<BoxCollider>().enabled = false;
 
                         OpenWindowParmVO owpv = new OpenWindowParmVO();
-                        owpv.WindowType = typeof(HeadSelectMediator);
+                        owpv.WindowType = typeof(SelectHeadMediator);
                         owpv.openMode = OpenWindowParmVO.OpenMode.Popup;
                         owpv.Paramers = new object[] { gameStatus.LastSelectedServerId };
                         SendNotification("CMD_ChangeScreenCommand", owpv);

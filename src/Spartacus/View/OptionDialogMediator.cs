@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 
 using PureMVC.Interfaces;
@@ -10,6 +11,7 @@ using Assets.valdaren.Spartacus.Model;
 using Assets.valdaren.Spartacus.Model.vo;
 using Assets.valdaren.framework.util;
 using Assets.valdaren.framework.ui;
+using Assets.valdaren.Spartacus.View.Component;
 namespace Assets.valdaren.Spartacus.View
 {
     /// <summary>
@@ -33,12 +35,94 @@ namespace Assets.valdaren.Spartacus.View
         string title;
         string caption;
         EventDispatcher dialogEventDispatcher;
+        Action<object> dialogCallback;
         GameStatusVO gameStatus;
         MyInfoVo myInfo;
         GameObject panelg;
         GameObject ringg;
         byte ringtype;
         FSpriteAnimation arrowFsa;
+
+        /// <summary>
+        /// A dialog without a requester, such as a notice: its result goes nowhere.
+        /// </summary>
+        public OptionDialogMediator(DialogType dialogType, string title, string caption, string[] dialogResult)
+            : this(dialogType, EventDispatcher.NulDispatcher, title, caption, dialogResult)
+        {
+        }
+
+        /// <summary>
+        /// The result goes to the requester's OnDialogResult through its dispatcher. Bag and Quick
+        /// dialogs, the ones with three results, use the Bag layout; YesNo, Information and
+        /// Activity dialogs have their own.
+        /// </summary>
+        public OptionDialogMediator(DialogType dialogType, EventDispatcher requester, string title, string caption, string[] dialogResult)
+            : base(MEDIATOR_NAME, createView(dialogType), true)
+        {
+            this.dialogType = dialogType;
+            this.dialogEventDispatcher = requester;
+            this.title = title;
+            this.caption = caption;
+            this.dialogResult = dialogResult;
+        }
+
+        /// <summary>
+        /// The requester given as the mediator itself.
+        /// </summary>
+        public OptionDialogMediator(DialogType dialogType, ValdarenMediator requester, string title, string caption, string[] dialogResult)
+            : this(dialogType, new EventDispatcher(requester), title, caption, dialogResult)
+        {
+        }
+
+        /// <summary>
+        /// The requester given as a callback, which receives the result.
+        /// </summary>
+        public OptionDialogMediator(DialogType dialogType, Action<object> requester, string title, string caption, string[] dialogResult)
+            : this(dialogType, EventDispatcher.NulDispatcher, title, caption, dialogResult)
+        {
+            this.dialogCallback = requester;
+        }
+
+        /// <summary>
+        /// An activity's details (DialogType.Activity): activityId names the activity that the
+        /// caption describes, and the result goes nowhere.
+        /// </summary>
+        public OptionDialogMediator(DialogType dialogType, int activityId, string title, string caption, string[] dialogResult)
+            : this(dialogType, EventDispatcher.NulDispatcher, title, caption, dialogResult)
+        {
+        }
+
+        private static ValdarenView createView(DialogType dialogType)
+        {
+            switch (dialogType)
+            {
+                case DialogType.Bag:
+                case DialogType.Quick:
+                    return new GameObject("BagDialogView").AddComponent<BagDialogView>();
+                case DialogType.Information:
+                    return new GameObject("InformationDialogView").AddComponent<InformationDialogView>();
+                case DialogType.Activity:
+                    return new GameObject("ActivityDialogView").AddComponent<ActivityDialogView>();
+                default:
+                    return new GameObject("YesNoDialogView").AddComponent<YesNoDialogView>();
+            }
+        }
+
+        /// <summary>
+        /// Hands the chosen result to the requester: to its callback when it gave one, otherwise
+        /// through its dispatcher.
+        /// </summary>
+        private void reportResult(string result)
+        {
+            if (dialogCallback != null)
+            {
+                dialogCallback(result);
+            }
+            else
+            {
+                dialogEventDispatcher.OnDialogResult(result);
+            }
+        }
 
         public override void OnInitializeViewCompleted(ValdarenView view)
         {
@@ -145,7 +229,7 @@ namespace Assets.valdaren.Spartacus.View
                 case "butOption0":
                 case "but_Buy":
                 case "QuickOne":
-                    dialogEventDispatcher.OnDialogResult(dialogResult[0]);
+                    reportResult(dialogResult[0]);
                     break;
                 case "butNo":
                 case "butCancel":
@@ -153,11 +237,11 @@ namespace Assets.valdaren.Spartacus.View
                 case "closeButton":
                 case "but_Del":
                 case "QuickTen":
-                    dialogEventDispatcher.OnDialogResult(dialogResult[1]);
+                    reportResult(dialogResult[1]);
                     break;
                 case "butOption2":
                 case "but_fight":
-                    dialogEventDispatcher.OnDialogResult(dialogResult[2]);
+                    reportResult(dialogResult[2]);
                     break;
                 // Closes without reporting any result; the removal after the switch then runs a
                 // second time.

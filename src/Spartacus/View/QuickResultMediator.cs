@@ -59,7 +59,7 @@ namespace Assets.valdaren.Spartacus.View
         public override IList<string> ListNotificationInterests()
         {
             List<string> msgList = new List<string>();
-            msgList.Add(MSG_Define.MSG_HEADER_NAME[(int)MSG_HEADER.MSG_HEADER_EXPLORE]);
+            msgList.Add(MSG_Define.MSG_HEADER_NAME[(int)MSG_Define.MSG_EXPLORE]);
             return msgList;
         }
 
@@ -79,7 +79,7 @@ namespace Assets.valdaren.Spartacus.View
             quickResultDragPanel.verticalScrollBar = quickResultView.getScrollBar("scrollbar");
             // Asks the server for the quick-exploration results, sending the exploration id and
             // the round count; replies arrive through HandleNotification.
-            Message msg = new Message((int)MSG_HEADER.MSG_HEADER_EXPLORE, (int)MSG_EXPLORE.CMD_QUICKRESULT);
+            Message msg = new Message((int)MSG_Define.MSG_EXPLORE, (int)MSG_Define.MSG_EXPLORE_PLACE_AUTOFIGHT);
             msg.writeShort(this.gameStatus.QuickResultid);
             msg.writeByte(this.gameStatus.QuickResultcount);
             Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
@@ -87,7 +87,7 @@ namespace Assets.valdaren.Spartacus.View
             if (this.gameStatus.NewbieTask[16] == 0)
             {
                 this.gameStatus.NewBieTaskIndex = 16;
-                Message m = new Message((int)MSG_HEADER.MSG_HEADER_NEWBIE_TASK, (int)MSG_NEWBIETASK.CMD_NEXT);
+                Message m = new Message((int)MSG_Define.MSG_TASK, (int)MSG_Define.MSG_TASK_CLIENTFINISH);
                 m.writeByte(this.gameStatus.NewBieTaskIndex);
                 Facade.RetrieveProxy("PROXY_SocketProxy").Data = m;
             }
@@ -156,7 +156,7 @@ namespace Assets.valdaren.Spartacus.View
             dis.setPosition(1);
             switch (dis.readByte())
             {
-                case (int)MSG_EXPLORE.CMD_QUICKRESULT:
+                case (int)MSG_Define.MSG_EXPLORE_PLACE_AUTOFIGHT:
                     byte quickresultcmd = dis.readByte();
                     switch (quickresultcmd)
                     {
@@ -190,20 +190,20 @@ namespace Assets.valdaren.Spartacus.View
                             break;
                     }
                     break;
-                case (int)MSG_EXPLORE.CMD_EXPLORE_REJECT:
+                case (int)MSG_Define.MSG_EXPLORE_PLACE_AUTOFIGHT_STOP:
                     // isclose is set when the player closed early, so the reject dialog's result
                     // then closes this screen through OnDialogResult.
                     if (isclose)
                     {
                         SendNotification("CMD_PopupMenuCommand",
                            new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator),
-                           new object[] { OptionDialogMediator.DialogType.Information, INFO_CHECK, Common.getLocaleString("cs_ChurchMediator_710_0"), dis.readString(), new string[] { "closeQuickResult"} }));
+                           new object[] { OptionDialogMediator.DialogType.Information, qf, Common.getLocaleString("cs_ChurchMediator_710_0"), dis.readString(), new string[] { "closeQuickResult"} }));
                     }
                     else
                     {
                         SendNotification("CMD_PopupMenuCommand",
                               new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator),
-                              new object[] { OptionDialogMediator.DialogType.Information, INFO_CHECK, Common.getLocaleString("cs_ChurchMediator_710_0"), dis.readString(), new string[] { "cancel"} }));
+                              new object[] { OptionDialogMediator.DialogType.Information, qf, Common.getLocaleString("cs_ChurchMediator_710_0"), dis.readString(), new string[] { "cancel"} }));
                     }
                     break;
             }
@@ -240,7 +240,7 @@ namespace Assets.valdaren.Spartacus.View
                     if (quicknum < gameStatus.QuickResultcount)
                     {
                         isclose = true;
-                        Message msg = new Message((int)MSG_HEADER.MSG_HEADER_EXPLORE, (int)MSG_EXPLORE.CMD_QUITQUICK);
+                        Message msg = new Message((int)MSG_Define.MSG_EXPLORE, (int)MSG_Define.MSG_EXPLORE_PLACE_AUTOFIGHT_STOP);
                         Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
                     }
                     else

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Assets.valdaren.framework.util.CharGenerator;
 using Assets.valdaren.framework.IO;
 using Assets.valdaren.framework.ui;
 using Assets.valdaren.framework.impl;
@@ -111,7 +110,7 @@ namespace Assets.valdaren.Spartacus.View
             // Lays out the grid once all rows exist, so rows added after this call would not be
             // positioned.
             NGUIFix26To35.SetGridPositon(uidpList, uigList, uigList.transform.localPosition);
-            SendNotification(MSG_Define.MEDIATOR_NAME_HIDE_LOADING);
+            SendNotification(LoadingMediator.HIDE_LOADING);
         }
 
         private void showGetItemMenu()

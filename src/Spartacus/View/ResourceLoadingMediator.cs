@@ -10,6 +10,7 @@ using Assets.valdaren.framework.util;
 using Assets.valdaren.framework.util.CharGenerator;
 using Assets.valdaren.Spartacus.Model.vo;
 using Assets.valdaren.Spartacus.impl;
+using Assets.valdaren.Spartacus.Controller;
 using Assets.valdaren.Spartacus.View.Component;
 using PureMVC.Interfaces;
 using System.Threading;
@@ -125,7 +126,7 @@ namespace Assets.valdaren.Spartacus.View
             if (this.gameStatus.FirstLoading)
             {
                 Debug.LogError("本地化初始化，加载并保存静态资源!!!!!!!!!!!!!!!!!!!!!!!!!!");
-                SendNotification(MSG_Define.CMD_LoadXMLCommand);
+                SendNotification(LoadXMLCommand.COMMAND_NAME);
                 gameStatus.FirstLoading = false;
             }
 
@@ -150,7 +151,7 @@ namespace Assets.valdaren.Spartacus.View
                     timer = new Timer(new TimerCallback(this.OnTick), 1, 0, 1000);
                     break;
             }
-            SendNotification(MSG_Define.MEDIATOR_NAME_HIDE_LOADING);
+            SendNotification(LoadingMediator.HIDE_LOADING);
         }
         /// <summary>
         /// Runs a 0.25 s cycle: at count 4 the eye shows, at count 5 it hides and the count goes
@@ -218,17 +219,17 @@ namespace Assets.valdaren.Spartacus.View
                     param.openMode = OpenWindowParmVO.OpenMode.Open;
                     param.WindowType = typeof(BattleFieldMediator);
                     param.Paramers = new object[] { "1" };
-                    SendNotification(MSG_Define.CMD_PopupMenuCommand, param);
+                    SendNotification(PopupMenuCommand.COMMAND_NAME, param);
                     break;
                 case ResourceLoadingMediator_ShowExplore:
                     OpenWindowParmVO param1 = new OpenWindowParmVO();
                     param1.openMode = OpenWindowParmVO.OpenMode.Open;
                     param1.WindowType = typeof(ExploreMediator);
                     param1.Paramers = new object[] { "1" };
-                    SendNotification(MSG_Define.CMD_ChangeScreenCommand, param1);
+                    SendNotification(ChangeScreenCommand.COMMAND_NAME, param1);
                     break;
                 case ResourceLoadingMediator_ShowSelectFourSoldiers:
-                    SendNotification(MSG_Define.CMD_PopupMenuCommand, typeof(SelectFourSoldiersMediator));
+                    SendNotification(PopupMenuCommand.COMMAND_NAME, typeof(SelectFourSoldiersMediator));
                     break;
 
                 case RemoveSelf:

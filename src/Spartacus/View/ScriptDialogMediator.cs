@@ -35,7 +35,7 @@ namespace Assets.valdaren.Spartacus.View
         public override IList<string> ListNotificationInterests()
         {
             List<string> msgList = new List<string>();
-            msgList.Add(MSG_Define.MSG_HEADER_NAME[(int)Headers.SETSCRIPT]);
+            msgList.Add(MSG_Define.MSG_HEADER_NAME[(int)MSG_Define.MSG_SCRIPT]);
 
             return msgList;
         }
@@ -54,7 +54,7 @@ namespace Assets.valdaren.Spartacus.View
                 // -15.
                 GameObject item = scriptView.AddSprite(ScriptDialogg, "script_" + i, new Vector3(-20, 125 - i * 70, 0), Vector3.one);
                 GameObject equipBox = scriptView.AddSprite(item, "script_" + i, new Vector3(-60, 0, 0), Vector3.one * 0.8f);
-                scriptView.AddImage(equipBox, "box", "generalAtlas", "box_0");
+                scriptView.AddImage(equipBox, "box", "generalAtlas", "box_0", Vector3.zero);
                 // An ID of zero or less shows an empty box with no item icon.
                 if (gameStatus.ScriptID[i] > 0)
                 {
@@ -117,7 +117,7 @@ namespace Assets.valdaren.Spartacus.View
             switch (sender.name)
             {
                 case "closeDialog":
-                    Message closeClient = new Message(Headers.SETSCRIPT, (byte)SETSCRIPT.CLOSECLIENTSCRIPTDIALOG);
+                    Message closeClient = new Message(MSG_Define.MSG_SCRIPT, (byte)MSG_Define.MSG_SCRIPT_DIALOG);
                     // A cancel is sent as -1 in the same message type as a confirmed choice, so
                     // the server tells them apart by this value alone.
                     closeClient.writeByte(-1);
@@ -127,7 +127,7 @@ namespace Assets.valdaren.Spartacus.View
                     Facade.RemoveMediator(MEDIATOR_NAME);
                     break;
                 case "selectOk":
-                    Message selectMsg = new Message(Headers.SETSCRIPT, (byte)SETSCRIPT.CLOSECLIENTSCRIPTDIALOG);
+                    Message selectMsg = new Message(MSG_Define.MSG_SCRIPT, (byte)MSG_Define.MSG_SCRIPT_DIALOG);
                     selectMsg.writeByte(selectID);
                     Facade.RetrieveProxy("PROXY_SocketProxy").Data = selectMsg;
                     Facade.RemoveMediator(MEDIATOR_NAME);

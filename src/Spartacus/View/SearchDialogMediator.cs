@@ -903,7 +903,7 @@ namespace Assets.valdaren.Spartacus.View
             UIButtonScale bs = button.AddComponent<UIButtonScale>();
             bs.hover = Vector3.one * 1.02f;
             bs.pressed = Vector3.one;
-            button.AddComponent<EventHandler>().EventDispatcher = qf;
+            button.AddComponent<Assets.valdaren.framework.impl.EventHandler>().EventDispatcher = qf;
             sDialogView.AddImage(button, "selectrect", "searchAtlas", "selectrect", new Vector3(0, -10, -1), new Vector3(146, 180, 1), UISprite.Type.Sliced, UIWidget.Pivot.Center, UISprite.FillDirection.Horizontal).color = new Color32(255, 255, 255, 0);
             getui1 = sDialogView.AddImage(button, "childrect", "searchAtlas", "childrect", new Vector3(0, -10, -2),Vector3.one);
             getnamelab = sDialogView.AddLabel(button, "titleName", string.Empty, Common.getLocaleString("cs_SearchDialogMediator_347_0"), Color.white , new Vector3(0, 65, -2), Vector3.one * 16,UILabel.Effect.Outline) ;
@@ -1092,7 +1092,7 @@ namespace Assets.valdaren.Spartacus.View
                UIButtonScale bs = button.AddComponent<UIButtonScale>();
                bs.hover = Vector3.one * 1.02f;
                bs.pressed = Vector3.one;
-               button.AddComponent<EventHandler>().EventDispatcher = qf;
+               button.AddComponent<Assets.valdaren.framework.impl.EventHandler>().EventDispatcher = qf;
                sDialogView.AddImage(button, "selectrect", "searchAtlas", "selectrect", new Vector3(0, -10, -1), new Vector3(146, 180, 1),
                                           UISprite.Type.Sliced, UIWidget.Pivot.Center,
                                           UISprite.FillDirection.Horizontal).color = new Color32(255, 255, 255, 0);

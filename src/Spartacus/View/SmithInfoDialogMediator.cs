@@ -2,6 +2,7 @@ using System;
 using Assets.valdaren.framework.impl;
 using Assets.valdaren.Spartacus.impl;
 using Assets.valdaren.Spartacus.Model.vo;
+using Assets.valdaren.Spartacus.Controller;
 using Assets.valdaren.Spartacus.View.Component;
 using UnityEngine;
 using PureMVC.Interfaces;
@@ -88,9 +89,9 @@ namespace Assets.valdaren.Spartacus.View{
 			list.Add(CHANGE_SMITHMEDIATOR);
 			list.Add(MSG_Define.MSG_HEADER_NAME[2]);
 			list.Add(MSG_Define.MSG_HEADER_NAME[16]);
-			list.Add(NotificationKeys.NOTIFICATION_MYINFO_CHANGED);
-			list.Add(NotificationKeys.NOTIFICATION_GUIDE_CHANGED);
-			list.Add(NotificationKeys.NOTIFICATION_CHANGE_SMITH);
+			list.Add(NotificationDefine.NOTIFICATION_MYINFO_CHANGED);
+			list.Add(NotificationDefine.NOTIFICATION_GUIDE_CHANGED);
+			list.Add(NotificationDefine.NOTIFICATION_CHANGE_SMITH);
 			return list;
 
 		}
@@ -160,7 +161,7 @@ namespace Assets.valdaren.Spartacus.View{
 					boxcollider.enabled = false;
 				}
 				smithInfog.GetComponent<BoxCollider> ().enabled = true;
-				SendNotification (NotificationKeys.CMD_PopupMenuCommand, typeof(NpcGuideMediator));
+				SendNotification (PopupMenuCommand.COMMAND_NAME, typeof(NpcGuideMediator));
 			}
 		}
 
@@ -245,9 +246,9 @@ namespace Assets.valdaren.Spartacus.View{
 			}
 
 			for(int i = 0;i < 4;++i){
-				XmlElement equipmentConfig = Configration.getEquipmentConfig(blueprintID);
+				XmlElement equipmentConfig1 = Configration.getEquipmentConfig(blueprintID);
 				string extendvalue = "extendvalue"+(i+2);
-				tempID[i] = short.Parse(equipmentConfig.GetAttribute(extendvalue));
+				tempID[i] = short.Parse(equipmentConfig1.GetAttribute(extendvalue));
 			}
 
 			// Picks the last drop place at or below the player's LastJumpID, assuming placeid
@@ -556,9 +557,9 @@ namespace Assets.valdaren.Spartacus.View{
 				// extendvalue2 to extendvalue5 of the blueprint's config list the four alternative
 				// blueprints. Each must parse as a short, or the parse throws.
 				for(int i = 0;i < 4;++i){
-					XmlElement equipmentConfig = Configration.getEquipmentConfig(blueprintID);
+					XmlElement equipmentConfig1 = Configration.getEquipmentConfig(blueprintID);
 					string extendvalue = "extendvalue"+(i+2);
-					tempID[i] = short.Parse(equipmentConfig.GetAttribute(extendvalue));
+					tempID[i] = short.Parse(equipmentConfig1.GetAttribute(extendvalue));
 				}
 
 				for (int i = 0; i < tempJumpID_3.Length; i++) {
@@ -700,7 +701,7 @@ namespace Assets.valdaren.Spartacus.View{
 								gameStatus.searchLevelType = 0;
 							}
 							gameStatus.IsReturnSearch = true;
-							SendNotification (NotificationKeys.CMD_PopupMenuCommand, typeof(SearchDialogMediator));
+							SendNotification (PopupMenuCommand.COMMAND_NAME, typeof(SearchDialogMediator));
 							gameStatus.isJumpFromTask = true;
 							// The search dialog is opened first and the hall, this dialog and the
 							// smithy list are closed afterwards, so the player lands in search
@@ -712,9 +713,9 @@ namespace Assets.valdaren.Spartacus.View{
 							Facade.RemoveMediator ("MEDIATOR_DialogTipsMediator");
 							gameStatus.TipsType = 0;
 							if (Facade.HasMediator ("MEDIATOR_DialogTipsMediator")) {
-								SendNotification (NotificationKeys.SHOW_TIPS);
+								SendNotification (DialogTipsMediator.SHOW_TIPS);
 							} else {
-								SendNotification (NotificationKeys.CMD_PopupMenuCommand, typeof(DialogTipsMediator));
+								SendNotification (PopupMenuCommand.COMMAND_NAME, typeof(DialogTipsMediator));
 							}
 						}
                     }
@@ -741,7 +742,7 @@ namespace Assets.valdaren.Spartacus.View{
 				openWindowData.openMode = OpenWindowParmVO.OpenMode.Popup;
 				openWindowData.WindowType= typeof(AllSoldierListMediator);
 				openWindowData.Paramers= new object[]{(sbyte)2};
-				SendNotification (NotificationKeys.CMD_PopupMenuCommand, openWindowData);
+				SendNotification (PopupMenuCommand.COMMAND_NAME, openWindowData);
 				Facade.RemoveMediator (SmithInfoDialogMediator.MEDIATOR_NAME);
 			}
 		}
@@ -757,7 +758,7 @@ namespace Assets.valdaren.Spartacus.View{
 				if (success)
 				{
 					supplementgold = dis.readString();
-					SendNotification (NotificationKeys.CMD_PopupMenuCommand, new OpenWindowParmVO (OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), new object[] {
+					SendNotification (PopupMenuCommand.COMMAND_NAME, new OpenWindowParmVO (OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), new object[] {
 						OptionDialogMediator.DialogType.YesNo,
 						qf,
 						Common.getLocaleString("cs_SmithInfoDialogMediator_505_0"),
@@ -771,11 +772,11 @@ namespace Assets.valdaren.Spartacus.View{
 					if (Facade.HasMediator("MEDIATOR_DialogTipsMediator"))
 					{
 						Facade.RemoveMediator("MEDIATOR_DialogTipsMediator");
-						SendNotification(NotificationKeys.SHOW_TIPS);
+						SendNotification(DialogTipsMediator.SHOW_TIPS);
 					}
 					else
 					{
-						SendNotification(NotificationKeys.CMD_PopupMenuCommand, typeof(DialogTipsMediator));
+						SendNotification(PopupMenuCommand.COMMAND_NAME, typeof(DialogTipsMediator));
 					}
 				}
 				break;
@@ -788,11 +789,11 @@ namespace Assets.valdaren.Spartacus.View{
 					if (Facade.HasMediator("MEDIATOR_DialogTipsMediator"))
 					{
 						Facade.RemoveMediator("MEDIATOR_DialogTipsMediator");
-						SendNotification(NotificationKeys.SHOW_TIPS);
+						SendNotification(DialogTipsMediator.SHOW_TIPS);
 					}
 					else
 					{
-						SendNotification(NotificationKeys.CMD_PopupMenuCommand, typeof(DialogTipsMediator));
+						SendNotification(PopupMenuCommand.COMMAND_NAME, typeof(DialogTipsMediator));
 					}
 				}else{
 					showSmithInfo(gameStatus.smithID);
@@ -811,11 +812,11 @@ namespace Assets.valdaren.Spartacus.View{
 					if (Facade.HasMediator("MEDIATOR_DialogTipsMediator"))
 					{
 						Facade.RemoveMediator("MEDIATOR_DialogTipsMediator");
-						SendNotification(NotificationKeys.SHOW_TIPS);
+						SendNotification(DialogTipsMediator.SHOW_TIPS);
 					}
 					else
 					{
-						SendNotification(NotificationKeys.CMD_PopupMenuCommand, typeof(DialogTipsMediator));
+						SendNotification(PopupMenuCommand.COMMAND_NAME, typeof(DialogTipsMediator));
 					}
 				}
 				break;
@@ -825,7 +826,7 @@ namespace Assets.valdaren.Spartacus.View{
 				{
 					int supplementNum = dis.readNumber();
 					Debug.Log ("supplementNum =="+supplementNum);
-					SendNotification (NotificationKeys.CMD_PopupMenuCommand, new OpenWindowParmVO (OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), new object[] {
+					SendNotification (PopupMenuCommand.COMMAND_NAME, new OpenWindowParmVO (OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), new object[] {
 						OptionDialogMediator.DialogType.YesNo,
 						qf,
 						Common.getLocaleString("cs_SmithInfoDialogMediator_505_0"),
@@ -840,11 +841,11 @@ namespace Assets.valdaren.Spartacus.View{
 					if (Facade.HasMediator("MEDIATOR_DialogTipsMediator"))
 					{
 						Facade.RemoveMediator("MEDIATOR_DialogTipsMediator");
-						SendNotification(NotificationKeys.SHOW_TIPS);
+						SendNotification(DialogTipsMediator.SHOW_TIPS);
 					}
 					else
 					{
-						SendNotification(NotificationKeys.CMD_PopupMenuCommand, typeof(DialogTipsMediator));
+						SendNotification(PopupMenuCommand.COMMAND_NAME, typeof(DialogTipsMediator));
 					}
 				}
 				break;
@@ -857,11 +858,11 @@ namespace Assets.valdaren.Spartacus.View{
 					if (Facade.HasMediator("MEDIATOR_DialogTipsMediator"))
 					{
 						Facade.RemoveMediator("MEDIATOR_DialogTipsMediator");
-						SendNotification(NotificationKeys.SHOW_TIPS);
+						SendNotification(DialogTipsMediator.SHOW_TIPS);
 					}
 					else
 					{
-						SendNotification(NotificationKeys.CMD_PopupMenuCommand, typeof(DialogTipsMediator));
+						SendNotification(PopupMenuCommand.COMMAND_NAME, typeof(DialogTipsMediator));
 					}
 				}
 				break;
@@ -878,18 +879,18 @@ namespace Assets.valdaren.Spartacus.View{
 					if (Facade.HasMediator("MEDIATOR_DialogTipsMediator"))
 					{
 						Facade.RemoveMediator("MEDIATOR_DialogTipsMediator");
-						SendNotification(NotificationKeys.SHOW_TIPS);
+						SendNotification(DialogTipsMediator.SHOW_TIPS);
 					}
 					else
 					{
-						SendNotification(NotificationKeys.CMD_PopupMenuCommand, typeof(DialogTipsMediator));
+						SendNotification(PopupMenuCommand.COMMAND_NAME, typeof(DialogTipsMediator));
 					}
 				} else {
 					Debug.Log ("gameStatus.NewbieGuideStep =" + gameStatus.NewbieGuideStep);
 					// At guide step 11 a success moves the guide forward, saves the profile
 					// locally and reports the new step to the server with message (1,17).
 					if (gameStatus.NewbieGuideStep == 11) {
-						SendNotification (NotificationKeys.NOTIFICATION_DELETE_ARROW);
+						SendNotification (NotificationDefine.NOTIFICATION_DELETE_ARROW);
 						gameStatus.NewbieGuideStep++;
 						gameStatus.saveUserProfile ();
 						Message m1 = new Message (1, 17);
@@ -900,16 +901,16 @@ namespace Assets.valdaren.Spartacus.View{
 						gameStatus.dialogTips = gameStatus.smithlab;
 						if (Facade.HasMediator ("MEDIATOR_DialogTipsMediator")) {
 							Facade.RemoveMediator ("MEDIATOR_DialogTipsMediator");
-							SendNotification (NotificationKeys.SHOW_TIPS);
+							SendNotification (DialogTipsMediator.SHOW_TIPS);
 						} else {
-							SendNotification (NotificationKeys.CMD_PopupMenuCommand, typeof(DialogTipsMediator));
+							SendNotification (PopupMenuCommand.COMMAND_NAME, typeof(DialogTipsMediator));
 						}
 					} else {
 						if(tempCompoundg != null){
 							tempCompoundg.GetComponent<BoxCollider> ().enabled = true;
 						}
 
-						SendNotification (NotificationKeys.CMD_PopupMenuCommand, new OpenWindowParmVO (OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), new object[] {
+						SendNotification (PopupMenuCommand.COMMAND_NAME, new OpenWindowParmVO (OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), new object[] {
 							OptionDialogMediator.DialogType.YesNo,
 							qf,
 							Common.getLocaleString ("cs_ChurchMediator_710_0"),
@@ -1018,24 +1019,24 @@ namespace Assets.valdaren.Spartacus.View{
 					jumpComposeButton.gameObject.SetActive(false);
 				}
 				break;
-			case NotificationKeys.NOTIFICATION_DELETE_ARROW:
+			case NotificationDefine.NOTIFICATION_DELETE_ARROW:
 				if (arrowFsa != null)
 				{
 					UnityEngine.Object.Destroy (arrowFsa.gameObject);
 				}
 				break;
-			case NotificationKeys.NOTIFICATION_GUIDE_CHANGED:
+			case NotificationDefine.NOTIFICATION_GUIDE_CHANGED:
 				Debug.Log ("gameStatus.NewbieGuideStep =" + gameStatus.NewbieGuideStep);
 				changeGuideStep (gameStatus.NewbieGuideStep);
 				break;
-			case NotificationKeys.NOTIFICATION_CHANGE_SMITH:
+			case NotificationDefine.NOTIFICATION_CHANGE_SMITH:
 				Debug.Log ("gameStatus.NewbieGuideStep =" + gameStatus.NewbieGuideStep);
 				// At step 12, when the guide leaves the smithy, both smithy dialogs are closed
 				// before the guide return is signalled.
 				if (gameStatus.NewbieGuideStep == 12) {
 					Facade.RemoveMediator (MEDIATOR_NAME);
 					Facade.RemoveMediator("MEDIATOR_SmithMediator");
-					SendNotification (NotificationKeys.NOTIFICATION_GUIDE_RETURN);
+					SendNotification (NotificationDefine.NOTIFICATION_GUIDE_RETURN);
 				}
 				break;
 			}
@@ -1070,7 +1071,7 @@ namespace Assets.valdaren.Spartacus.View{
 				// the request is sent without that check.
 				if(gameStatus.NewbieGuideStep >= 25){
 				if(Int32.Parse(coinNumLabel.text) > myInfo.Money){
-						SendNotification (NotificationKeys.CMD_PopupMenuCommand, typeof(GetMoneyMediator));
+						SendNotification (PopupMenuCommand.COMMAND_NAME, typeof(GetMoneyMediator));
 				}else{
 					if(isblueprint){
 						Debug.Log("insendmsg有图纸");
@@ -1131,7 +1132,7 @@ namespace Assets.valdaren.Spartacus.View{
 
 				Facade.RemoveMediator(MEDIATOR_NAME);
 				Facade.RemoveMediator("MEDIATOR_SmithMediator");
-				SendNotification (NotificationKeys.CMD_PopupMenuCommand, typeof(ComposeMediator));
+				SendNotification (PopupMenuCommand.COMMAND_NAME, typeof(ComposeMediator));
 				break;
 			case "blueprintButton":
 				if(arrowFsa != null){
@@ -1169,11 +1170,11 @@ namespace Assets.valdaren.Spartacus.View{
 					gameStatus.TipsType=0;
 					if (Facade.HasMediator("MEDIATOR_DialogTipsMediator"))
 					{
-						SendNotification(NotificationKeys.SHOW_TIPS);
+						SendNotification(DialogTipsMediator.SHOW_TIPS);
 					}
 					else
 					{
-						SendNotification(NotificationKeys.CMD_PopupMenuCommand, typeof(DialogTipsMediator));
+						SendNotification(PopupMenuCommand.COMMAND_NAME, typeof(DialogTipsMediator));
 					}
 				}else{
 					// When several places match, jumpTempID keeps the mid of the last one. When

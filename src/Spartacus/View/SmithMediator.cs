@@ -937,7 +937,7 @@ namespace Assets.valdaren.Spartacus.View
 									btn.name = "smithList_"+num2+"_"+ temps[i].ToString("x4");
 								}
 								Debug.Log("temps[i] ="+temps[i]);
-								this.gameStatus.smithID = (int)keyValuePair.Key;
+								this.gameStatus.smithID = (short)keyValuePair.Key;
 								Debug.Log("gameStatus.smithID ="+this.gameStatus.smithID);
 								this.gameStatus.itemInfoID = (short)value[1];
 								Debug.Log("gameStatus.itemInfoID ="+this.gameStatus.itemInfoID);
@@ -1110,7 +1110,7 @@ namespace Assets.valdaren.Spartacus.View
 									btn.name = "smithList_"+num2+"_"+ temps[i].ToString("x4");
 									Debug.LogWarning("g.name="+ btn.name);
 								}
-								this.gameStatus.smithID =(int)keyValuePair.Key;
+								this.gameStatus.smithID =(short)keyValuePair.Key;
 								Debug.Log("gameStatus.smithID ="+this.gameStatus.smithID);
 								this.gameStatus.itemInfoID = (short)value[1];
 								Debug.Log("gameStatus.itemInfoID ="+this.gameStatus.itemInfoID);								
@@ -1651,8 +1651,8 @@ namespace Assets.valdaren.Spartacus.View
 						this.showChildren(this.smithnum[(int)this.tempchildidx], this.allsmithList[(int)this.tempchildidx]);
 						if (this.gameStatus.NewbieGuideStep == 10)
 						{
-							BoxCollider[] array = this.smithDialogGO.GetComponentsInChildren<BoxCollider>();
-							foreach(BoxCollider bc in array)
+							BoxCollider[] array2 = this.smithDialogGO.GetComponentsInChildren<BoxCollider>();
+							foreach(BoxCollider bc in array2)
 							{
 								bc.enabled =false;
 							}

@@ -220,14 +220,14 @@ namespace Assets.valdaren.Spartacus.View
             notis.Add(SHOW_SOLDIER_INFO);
             notis.Add(OPEN_CONSTELL);
 
-            notis.Add(MSG_Define.MSG_HEADER_NAME[(int)MSG_Define.HEADER_PROPERTY.SOLDIER]);
-            notis.Add(MSG_Define.MSG_HEADER_NAME[(int)MSG_Define.HEADER_PROPERTY.HALL]);
-            notis.Add(MSG_Define.MSG_HEADER_NAME[(int)MSG_Define.HEADER_PROPERTY.EQUIPMENT]);
+            notis.Add(MSG_Define.MSG_HEADER_NAME[MSG_Define.MSG_SOLDIER]);
+            notis.Add(MSG_Define.MSG_HEADER_NAME[MSG_Define.MSG_HALL]);
+            notis.Add(MSG_Define.MSG_HEADER_NAME[MSG_Define.MSG_EQUIPMENT]);
 
-            notis.Add(NOTIFICATION_MYINFO_CHANGED);
-            notis.Add(NOTIFICATION_CONSTELLATION_CHANGED);
-            notis.Add(NOTIFICATION_SKILL_CHANGED);
-            notis.Add(NOTIFICATION_GUIDE_CHANGED);
+            notis.Add(NotificationDefine.NOTIFICATION_MYINFO_CHANGED);
+            notis.Add(NotificationDefine.NOTIFICATION_CONSTELLATION_CHANGED);
+            notis.Add(NotificationDefine.NOTIFICATION_SKILL_CHANGED);
+            notis.Add(NotificationDefine.NOTIFICATION_GUIDE_CHANGED);
             notis.Add(ADD_LIGHTS_IN_SoldierMenuMediator);
             notis.Add(REMOVE_LIGHTS_SoldierMenuMediator);
             notis.Add(CHANGE_EQUIPUPMSG);
@@ -258,7 +258,7 @@ namespace Assets.valdaren.Spartacus.View
             {
                 Facade.RemoveMediator(SoldierMediator.MEDIATOR_NAME);
             }
-            SendNotification(NOTIFICATION_SOLDIERMENU_CLOSING);       
+            SendNotification(NotificationDefine.NOTIFICATION_SOLDIERMENU_CLOSING);       
             Facade.RemoveMediator(AllChangeEquipMediator.MEDIATOR_NAME);
             Facade.RemoveMediator(BagItemMSGMediator.MEDIATOR_NAME);
         }
@@ -270,10 +270,10 @@ namespace Assets.valdaren.Spartacus.View
             {    
                 // Server replies. processHall and processSoldier share the one dis stream, so each
                 // call resets its buffer and position before reading.
-                case MSG_Define.MSG_MOUDLE.HALL:
+                case "MSG_HALL":
                     processHall((byte[])notification.Body);
                     break;
-                case MSG_Define.MSG_MOUDLE.SOLDIER:
+                case "MSG_SOLDIER":
                     processSoldier((byte[])notification.Body);
                     break;
                 case JUMP_SHOW_SOLDIER_INFO:
@@ -285,7 +285,7 @@ namespace Assets.valdaren.Spartacus.View
                         {
 							showSelectSoilder();
 							setSoldierList();
-                            Message msg = new Message(MSG_Define.MSG_HEADER.SOLDIER, MSG_Define.SOLDIER_TYPE.shoujiagouwulanshuxin);
+                            Message msg = new Message(MSG_Define.MSG_SOLDIER, MSG_Define.MSG_SOLDIER_INFO);
                             msg.writeInt(gameStatus.soldierId);
                             Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
                         }
@@ -293,11 +293,11 @@ namespace Assets.valdaren.Spartacus.View
                         {
 							showSelectSoilder();
 							setSoldierList();
-                            Message msg = new Message(MSG_Define.MSG_HEADER.SOLDIER, MSG_Define.SOLDIER_TYPE.shoujiagouwulanshuxin);
+                            Message msg = new Message(MSG_Define.MSG_SOLDIER, MSG_Define.MSG_SOLDIER_INFO);
                             msg.writeInt(gameStatus.soldierId);
                             Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
 
-                            Message msg2 = new Message(MSG_Define.MSG_HEADER.SOLDIER, MSG_Define.SOLDIER_TYPE.JINENGLANISHUXINXI);
+                            Message msg2 = new Message(MSG_Define.MSG_SOLDIER, MSG_Define.MSG_SOLDIER_SKILLREFRESH_INFO);
                             msg2.writeInt(gameStatus.soldierId);
                             Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg2;
                         }
@@ -305,11 +305,11 @@ namespace Assets.valdaren.Spartacus.View
                         {
 							showSelectSoilder();
 							setSoldierList();
-                            Message msg = new Message(MSG_Define.MSG_HEADER.SOLDIER, MSG_Define.SOLDIER_TYPE.shoujiagouwulanshuxin);
+                            Message msg = new Message(MSG_Define.MSG_SOLDIER, MSG_Define.MSG_SOLDIER_INFO);
                             msg.writeInt(gameStatus.soldierId);
                             Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
 
-                            Message msg4 = new Message(MSG_Define.MSG_HEADER.SOLDIER, MSG_Define.SOLDIER_TYPE.TIANFUOPENLANSHUXIN);
+                            Message msg4 = new Message(MSG_Define.MSG_SOLDIER, MSG_Define.MSG_SOLDIER_CONSTELLATION_REFRESH_INFO);
                             msg4.writeInt(gameStatus.soldierId);
                             Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg4;
                         }
@@ -375,7 +375,7 @@ namespace Assets.valdaren.Spartacus.View
                         showSoldierEquip();
 
 
-                        Message msg = new Message(MSG_Define.MSG_HEADER.SOLDIER, MSG_Define.SOLDIER_TYPE.shoujiagouwulanshuxin);
+                        Message msg = new Message(MSG_Define.MSG_SOLDIER, MSG_Define.MSG_SOLDIER_INFO);
                         msg.writeInt(gameStatus.soldierId);
                         Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
                     }
@@ -388,23 +388,23 @@ namespace Assets.valdaren.Spartacus.View
                         showSkillInfo(myInfo.Soldiers[gameStatus.soldierId].skills[0].id, myInfo.Soldiers[gameStatus.soldierId].skills[0].level, myInfo.Soldiers[gameStatus.soldierId].skills[0].type, true, skillupcount);
                         skillupcount = 0;
                         skillrefreshID = 0;
-                        Message msg4 = new Message(MSG_Define.MSG_HEADER.SOLDIER, MSG_Define.SOLDIER_TYPE.JINENGLANISHUXINXI);
+                        Message msg4 = new Message(MSG_Define.MSG_SOLDIER, MSG_Define.MSG_SOLDIER_SKILLREFRESH_INFO);
                         msg4.writeInt(gameStatus.soldierId);
                         Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg4;
 
-                        Message msg = new Message(MSG_Define.MSG_HEADER.SOLDIER, MSG_Define.SOLDIER_TYPE.shoujiagouwulanshuxin);
+                        Message msg = new Message(MSG_Define.MSG_SOLDIER, MSG_Define.MSG_SOLDIER_INFO);
                         msg.writeInt(gameStatus.soldierId);
                         Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
                     }
                     else if (buttontype == 2)
                     {
-                        Message msg2 = new Message(MSG_Define.MSG_HEADER.SOLDIER, MSG_Define.SOLDIER_TYPE.TIANFUOPENLANSHUXIN);
+                        Message msg2 = new Message(MSG_Define.MSG_SOLDIER, MSG_Define.MSG_SOLDIER_CONSTELLATION_REFRESH_INFO);
                         msg2.writeInt(gameStatus.soldierId);
                         Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg2;
 
                         showSelectSoilder();
 
-                        Message msg = new Message(MSG_Define.MSG_HEADER.SOLDIER, MSG_Define.SOLDIER_TYPE.shoujiagouwulanshuxin);
+                        Message msg = new Message(MSG_Define.MSG_SOLDIER, MSG_Define.MSG_SOLDIER_INFO);
                         msg.writeInt(gameStatus.soldierId);
                         Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
                     }
@@ -412,7 +412,7 @@ namespace Assets.valdaren.Spartacus.View
                 case SHOW_SOLDIER_INFO:
                     showUnderlineProperty(Configration.propertyNames, myInfo.Soldiers[gameStatus.soldierId].property);
                     break;
-                case NOTIFICATION_MYINFO_CHANGED:
+                case NotificationDefine.NOTIFICATION_MYINFO_CHANGED:
                     if (myGoldLab != null)
                     {
                         myGoldLab.text = "" + myInfo.Gold;
@@ -423,14 +423,14 @@ namespace Assets.valdaren.Spartacus.View
                     }
                     break;
 
-                case NOTIFICATION_CONSTELLATION_CHANGED:
+                case NotificationDefine.NOTIFICATION_CONSTELLATION_CHANGED:
                     constelid = gameStatus.constellID;
                     showConstellMenu(gameStatus.selectConstellID);
                     // Index 2 of a talent entry holds its star grade. The star picks the value
                     // column and the colour.
                     constelInfo(gameStatus.constellID, myInfo.Soldiers[gameStatus.soldierId].constellation[gameStatus.selectConstellID][2], gameStatus.selectConstellID);
                     break;
-                case NOTIFICATION_SKILL_CHANGED:
+                case NotificationDefine.NOTIFICATION_SKILL_CHANGED:
                     showSkillBox();
                     emptySelectObject(selectSkillObj);
                     // Keeps the skill that was selected when the skill data refreshed, instead of
@@ -459,11 +459,11 @@ namespace Assets.valdaren.Spartacus.View
                     tweenoverg.transform.localPosition = Vector3.zero;
                     SendNotification("MEDIATOR_NAME_HIDE_LOADING");
                     break;
-                case NOTIFICATION_GUIDE_CHANGED:                  
+                case NotificationDefine.NOTIFICATION_GUIDE_CHANGED:                  
                     changeGuideStep(gameStatus.NewbieGuideStep);
                     break;
                 case SHOW_COMBAT:              
-                    Message msg5 = new Message(MSG_Define.MSG_HEADER.SOLDIER, MSG_Define.SOLDIER_TYPE.shoujiagouwulanshuxin);
+                    Message msg5 = new Message(MSG_Define.MSG_SOLDIER, MSG_Define.MSG_SOLDIER_INFO);
                     msg5.writeInt(gameStatus.soldierId);
                     Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg5;
                     // Combat holds the power last shown for tempid. A rise shows a red up arrow
@@ -521,7 +521,7 @@ namespace Assets.valdaren.Spartacus.View
                             // properties. isChangeInfo routes that answer away from the swap
                             // bookkeeping.
                             isChangeInfo = true;
-                            Message msg = new Message(MSG_Define.MSG_HEADER.HALL, MSG_Define.HALL_TYPE.EQUIPCHANGEEQUIP);
+                            Message msg = new Message(MSG_Define.MSG_HALL, MSG_Define.MSG_HALL_CHANGEEQUIPMENT);
                             msg.writeInt(gameStatus.soldierId);
                             msg.writeInt(myInfo.Soldiers[gameStatus.soldierId].equipments[equipChangeType]);
                             msg.writeInt(equipChangeID);
@@ -635,7 +635,7 @@ namespace Assets.valdaren.Spartacus.View
                     {
                         equipView = new GameObject().AddComponent<SoldierEquipView>();
                         Unity_Ex.GameObjectToParent(equipView.gameObject, menuPanel.gameObject);
-                        equipView.InitializeView(facade);
+                        equipView.InitializeView(qf);
                         equipView.Depth = (ViewComponent as ValdarenView).getDepth() + 5;
                         equipView.gameObject.transform.localPosition = Vector3.zero;
                         tweenoverg = equipView.gameObject;
@@ -644,7 +644,7 @@ namespace Assets.valdaren.Spartacus.View
                     {
                         skillView = new GameObject().AddComponent<SoldierSkillView>();
                         Unity_Ex.GameObjectToParent(skillView.gameObject, menuPanel.gameObject);
-                        skillView.InitializeView(facade);
+                        skillView.InitializeView(qf);
                         skillView.Depth = (ViewComponent as ValdarenView).getDepth() + 5;
                         skillView.gameObject.transform.localPosition = Vector3.zero;
                         tweenoverg = skillView.gameObject;
@@ -653,7 +653,7 @@ namespace Assets.valdaren.Spartacus.View
                     {
                         constrllView = new GameObject().AddComponent<SoldierConstellView>();
                         Unity_Ex.GameObjectToParent(constrllView.gameObject, menuPanel.gameObject);
-                        constrllView.InitializeView(facade);
+                        constrllView.InitializeView(qf);
                         constrllView.Depth = (ViewComponent as ValdarenView).getDepth() + 5;
                         constrllView.gameObject.transform.localPosition = Vector3.zero;
                         tweenoverg = constrllView.gameObject;
@@ -669,20 +669,20 @@ namespace Assets.valdaren.Spartacus.View
                     setsoldierID = 0;
                     myMoneyLab = soldierMenuView.getLabel("myMoneyLab");
                     myGoldLab = soldierMenuView.getLabel("myGoldLab");
-                    SendNotification(NOTIFICATION_MYINFO_CHANGED);
-                    SendNotification(NOTIFICATION_SOLDIERMENU_SHOWING);
+                    SendNotification(NotificationDefine.NOTIFICATION_MYINFO_CHANGED);
+                    SendNotification(NotificationDefine.NOTIFICATION_SOLDIERMENU_SHOWING);
 
                     UnityEngine.Debug.Log("gameStatus.NewbieGuideStep =" + gameStatus.NewbieGuideStep);
                     // At guide step 13, every collider under the panel is disabled except the
                     // panel's own, so only the guided target can react.
                     if (gameStatus.NewbieGuideStep == 13)
                     {
-                        BoxCollider[] allbox = ((Component)menuPanel).gameObject.GetComponentsInChildren<BoxCollider>();
+                        BoxCollider[] allbox = ((UnityEngine.Component)menuPanel).gameObject.GetComponentsInChildren<BoxCollider>();
                         foreach (var b in allbox)
                         {
                             b.enabled = false;
                         }
-                        ((Component)menuPanel).gameObject.GetComponent<BoxCollider>().enabled = true;
+                        ((UnityEngine.Component)menuPanel).gameObject.GetComponent<BoxCollider>().enabled = true;
                     }
                     break; 
                 case ("SoldierSkillView"):
@@ -707,7 +707,7 @@ namespace Assets.valdaren.Spartacus.View
                     showSkillInfo(myInfo.Soldiers[gameStatus.soldierId].skills[0].id, myInfo.Soldiers[gameStatus.soldierId].skills[0].level, myInfo.Soldiers[gameStatus.soldierId].skills[0].type, true, skillupcount);
                     skillupcount = 0;
                     skillrefreshID = 0;
-                    Message msg = new Message(MSG_Define.MSG_HEADER.SOLDIER, MSG_Define.SOLDIER_TYPE.JINENGLANISHUXINXI);
+                    Message msg = new Message(MSG_Define.MSG_SOLDIER, MSG_Define.MSG_SOLDIER_SKILLREFRESH_INFO);
                     msg.writeInt(gameStatus.soldierId);
                     Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
                     // The first tab view built is already visible, so only later rebuilds send
@@ -726,7 +726,7 @@ namespace Assets.valdaren.Spartacus.View
                     equipMenug = equipView.getSprite("SoldierEquipMenu");
                     soldierexpui = equipView.getImage("soldierexp");
                     buttontype = 0;
-                    Message msg1 = new Message(MSG_Define.MSG_HEADER.SOLDIER, MSG_Define.SOLDIER_TYPE.shoujiagouwulanshuxin);
+                    Message msg1 = new Message(MSG_Define.MSG_SOLDIER, MSG_Define.MSG_SOLDIER_INFO);
                     msg1.writeInt(gameStatus.soldierId);
                     Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg1;
                     showSoldierEquip();
@@ -778,11 +778,11 @@ namespace Assets.valdaren.Spartacus.View
                     nowConstellUI = constrllView.getImage("nowConstell");
                     constellInfoMenug = constrllView.getSprite("ConstellInfo");
 
-                    Message msg2 = new Message(MSG_Define.MSG_HEADER.SOLDIER, MSG_Define.SOLDIER_TYPE.TIANFUOPENLANSHUXIN);
+                    Message msg2 = new Message(MSG_Define.MSG_SOLDIER, MSG_Define.MSG_SOLDIER_CONSTELLATION_REFRESH_INFO);
                     msg2.writeInt(gameStatus.soldierId);
                     Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg2;
 
-                    Message msgs = new Message(MSG_Define.MSG_HEADER.SOLDIER, MSG_Define.SOLDIER_TYPE.shoujiagouwulanshuxin);
+                    Message msgs = new Message(MSG_Define.MSG_SOLDIER, MSG_Define.MSG_SOLDIER_INFO);
                     msgs.writeInt(gameStatus.soldierId);
                     Facade.RetrieveProxy("PROXY_SocketProxy").Data = msgs;
                     if (!isfirst)
@@ -808,7 +808,7 @@ namespace Assets.valdaren.Spartacus.View
             {
                 case ("closelabel"):
                     Facade.RemoveMediator(MEDIATOR_NAME);
-                    SendNotification(NOTIFICATION_GUIDE_RETURN);
+                    SendNotification(NotificationDefine.NOTIFICATION_GUIDE_RETURN);
                     break;
                 case ("ringg"):
                     if (ringg != null)
@@ -1459,14 +1459,14 @@ namespace Assets.valdaren.Spartacus.View
             base.OnDialogResult(result);
             if ((result.Equals("soldierDedication")))
             {
-                Message msg = new Message(MSG_Define.MSG_HEADER.HALL, MSG_Define.HALL_TYPE.DELSOLDIER);
+                Message msg = new Message(MSG_Define.MSG_HALL, MSG_Define.MSG_HALL_DELSOLDIER);
                 msg.writeInt(gameStatus.soldierId);
                 Debug.Log("gameStatus.soldierId =" + gameStatus.soldierId);
                 Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
             }
             else if (result.Equals("constellOpen"))
             {
-                Message msg = new Message(MSG_Define.MSG_HEADER.SOLDIER, MSG_Define.SOLDIER_TYPE.CONSTELLRESTEMTION);
+                Message msg = new Message(MSG_Define.MSG_SOLDIER, MSG_Define.MSG_SOLDIER_OPENCONSTELLATION);
                 msg.writeInt(gameStatus.soldierId);
                 Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
             }
@@ -1488,7 +1488,7 @@ namespace Assets.valdaren.Spartacus.View
             int type = dis.readByte();
             switch (type)
             {
-                case MSG_Define.HALL_TYPE.DELSOLDIER:
+                case MSG_Define.MSG_HALL_DELSOLDIER:
                     Debug.Log("删除英灵");
                     byte flage = dis.readByte();
                     if (flage == 1)
@@ -1529,7 +1529,7 @@ namespace Assets.valdaren.Spartacus.View
                         }
                     }
                     break;
-                case MSG_Define.HALL_TYPE.EQUIPCHANGEEQUIP:
+                case MSG_Define.MSG_HALL_CHANGEEQUIPMENT:
                     // 1 means success, 0 means failure with a server message, and -5 shows a local
                     // message. Each path re-enables the clicked slot.
                     sbyte isSuccess = dis.readSByte();
@@ -1549,28 +1549,28 @@ namespace Assets.valdaren.Spartacus.View
                                     myInfo.Equipments[destEquipId].soldier_id = gameStatus.soldierId;
                                     Equipment equip1 = myInfo.Equipments[srcEquipId];
                                     Equipment equip2 = myInfo.Equipments[destEquipId];
-                                    ((INotifier)Facade).SendNotification(NOTIFICATION_EQUIPMENT_CHANGE, equip1);
-                                    ((INotifier)Facade).SendNotification(NOTIFICATION_EQUIPMENT_CHANGE, equip2);
+                                    ((INotifier)Facade).SendNotification(NotificationDefine.NOTIFICATION_EQUIPMENT_CHANGE, equip1);
+                                    ((INotifier)Facade).SendNotification(NotificationDefine.NOTIFICATION_EQUIPMENT_CHANGE, equip2);
                                 }
                                 else if (srcEquipId > 0 && destEquipId == 0)
                                 {
                                     myInfo.Equipments[srcEquipId].soldier_id = 0;
                                     Debug.Log("卸下装备");
                                     Equipment equip1 = myInfo.Equipments[srcEquipId];
-                                    ((INotifier)Facade).SendNotification(NOTIFICATION_EQUIPMENT_CHANGE, equip1);
+                                    ((INotifier)Facade).SendNotification(NotificationDefine.NOTIFICATION_EQUIPMENT_CHANGE, equip1);
                                 }
                                 else if (destEquipId > 0 && srcEquipId == 0)
                                 {
                                     Debug.Log("穿戴装备");
                                     myInfo.Equipments[destEquipId].soldier_id = gameStatus.soldierId;
                                     Equipment equip2 = myInfo.Equipments[destEquipId];
-                                    ((INotifier)Facade).SendNotification(NOTIFICATION_EQUIPMENT_CHANGE, equip2);
+                                    ((INotifier)Facade).SendNotification(NotificationDefine.NOTIFICATION_EQUIPMENT_CHANGE, equip2);
                                     if (gameStatus.allchangeTYPE == 5)
                                     {
                                         if (gameStatus.NewbieTask[0] == 0)
                                         {
                                             gameStatus.NewBieTaskIndex = 0;
-                                            Message msg = new Message(MSG_Define.MSG_HEADER.SYSTEMMSG, MSG_Define.SYSTEMMSG_TYPE.SETSYSTEM);
+                                            Message msg = new Message(MSG_Define.MSG_TASK, MSG_Define.MSG_TASK_CLIENTFINISH);
                                             msg.writeByte(gameStatus.NewBieTaskIndex);
                                             Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
                                         }
@@ -1592,15 +1592,15 @@ namespace Assets.valdaren.Spartacus.View
                             {
                                 gameStatus.NewbieGuideStep++;
                                 gameStatus.saveUserProfile();
-                                Message msg = new Message(MSG_Define.MSG_HEADER.ROLE, MSG_Define.ROLE_TYPE.NEWBIEGUIDE);
+                                Message msg = new Message(MSG_Define.MSGSORT_LOGIN, MSG_Define.MSG_LOGIN_NEWBIESTATUS);
                                 msg.writeByte(gameStatus.NewbieGuideStep);
                                 Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
-                                BoxCollider[] allbox = ((Component)menuPanel).gameObject.GetComponentsInChildren<BoxCollider>();
+                                BoxCollider[] allbox = ((UnityEngine.Component)menuPanel).gameObject.GetComponentsInChildren<BoxCollider>();
                                 foreach (var b in allbox)
                                 {
                                     b.enabled = false;
                                 }
-                                ((Component)menuPanel).gameObject.GetComponent<BoxCollider>().enabled = true;
+                                ((UnityEngine.Component)menuPanel).gameObject.GetComponent<BoxCollider>().enabled = true;
                                 SendNotification("CMD_PopupMenuCommand", typeof(NpcGuideMediator));
                             }
                         }
@@ -1685,7 +1685,7 @@ namespace Assets.valdaren.Spartacus.View
             int type = dis.readByte();
             switch (type)
             {
-                case MSG_Define.SOLDIER_TYPE.LEVELUPSKILLINFO:
+                case MSG_Define.MSG_SOLDIER_SKILLLEVELUP:
                     bool success = dis.readBool();
                     if (success)
                     {
@@ -1722,7 +1722,7 @@ namespace Assets.valdaren.Spartacus.View
                         if (gameStatus.NewbieTask[17] == 0)
                         {
                             gameStatus.NewBieTaskIndex = 17;
-                            Message msg = new Message(MSG_Define.MSG_HEADER.SYSTEMMSG, MSG_Define.SYSTEMMSG_TYPE.SETSYSTEM);
+                            Message msg = new Message(MSG_Define.MSG_TASK, MSG_Define.MSG_TASK_CLIENTFINISH);
                             msg.writeByte(gameStatus.NewBieTaskIndex);
                             Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
                         }
@@ -1742,7 +1742,7 @@ namespace Assets.valdaren.Spartacus.View
                         }
                     }
                     break;
-                case MSG_Define.SOLDIER_TYPE.REFRESHSKILLINFO:
+                case MSG_Define.MSG_SOLDIER_SKILLREFRESH:
                     short dialogResult = dis.readShort();
                     Debug.Log("dialogResult =" + dialogResult);
                     Debug.Log(" myInfo.Soldiers[gameStatus.soldierId].skills[skillrefreshID].id =" + myInfo.Soldiers[gameStatus.soldierId].skills[skillrefreshID].id);
@@ -1793,7 +1793,7 @@ namespace Assets.valdaren.Spartacus.View
                 // breakthrough, buffProperty, buffValue and istrain. traintime and traintype
                 // follow only when training. Then come a talent count with three bytes per talent,
                 // and finally accompany.
-                case MSG_Define.SOLDIER_TYPE.shoujiagouwulanshuxin:
+                case MSG_Define.MSG_SOLDIER_INFO:
                     byte flag = dis.readByte();
                     Debug.Log("flag =" + flag + " soldierId=" + gameStatus.soldierId);
                     if (flag == 1)
@@ -1946,7 +1946,7 @@ namespace Assets.valdaren.Spartacus.View
                         }
                     }
                     break;
-                case MSG_Define.SOLDIER_TYPE.CONSTELLREFRESH:
+                case MSG_Define.MSG_SOLDIER_CONSTELLATION_REFRESH:
                     bool isCan = dis.readBool();
                     if (isCan)
                     {
@@ -1987,7 +1987,7 @@ namespace Assets.valdaren.Spartacus.View
                         }
                     }
                     break;
-                case MSG_Define.SOLDIER_TYPE.CONSTELLLEVELUP:
+                case MSG_Define.MSG_SOLDIER_CONSTELLATION_INCREASE:
                     short levelupResult = dis.readShort();
                     Debug.Log("type =" + levelupResult);
                     if (levelupResult == 0)
@@ -2028,7 +2028,7 @@ namespace Assets.valdaren.Spartacus.View
                     }
 
                     break;
-                case MSG_Define.SOLDIER_TYPE.REFRESHSKILLINFONUM:
+                case MSG_Define.MSG_SOLDIER_SKILLREFRESH_INFO:
 
                     // The server value is used directly as the index into the reroll cost table.
                     gameStatus.SkillrefreshNum = dis.readNumber();
@@ -2038,12 +2038,12 @@ namespace Assets.valdaren.Spartacus.View
                         skillrefreshmoney.text = "" + skillRefreshnum[gameStatus.SkillrefreshNum];
                     }
                     break;
-                case MSG_Define.SOLDIER_TYPE.TIANFUOPENLANSHUXIN:
+                case MSG_Define.MSG_SOLDIER_CONSTELLATION_REFRESH_INFO:
                     gameStatus.ConstellRefreshNum = dis.readNumber();
                     Debug.LogWarning("constellrefreshNum=" + gameStatus.ConstellRefreshNum);
                     constellRefreshlab.text = "" + constellRefreshnum[gameStatus.ConstellRefreshNum];
                     break;
-                case MSG_Define.SOLDIER_TYPE.CONSTELLRESTEMTION:
+                case MSG_Define.MSG_SOLDIER_OPENCONSTELLATION:
                     short dialogResult1 = dis.readShort();
                     if (dialogResult1 == 0)
                     {
@@ -2059,7 +2059,7 @@ namespace Assets.valdaren.Spartacus.View
                             SendNotification("CMD_PopupMenuCommand", typeof(DialogTipsMediator));
                         }
 
-                        Message msg = new Message(MSG_Define.MSG_HEADER.SOLDIER, MSG_Define.SOLDIER_TYPE.shoujiagouwulanshuxin);
+                        Message msg = new Message(MSG_Define.MSG_SOLDIER, MSG_Define.MSG_SOLDIER_INFO);
                         msg.writeInt(gameStatus.soldierId);
                         Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
                     }
@@ -2230,9 +2230,9 @@ namespace Assets.valdaren.Spartacus.View
                         butTab[i].pressedSprite = "voltagepressbutton";
                         butTab[i].hoverSprite = "voltagepressbutton";
                         butTab[i].disabledSprite = "voltagepressbutton";
-                        UISprite ss = ((Component)butTab[i]).gameObject.GetComponentInChildren<UISprite>();
+                        UISprite ss = ((UnityEngine.Component)butTab[i]).gameObject.GetComponentInChildren<UISprite>();
                         ss.spriteName = "voltagepressbutton";
-                        UILabel ll = ((Component)butTab[i]).gameObject.GetComponentInChildren<UILabel>();
+                        UILabel ll = ((UnityEngine.Component)butTab[i]).gameObject.GetComponentInChildren<UILabel>();
                         ll.color = new Color32(255, 255, 255, 255);
                         butTab[i].isEnabled = false;
                     }
@@ -2243,9 +2243,9 @@ namespace Assets.valdaren.Spartacus.View
                         butTab[i].pressedSprite = "voltagebutton";
                         butTab[i].hoverSprite = "voltagebutton";
                         butTab[i].disabledSprite = "voltagebutton";
-                        UISprite ss= ((Component)butTab[i]).gameObject.GetComponentInChildren<UISprite>();
+                        UISprite ss= ((UnityEngine.Component)butTab[i]).gameObject.GetComponentInChildren<UISprite>();
                         ss.spriteName = "voltagebutton";
-                        UILabel ll = ((Component)butTab[i]).gameObject.GetComponentInChildren<UILabel>();
+                        UILabel ll = ((UnityEngine.Component)butTab[i]).gameObject.GetComponentInChildren<UILabel>();
                         ll.color = new Color32(170, 170, 170, 255);
                         butTab[i].isEnabled = true;
                     }
@@ -2426,7 +2426,7 @@ namespace Assets.valdaren.Spartacus.View
                             Facade.RemoveMediator(SoldierMediator.MEDIATOR_NAME);
                         }
                         Facade.RemoveMediator(MEDIATOR_NAME);
-                        SendNotification(NOTIFICATION_SOLDIERMENU_CLOSING);
+                        SendNotification(NotificationDefine.NOTIFICATION_SOLDIERMENU_CLOSING);
                         SendNotification("CMD_PopupMenuCommand", typeof(TrainMediator));
                     }
                     break;
@@ -2457,7 +2457,7 @@ namespace Assets.valdaren.Spartacus.View
                             Facade.RemoveMediator(SoldierMediator.MEDIATOR_NAME);
                         }
                         Facade.RemoveMediator(MEDIATOR_NAME);
-                        SendNotification(NOTIFICATION_SOLDIERMENU_CLOSING);
+                        SendNotification(NotificationDefine.NOTIFICATION_SOLDIERMENU_CLOSING);
                         gameStatus.SoldierToBreakthrough = true;
                         SendNotification("CMD_PopupMenuCommand", typeof(BreakthroughMediator));
                     }
@@ -2465,7 +2465,7 @@ namespace Assets.valdaren.Spartacus.View
                 case ("soldierToDelect"):
                     SendNotification("CMD_PopupMenuCommand",
                         new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator),
-                            new object[] { OptionDialogMediator.DialogType.YesNo, facade, Common.getLocaleString("cs_ChurchMediator_710_0"), Common.getLocaleString("cs_ChurchMediator_710_1"), new string[] { "soldierDedication", "cancel" } }));
+                            new object[] { OptionDialogMediator.DialogType.YesNo, qf, Common.getLocaleString("cs_ChurchMediator_710_0"), Common.getLocaleString("cs_ChurchMediator_710_1"), new string[] { "soldierDedication", "cancel" } }));
                     break;
                 case ("soldierToFormation"):
                     gameStatus.isJumpMenu = true;
@@ -2478,7 +2478,7 @@ namespace Assets.valdaren.Spartacus.View
                         Facade.RemoveMediator(SoldierMediator.MEDIATOR_NAME);
                     }
                     Facade.RemoveMediator(MEDIATOR_NAME);
-                    SendNotification(NOTIFICATION_SOLDIERMENU_CLOSING);
+                    SendNotification(NotificationDefine.NOTIFICATION_SOLDIERMENU_CLOSING);
                     SendNotification("CMD_PopupMenuCommand", typeof(NewFormationMediator));
                     break;
                 case ("asoldierButton_1"):
@@ -2516,7 +2516,7 @@ namespace Assets.valdaren.Spartacus.View
                     }
                     skillView = new GameObject().AddComponent<SoldierSkillView>();
                     Unity_Ex.GameObjectToParent(skillView.gameObject, menuPanel.gameObject);
-                    skillView.InitializeView(facade);
+                    skillView.InitializeView(qf);
                     skillView.Depth = (ViewComponent as ValdarenView).getDepth() + 5;
                     // The new tab view waits 800 px left until its init callback sends SHOW_*,
                     // which moves it to the origin.
@@ -2562,7 +2562,7 @@ namespace Assets.valdaren.Spartacus.View
                     }
                     constrllView = new GameObject().AddComponent<SoldierConstellView>();
                     Unity_Ex.GameObjectToParent(constrllView.gameObject, menuPanel.gameObject);
-                    constrllView.InitializeView(facade);
+                    constrllView.InitializeView(qf);
                     constrllView.Depth = (ViewComponent as ValdarenView).getDepth() + 5;
                     constrllView.gameObject.transform.localPosition = Vector3.left * 800;
                     
@@ -2586,7 +2586,7 @@ namespace Assets.valdaren.Spartacus.View
                     }
                     equipView = new GameObject().AddComponent<SoldierEquipView>();
                     Unity_Ex.GameObjectToParent(equipView.gameObject, menuPanel.gameObject);
-                    equipView.InitializeView(facade);
+                    equipView.InitializeView(qf);
 
                     equipView.Depth = (ViewComponent as ValdarenView).getDepth() + 5;
                     equipView.gameObject.transform.localPosition = Vector3.left * 800;
@@ -2639,7 +2639,7 @@ namespace Assets.valdaren.Spartacus.View
                             }
                             if (myInfo.Soldiers[gameStatus.soldierId].skills[skillupcount].level < (currQuality + 1) * 2)
                             {
-                                Message msg = new Message(MSG_Define.MSG_HEADER.SOLDIER, MSG_Define.SOLDIER_TYPE.LEVELUPSKILLINFO);
+                                Message msg = new Message(MSG_Define.MSG_SOLDIER, MSG_Define.MSG_SOLDIER_SKILLLEVELUP);
                                 msg.writeInt(gameStatus.soldierId);
                                 msg.writeByte(skillupcount);
                                 Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
@@ -2663,7 +2663,7 @@ namespace Assets.valdaren.Spartacus.View
                     else
                     {
                         sender.GetComponent<BoxCollider>().enabled = false;
-                        Message msg = new Message(MSG_Define.MSG_HEADER.SOLDIER, MSG_Define.SOLDIER_TYPE.LEVELUPSKILLINFO);
+                        Message msg = new Message(MSG_Define.MSG_SOLDIER, MSG_Define.MSG_SOLDIER_SKILLLEVELUP);
                         msg.writeInt(gameStatus.soldierId);
                         msg.writeByte(skillupcount);
                         Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
@@ -2713,7 +2713,7 @@ namespace Assets.valdaren.Spartacus.View
                         }
                         SendNotification("CMD_PopupMenuCommand",
                         new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator),
-                            new object[] { OptionDialogMediator.DialogType.YesNo, facade, Common.getLocaleString("cs_SoldierMenuMediator_1344_0"), str, new string[] { "delok", "cancel" } }));
+                            new object[] { OptionDialogMediator.DialogType.YesNo, qf, Common.getLocaleString("cs_SoldierMenuMediator_1344_0"), str, new string[] { "delok", "cancel" } }));
                     }
                     break;
                 case ("constellrefresh"):
@@ -2725,12 +2725,12 @@ namespace Assets.valdaren.Spartacus.View
                         {
                             SendNotification("CMD_PopupMenuCommand",
                         new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator),
-                            new object[] { OptionDialogMediator.DialogType.YesNo, facade, Common.getLocaleString("cs_SoldierMenuMediator_1344_0"), Common.getLocaleString("cs_SoldierMenuMediator_2642_0"), new string[] { "tovip", "cancel" } }));
+                            new object[] { OptionDialogMediator.DialogType.YesNo, qf, Common.getLocaleString("cs_SoldierMenuMediator_1344_0"), Common.getLocaleString("cs_SoldierMenuMediator_2642_0"), new string[] { "tovip", "cancel" } }));
                         }
                         else
                         {
                             gameStatus.RefreshConstell = false;
-                            Message msg = new Message(MSG_Define.MSG_HEADER.SOLDIER, MSG_Define.SOLDIER_TYPE.CONSTELLREFRESH);
+                            Message msg = new Message(MSG_Define.MSG_SOLDIER, MSG_Define.MSG_SOLDIER_CONSTELLATION_REFRESH);
                             msg.writeInt(gameStatus.soldierId);
 
                             msg.writeByte(gameStatus.selectConstellID);
@@ -2769,7 +2769,7 @@ namespace Assets.valdaren.Spartacus.View
                         SoldierData sd = myInfo.Soldiers[gameStatus.soldierId];
                         if (sd.constellation[(int)gameStatus.selectConstellID][1] < (currQuality + 1) * 2)
                         {
-                            Message msg = new Message(MSG_Define.MSG_HEADER.SOLDIER, MSG_Define.SOLDIER_TYPE.CONSTELLLEVELUP);
+                            Message msg = new Message(MSG_Define.MSG_SOLDIER, MSG_Define.MSG_SOLDIER_CONSTELLATION_INCREASE);
                             msg.writeInt(gameStatus.soldierId);
                             msg.writeByte(gameStatus.selectConstellID);
                             Debug.Log("gameStatus.selectConstellID =" + gameStatus.selectConstellID);
@@ -2813,12 +2813,12 @@ namespace Assets.valdaren.Spartacus.View
                         {
                             SendNotification("CMD_PopupMenuCommand",
                         new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator),
-                            new object[] { OptionDialogMediator.DialogType.YesNo, facade, Common.getLocaleString("cs_SoldierMenuMediator_1344_0"), Common.getLocaleString("cs_SoldierMenuMediator_2642_0"), new string[] { "tovip", "cancel" } }));
+                            new object[] { OptionDialogMediator.DialogType.YesNo, qf, Common.getLocaleString("cs_SoldierMenuMediator_1344_0"), Common.getLocaleString("cs_SoldierMenuMediator_2642_0"), new string[] { "tovip", "cancel" } }));
                         }
                         else
                         {
                             gameStatus.RefreshSkill = false;
-                            Message msg = new Message(MSG_Define.MSG_HEADER.SOLDIER, MSG_Define.SOLDIER_TYPE.REFRESHSKILLINFO);
+                            Message msg = new Message(MSG_Define.MSG_SOLDIER, MSG_Define.MSG_SOLDIER_SKILLREFRESH);
                             msg.writeInt(gameStatus.soldierId);
                             msg.writeByte(skillrefreshID);
                             Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
@@ -2845,7 +2845,7 @@ namespace Assets.valdaren.Spartacus.View
                             if (id != gameStatus.soldierId)
                             {
                                 gameStatus.soldierId = id;
-                                Message msg = new Message(MSG_Define.MSG_HEADER.SOLDIER, MSG_Define.SOLDIER_TYPE.shoujiagouwulanshuxin);
+                                Message msg = new Message(MSG_Define.MSG_SOLDIER, MSG_Define.MSG_SOLDIER_INFO);
                                 msg.writeInt(gameStatus.soldierId);
                                 Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
                                 showSoldierEquip();
@@ -2876,7 +2876,7 @@ namespace Assets.valdaren.Spartacus.View
                             if (id != gameStatus.soldierId)
                             {
                                 gameStatus.soldierId = id;
-                                Message msg = new Message(MSG_Define.MSG_HEADER.SOLDIER, MSG_Define.SOLDIER_TYPE.shoujiagouwulanshuxin);
+                                Message msg = new Message(MSG_Define.MSG_SOLDIER, MSG_Define.MSG_SOLDIER_INFO);
                                 msg.writeInt(gameStatus.soldierId);
                                 Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
                                 showFBX(Configration.SoldierShowType.In_SoldierMenu_Food);
@@ -3050,13 +3050,13 @@ namespace Assets.valdaren.Spartacus.View
                             {
                                 SendNotification("CMD_PopupMenuCommand",
                         new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator),
-                            new object[] { OptionDialogMediator.DialogType.YesNo, facade, Common.getLocaleString("cs_SoldierMenuMediator_1344_0"), Common.getLocaleString("cs_SoldierMenuMediator_2642_0"), new string[] { "tovip", "cancel" } }));
+                            new object[] { OptionDialogMediator.DialogType.YesNo, qf, Common.getLocaleString("cs_SoldierMenuMediator_1344_0"), Common.getLocaleString("cs_SoldierMenuMediator_2642_0"), new string[] { "tovip", "cancel" } }));
                             }
                             else
                             {
                                 SendNotification("CMD_PopupMenuCommand",
                             new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator),
-                                new object[] { OptionDialogMediator.DialogType.YesNo, facade, Common.getLocaleString("cs_SoldierMenuMediator_1344_0"), Common.getLocaleString("cs_SoldierMenuMediator_2907_0") + Configration.costValue[2 + constelID][1] + Common.getLocaleString("cs_SoldierMenuMediator_2907_3")+ constellopen[constelID] + Common.getLocaleString("cs_SoldierMenuMediator_2907_2"), new string[] { "constellOpen", "cancel" } }));
+                                new object[] { OptionDialogMediator.DialogType.YesNo, qf, Common.getLocaleString("cs_SoldierMenuMediator_1344_0"), Common.getLocaleString("cs_SoldierMenuMediator_2907_0") + Configration.costValue[2 + constelID][1] + Common.getLocaleString("cs_SoldierMenuMediator_2907_3")+ constellopen[constelID] + Common.getLocaleString("cs_SoldierMenuMediator_2907_2"), new string[] { "constellOpen", "cancel" } }));
                             }
                         }
                         else if (Configration.costValue[2 + constelID][0] == 1)//vip
@@ -3065,13 +3065,13 @@ namespace Assets.valdaren.Spartacus.View
                             {
                                 SendNotification("CMD_PopupMenuCommand",
                         new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator),
-                            new object[] { OptionDialogMediator.DialogType.YesNo, facade, Common.getLocaleString("cs_SoldierMenuMediator_1344_0"), Common.getLocaleString("cs_SoldierMenuMediator_2642_0"), new string[] { "tovip", "cancel" } }));
+                            new object[] { OptionDialogMediator.DialogType.YesNo, qf, Common.getLocaleString("cs_SoldierMenuMediator_1344_0"), Common.getLocaleString("cs_SoldierMenuMediator_2642_0"), new string[] { "tovip", "cancel" } }));
                             }
                             else
                             {
                                 SendNotification("CMD_PopupMenuCommand",
                             new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator),
-                                new object[] { OptionDialogMediator.DialogType.YesNo, facade, Common.getLocaleString("cs_SoldierMenuMediator_1344_0"), Common.getLocaleString("cs_SoldierMenuMediator_2907_0")+Configration.costValue[2 + constelID][1] + Common.getLocaleString("cs_SoldierMenuMediator_2907_1")+ constellopen[constelID] + Common.getLocaleString("cs_SoldierMenuMediator_2907_2"), new string[] { "constellOpen", "cancel" } }));
+                                new object[] { OptionDialogMediator.DialogType.YesNo, qf, Common.getLocaleString("cs_SoldierMenuMediator_1344_0"), Common.getLocaleString("cs_SoldierMenuMediator_2907_0")+Configration.costValue[2 + constelID][1] + Common.getLocaleString("cs_SoldierMenuMediator_2907_1")+ constellopen[constelID] + Common.getLocaleString("cs_SoldierMenuMediator_2907_2"), new string[] { "constellOpen", "cancel" } }));
                             }
                         }
                     }

@@ -6,6 +6,7 @@ using Assets.valdaren.framework.IO;
 using Assets.valdaren.framework.util;
 using Assets.valdaren.framework.impl;
 using Assets.valdaren.Spartacus.impl;
+using Assets.valdaren.Spartacus.Model;
 using Assets.valdaren.Spartacus.Model.vo;
 using Assets.valdaren.framework.Net;
 using Assets.valdaren.Spartacus.View.Component;
@@ -67,13 +68,13 @@ namespace Assets.valdaren.Spartacus.View
             interests.Add(SHOW_TIMEACTIVITYMEDIATOR);
             interests.Add(HIDE_TIMEACTIVITYMEDIATOR);
             interests.Add(INIT_TIMEACTIVITYMEDIATOR);
-            interests.Add(MSG_Define.MSG_HEADER_NAME[(int)MSG_Define.SIGNUP]);
+            interests.Add(MSG_Define.MSG_HEADER_NAME[(int)MSG_Define.MSG_SIGNIN]);
             return interests;
         }
         public override void OnRegister()
         {
             base.OnRegister();
-            SendNotification(MEDIATOR_NAME_SHOW_LOADING);
+            SendNotification(LoadingMediator.SHOW_LOADING);
             gameStatus = Facade.RetrieveProxy("PROXY_GAMESTATUS").Data as GameStatusVO;
         }
         public override void OnInitializeViewCompleted(ValdarenView view)
@@ -95,7 +96,7 @@ namespace Assets.valdaren.Spartacus.View
             timeActivityGrid.maxPerLine = 5;
             timeActivityGrid.arrangement = UIGrid.Arrangement.Horizontal;
 
-            msg = new Message((int)MSG_Define.SIGNUP, (short)SignupCmd.MSG_SIGNUP_INFO);
+            msg = new Message((int)MSG_Define.MSG_SIGNIN, (short)MSG_Define.MSG_SIGNIN_SHOW);
             Facade.RetrieveProxy(SocketProxy.PROXY_NAME).Data = msg;
         }
 
@@ -238,7 +239,7 @@ namespace Assets.valdaren.Spartacus.View
 			DelayExectue.DelayExectueFrame(1, delegate() {
                 NGUIFix26To35.SetGridPositon(timeActivityListDragPanel, timeActivityGrid, new Vector3(-195, 110, -1));
 			});
-            SendNotification(MEDIATOR_NAME_HIDE_LOADING);
+            SendNotification(LoadingMediator.HIDE_LOADING);
 
 
         }
@@ -332,7 +333,7 @@ namespace Assets.valdaren.Spartacus.View
                 
             }
             
-            SendNotification(MEDIATOR_NAME_HIDE_LOADING);
+            SendNotification(LoadingMediator.HIDE_LOADING);
         }
 
 
@@ -450,7 +451,7 @@ namespace Assets.valdaren.Spartacus.View
             }
             else
             {
-                SendNotification(MEDIATOR_NAME_HIDE_LOADING);
+                SendNotification(LoadingMediator.HIDE_LOADING);
             }
         }
 
@@ -503,7 +504,7 @@ namespace Assets.valdaren.Spartacus.View
             switch (dis.readByte())
             {
 
-                case (byte)TimeActivityCommand.MSG_SIGNUP_INFO:
+                case (byte)MSG_Define.MSG_SIGNIN_SHOW:
                     int v = dis.readInt();
                     int isvip = v >> 16;
                     // The server packs several values into one int: bits 8..15 give the number of
@@ -521,7 +522,7 @@ namespace Assets.valdaren.Spartacus.View
 
                         showList(supplenum);
                     break;
-                case (byte)TimeActivityCommand.MSG_SIGNIN://登陆
+                case (byte)MSG_Define.MSG_SIGNIN_SUPPLEMENT://登陆
                     bool result = dis.readBool();
                     if (result)
                     {
@@ -541,7 +542,7 @@ namespace Assets.valdaren.Spartacus.View
                         if (Facade.HasMediator(DialogTipsMediator.MEDIATOR_NAME))
                         {
                             Facade.RemoveMediator(DialogTipsMediator.MEDIATOR_NAME);
-                            SendNotification(SHOW_TIPS);
+                            SendNotification(DialogTipsMediator.SHOW_TIPS);
                         }
                         else
                         {
@@ -549,7 +550,7 @@ namespace Assets.valdaren.Spartacus.View
                         }
                     }
                     break;
-                case (byte)TimeActivityCommand.MSG_SIGNUP_ADD:
+                case (byte)MSG_Define.MSG_SIGNIN_SUPPLEMENT_CONFIRM:
                     bool result1 = dis.readBool();
                     if (result1)
                     {
@@ -586,7 +587,7 @@ namespace Assets.valdaren.Spartacus.View
                         if (Facade.HasMediator(DialogTipsMediator.MEDIATOR_NAME))
                         {
                             Facade.RemoveMediator(DialogTipsMediator.MEDIATOR_NAME);
-                            SendNotification(SHOW_TIPS);
+                            SendNotification(DialogTipsMediator.SHOW_TIPS);
                         }
                         else
                         {
@@ -594,7 +595,7 @@ namespace Assets.valdaren.Spartacus.View
                         }
                     }
                     break;
-                case (byte)TimeActivityCommand.MSG_SIGNUP_ACCEPT:
+                case (byte)MSG_Define.MSG_SIGNIN_REWARD:
                     // A return code of 0 marks the open tab as claimed (status 2). Any other code
                     // is looked up as a message string.
                     short retcode = dis.readShort();
@@ -614,7 +615,7 @@ namespace Assets.valdaren.Spartacus.View
                         if (Facade.HasMediator(DialogTipsMediator.MEDIATOR_NAME))
                         {
                             Facade.RemoveMediator(DialogTipsMediator.MEDIATOR_NAME);
-                            SendNotification(SHOW_TIPS);
+                            SendNotification(DialogTipsMediator.SHOW_TIPS);
                         }
                         else
                         {
@@ -628,7 +629,7 @@ namespace Assets.valdaren.Spartacus.View
                             if (Facade.HasMediator(DialogTipsMediator.MEDIATOR_NAME))
                             {
                                 Facade.RemoveMediator(DialogTipsMediator.MEDIATOR_NAME);
-                                SendNotification(SHOW_TIPS);
+                                SendNotification(DialogTipsMediator.SHOW_TIPS);
                             }
                             else
                             {
@@ -649,7 +650,7 @@ namespace Assets.valdaren.Spartacus.View
             switch (result)
             {
                 case "ok":
-                    msg = new Message((int)MSG_Define.SIGNUP, (short)SignupCmd.MSG_SIGNUP_ADD);
+                    msg = new Message((int)MSG_Define.MSG_SIGNIN, (short)MSG_Define.MSG_SIGNIN_SUPPLEMENT_CONFIRM);
                     msg.writeByte(suppleday);
                     Facade.RetrieveProxy(SocketProxy.PROXY_NAME).Data = msg;
                     break;
@@ -673,7 +674,7 @@ namespace Assets.valdaren.Spartacus.View
                 
                 case "getGiftButton":
                     Debug.Log("开始领取");
-                    Message msg1 = new Message((int)MSG_Define.SIGNUP, (short)SignupCmd.MSG_SIGNUP_ACCEPT);
+                    Message msg1 = new Message((int)MSG_Define.MSG_SIGNIN, (short)MSG_Define.MSG_SIGNIN_REWARD);
                     Debug.LogWarning("senday="+sendday);
                     msg1.writeByte(sendday);
                     Facade.RetrieveProxy(SocketProxy.PROXY_NAME).Data = msg1;
@@ -687,7 +688,7 @@ namespace Assets.valdaren.Spartacus.View
                         // The text after the first underscore is the 1-based day number, and the
                         // cast to byte keeps it within 0..255.
                         suppleday = (byte)Convert.ToInt32(sender.name.Substring(sender.name.IndexOf("_") + 1));
-                        msg = new Message((int)MSG_Define.SIGNUP, (short)SignupCmd.MSG_SIGNIN);
+                        msg = new Message((int)MSG_Define.MSG_SIGNIN, (short)MSG_Define.MSG_SIGNIN_SUPPLEMENT);
                         msg.writeByte(suppleday);
                         Facade.RetrieveProxy(SocketProxy.PROXY_NAME).Data = msg;
                     }
@@ -729,7 +730,7 @@ namespace Assets.valdaren.Spartacus.View
                          if (Facade.HasMediator(DialogTipsMediator.MEDIATOR_NAME))
                          {
                              Facade.RemoveMediator(DialogTipsMediator.MEDIATOR_NAME);
-                             SendNotification(SHOW_TIPS);
+                             SendNotification(DialogTipsMediator.SHOW_TIPS);
                          }
                          else
                          {

@@ -4,6 +4,7 @@ using PureMVC.Interfaces;
 using Assets.valdaren.framework.util;
 using Assets.valdaren.Spartacus.Model.vo;
 using Assets.valdaren.Spartacus.impl;
+using Assets.valdaren.Spartacus.Controller;
 using Assets.valdaren.Spartacus.View.Component;
 using UnityEngine;
 using System.Collections.Generic;
@@ -101,7 +102,7 @@ namespace Assets.valdaren.Spartacus.View
         /// </summary>
         public override void OnRegister()
         {
-            SendNotification(NotificationKeyword.MEDIATOR_NAME_SHOW_LOADING);
+            SendNotification(LoadingMediator.SHOW_LOADING);
             base.OnRegister();
             myInfo = Facade.RetrieveProxy("Proxy_MyInfoProxy").Data as MyInfoVo;
             gameStatus = Facade.RetrieveProxy("PROXY_GAMESTATUS").Data as GameStatusVO;
@@ -176,7 +177,7 @@ namespace Assets.valdaren.Spartacus.View
                 //添加滚动物品
                 ShowTradeunion();
             }
-            SendNotification(NotificationKeyword.MEDIATOR_NAME_HIDE_LOADING);
+            SendNotification(LoadingMediator.HIDE_LOADING);
         }
 
 
@@ -316,11 +317,11 @@ namespace Assets.valdaren.Spartacus.View
 
 
                     break;
-                case MSG_Define.MSG_FIGHTFIELD:
+                case "MSG_FIGHTFIELD":
                     processFightField(notification.Body as byte[]);
                     break;
 
-                case MSG_Define.MSG_HALL:
+                case "MSG_HALL":
                     processHall(notification.Body as byte[]);
                     break;
             }
@@ -481,10 +482,10 @@ namespace Assets.valdaren.Spartacus.View
             base.OnClick(sender);
             switch (sender.name)
             {
-                case TradeunionKeyword.closeButton:
+                case "closeButton":
                     Facade.RemoveMediator(MEDIATOR_NAME);
                     break;
-                case TradeunionKeyword.closechildButton:
+                case "closechildButton":
                     panChildList.gameObject.SetActive(false);
                     break;
                 case "butTab_0":
@@ -521,10 +522,10 @@ namespace Assets.valdaren.Spartacus.View
 
                 case "top_upButton":
                     gameStatus.IsVip = false;
-                    SendNotification(NotificationKeyword.CMD_PopupMenuCommand, typeof(VipViewMediator));
+                    SendNotification(PopupMenuCommand.COMMAND_NAME, typeof(VipViewMediator));
                     break;
                 case "storeButton":
-                    SendNotification(NotificationKeyword.CMD_PopupMenuCommand, typeof(ShopMediator));
+                    SendNotification(PopupMenuCommand.COMMAND_NAME, typeof(ShopMediator));
                     break;
 
 
@@ -561,7 +562,7 @@ namespace Assets.valdaren.Spartacus.View
 
                     // Each member action first opens a yes/no dialog. The chosen answer returns to
                     // OnDialogResult with the button's own name.
-                    SendNotification(NotificationKeyword.CMD_PopupMenuCommand,
+                    SendNotification(PopupMenuCommand.COMMAND_NAME,
                         new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator),
                         OptionDialogMediator.DialogType.YesNo, MediatorName,
                         "删除",
@@ -570,7 +571,7 @@ namespace Assets.valdaren.Spartacus.View
 
                     break;
                 case "toChildTargeTmake":
-                    SendNotification(NotificationKeyword.CMD_PopupMenuCommand,
+                    SendNotification(PopupMenuCommand.COMMAND_NAME,
                          new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator),
                          OptionDialogMediator.DialogType.YesNo, MediatorName,
                          "转让",
@@ -579,7 +580,7 @@ namespace Assets.valdaren.Spartacus.View
 
                     break;
                 case "toChildTargetLift":
-                    SendNotification(NotificationKeyword.CMD_PopupMenuCommand,
+                    SendNotification(PopupMenuCommand.COMMAND_NAME,
                            new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator),
                            OptionDialogMediator.DialogType.YesNo, MediatorName,
                            "提升",
@@ -588,7 +589,7 @@ namespace Assets.valdaren.Spartacus.View
 
                     break;
                 case "toChildTargeJoin":
-                    SendNotification(NotificationKeyword.CMD_PopupMenuCommand,
+                    SendNotification(PopupMenuCommand.COMMAND_NAME,
                          new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator),
                          OptionDialogMediator.DialogType.YesNo, MediatorName,
                          "添加",

@@ -26,12 +26,12 @@ namespace Assets.valdaren.Spartacus.View
         public override IList<string> ListNotificationInterests()
         {
             IList<string> result = new List<string>();
-            result.Add(NotificationKeyword.NOTIFICATION_INPUT_SENDMSG);
+            result.Add(NotificationDefine.NOTIFICATION_INPUT_SENDMSG);
             return result;
         }
         public override void OnRegister()
         {
-            SendNotification(NotificationKeyword.MEDIATOR_NAME_SHOW_LOADING);
+            SendNotification(LoadingMediator.SHOW_LOADING);
             base.OnRegister();
 
         }
@@ -42,7 +42,7 @@ namespace Assets.valdaren.Spartacus.View
             txtMessage = valdarenView.getText("txtMessage");
             // The label under the input holds the typed text, and but_Check reads it.
             namelab = txtMessage.GetComponentInChildren<UILabel>();
-            SendNotification(NotificationKeyword.MEDIATOR_NAME_HIDE_LOADING);
+            SendNotification(LoadingMediator.HIDE_LOADING);
         }
         /// <summary>
         /// The input notification is listened for, but nothing is done with it yet.
@@ -52,7 +52,7 @@ namespace Assets.valdaren.Spartacus.View
 
             switch (notification.Name)
             {
-                case NotificationKeyword.NOTIFICATION_INPUT_SENDMSG:
+                case NotificationDefine.NOTIFICATION_INPUT_SENDMSG:
                     break;
                 default:
                     break;
@@ -64,7 +64,7 @@ namespace Assets.valdaren.Spartacus.View
             base.OnClick(sender);
             switch (sender.name)
             {
-                case TradeunionKeyword.closeButton:
+                case "closeButton":
                     // Closing removes the mediator entirely, instead of just hiding the view.
                     Facade.RemoveMediator(MEDIATOR_NAME);
                     break;

@@ -33,14 +33,14 @@ namespace Assets.valdaren.Spartacus.View
         public override IList<string> ListNotificationInterests()
         {
             IList<string> result = new List<string>();
-            result.Add(NotificationKeyword.NOTIFICATION_INPUT_SENDMSG);
+            result.Add(NotificationDefine.NOTIFICATION_INPUT_SENDMSG);
             result.Add(SHOW_TRADEUNION_CREATERMEDIATOR);
             result.Add(HIDE_TRADEUNION_CREATERMEDIATOR);
             return result;
         }
         public override void OnRegister()
         {
-            SendNotification(NotificationKeyword.MEDIATOR_NAME_SHOW_LOADING);
+            SendNotification(LoadingMediator.SHOW_LOADING);
             base.OnRegister();
 
         }
@@ -51,14 +51,14 @@ namespace Assets.valdaren.Spartacus.View
             txtMessage = view.getText("txtMessage");
             // The label under the input holds the typed guild name, and but_Creater reads it.
             namelab = txtMessage.GetComponentInChildren<UILabel>();
-            SendNotification(NotificationKeyword.MEDIATOR_NAME_HIDE_LOADING);
+            SendNotification(LoadingMediator.HIDE_LOADING);
         }
         public override void HandleNotification(INotification notification)
         {
 
             switch (notification.Name)
             {
-                case NotificationKeyword.NOTIFICATION_INPUT_SENDMSG:
+                case NotificationDefine.NOTIFICATION_INPUT_SENDMSG:
                     break;
                 case SHOW_TRADEUNION_CREATERMEDIATOR:
                     tradeunion_CreaterView.gameObject.SetActive(true);

@@ -4,6 +4,7 @@ using PureMVC.Interfaces;
 using Assets.valdaren.framework.util;
 using Assets.valdaren.Spartacus.Model.vo;
 using Assets.valdaren.Spartacus.impl;
+using Assets.valdaren.Spartacus.Controller;
 using Assets.valdaren.Spartacus.View.Component;
 using UnityEngine;
 using System.Collections.Generic;
@@ -45,7 +46,7 @@ namespace Assets.valdaren.Spartacus.View
         }
         public override void OnRegister()
         {
-            SendNotification(NotificationKeyword.MEDIATOR_NAME_SHOW_LOADING);
+            SendNotification(LoadingMediator.SHOW_LOADING);
             base.OnRegister();
 
         }
@@ -62,7 +63,7 @@ namespace Assets.valdaren.Spartacus.View
 
 
 
-            SendNotification(NotificationKeyword.MEDIATOR_NAME_HIDE_LOADING);
+            SendNotification(LoadingMediator.HIDE_LOADING);
         }
         /// <summary>
         /// Rebuilds one page under a fresh root. The previous page and its rows are destroyed
@@ -153,12 +154,12 @@ namespace Assets.valdaren.Spartacus.View
             base.OnClick(sender);
             switch (sender.name)
             {
-                case TradeunionKeyword.closeButton:
+                case "closeButton":
                     Facade.RemoveMediator(MediatorName);
                     break;
 
 
-                case TradeunionKeyword.left_but:
+                case "left_but":
                     // Paging stops at 0 and 9. At a bound nothing is redrawn, unlike the member
                     // list in TradeunionMediator.
                     if (curpage > 0)
@@ -168,7 +169,7 @@ namespace Assets.valdaren.Spartacus.View
                     }
 
                     break;
-                case TradeunionKeyword.right_but:
+                case "right_but":
                     if (curpage < 9)
                     {
                         curpage++;
@@ -180,13 +181,13 @@ namespace Assets.valdaren.Spartacus.View
                 case "check":
                    
                     //点击时弹出此框
-                    SendNotification(NotificationKeyword.CMD_PopupMenuCommand, typeof(Tradeunion_CheckMediator));
+                    SendNotification(PopupMenuCommand.COMMAND_NAME, typeof(Tradeunion_CheckMediator));
                
                     break;
 
                 case "creat":
 
-                    SendNotification(NotificationKeyword.CMD_PopupMenuCommand, typeof(Tradeunion_CreaterMediator));
+                    SendNotification(PopupMenuCommand.COMMAND_NAME, typeof(Tradeunion_CreaterMediator));
                     
                     break;
                 default:
@@ -211,7 +212,7 @@ namespace Assets.valdaren.Spartacus.View
 
                         // Clicking a row opens a yes/no dialog. "okey" comes back to
                         // OnDialogResult.
-                        SendNotification(NotificationKeyword.CMD_PopupMenuCommand,
+                        SendNotification(PopupMenuCommand.COMMAND_NAME,
                             new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator),
                             OptionDialogMediator.DialogType.YesNo, MediatorName,
                             Common.getLocaleString("cs_Tradeunion_MenuMediator_160_0"),

@@ -113,9 +113,9 @@ namespace Assets.valdaren.Spartacus.View {
 		}
 		public override IList<string> ListNotificationInterests() {
 			var list = new List<string>();
-			list.Add(GameDefine.NOTIFICATION_MYINFO_CHANGED);
-			list.Add(MSG_Define.MSG_HEADER_NAME[MSG_Define.MSG_TYPE_SHOP]);
-			list.Add(GameDefine.APP_HIDE_LOADING);
+			list.Add(NotificationDefine.NOTIFICATION_MYINFO_CHANGED);
+			list.Add(MSG_Define.MSG_HEADER_NAME[MSG_Define.MSG_SHOP]);
+			list.Add(NotificationDefine.APP_HIDE_LOADING);
 			return list;
 		}
 		/// <summary>
@@ -123,10 +123,10 @@ namespace Assets.valdaren.Spartacus.View {
 		/// directly, not copied, so later server updates show through them.
 		/// </summary>
 		public override void OnRegister() {
-			SendNotification(SharedGameObjectNames.MEDIATOR_NAME_SHOW_LOADING);
+			SendNotification(LoadingMediator.SHOW_LOADING);
 			base.OnRegister();
 			myInfo = Facade.RetrieveProxy("Proxy_MyInfoProxy").Data as MyInfoVo;
-			gameStatus = Facade.RetrieveProxy(PROXY_NAME.PROXY_GAMESTATUS).Data as GameStatusVO;
+			gameStatus = Facade.RetrieveProxy("PROXY_GAMESTATUS").Data as GameStatusVO;
 		}
 		public override void OnRemove() {
 			base.OnRemove();
@@ -164,7 +164,7 @@ namespace Assets.valdaren.Spartacus.View {
 			showVipList();
 			// Fills the progress labels through the same handler that runs on later player-info
 			// changes.
-			SendNotification(GameDefine.NOTIFICATION_MYINFO_CHANGED);
+			SendNotification(NotificationDefine.NOTIFICATION_MYINFO_CHANGED);
 			SendNotification("MEDIATOR_NAME_HIDE_LOADING");
 		}
 		/// <summary>
@@ -228,7 +228,7 @@ namespace Assets.valdaren.Spartacus.View {
 			// Members open on the tier list and ask for the gift-bag states. The reply fills
 			// statusVip and the buy button of the current page.
 			if (gameStatus.IsVip) {
-				Message msg = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_VIP_ALLGOODS);
+				Message msg = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_BUY_VIP_BAG_STATUS);
 				Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
 				titleImg.spriteName = "title_1";
 				titleImg.MakePixelPerfect();
@@ -300,11 +300,11 @@ namespace Assets.valdaren.Spartacus.View {
 					// Four reward cells in two columns and two rows, for example i = 3 → (-350,
 					// -30).
 					GameObject itemlistg = vipView.AddSprite(viewItemlist.gameObject, "Itemlist_" + i, new Vector3(-450 + (i % 2) * 100, 80 - (i / 2) * 110, -1));
-					vipView.AddImage(itemlistg, "box", "newgeneralAtlas", "box_3");
+					vipView.AddImage(itemlistg, "box", "newgeneralAtlas", "box_3", Vector3.zero);
 					// Slot 0 shows a fixed icon and a localized label instead of looking up
 					// equipment data.
 					if (i == 0) {
-						vipView.AddImage(itemlistg, "moneyicon_" + i, "newgeneralAtlas", "equip_321");
+						vipView.AddImage(itemlistg, "moneyicon_" + i, "newgeneralAtlas", "equip_321", Vector3.zero);
 						vipView.AddLabel(itemlistg, "meneylab", string.Empty, //绑定元宝：600 
 							Common.getLocaleString("cs_VipViewMediator_132_0")
 							, Color.white, new Vector3(0, -55, -1), Vector3.one * 18, UILabel.Effect.Outline);
@@ -405,7 +405,7 @@ namespace Assets.valdaren.Spartacus.View {
 				rechargelistg.SetActive(false);
 			} else {
 				rechargelistg.SetActive(true);
-				Message msg = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_VIPCARD_RECEIVECOST);
+				Message msg = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_GOLDCARD_DEADLINE);
 				Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
 			}
 		}
@@ -414,10 +414,10 @@ namespace Assets.valdaren.Spartacus.View {
 		/// </summary>
 		public override void HandleNotification(INotification notification) {
 			switch (notification.Name) {
-				case GameDefine.APP_HIDE_LOADING:
+				case NotificationDefine.APP_HIDE_LOADING:
 					SendNotification("MEDIATOR_NAME_HIDE_LOADING");
 					break;
-				case GameDefine.NOTIFICATION_MYINFO_CHANGED:
+				case NotificationDefine.NOTIFICATION_MYINFO_CHANGED:
 					Debug.LogWarning("myinfo.vip=" + myInfo.Vip);
 					Debug.LogWarning("myinfo.vippercent=" + myInfo.VipPercent);
 					// Once anything has been recharged, the first-purchase reward gives way to the
@@ -443,7 +443,7 @@ namespace Assets.valdaren.Spartacus.View {
 					}
 					vipView.getLabel("viplevellab").text = "VIP " + myInfo.Vip;
 					break;
-				case MSG_Define.MSG_SHOP:
+				case "MSG_SHOP":
 					processShop(notification.Body as byte[]);
 					break;
 			}
@@ -457,7 +457,7 @@ namespace Assets.valdaren.Spartacus.View {
 			dis.setPosition(1);
 			byte subtype = dis.readByte();
 			switch(subtype) {
-				case MSG_Define.MSG_SHOP_CMCC_BILLINGCPPARAMS:
+				case MSG_Define.MSG_SHOP_CHINAMOBILE_CHARGE:
 					// A true flag is followed by the billing parameters. A false flag is followed
 					// by a message string.
 					cmccChargeFlag = dis.readBool();
@@ -467,12 +467,12 @@ namespace Assets.valdaren.Spartacus.View {
 						// billingID comes from the last carrier-button click, so this reply has to
 						// answer that click.
 						string argument = gameStatus.CMBillingArguments[billingID];
-						SendNotification(GameDefine.CMCC_DO_BILLING, argument);
+						SendNotification(ApplicationMediator.CMCC_DO_BILLING, argument);
 					} else {
 						string msg = dis.readString();
 					}
 					break;
-				case MSG_Define.MSG_SHOP_VIP_BILLING:
+				case MSG_Define.MSG_SHOP_CHARGE:
 					// num is the gold credited. Regular amounts are listed first. Any other value
 					// is counted as a first purchase, and those amounts are three times the
 					// regular ones, for example 5490*3 = 16470, which is logged as the same 499
@@ -558,12 +558,12 @@ namespace Assets.valdaren.Spartacus.View {
 						Common.getLocaleString("cs_VipViewMediator_260_1");//金币
 					if (Facade.HasMediator(DialogTipsMediator.MEDIATOR_NAME)) {
 						Facade.RemoveMediator(DialogTipsMediator.MEDIATOR_NAME);
-						SendNotification(GameDefine.SHOW_TIPS);
+						SendNotification(DialogTipsMediator.SHOW_TIPS);
 					} else {
-						SendNotification(SharedGameObjectNames.CMD_PopupMenuCommand, typeof(DialogTipsMediator));
+						SendNotification("CMD_PopupMenuCommand", typeof(DialogTipsMediator));
 					}
 					break;
-				case MSG_Define.MSG_SHOP_VIP_BUY:
+				case MSG_Define.MSG_SHOP_BUY_VIP_BAG:
 					// A result of 0 is success. Any other code is turned into a message through
 					// Configration.getString.
 					short result = dis.readShort();
@@ -624,22 +624,22 @@ namespace Assets.valdaren.Spartacus.View {
 						gameStatus.dialogTips = Common.getLocaleString("cs_VipViewMediator_284_0");//购买成功
 						if (Facade.HasMediator(DialogTipsMediator.MEDIATOR_NAME)) {
 							Facade.RemoveMediator(DialogTipsMediator.MEDIATOR_NAME);
-							SendNotification(GameDefine.SHOW_TIPS);
+							SendNotification(DialogTipsMediator.SHOW_TIPS);
 						} else {
-							SendNotification(SharedGameObjectNames.CMD_PopupMenuCommand, typeof(DialogTipsMediator));
+							SendNotification("CMD_PopupMenuCommand", typeof(DialogTipsMediator));
 						}
 					} else {
 						gameStatus.TipsType = 2;
 						gameStatus.dialogTips = Configration.getString(result);
 						if (Facade.HasMediator(DialogTipsMediator.MEDIATOR_NAME)) {
 							Facade.RemoveMediator(DialogTipsMediator.MEDIATOR_NAME);
-							SendNotification(GameDefine.SHOW_TIPS);
+							SendNotification(DialogTipsMediator.SHOW_TIPS);
 						} else {
-							SendNotification(SharedGameObjectNames.CMD_PopupMenuCommand, typeof(DialogTipsMediator));
+							SendNotification("CMD_PopupMenuCommand", typeof(DialogTipsMediator));
 						}
 					}
 					break;
-				case MSG_Define.MSG_SHOP_VIP_ALLGOODS:
+				case MSG_Define.MSG_SHOP_BUY_VIP_BAG_STATUS:
 					// The server sends exactly ten flags. Tiers at index Vip and above are then
 					// forced to true, because the player has not reached them yet. Their buttons
 					// stay visible but disabled and greyed out.
@@ -661,7 +661,7 @@ namespace Assets.valdaren.Spartacus.View {
 						buybut[vipcount].isEnabled = false;
 					}
 					break;
-				case MSG_Define.MSG_SHOP_IOS_STRADE_CREATE:
+				case MSG_Define.MSG_SHOP_NEWITOOLSTRADE:
 					// Every order reply reads the same way: a success flag, then either the order
 					// data for the SDK or an error string to show.
 					bool isresult = dis.readBool();
@@ -749,13 +749,13 @@ namespace Assets.valdaren.Spartacus.View {
 						gameStatus.dialogTips = dis.readString();
 						if (Facade.HasMediator(DialogTipsMediator.MEDIATOR_NAME)) {
 							Facade.RemoveMediator(DialogTipsMediator.MEDIATOR_NAME);
-							SendNotification(GameDefine.SHOW_TIPS);
+							SendNotification(DialogTipsMediator.SHOW_TIPS);
 						} else {
-							SendNotification(SharedGameObjectNames.CMD_PopupMenuCommand, typeof(DialogTipsMediator));
+							SendNotification("CMD_PopupMenuCommand", typeof(DialogTipsMediator));
 						}
 					}
 					break;
-				case MSG_Define.MSG_SHOP_91IOS_STRADE_CREATE: 
+				case MSG_Define.MSG_SHOP_NEW91IOSSTRADE: 
 					bool is_91result = dis.readBool();
 					Debug.LogWarning("result=" + is_91result);
 					if (is_91result) {
@@ -870,13 +870,13 @@ namespace Assets.valdaren.Spartacus.View {
 						gameStatus.dialogTips = dis.readString();
 						if (Facade.HasMediator(DialogTipsMediator.MEDIATOR_NAME)) {
 							Facade.RemoveMediator(DialogTipsMediator.MEDIATOR_NAME);
-							SendNotification(GameDefine.SHOW_TIPS);
+							SendNotification(DialogTipsMediator.SHOW_TIPS);
 						} else {
-							SendNotification(SharedGameObjectNames.CMD_PopupMenuCommand, typeof(DialogTipsMediator));
+							SendNotification("CMD_PopupMenuCommand", typeof(DialogTipsMediator));
 						}
 					}
 					break;
-				case MSG_Define.MSG_SHOP_KYIOS_TRADE_CREATE:
+				case MSG_Define.MSG_SHOP_KYIOSSTRADE:
 					bool is_kyresult = dis.readBool();
 					Debug.LogWarning("result=" + is_kyresult);
 					if (is_kyresult) {
@@ -960,13 +960,13 @@ namespace Assets.valdaren.Spartacus.View {
 						gameStatus.dialogTips = dis.readString();
 						if (Facade.HasMediator(DialogTipsMediator.MEDIATOR_NAME)) {
 							Facade.RemoveMediator(DialogTipsMediator.MEDIATOR_NAME);
-							SendNotification(GameDefine.SHOW_TIPS);
+							SendNotification(DialogTipsMediator.SHOW_TIPS);
 						} else {
-							SendNotification(SharedGameObjectNames.CMD_PopupMenuCommand, typeof(DialogTipsMediator));
+							SendNotification("CMD_PopupMenuCommand", typeof(DialogTipsMediator));
 						}
 					}
 					break;
-				case MSG_Define.MSG_SHOP_PPIOS_TRADE_CREATE:
+				case MSG_Define.MSG_SHOP_PPIOSSTRADE:
 					bool is_ppresult = dis.readBool();
 					Debug.LogWarning("result=" + is_ppresult);
 					if (is_ppresult) {
@@ -1050,13 +1050,13 @@ namespace Assets.valdaren.Spartacus.View {
 						gameStatus.dialogTips = dis.readString();
 						if (Facade.HasMediator(DialogTipsMediator.MEDIATOR_NAME)) {
 							Facade.RemoveMediator(DialogTipsMediator.MEDIATOR_NAME);
-							SendNotification(GameDefine.SHOW_TIPS);
+							SendNotification(DialogTipsMediator.SHOW_TIPS);
 						} else {
-							SendNotification(SharedGameObjectNames.CMD_PopupMenuCommand, typeof(DialogTipsMediator));
+							SendNotification("CMD_PopupMenuCommand", typeof(DialogTipsMediator));
 						}
 					}
 					break;
-				case MSG_Define.MSG_SHOP_I4IOS_TRADE_CREATE:
+				case MSG_Define.MSG_SHOP_I4TRADECREATE:
 					bool is_i4result = dis.readBool();
 					Debug.LogWarning("result=" + is_i4result);
 					if (is_i4result) {
@@ -1140,13 +1140,13 @@ namespace Assets.valdaren.Spartacus.View {
 						gameStatus.dialogTips = dis.readString();
 						if (Facade.HasMediator(DialogTipsMediator.MEDIATOR_NAME)) {
 							Facade.RemoveMediator(DialogTipsMediator.MEDIATOR_NAME);
-							SendNotification(GameDefine.SHOW_TIPS);
+							SendNotification(DialogTipsMediator.SHOW_TIPS);
 						} else {
-							SendNotification(SharedGameObjectNames.CMD_PopupMenuCommand, typeof(DialogTipsMediator));
+							SendNotification("CMD_PopupMenuCommand", typeof(DialogTipsMediator));
 						}
 					}
 					break;
-				case MSG_Define.MSG_SHOP_HMIOS_TRADE_CREATE:
+				case MSG_Define.MSG_SHOP_HMTRADECREATE:
 					bool is_hmresult = dis.readBool();
 					Debug.LogWarning("result=" + is_hmresult);
 					if (is_hmresult) {
@@ -1230,13 +1230,13 @@ namespace Assets.valdaren.Spartacus.View {
 						gameStatus.dialogTips = dis.readString();
 						if (Facade.HasMediator(DialogTipsMediator.MEDIATOR_NAME)) {
 							Facade.RemoveMediator(DialogTipsMediator.MEDIATOR_NAME);
-							SendNotification(GameDefine.SHOW_TIPS);
+							SendNotification(DialogTipsMediator.SHOW_TIPS);
 						} else {
-							SendNotification(SharedGameObjectNames.CMD_PopupMenuCommand, typeof(DialogTipsMediator));
+							SendNotification("CMD_PopupMenuCommand", typeof(DialogTipsMediator));
 						}
 					}
 					break;
-				case MSG_Define.MSG_SHOP_IYYIOS_TRADE_CREATE:
+				case MSG_Define.MSG_SHOP_IYYTRADECREATE:
 					bool is_iyyresult = dis.readBool();
 					Debug.LogWarning("result=" + is_iyyresult);
 					if (is_iyyresult) {
@@ -1320,13 +1320,13 @@ namespace Assets.valdaren.Spartacus.View {
 						gameStatus.dialogTips = dis.readString();
 						if (Facade.HasMediator(DialogTipsMediator.MEDIATOR_NAME)) {
 							Facade.RemoveMediator(DialogTipsMediator.MEDIATOR_NAME);
-							SendNotification(GameDefine.SHOW_TIPS);
+							SendNotification(DialogTipsMediator.SHOW_TIPS);
 						} else {
-							SendNotification(SharedGameObjectNames.CMD_PopupMenuCommand, typeof(DialogTipsMediator));
+							SendNotification("CMD_PopupMenuCommand", typeof(DialogTipsMediator));
 						}
 					}
 					break;
-				case MSG_Define.MSG_SHOP_XYIOS_TRADE_CREATE:
+				case MSG_Define.MSG_SHOP_XYTRADECREATE:
 					bool is_xyresult = dis.readBool();
 					Debug.LogWarning("result=" + is_xyresult);
 					if (is_xyresult) {
@@ -1410,13 +1410,13 @@ namespace Assets.valdaren.Spartacus.View {
 						gameStatus.dialogTips = dis.readString();
 						if (Facade.HasMediator(DialogTipsMediator.MEDIATOR_NAME)) {
 							Facade.RemoveMediator(DialogTipsMediator.MEDIATOR_NAME);
-							SendNotification(GameDefine.SHOW_TIPS);
+							SendNotification(DialogTipsMediator.SHOW_TIPS);
 						} else {
-							SendNotification(SharedGameObjectNames.CMD_PopupMenuCommand, typeof(DialogTipsMediator));
+							SendNotification("CMD_PopupMenuCommand", typeof(DialogTipsMediator));
 						}
 					}
 					break;
-				case MSG_Define.MSG_SHOP_TBTIOS_TRADE_CREATE: 
+				case MSG_Define.MSG_SHOP_TBTIOSSTRADE: 
 					bool tbtresult = dis.readBool();
 					Debug.LogWarning("result=" + tbtresult);
 					if (tbtresult) {
@@ -1500,13 +1500,13 @@ namespace Assets.valdaren.Spartacus.View {
 						gameStatus.dialogTips = dis.readString();
 						if (Facade.HasMediator(DialogTipsMediator.MEDIATOR_NAME)) {
 							Facade.RemoveMediator(DialogTipsMediator.MEDIATOR_NAME);
-							SendNotification(GameDefine.SHOW_TIPS);
+							SendNotification(DialogTipsMediator.SHOW_TIPS);
 						} else {
-							SendNotification(SharedGameObjectNames.CMD_PopupMenuCommand, typeof(DialogTipsMediator));
+							SendNotification("CMD_PopupMenuCommand", typeof(DialogTipsMediator));
 						}
 					}
 					break;
-				case MSG_Define.MSG_SHOP_DLIOS_TRADE_CREATE: 
+				case MSG_Define.MSG_SHOP_DLIOSSTRADE: 
 					bool dlresult = dis.readBool();
 					Debug.LogWarning("result=" + dlresult);
 					if (dlresult) {
@@ -1590,17 +1590,17 @@ namespace Assets.valdaren.Spartacus.View {
 						gameStatus.dialogTips = dis.readString();
 						if (Facade.HasMediator(DialogTipsMediator.MEDIATOR_NAME)) {
 							Facade.RemoveMediator(DialogTipsMediator.MEDIATOR_NAME);
-							SendNotification(GameDefine.SHOW_TIPS);
+							SendNotification(DialogTipsMediator.SHOW_TIPS);
 						} else {
-							SendNotification(SharedGameObjectNames.CMD_PopupMenuCommand, typeof(DialogTipsMediator));
+							SendNotification("CMD_PopupMenuCommand", typeof(DialogTipsMediator));
 						}
 					}
 					break;
 				// Order types shared by the generic iOS SDK. The request type is chosen from
 				// sdkName in OnClick.
-				case MSG_Define.MSG_SHOP_SDKIOS_TRADE_CREATE:
-				case MSG_Define.MSG_SHOP_UCIOS_TRADE_CREATE:
-				case MSG_Define.MSG_SHOP_MEISHIIOS_TRADE_CREATE:
+				case MSG_Define.MSG_SHOP_IOSSTRADE:
+				case MSG_Define.MSG_SHOP_UCIOSSTRADE:
+				case MSG_Define.MSG_SHOP_MEISHIIOSTRADECREATE:
 					bool issdkiosresult = dis.readBool();
 					Debug.LogWarning("result=" + issdkiosresult);
 					if (issdkiosresult) {
@@ -1648,41 +1648,41 @@ namespace Assets.valdaren.Spartacus.View {
 						gameStatus.dialogTips = dis.readString();
 						if (Facade.HasMediator(DialogTipsMediator.MEDIATOR_NAME)) {
 							Facade.RemoveMediator(DialogTipsMediator.MEDIATOR_NAME);
-							SendNotification(GameDefine.SHOW_TIPS);
+							SendNotification(DialogTipsMediator.SHOW_TIPS);
 						} else {
-							SendNotification(SharedGameObjectNames.CMD_PopupMenuCommand, typeof(DialogTipsMediator));
+							SendNotification("CMD_PopupMenuCommand", typeof(DialogTipsMediator));
 						}
 					}
 					break;
 				// Android order types for all of the listed channels, which end in the same
 				// generic Android payment call.
-				case MSG_Define.MSG_SHOP_DJA_TRADE_CREATE:
-				case MSG_Define.MSG_SHOP_UCA_TRADE_CREATE:
-				case MSG_Define.MSG_SHOP_YYHA_TRADE_CREATE:
-				case MSG_Define.MSG_SHOP_GFA_TRADE_CREATE:
-				case MSG_Define.MSG_SHOP_ANZHIA_TRADE_CREATE:
-				case MSG_Define.MSG_SHOP_WDJA_TRADE_CREATE:
-				case MSG_Define.MSG_SHOP_OPPOA_TRADE_CREATE:
-				case MSG_Define.MSG_SHOP_XIAOMIA_TRADE_CREATE:
-				case MSG_Define.MSG_SHOP_MEISHIA_TRADE_CREATE:
-				case MSG_Define.MSG_SHOP_HUAWEIA_TRADE_CREATE:
-				case MSG_Define.MSG_SHOP_DCA_TRADE_CREATE:
-				case MSG_Define.MSG_SHOP_49A_TRADE_CREATE:
-				case MSG_Define.MSG_SHOP_SYA_TRADE_CREATE:
-				case MSG_Define.MSG_SHOP_37WA_TRADE_CREATE:
-				case MSG_Define.MSG_SHOP_MMYA_TRADE_CREATE:
-				case MSG_Define.MSG_SHOP_BRA_TRADE_CREATE:
-				case MSG_Define.MSG_SHOP_AFA_TRADE_CREATE:
-				case MSG_Define.MSG_SHOP_LWDA_TRADE_CREATE:
-				case MSG_Define.MSG_SHOP_MZWA_TRADE_CREATE:
-				case MSG_Define.MSG_SHOP_QXZA_TRADE_CREATE:
-				case MSG_Define.MSG_SHOP_PKPKA_TRADE_CREATE:
-				case MSG_Define.MSG_SHOP_MPKA_TRADE_CREATE:
-				case MSG_Define.MSG_SHOP_KNBYA_TRADE_CREATE:
-				case MSG_Define.MSG_SHOP_TCLA_TRADE_CREATE:
-				case MSG_Define.MSG_SHOP_SKMPA_TRADE_CREATE:
-				case MSG_Define.MSG_SHOP_YYBA_TRADE_CREATE:
-				case MSG_Define.MSG_SHOP_SDKANDROID_TRADE_CREATE:
+				case MSG_Define.MSG_SHOP_DJANDROIDSTRADE:
+				case MSG_Define.MSG_SHOP_UCANDROIDSTRADE:
+				case MSG_Define.MSG_SHOP_APPCHINACREATE:
+				case MSG_Define.MSG_SHOP_GFTRADECREATE:
+				case MSG_Define.MSG_SHOP_ANZHITRADECREATE:
+				case MSG_Define.MSG_SHOP_WANDOUJIATRADECREATE:
+				case MSG_Define.MSG_SHOP_OPPOTRADECREATE:
+				case MSG_Define.MSG_SHOP_XIAOMITRADECREAT:
+				case MSG_Define.MSG_SHOP_MEISHIANDROIDSTRADECREATE:
+				case MSG_Define.MSG_SHOP_HUAWEITRADECREATE:
+				case MSG_Define.MSG_SHOP_DCTRADECREATE:
+				case MSG_Define.MSG_SHOP_49TRADECREATE:
+				case MSG_Define.MSG_SHOP_SYTRADECREATE:
+				case MSG_Define.MSG_SHOP_37WANTRADECREATE:
+				case MSG_Define.MSG_SHOP_MUMAYITRADECREATE:
+				case MSG_Define.MSG_SHOP_BAORUANTRADECREATE:
+				case MSG_Define.MSG_SHOP_ANFANTRADECREATE:
+				case MSG_Define.MSG_SHOP_LEWANDOUTRADECREATE:
+				case MSG_Define.MSG_SHOP_MUZHIWANTRADECREATE:
+				case MSG_Define.MSG_SHOP_QIXIAZITRADECREATE:
+				case MSG_Define.MSG_SHOP_PKPKTRADECREATE:
+				case MSG_Define.MSG_SHOP_MPKTRADECREATE:
+				case MSG_Define.MSG_SHOP_KNBYTRADECREATE:
+				case MSG_Define.MSG_SHOP_TCLTRADECREATE:
+				case MSG_Define.MSG_SHOP_SKMPTRADECREATE:
+				case MSG_Define.MSG_SHOP_YYBTRADECREATE:
+				case MSG_Define.MSG_SHOP_ANDROIDSTRADE:
 					bool issdkandroidresult = dis.readBool();
 					Debug.LogWarning("result=" + issdkandroidresult);
 					if (issdkandroidresult) {
@@ -1723,13 +1723,13 @@ namespace Assets.valdaren.Spartacus.View {
 						gameStatus.dialogTips = dis.readString();
 						if (Facade.HasMediator(DialogTipsMediator.MEDIATOR_NAME)) {
 							Facade.RemoveMediator(DialogTipsMediator.MEDIATOR_NAME);
-							SendNotification(GameDefine.SHOW_TIPS);
+							SendNotification(DialogTipsMediator.SHOW_TIPS);
 						} else {
-							SendNotification(SharedGameObjectNames.CMD_PopupMenuCommand, typeof(DialogTipsMediator));
+							SendNotification("CMD_PopupMenuCommand", typeof(DialogTipsMediator));
 						}
 					}
 					break;
-				case MSG_Define.MSG_SHOP_360ANDROID_TRADE_CREATE:
+				case MSG_Define.MSG_SHOP_360TRADECREATE:
 					bool is360androidresult = dis.readBool();
 					Debug.LogWarning("result=" + is360androidresult);
 					if (is360androidresult) {
@@ -1776,9 +1776,9 @@ namespace Assets.valdaren.Spartacus.View {
 						gameStatus.dialogTips = dis.readString();
 						if (Facade.HasMediator(DialogTipsMediator.MEDIATOR_NAME)) {
 							Facade.RemoveMediator(DialogTipsMediator.MEDIATOR_NAME);
-							SendNotification(GameDefine.SHOW_TIPS);
+							SendNotification(DialogTipsMediator.SHOW_TIPS);
 						} else {
-							SendNotification(SharedGameObjectNames.CMD_PopupMenuCommand, typeof(DialogTipsMediator));
+							SendNotification("CMD_PopupMenuCommand", typeof(DialogTipsMediator));
 						}
 					}
 					break;
@@ -1831,16 +1831,16 @@ namespace Assets.valdaren.Spartacus.View {
 						gameStatus.dialogTips = dis.readString();
 						if (Facade.HasMediator(DialogTipsMediator.MEDIATOR_NAME)) {
 							Facade.RemoveMediator(DialogTipsMediator.MEDIATOR_NAME);
-							SendNotification(GameDefine.SHOW_TIPS);
+							SendNotification(DialogTipsMediator.SHOW_TIPS);
 						} else {
-							SendNotification(SharedGameObjectNames.CMD_PopupMenuCommand, typeof(DialogTipsMediator));
+							SendNotification("CMD_PopupMenuCommand", typeof(DialogTipsMediator));
 						}
 					}
 					break;
 				case MSG_Define.MSG_SHOP_APPSTORESTRADE_VERIFY:
 					Debug.Log("^^^^^^^^^^^^in MSG_SHOP_APPSTORESTRADE_VERIFY^^^^^^^^^^!!");
 					break;
-				case MSG_Define.MSG_SHOP_VIPCARD_RECEIVECOST:
+				case MSG_Define.MSG_SHOP_GOLDCARD_DEADLINE:
 					// datanum is an expiry date written as yymmdd, (year % 2000)*10000 + month*100
 					// + day. The status byte is read only while today is before that date, and a
 					// value of 0 means there is no card.
@@ -1873,7 +1873,7 @@ namespace Assets.valdaren.Spartacus.View {
 						}
 					}
 					break;
-				case MSG_Define.MSG_SHOP_VIPCARD_RECEIVECOSTEND:
+				case MSG_Define.MSG_SHOP_GOLDCARD_GETGOLD:
 					// A result of 0 is followed by the gold granted. Any other result is followed
 					// by an error string.
 					short isReceive = dis.readShort();
@@ -1887,18 +1887,18 @@ namespace Assets.valdaren.Spartacus.View {
 						gameStatus.dialogTips = Common.getLocaleString("cs_VipViewMediator_1202_0") + gold + Common.getLocaleString("cs_VipViewMediator_1202_1");//领取成功 赠送钻石
 						if (Facade.HasMediator(DialogTipsMediator.MEDIATOR_NAME)) {
 							Facade.RemoveMediator(DialogTipsMediator.MEDIATOR_NAME);
-							SendNotification(GameDefine.SHOW_TIPS);
+							SendNotification(DialogTipsMediator.SHOW_TIPS);
 						} else {
-							SendNotification(SharedGameObjectNames.CMD_PopupMenuCommand, typeof(DialogTipsMediator));
+							SendNotification("CMD_PopupMenuCommand", typeof(DialogTipsMediator));
 						}
 					} else {
 						gameStatus.TipsType = 2;
 						gameStatus.dialogTips = dis.readString();
 						if (Facade.HasMediator(DialogTipsMediator.MEDIATOR_NAME)) {
 							Facade.RemoveMediator(DialogTipsMediator.MEDIATOR_NAME);
-							SendNotification(GameDefine.SHOW_TIPS);
+							SendNotification(DialogTipsMediator.SHOW_TIPS);
 						} else {
-							SendNotification(SharedGameObjectNames.CMD_PopupMenuCommand, typeof(DialogTipsMediator));
+							SendNotification("CMD_PopupMenuCommand", typeof(DialogTipsMediator));
 						}
 					}
 					break;
@@ -1912,7 +1912,7 @@ namespace Assets.valdaren.Spartacus.View {
 			string[] param = result.Split('_');
 			base.OnDialogResult(result);
 			if (result.Equals("tovip")) {
-				Message msg = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_VIPCARD_RECEIVECOST);
+				Message msg = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_GOLDCARD_DEADLINE);
 				Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
 				titleImg.spriteName = "title_0";
 				titleImg.MakePixelPerfect();
@@ -1984,7 +1984,7 @@ namespace Assets.valdaren.Spartacus.View {
 					d1 ["点击VIP"] = "查看VIP";
 					d1 ["点击VIP帐号"] = gameStatus.Username;
 					Umeng.Analytics.Event ("ChickVIPLook", d1, 1);
-					Message msg = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_VIP_ALLGOODS);
+					Message msg = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_BUY_VIP_BAG_STATUS);
 					Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
 					titleImg.spriteName = "title_1";
 					titleImg.MakePixelPerfect();
@@ -2024,7 +2024,7 @@ namespace Assets.valdaren.Spartacus.View {
 					d2["游戏账号"] = gameStatus.Username;
 					d2["玩家等级"] = string.Empty + myInfo.Level;
 					Umeng.Analytics.Event ("addstatistical98", d2, 1);
-					Message msg1 = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_VIPCARD_RECEIVECOST);
+					Message msg1 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_GOLDCARD_DEADLINE);
 					Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg1;
 					titleImg.spriteName = "title_0";
 					titleImg.MakePixelPerfect();
@@ -2037,9 +2037,9 @@ namespace Assets.valdaren.Spartacus.View {
 					// Gold is checked locally before buying. If it falls short, the player is
 					// offered the recharge panel through the "tovip" dialog answer.
 					if (myInfo.Gold < vipGold[vipcount]) {
-						SendNotification(SharedGameObjectNames.CMD_PopupMenuCommand, new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), OptionDialogMediator.DialogType.YesNo, qf, Common.getLocaleString("cs_SoldierMenuMediator_1344_0"), Common.getLocaleString("cs_VipViewMediator_1892_0"), new string[] {"tovip", "cancel"}));
+						SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), OptionDialogMediator.DialogType.YesNo, qf, Common.getLocaleString("cs_SoldierMenuMediator_1344_0"), Common.getLocaleString("cs_VipViewMediator_1892_0"), new string[] {"tovip", "cancel"}));
 					} else {
-						Message msg2 = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_VIP_BUY);
+						Message msg2 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_BUY_VIP_BAG);
 						// The server receives the 0-based tier index, the same index that the
 						// purchase reply uses for its analytics and button update.
 						msg2.writeByte(vipcount);
@@ -2049,7 +2049,7 @@ namespace Assets.valdaren.Spartacus.View {
 					break;
 				case "vip_goldcard":
 					Debug.LogWarning("周卡领取");
-					Message msg3 = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_VIPCARD_RECEIVECOSTEND);
+					Message msg3 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_GOLDCARD_GETGOLD);
 					Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg3;
 					break;
 				case "closeDialog":
@@ -2061,18 +2061,18 @@ namespace Assets.valdaren.Spartacus.View {
 					// the other screens.
 					Facade.RemoveMediator(VipViewMediator.MEDIATOR_NAME);
 					if (myInfo.VipPercent > 0) {
-						SendNotification(GameDefine.SHOW_VIPBUTTON);
+						SendNotification(GameHallButtonMediator.SHOW_VIPBUTTON);
 					}
 					if (Facade.HasMediator(MyStatusMediator.MEDIATOR_NAME)) {
-						SendNotification(GameDefine.SHOW_MYCOMBAT);
+						SendNotification(MyStatusMediator.SHOW_MYCOMBAT);
 					}
 					if (!Facade.HasMediator(SearchDialogMediator.MEDIATOR_NAME) && !Facade.HasMediator(GameHallMediator.MEDIATOR_NAME)) {
-						SendNotification(SharedGameObjectNames.CMD_PopupMenuCommand, typeof(GameHallMediator));
+						SendNotification("CMD_PopupMenuCommand", typeof(GameHallMediator));
 					}
 					if (!Facade.HasMediator(GameHallMediator.MEDIATOR_NAME)) {
-						SendNotification(SharedGameObjectNames.CMD_PopupMenuCommand, typeof(GameHallMediator));
+						SendNotification("CMD_PopupMenuCommand", typeof(GameHallMediator));
 					} else {
-						SendNotification(GameDefine.NOTIFICATION_SOLDIERMENU_CLOSING);
+						SendNotification(NotificationDefine.NOTIFICATION_SOLDIERMENU_CLOSING);
 					}
 					break;
 				default:
@@ -2085,85 +2085,85 @@ namespace Assets.valdaren.Spartacus.View {
 							// 255.
 							byte j = byte.Parse(param[1]);
 							rechargeBut_num = param[1];
-							Message msg4_1 = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_APPSTORESTRADE_CREATE);
+							Message msg4_1 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_APPSTORESTRADE_CREATE);
 							msg4_1.writeByte(j);
 							Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg4_1;
 							// Only the App Store path shows the loading mask while the order is
 							// created.
-							SendNotification(SharedGameObjectNames.MEDIATOR_NAME_SHOW_LOADING);
+							SendNotification(LoadingMediator.SHOW_LOADING);
 							Debug.Log("%%%%%%%%%%%%%%%%%%%%IN isAppStoreBuilding!!!!!!!!!!");
 						} else if (Configration.isCMCCBuilding) {
 							billingID = int.Parse(param[1]);
-							Message msg4 = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_CMCC_BILLINGCPPARAMS);
+							Message msg4 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_CHINAMOBILE_CHARGE);
 							Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg4;
 		
 						} else if (Configration.isIOSBuilding) {
 							byte j = byte.Parse(param[1]);
 							rechargeBut_num = param[1];
-							Message msg4 = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_IOS_STRADE_CREATE);
+							Message msg4 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_NEWITOOLSTRADE);
 							msg4.writeByte(j);
 							Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg4;
 							Debug.Log("%%%%%%%%%%%%%%%%%%%%IN IOS!!!!!!!!!!");
 						} else if (Configration.is91IOSBuilding) {
 							byte j = byte.Parse(param[1]);
 							rechargeBut_num = param[1];
-							Message msg4 = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_91IOS_STRADE_CREATE);
+							Message msg4 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_NEW91IOSSTRADE);
 							msg4.writeByte(j);
 							Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg4;
 							Debug.Log("%%%%%%%%%%%%%%%%%%%%IN 91IOS!!!!!!!!!!");
 						} else if (Configration.isKyIOSBuilding) {
 							byte j = byte.Parse(param[1]);
 							rechargeBut_num = param[1];
-							Message msg4 = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_KYIOS_TRADE_CREATE);
+							Message msg4 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_KYIOSSTRADE);
 							msg4.writeByte(j);
 							Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg4;
 							Debug.Log("%%%%%%%%%%%%%%%%%%%%IN KYIOS!!!!!!!!!!");
 						} else if (Configration.isPPIOSBuilding) {
 							byte j = byte.Parse(param[1]);
 							rechargeBut_num = param[1];
-							Message msg4 = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_PPIOS_TRADE_CREATE);
+							Message msg4 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_PPIOSSTRADE);
 							msg4.writeByte(j);
 							Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg4;
 							Debug.Log("%%%%%%%%%%%%%%%%%%%%IN PPIOS!!!!!!!!!!");
 						} else if (Configration.isI4IOSBuilding) {
 							byte j = byte.Parse(param[1]);
 							rechargeBut_num = param[1];
-							Message msg4 = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_I4IOS_TRADE_CREATE);
+							Message msg4 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_I4TRADECREATE);
 							msg4.writeByte(j);
 							Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg4;
 							Debug.Log("%%%%%%%%%%%%%%%%%%%%IN PPIOS!!!!!!!!!!");
 						} else if (Configration.isHMIOSBuilding) {
 							byte j = byte.Parse(param[1]);
 							rechargeBut_num = param[1];
-							Message msg4 = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_HMIOS_TRADE_CREATE);
+							Message msg4 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_HMTRADECREATE);
 							msg4.writeByte(j);
 							Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg4;
 							Debug.Log("%%%%%%%%%%%%%%%%%%%%IN PPIOS!!!!!!!!!!");
 						} else if (Configration.isIYYIOSBuilding) {
 							byte j = byte.Parse(param[1]);
 							rechargeBut_num = param[1];
-							Message msg4 = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_IYYIOS_TRADE_CREATE);
+							Message msg4 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_IYYTRADECREATE);
 							msg4.writeByte(j);
 							Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg4;
 							Debug.Log("%%%%%%%%%%%%%%%%%%%%IN PPIOS!!!!!!!!!!");
 						} else if (Configration.isXYIOSBuilding) {
 							byte j = byte.Parse(param[1]);
 							rechargeBut_num = param[1];
-							Message msg4 = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_XYIOS_TRADE_CREATE);
+							Message msg4 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_XYTRADECREATE);
 							msg4.writeByte(j);
 							Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg4;
 							Debug.Log("%%%%%%%%%%%%%%%%%%%%IN PPIOS!!!!!!!!!!");
 						} else if (Configration.isTBTIOSBuilding) {
 							byte j = byte.Parse(param[1]);
 							rechargeBut_num = param[1];
-							Message msg4 = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_TBTIOS_TRADE_CREATE);
+							Message msg4 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_TBTIOSSTRADE);
 							msg4.writeByte(j);
 							Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg4;
 							Debug.Log("%%%%%%%%%%%%%%%%%%%%IN TBTIOS!!!!!!!!!!");
 						} else if (Configration.isDLIOSBuilding) {
 							byte j = byte.Parse(param[1]);
 							rechargeBut_num = param[1];
-							Message msg4 = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_DLIOS_TRADE_CREATE);
+							Message msg4 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_DLIOSSTRADE);
 							msg4.writeByte(j);
 							Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg4;
 							Debug.Log("%%%%%%%%%%%%%%%%%%%%IN DLIOS!!!!!!!!!!");
@@ -2175,43 +2175,43 @@ namespace Assets.valdaren.Spartacus.View {
 							// back to the first iOS order type.
 							switch(Configration.sdkName) {
 								case "itools":
-									msg4 = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_IOS_STRADE_CREATE);
+									msg4 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_NEWITOOLSTRADE);
 									break;
 								case "91":
-									msg4 = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_91IOS_STRADE_CREATE);
+									msg4 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_NEW91IOSSTRADE);
 									break;
 								case "ky":
-									msg4 = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_KYIOS_TRADE_CREATE);
+									msg4 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_KYIOSSTRADE);
 									break;
 								case "pp":
-									msg4 = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_PPIOS_TRADE_CREATE);
+									msg4 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_PPIOSSTRADE);
 									break;
 								case "i4":
-									msg4 = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_I4IOS_TRADE_CREATE);
+									msg4 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_I4TRADECREATE);
 									break;
 								case "hm":
-									msg4 = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_HMIOS_TRADE_CREATE);
+									msg4 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_HMTRADECREATE);
 									break;
 								case "iyingyong":
-									msg4 = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_IYYIOS_TRADE_CREATE);
+									msg4 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_IYYTRADECREATE);
 									break;
 								case "xy":
-									msg4 = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_XYIOS_TRADE_CREATE);
+									msg4 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_XYTRADECREATE);
 									break;
 								case "dj":
-									msg4 = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_DLIOS_TRADE_CREATE);
+									msg4 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_DLIOSSTRADE);
 									break;
 								case "tongbu":
-									msg4 = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_TBTIOS_TRADE_CREATE);
+									msg4 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_TBTIOSSTRADE);
 									break;
 								case "uc":
-									msg4 = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_UCIOS_TRADE_CREATE);
+									msg4 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_UCIOSSTRADE);
 									break;
 								case "meishi":
-									msg4 = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_MEISHIIOS_TRADE_CREATE);
+									msg4 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_MEISHIIOSTRADECREATE);
 									break;
 								default:
-									msg4 = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_IOS_STRADE_CREATE);
+									msg4 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_NEWITOOLSTRADE);
 									break;
 							}
 							msg4.writeByte(j);
@@ -2223,101 +2223,101 @@ namespace Assets.valdaren.Spartacus.View {
 							Message msg4;
 							switch(Configration.sdkName) {
 								case "91a":
-									msg4 = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_91IOS_STRADE_CREATE);
+									msg4 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_NEW91IOSSTRADE);
 									Debug.Log("%%%%%%%%%%%%%%%%%%%%IN ANDROID!!!!!!!!!!@@@@in 91a@@");
 									break;
 								case "uca":
-									msg4 = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_UCA_TRADE_CREATE);
+									msg4 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_UCANDROIDSTRADE);
 									Debug.Log("%%%%%%%%%%%%%%%%%%%%IN ANDROID!!!!!!!!!!@@@@in uca@@");
 									break;
 								case "gfa":
-									msg4 = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_GFA_TRADE_CREATE);
+									msg4 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_GFTRADECREATE);
 									Debug.Log("%%%%%%%%%%%%%%%%%%%%IN ANDROID!!!!!!!!!!@@@@in gfa@@");
 									break;
 								case "dja":
-									msg4 = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_DJA_TRADE_CREATE);
+									msg4 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_DJANDROIDSTRADE);
 									Debug.Log("%%%%%%%%%%%%%%%%%%%%IN ANDROID!!!!!!!!!!@@@@in dja@@");
 									break;
 								case "yyha":
-									msg4 = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_YYHA_TRADE_CREATE);
+									msg4 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_APPCHINACREATE);
 									Debug.Log("%%%%%%%%%%%%%%%%%%%%IN ANDROID!!!!!!!!!!@@@@in yyha@@");
 									break;
 								case "anzhia":
-									msg4 = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_ANZHIA_TRADE_CREATE);
+									msg4 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_ANZHITRADECREATE);
 									Debug.Log("%%%%%%%%%%%%%%%%%%%%IN ANDROID!!!!!!!!!!@@@@in anzhia@@");
 									break;
 								case "meishi":
-									msg4 = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_MEISHIA_TRADE_CREATE);
+									msg4 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_MEISHIANDROIDSTRADECREATE);
 									Debug.Log("%%%%%%%%%%%%%%%%%%%%IN ANDROID!!!!!!!!!!@@@@in meishia@@");
 									break;
 								case "360a":
-									msg4 = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_360ANDROID_TRADE_CREATE);
+									msg4 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_360TRADECREATE);
 									Debug.Log("%%%%%%%%%%%%%%%%%%%%IN ANDROID!!!!!!!!!!@@@@in 360a@@");
 									break;
 								case "xiaomia":
-									msg4 = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_XIAOMIA_TRADE_CREATE);
+									msg4 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_XIAOMITRADECREAT);
 									Debug.Log("%%%%%%%%%%%%%%%%%%%%IN ANDROID!!!!!!!!!!@@@@in xiaomia@@");
 									break;
 								case "oppoa":
-									msg4 = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_OPPOA_TRADE_CREATE);
+									msg4 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_OPPOTRADECREATE);
 									Debug.Log("%%%%%%%%%%%%%%%%%%%%IN ANDROID!!!!!!!!!!@@@@in oppoa@@");
 									break;
 								case "huawei":
-									msg4 = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_HUAWEIA_TRADE_CREATE);
+									msg4 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_HUAWEITRADECREATE);
 									break;
 								case "wdja":
-									msg4 = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_WDJA_TRADE_CREATE);
+									msg4 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_WANDOUJIATRADECREATE);
 									break;
 								case "dc":
-									msg4 = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_DCA_TRADE_CREATE);
+									msg4 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_DCTRADECREATE);
 									break;
 								case "49":
-									msg4 = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_49A_TRADE_CREATE);
+									msg4 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_49TRADECREATE);
 									break;
 								case "sy":
-									msg4 = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_SYA_TRADE_CREATE);
+									msg4 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_SYTRADECREATE);
 									break;
 								case "37w":
-									msg4 = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_37WA_TRADE_CREATE);
+									msg4 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_37WANTRADECREATE);
 									break;
 								case "mmy":
-									msg4 = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_MMYA_TRADE_CREATE);
+									msg4 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_MUMAYITRADECREATE);
 									break;
 								case "br":
-									msg4 = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_BRA_TRADE_CREATE);
+									msg4 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_BAORUANTRADECREATE);
 									break;
 								case "af":
-									msg4 = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_AFA_TRADE_CREATE);
+									msg4 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_ANFANTRADECREATE);
 									break;
 								case "lwd":
-									msg4 = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_LWDA_TRADE_CREATE);
+									msg4 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_LEWANDOUTRADECREATE);
 									break;
 								case "mzw":
-									msg4 = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_MZWA_TRADE_CREATE);
+									msg4 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_MUZHIWANTRADECREATE);
 									break;
 								case "qxz":
-									msg4 = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_QXZA_TRADE_CREATE);
+									msg4 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_QIXIAZITRADECREATE);
 									break;
 								case "pkpk":
-									msg4 = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_PKPKA_TRADE_CREATE);
+									msg4 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_PKPKTRADECREATE);
 									break;
 								case "mpk":
-									msg4 = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_MPKA_TRADE_CREATE);
+									msg4 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_MPKTRADECREATE);
 									break;
 								case "knby":
-									msg4 = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_KNBYA_TRADE_CREATE);
+									msg4 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_KNBYTRADECREATE);
 									break;
 								case "tcl":
-									msg4 = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_TCLA_TRADE_CREATE);
+									msg4 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_TCLTRADECREATE);
 									break;
 								case "skmp":
-									msg4 = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_SKMPA_TRADE_CREATE);
+									msg4 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_SKMPTRADECREATE);
 									break;
 								case "yyb":
-									msg4 = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_YYBA_TRADE_CREATE);
+									msg4 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_YYBTRADECREATE);
 									break;
 								default:
-									msg4 = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_IOS_STRADE_CREATE);
+									msg4 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_NEWITOOLSTRADE);
 									break;
 							}
 							msg4.writeByte(j);
@@ -2328,7 +2328,7 @@ namespace Assets.valdaren.Spartacus.View {
 							// rechargeBut_num unchanged.
 							UmengIndex = byte.Parse (param [1]);
 							byte j = byte.Parse(param[1]);
-							Message msg4 = new Message(MSG_Define.MSG_TYPE_SHOP, MSG_Define.MSG_SHOP_IOS_STRADE_CREATE);
+							Message msg4 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_NEWITOOLSTRADE);
 							msg4.writeByte(j);
 							Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg4;
 						}

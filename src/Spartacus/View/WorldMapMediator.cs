@@ -124,7 +124,7 @@ namespace Assets.valdaren.Spartacus.View
         public override System.Collections.Generic.IList<string> ListNotificationInterests()
         {
             System.Collections.Generic.List<string> list = new System.Collections.Generic.List<string>();
-            list.Add(MSG_Define.MSG_HEADER_NAME[(int)MSG_Type.TYPE_DATA]);
+            list.Add(MSG_Define.MSG_HEADER_NAME[MSG_Define.MSG_EXPLORE]);
             list.Add("NOTIFICATION_SOLDIERMENU_CLOSING");
             list.Add("NOTIFICATION_SOLDIERMENU_SHOWING");
             list.Add("NOTIFICATION_FORMATION_CLOSING");
@@ -563,7 +563,7 @@ namespace Assets.valdaren.Spartacus.View
 
             // During these guide steps, the return button is disabled so the player has to tap a
             // region.
-            if (gameStatus.NewbieGuideStep == (int)eNewbieGuideStep.PaoPao_Step_4)
+            if (gameStatus.NewbieGuideStep == 3)
             {
                 returncityUI.gameObject.GetComponent<BoxCollider>().enabled = false;
                 SendNotification("CMD_PopupMenuCommand", typeof(NpcGuideMediator));
@@ -1173,7 +1173,7 @@ namespace Assets.valdaren.Spartacus.View
                             GameObject.Destroy(ringg);
                         }
                         //引导页面结束标志。
-                        if (gameStatus.NewbieGuideStep >= (int)eNewbieGuideStep.DaoJu_Step_2)
+                        if (gameStatus.NewbieGuideStep >= 25)
                         {
                             gameStatus.IsFristSearch = true;
                         }

@@ -36,13 +36,13 @@ namespace Assets.valdaren.Spartacus.View
 		
 		private static Dictionary<string, int> gs_dicNGUILayer = new Dictionary<string, int>(4)
 		{
-			{Macros.STR_RESOURCE_LAYER_FIRST  , Macros.NUM_RESOURCE_LAYER_FIRST},
-			{Macros.STR_RESOURCE_LAYER_SECOND , Macros.NUM_RESOURCE_LAYER_SECOND},
+			{Configration.STR_RESOURCE_LAYER_FIRST  , Configration.NUM_RESOURCE_LAYER_FIRST},
+			{Configration.STR_RESOURCE_LAYER_SECOND , Configration.NUM_RESOURCE_LAYER_SECOND},
 		};
 		private static Dictionary<string, int> gs_dicNGUILayerItem = new Dictionary<string, int>(4)
 		{
-			{Macros.STR_RESOURCE_LAYER_FIRST  , Macros.NUM_RESOURCE_LAYER_BOUNDARY_FIRST - Macros.NUM_RESOURCE_LAYER_FIRST}
-			,{Macros.STR_RESOURCE_LAYER_SECOND , Macros.NUM_RESOURCE_LAYER_BOUNDARY_SECOND - Macros.NUM_RESOURCE_LAYER_SECOND}
+			{Configration.STR_RESOURCE_LAYER_FIRST  , Configration.NUM_RESOURCE_LAYER_BOUNDARY_FIRST - Configration.NUM_RESOURCE_LAYER_FIRST}
+			,{Configration.STR_RESOURCE_LAYER_SECOND , Configration.NUM_RESOURCE_LAYER_BOUNDARY_SECOND - Configration.NUM_RESOURCE_LAYER_SECOND}
 		};
 		
 		public ZyTestAddMediator()

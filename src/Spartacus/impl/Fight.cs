@@ -253,7 +253,7 @@ namespace Assets.valdaren.Spartacus.impl{
             }
             else
             {
-                int dayValue = Configration.skillDict[curSoldier.nextAction].dalay * delay / 100;
+                int dayValue = Configration.skillDict[curSoldier.nextAction].delay * delay / 100;
                 delay = dayValue;
                 delay += dayValue * curSoldier.buff_value[24] / 100;
                 delay += dayValue * (curSoldier.equipment_property[24]) / 100;

@@ -75,6 +75,7 @@ namespace Assets.valdaren.Spartacus.impl
         public const int CLI_MSG_LOGIN_GROUPLIST = 50;
         public const int CLI_MSG_LOGIN_GROUPPEOPLECOUNT = 51;
         public const int CLI_MSG_LOGIN_SERVERLOGIN = 52;
+        public const int MSGSORT_LOGIN_GAME = 52;
         public const int MSG_ACCOUNT_INTOSERVER = 53;
         public const int MSG_LOGIN_CREATE = 54;
         public const int MSG_LOGIN_CHOOSEUSER = 55;

@@ -57,5 +57,6 @@ namespace Assets.valdaren.Spartacus.impl
         public const String NOTIFICATION_KAKAOLOCALOK = "NOTIFICATION_KAKAOLOCALOK";
         public const String NOTIFICATION_MAIL_HASNEWMAIL = "NOTIFICATION_MAIL_HASNEWMAIL";
         public const String NOTIFICATION_INPUT_SENDMSG = "NOTIFICATION_INPUT_SENDMSG";
+        public const String APP_HIDE_LOADING = "APP_HIDE_LOADING";
     }
 }

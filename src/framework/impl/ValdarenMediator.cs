@@ -48,7 +48,7 @@ namespace Assets.valdaren.framework.impl
 			PositionAndWidth,
 			Height
 		}
-		public ValdarenMediator(string name, object viewComponent, bool isModel=false)
+		public ValdarenMediator(string name, object viewComponent=null, bool isModel=false)
 			: base(name, viewComponent)
 		{
 			qf = new EventDispatcher(this);
@@ -249,7 +249,7 @@ namespace Assets.valdaren.framework.impl
 		///  开始播放动画
 		/// </summary>
 		/// <param name="isMultiTweenRunning">是不是多组动画</param>
-		public void startTween(bool isMultiTweenRunning)
+		public void startTween(bool isMultiTweenRunning=true)
 		{
 			this.isMultiTweenRunning = isMultiTweenRunning;
 			if (isMultiTweenRunning)

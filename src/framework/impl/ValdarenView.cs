@@ -333,7 +333,7 @@ namespace Assets.valdaren.framework.impl
 		/// <summary>
 		/// As AddLabel; with delaySetting the position is set again on the next frame.
 		/// </summary>
-		public UILabel AddLabelEx(GameObject parent, string name, string fontName, string text, Color32 color, Vector3 position, Vector3 scale, UILabel.Effect effectStyle, bool delaySetting, UIWidget.Pivot pivot = UIWidget.Pivot.Center)
+		public UILabel AddLabelEx(GameObject parent, string name, string fontName, string text, Color32 color, Vector3 position, Vector3 scale, UILabel.Effect effectStyle, bool delaySetting = false, UIWidget.Pivot pivot = UIWidget.Pivot.Center)
 		{
 			UILabel lab = NGUITools.AddWidget<UILabel>(parent);
 			register(lab.gameObject, parent, name, position);

@@ -33,6 +33,13 @@ namespace Assets.valdaren.Spartacus.View.Component
 	public const short BEHAVIOR_SING = -3;
 	public const short BEHAVIOR_IDLE = -2;
 	public const short BEHAVIOR_HIT = -1;
+	/// <summary>
+	/// Named behaviors for callers outside the view; an attack is the hit clip.
+	/// </summary>
+	public enum BehaviorType
+	{
+		AttackWithArrows = BEHAVIOR_HIT
+	}
     /// <summary>
     /// Run speed in units per second.
     /// </summary>
