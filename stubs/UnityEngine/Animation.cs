@@ -54,6 +54,14 @@ namespace UnityEngine
         /// <summary>The default clip, played by Play().</summary>
         public AnimationClip clip { get; set; }
 
+        /// <summary>Adds a clip under a state name (as a scene gives an Animation its clips).</summary>
+        public void AddClip(AnimationClip clip, string newName)
+        {
+            states.RemoveAll(s => s.name == newName);
+            states.Add(new AnimationState(newName, clip, WrapMode.Default));
+            if (this.clip == null) this.clip = clip;
+        }
+
         public AnimationState this[string name] => states.Find(s => s.name == name);
 
         public AnimationClip GetClip(string name) => this[name]?.clip;

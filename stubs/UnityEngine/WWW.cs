@@ -24,6 +24,12 @@ namespace UnityEngine
     {
         static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
 
+        /// <summary>
+        /// Where each host name that the code writes is served on this machine ("version.example" to
+        /// "127.0.0.1:8204"), as the device's name lookup would give it; set by the host program.
+        /// </summary>
+        public static readonly Dictionary<string, string> HostMap = new Dictionary<string, string>();
+
         readonly CancellationTokenSource cancel = new CancellationTokenSource();
         readonly object gate = new object();
         volatile bool done;
@@ -38,7 +44,7 @@ namespace UnityEngine
             this.url = url;
             if (url != null && (url.StartsWith("http://", StringComparison.OrdinalIgnoreCase) ||
                                 url.StartsWith("https://", StringComparison.OrdinalIgnoreCase)))
-                Task.Run(() => Fetch(url, form));
+                Task.Run(() => Fetch(MapHost(url), form));
             else
                 ReadLocal(url);
         }
@@ -75,6 +81,17 @@ namespace UnityEngine
                     return bundle;
                 }
             }
+        }
+
+        static string MapHost(string address)
+        {
+            UriBuilder uri = new UriBuilder(address);
+            string mapped;
+            if (!HostMap.TryGetValue(uri.Host, out mapped)) return address;
+            string[] hostPort = mapped.Split(':');
+            uri.Host = hostPort[0];
+            if (hostPort.Length > 1) uri.Port = int.Parse(hostPort[1]);
+            return uri.Uri.ToString();
         }
 
         void ReadLocal(string path)
