@@ -14,7 +14,9 @@ namespace SpartacusHost
     /// and whenever the open screens change.
     /// Options: --data FILE (the stand-in's data), --resources DIR (the files it offers for download), --run DIR
     /// (where the game keeps its data; a new temporary folder by default), --speed N (game time runs N times as
-    /// fast as real time), --log (the game's own log lines too).
+    /// fast as real time), --user ID (the channel's user that the Android activity signs in; 10001 by default),
+    /// --no-servers (start without the servers' stand-in, as when the servers can't be reached), --log (the game's
+    /// own log lines too).
     /// </summary>
     public static class Program
     {
@@ -26,6 +28,8 @@ namespace SpartacusHost
             string resources = null;
             string run = Path.Combine(Path.GetTempPath(), "spartacus-" + Guid.NewGuid().ToString("N"));
             float speed = 1;
+            bool servers = true;
+            AndroidJavaObject.SignInUserId = "10001";
             Debug.Quiet = true;
             for (int i = 0; i < args.Length; i++)
             {
@@ -35,13 +39,15 @@ namespace SpartacusHost
                     case "--resources": resources = args[++i]; break;
                     case "--run": run = args[++i]; break;
                     case "--speed": speed = float.Parse(args[++i], System.Globalization.CultureInfo.InvariantCulture); break;
+                    case "--user": AndroidJavaObject.SignInUserId = args[++i]; break;
+                    case "--no-servers": servers = false; break;
                     case "--log": Debug.Quiet = false; break;
                 }
             }
 
             GameServer server = new GameServer(data, resourceFolder: resources);
             server.Log = line => { if (!Debug.Quiet) Console.WriteLine("server: " + line); };
-            server.Start();
+            if (servers) server.Start();
             Scene.Build(run, server);
 
             BlockingCollection<string> input = new BlockingCollection<string>();

@@ -127,6 +127,8 @@ namespace UnityEngine
         {
             foreach (Component c in components)
                 if (!c.destroyed && type.IsInstanceOfType(c)) return c;
+            // Art is blank: a placeholder asset holds, blank, whatever component the code looks for on it.
+            if (isAsset && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) return AddComponent(type);
             return null;
         }
 

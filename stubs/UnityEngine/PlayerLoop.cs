@@ -33,6 +33,7 @@ namespace UnityEngine
         {
             Time.Advance(deltaTime);
             Input.BeginFrame();
+            AndroidJavaObject.DeliverAnswers();
             MonoBehaviour[] snapshot = behaviours.ToArray();
 
             foreach (MonoBehaviour mb in snapshot)

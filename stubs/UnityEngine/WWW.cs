@@ -2,7 +2,8 @@
 // can yield on. http(s) URLs are fetched with HttpClient (GET, or a url-encoded POST of the form's fields); file://
 // URLs and plain paths are read from disk at once. `error` is null on success and a message on failure. A successful
 // download also gives an assetBundle: a blank placeholder whose mainAsset is a blank GameObject, since real bundles
-// cannot be read headless.
+// cannot be read headless; a missing local asset bundle (.unity3d) loads as such a blank bundle, since art is never
+// shipped.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -100,6 +101,12 @@ namespace UnityEngine
             {
                 if (path == null) throw new ArgumentNullException(nameof(url));
                 string file = path.StartsWith("file://", StringComparison.OrdinalIgnoreCase) ? new Uri(path).LocalPath : path;
+                // An asset bundle is art, which is never shipped: a missing one loads as blank art.
+                if (file.EndsWith(".unity3d", StringComparison.OrdinalIgnoreCase) && !File.Exists(file))
+                {
+                    Finish(new byte[0], null);
+                    return;
+                }
                 Finish(File.ReadAllBytes(file), null);
             }
             catch (Exception e)

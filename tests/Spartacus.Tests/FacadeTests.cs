@@ -57,6 +57,8 @@ namespace Spartacus.Tests
         {
             TestMediator mediator = new TestMediator();
             Facade.Instance.RegisterMediator(mediator);
+            Assert.Null(mediator.built);
+            Game.Frames(1);
             ValdarenView view = mediator.built;
             Assert.NotNull(view);
             Assert.Equal("Hello", view.getLabel("labTitle").text);

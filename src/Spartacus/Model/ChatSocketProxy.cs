@@ -53,8 +53,11 @@ namespace Assets.valdaren.Spartacus.Model
 			// The address may be rewritten by getProxy and must come back as "host:port".
 			string constr=gameStatus.getProxy(gameStatus.GameServerHost+":"+gameStatus.ChatPort);
 			string[] hosts=constr.Split(':');
+			// The connection may report itself connected before it is stored here, so its callbacks wait for this.
+			lock (this) {
 			connection = new TcpClientConnection(hosts[0],Convert.ToInt32(hosts[1]), this, "chatSock");
 			windowEventVO = Facade.RetrieveProxy("PROXY_WinEventProxy").Data as WindowEventVO;
+			}
 		}
 		
 		public override void OnRemove()
@@ -81,6 +84,7 @@ namespace Assets.valdaren.Spartacus.Model
 
 		public void onConnected()
 		{
+			lock (this) { }
 			UnityEngine.Debug.Log(connection.Host+":"+connection.Port+" chaterconnected!!!!!!!!!!!");
 			//构造登录消息
 			Message msg= new Message();

@@ -50,6 +50,8 @@ namespace Assets.valdaren.Spartacus.Model
 			gameStatus = Facade.RetrieveProxy ("PROXY_GAMESTATUS").Data as GameStatusVO;
 			myInfo = Facade.RetrieveProxy ("Proxy_MyInfoProxy") .Data as MyInfoVo;
 			Debug.LogWarning("New PROXY:"+Facade.RetrieveProxy(PROXY_NAME));
+			// The connection may report itself connected before it is stored here, so its callbacks wait for this.
+			lock (this) {
 			switch (curServer) {
 			case ServerType.LoginGate:
 				gameStatus.RKey = string.Empty;
@@ -69,7 +71,7 @@ namespace Assets.valdaren.Spartacus.Model
 				break;
 			}
 			windowEventVO=Facade.RetrieveProxy("PROXY_WinEventProxy").Data as WindowEventVO;
-
+			}
 		}
 		public override void OnRemove ()
 		{
@@ -83,6 +85,7 @@ namespace Assets.valdaren.Spartacus.Model
 
 		public void onConnected()
 		{
+			lock (this) { }
 			Debug.Log (connection.Host + ":" + connection.Port + " connected!!!!!!!!!!!");
 			
 			switch (curServer) {

@@ -23,6 +23,8 @@ namespace Assets.valdaren.framework.impl
 		protected EventDispatcher eventDispatcher = EventDispatcher.NulDispatcher;
 		private Dictionary<string, GameObject> elements = new Dictionary<string, GameObject>();
 		private int depth;
+		private string layout;
+		private bool started;
 
 		public static IEnumerable<ValdarenView> ViewList
 		{
@@ -65,13 +67,33 @@ namespace Assets.valdaren.framework.impl
 		}
 
 		/// <summary>
-		/// Builds the layout under this object, then calls onUICreateCompleted and the mediator's
-		/// OnInitializeViewCompleted.
+		/// Keeps the layout; the view builds it under this object when it starts (at once if it has started), then
+		/// calls onUICreateCompleted and the mediator's OnInitializeViewCompleted, so that these come after the
+		/// mediator's OnRegister.
 		/// </summary>
 		public void MakeUIWithXML(string xml)
 		{
+			layout = xml;
+			if (started)
+			{
+				build();
+			}
+		}
+
+		protected virtual void Start()
+		{
+			started = true;
+			if (layout != null)
+			{
+				build();
+			}
+		}
+
+		private void build()
+		{
 			XmlDocument doc = new XmlDocument();
-			doc.LoadXml(Common.replaceXMLWithLocale(xml));
+			doc.LoadXml(Common.replaceXMLWithLocale(layout));
+			layout = null;
 			foreach (XmlNode node in doc.DocumentElement.ChildNodes)
 			{
 				if (node is XmlElement)
@@ -99,6 +121,10 @@ namespace Assets.valdaren.framework.impl
 				{
 					NGUIFix26To35.SetUIPanelClipping(panel, e.GetAttribute("clipping"));
 					NGUIFix26To35.SetUIPanelClippingRectByXml(panel, e);
+				}
+				if (e.HasAttribute("drag"))
+				{
+					NGUIFix26To35.SetDraggablePanelScale(panel.gameObject.AddComponent<UIScrollView>(), parseVector3(e.GetAttribute("drag")));
 				}
 				go = panel.gameObject;
 				break;

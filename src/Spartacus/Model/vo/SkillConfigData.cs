@@ -12,7 +12,7 @@ namespace Assets.valdaren.Spartacus.Model.vo
         public int moneycost;
         public int soulcost;
         public int studylv;
-        public byte[] rd;
+        public byte[] rd = new byte[10];
         public string des;
         public float[] desConfig;
         public int act_dest;

@@ -18,7 +18,7 @@ namespace Assets.valdaren.Spartacus.Model.vo
         public int percent;
         public int lv_value;
         public int property_value;
-        public int[] rd_value;
+        public int[] rd_value = new int[10];
         public short score;
         public int delay;
         public int must_delay_round;
