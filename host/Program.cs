@@ -119,7 +119,10 @@ namespace SpartacusHost
                 Console.Write(Display.Show());
                 Console.WriteLine("---");
             }
+            // Quitting destroys the scene, as Unity does, so SpartacusMain's OnDestroy closes the game's connections.
+            PlayerLoop.Reset();
             server.Stop();
+            Environment.Exit(0);
             return 0;
         }
     }
