@@ -9,12 +9,13 @@ namespace Spartacus.Tests
         const string ToTheServerList = "click butOK;wait 8;click labTouchScreen;wait 4";
 
         [Fact]
-        public void TheChannelSignInLeadsThroughTheServersToTheHallWithThePlayersData()
+        public void TheChannelSignInLeadsThroughTheServersAndRoleSelectToTheHallWithThePlayersData()
         {
             // the group service's reply (1, MSGSORT_LOGIN_GAME) is handled under the mended MSG_Define names
-            string shown = HostRun.Run(ToTheServerList + ";click startgameButton;wait 15;show");
+            string shown = HostRun.Run(ToTheServerList + ";click startgameButton;wait 6;click ok_button;wait 12;show");
 
             Assert.DoesNotContain("Exception", shown);
+            Assert.Contains("SelectRoleName: Tester", shown);
             string hall = shown.Substring(shown.LastIndexOf("> show"));
             Assert.Contains("[GameHallView]", hall);
             Assert.Contains("labName: Tester", hall);

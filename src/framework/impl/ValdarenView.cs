@@ -175,6 +175,9 @@ namespace Assets.valdaren.framework.impl
 				}
 				go = input.gameObject;
 				break;
+			case "Animation":
+				go = AddAnimation(parent, name, position, scale, e.GetAttribute("atlas"), e.GetAttribute("sprite"), e.GetAttribute("loop") != "0").gameObject;
+				break;
 			case "ScrollBar":
 				UIScrollBar bar = AddBar(name, e.GetAttribute("atlas"), e.GetAttribute("fore"), e.GetAttribute("back"), position,
 					scale, size, size, Vector3.zero, e.HasAttribute("direction") ? int.Parse(e.GetAttribute("direction")) : 0, parent, 0);
@@ -287,6 +290,15 @@ namespace Assets.valdaren.framework.impl
 			return 1f;
 		}
 
+		/// <summary>
+		/// An atlas that the game has loaded into the cache, else the one that the resources give.
+		/// </summary>
+		private static UIAtlas findAtlas(string atlasName)
+		{
+			UIAtlas atlas = ResourceCache.Instance.GetResource(atlasName) as UIAtlas;
+			return atlas != null ? atlas : Resources.Load(atlasName, typeof(UIAtlas)) as UIAtlas;
+		}
+
 		private static UIFont defaultFont()
 		{
 			return SpartacusMain.instance != null && SpartacusMain.instance.FONT != null ? SpartacusMain.instance.FONT.GetComponent<UIFont>() : null;
@@ -330,8 +342,7 @@ namespace Assets.valdaren.framework.impl
 
 		public UISprite AddImage(GameObject parent, string name, string atlasName, string spriteName, Vector3 position, Vector3 scale, UISprite.Type type = UISprite.Type.Simple, UIWidget.Pivot pivot = UIWidget.Pivot.Center, UISprite.FillDirection fillDirection = UISprite.FillDirection.Horizontal)
 		{
-			UIAtlas atlas = ResourceCache.Instance.GetResource(atlasName) as UIAtlas;
-			UISprite spr = NGUITools.AddSprite(parent, atlas, spriteName);
+			UISprite spr = NGUITools.AddSprite(parent, findAtlas(atlasName), spriteName);
 			register(spr.gameObject, parent, name, position);
 			spr.pivot = pivot;
 			spr.type = type;
@@ -444,7 +455,7 @@ namespace Assets.valdaren.framework.impl
 			UISprite target = AddImage(parent, name, atlasName, spritePrefix, position, scale);
 			FSpriteAnimation animation = target.gameObject.AddComponent<FSpriteAnimation>();
 			animation.target = target;
-			animation.setAnimation(ResourceCache.Instance.GetResource(atlasName) as UIAtlas, spritePrefix, isLoop);
+			animation.setAnimation(findAtlas(atlasName), spritePrefix, isLoop);
 			return animation;
 		}
 
