@@ -15,7 +15,7 @@ namespace Spartacus.Tests
             ProcessStartInfo start = new ProcessStartInfo("dotnet");
             start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Host.dll"));
             start.ArgumentList.Add("--speed");
-            start.ArgumentList.Add("20");
+            start.ArgumentList.Add("10");
             foreach (string arg in args) start.ArgumentList.Add(arg);
             start.RedirectStandardInput = true;
             start.RedirectStandardOutput = true;
