@@ -91,6 +91,8 @@ namespace Assets.valdaren.framework.impl
 
 		private void build()
 		{
+			// The mediators tell their views apart by name: a built view is named after its class.
+			gameObject.name = GetType().Name;
 			XmlDocument doc = new XmlDocument();
 			doc.LoadXml(Common.replaceXMLWithLocale(layout));
 			layout = null;
