@@ -331,7 +331,7 @@ namespace Assets.valdaren.Spartacus.View
                 case "toSolider_constell":
                 case "toSolider_breakthrough":
                 case "toSolider_soldiermenu":
-                case "toSoldier_church":
+                case "toSolider_church":
                     // Child buttons reach the centre only on the back-out path, where isnext is
                     // false. The first child to arrive collapses the whole submenu and clears its
                     // flag, so later arrivals fail the check and do nothing. The parent then

@@ -102,7 +102,7 @@ namespace Assets.valdaren.framework.ui
             }
             else if (spritetype == SpriteType.SpriteAnimation)
             {
-                FSpriteAnimation animation = particleContainer.AddComponent<FSpriteAnimation>();
+                FSpriteAnimation animation = NGUITools.AddChild(particleContainer).AddComponent<FSpriteAnimation>();
                 animation.name = "AnimationParticle";
                 GameObject o = animation.gameObject;
                 o.transform.parent = particleContainer.transform;
