@@ -3,7 +3,9 @@ using System.Collections.Generic;
 namespace Assets.valdaren.Spartacus.Model.vo
 {
     /// <summary>
-    /// One soldier (hero) of a player, as the server sends it; the battle fields are filled by Fight.
+    /// One soldier (hero) of a player, as the server sends it; the battle fields are filled by Fight. The arrays
+    /// that the readers fill by index come with their slots: ten properties, six equipment parts, and a slot for
+    /// each property and buff id.
     /// </summary>
     public class SoldierData
     {
@@ -26,9 +28,9 @@ namespace Assets.valdaren.Spartacus.Model.vo
         public int starLV;
         public int breakthrough;
         public int exp;
-        public int[] equipments;
-        public int[] property;
-        public int[] equipment_property;
+        public int[] equipments = new int[6];
+        public int[] property = new int[10];
+        public int[] equipment_property = new int[40];
         public byte[][] constellation;
         public Skill[] skills;
         public Skill[] availibleSkills;
@@ -48,8 +50,8 @@ namespace Assets.valdaren.Spartacus.Model.vo
         public short buffValue;
         public byte buffround;
         public byte[] buff;
-        public int[] buff_value;
-        public List<int[]> buff_list;
+        public int[] buff_value = new int[40];
+        public List<int[]> buff_list = new List<int[]>();
 
         public byte side;
         public sbyte position;
