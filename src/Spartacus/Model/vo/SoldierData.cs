@@ -36,7 +36,13 @@ namespace Assets.valdaren.Spartacus.Model.vo
         public Skill[] availibleSkills;
         public int skillcount;
         public int changeskillid;
-        public bool isFighting;
+        /// <summary>
+        /// In the battle formation: it holds a formation slot (a position below 0 is none).
+        /// </summary>
+        public bool isFighting
+        {
+            get { return position >= 0; }
+        }
         public bool istrain;
         public bool isCombat;
         public bool isdead;
