@@ -15,6 +15,13 @@ namespace UnityEngine
         internal bool activeSelfFlag = true;
         // An asset (a loaded prefab or placeholder) lives outside the scene: no lifecycle, not found by Find.
         internal bool isAsset;
+        // Blank art (a placeholder asset, or a copy made from one) holds, blank, whatever component the code looks for.
+        internal bool isPlaceholder;
+
+        // The engine's and NGUI's own components (an Animation, an atlas, ...), not the game's scripts.
+        static bool IsArtComponent(Type type) =>
+            typeof(Component).IsAssignableFrom(type) && !type.IsAbstract &&
+            (type.Assembly == typeof(Component).Assembly || type.Assembly.GetName().Name == "NGUI");
         readonly Transform tr;
 
         public GameObject() : this("New Game Object") { }
@@ -24,6 +31,7 @@ namespace UnityEngine
         {
             this.name = name;
             isAsset = asAsset;
+            isPlaceholder = asAsset;
             tr = new Transform();
             tr.go = this;
             components.Add(tr);
@@ -127,8 +135,7 @@ namespace UnityEngine
         {
             foreach (Component c in components)
                 if (!c.destroyed && type.IsInstanceOfType(c)) return c;
-            // Art is blank: a placeholder asset holds, blank, whatever component the code looks for on it.
-            if (isAsset && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract) return AddComponent(type);
+            if (isPlaceholder && IsArtComponent(type)) return AddComponent(type);
             return null;
         }
 

@@ -88,6 +88,7 @@ namespace UnityEngine
             var go = new GameObject(original.name, false);
             go.layer = original.layer;
             go.activeSelfFlag = original.activeSelf;
+            go.isPlaceholder = original.isPlaceholder;
             map[original] = go;
             Transform st = original.transform;
             map[st] = go.transform;
