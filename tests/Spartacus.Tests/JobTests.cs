@@ -1,0 +1,83 @@
+using Xunit;
+
+namespace Spartacus.Tests
+{
+    /// <summary>
+    /// One test a job of the game: from the start, signed in to the hall, a player opens the job's screens and sees
+    /// the stand-in's data for the player.
+    /// </summary>
+    public class JobTests
+    {
+        const string ToTheHall = "click butOK;wait 10;click labTouchScreen;wait 4;click startgameButton;wait 6;click ok_button;wait 12;click okbutton;wait 1;";
+
+        static string Shown(string clicks)
+        {
+            string shown = HostRun.Run(ToTheHall + clicks + ";show");
+            Assert.DoesNotContain("Exception", shown);
+            Assert.DoesNotContain("nothing named", shown);
+            return shown.Substring(shown.LastIndexOf("> show"));
+        }
+
+        [Fact]
+        public void SoldiersAreListedAndOneOpensInTheSoldierMenu()
+        {
+            string shown = Shown("click mainmenubut;wait 2;click mainicon_4;wait 3;click soldierList_0_0_3_3_101_0;wait 3");
+            Assert.Contains("soldierBag: 英雄背包：4/50", shown);
+            Assert.Contains("name: Agron", shown);
+            Assert.Contains("selectSoliderName: Crixus Lv25", shown);
+        }
+
+        [Fact]
+        public void ARecruitInTheChurchJoinsTheSoldiers()
+        {
+            string shown = Shown("click buildroom_hero_button;wait 3;click normalRecruitButton;wait 4;click closeButton;wait 2;click mainmenubut;wait 2;click mainicon_4;wait 3");
+            Assert.Contains("soldierBag: 英雄背包：5/50", shown);
+            Assert.Contains("name: Spartacus", shown);
+        }
+
+        [Fact]
+        public void TheBagShowsTheItemsWithTheirCounts()
+        {
+            string shown = Shown("click mainmenubut;wait 2;click mainicon_3;wait 3");
+            Assert.Contains("[BagView]", shown);
+            Assert.Contains("Equipment 3", shown);
+            Assert.Contains("Equipment 159[-]", shown);
+            Assert.Contains("equiplab: 5", shown);
+        }
+
+        [Fact]
+        public void TheFormationShowsTheSoldiersInIt()
+        {
+            string shown = Shown("click mainmenubut;wait 2;click mainicon_2;wait 3");
+            Assert.Contains("nowFormation: Formation 1 Lv1", shown);
+            Assert.Contains("name: Varro", shown);
+            Assert.Contains("name: Oenomaus", shown);
+        }
+
+        [Fact]
+        public void TheExploreMenuListsTheExpeditions()
+        {
+            string shown = Shown("click buildroom_explore_button;wait 3");
+            Assert.Contains("[ExploreMenuView]", shown);
+            Assert.Contains("mapname: Expedition 4", shown);
+        }
+
+        [Fact]
+        public void FriendsAndMailShowThePlayersOfTheStandIn()
+        {
+            string friends = Shown("click mainmenubut;wait 2;click mainicon_1;wait 3");
+            Assert.Contains("maxFriendLabel: 好友数量：2/20", friends);
+            Assert.Contains("name: Gannicus", friends);
+            string mail = Shown("click toMail;wait 3");
+            Assert.Contains("mailtitle_501: Welcome to the arena", mail);
+        }
+
+        [Fact]
+        public void TheShopListsTheItemsOnSale()
+        {
+            string shown = Shown("click toShop;wait 3");
+            Assert.Contains("labGoodName: Shop Item 751", shown);
+            Assert.Contains("labPrice: 20", shown);
+        }
+    }
+}
