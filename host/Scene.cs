@@ -54,9 +54,20 @@ namespace SpartacusHost
             Animation cameraAnimation = mainCamera.AddComponent<Animation>();
             foreach (string clip in new[] { "appear1", "appear2", "appear3", "appear4", "appear5", "win" })
             {
-                cameraAnimation.AddClip(new AnimationClip(), clip);
+                cameraAnimation.AddClip(new AnimationClip { name = clip, length = 1f }, clip);
             }
-            mainCamera.AddComponent<CameraController>().mainCamera = cam;
+            // The camera's inspector references: the orbit control around a pivot object, and the transition player
+            // of skill camera clips (the clips it knows are the camera Animation's).
+            GameObject cameraTarget = new GameObject("CameraTarget");
+            MouseOrbitEx orbit = mainCamera.AddComponent<MouseOrbitEx>();
+            orbit.target = cameraTarget.transform;
+            orbit.objectsToFade = new System.Collections.Generic.List<Renderer>();
+            CameraTransition transition = mainCamera.AddComponent<CameraTransition>();
+            transition.mouseOrbitEx = orbit;
+            CameraController controller = mainCamera.AddComponent<CameraController>();
+            controller.mainCamera = cam;
+            controller.mouseOrbitEx = orbit;
+            controller.cameraTransition = transition;
 
             GameObject main = new GameObject("SpartacusMain");
             SpartacusMain spartacus = main.AddComponent<SpartacusMain>();

@@ -1,7 +1,7 @@
 // The stand-in's own driver for Unity's player loop (UnityEngine): the host program and the tests call
 // PlayerLoop.RunFrame() once per frame. A frame advances Time, runs Start for scripts not yet started, FixedUpdate
-// (fixed 0.02 s steps), Update, the coroutines, LateUpdate, the end-of-frame coroutines, the due Invoke calls and the
-// due Destroy calls. Exceptions from scripts are logged with Debug.LogError and the loop goes on, as in Unity.
+// (fixed 0.02 s steps), Update, the coroutines, the animations, LateUpdate, the end-of-frame coroutines, the due
+// Invoke calls and the due Destroy calls. Exceptions from scripts are logged with Debug.LogError and the loop goes on, as in Unity.
 // PlayerLoop.Reset() destroys every live object and clears all timers and queues.
 using System;
 using System.Collections;
@@ -55,6 +55,7 @@ namespace UnityEngine
                 if (!mb.destroyed && mb.live && mb.started) CallMessage(mb, "Update");
 
             RunCoroutines(false);
+            Animation.AdvanceAll(Time.deltaTime);
 
             foreach (MonoBehaviour mb in snapshot)
                 if (!mb.destroyed && mb.live && mb.started) CallMessage(mb, "LateUpdate");

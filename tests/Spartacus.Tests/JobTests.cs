@@ -55,6 +55,15 @@ namespace Spartacus.Tests
         }
 
         [Fact]
+        public void AWorldBossBattleIsFoughtToItsResult()
+        {
+            string shown = Shown("click toWorldBoss;wait 3;click fight;wait 60");
+            Assert.Contains("[BattleFieldView]", shown);
+            Assert.Contains("battlegoldlab: 500", shown);
+            Assert.Contains("name0: Equipment 159", shown);
+        }
+
+        [Fact]
         public void TheExploreMenuListsTheExpeditions()
         {
             string shown = Shown("click buildroom_explore_button;wait 3");

@@ -426,7 +426,7 @@ namespace Assets.valdaren.Spartacus.Model
 						for (int k=0; k<10; k++) {
 							soldier.property [k] = dis.readInt ();
 						}
-						soldier.maxHp = soldier.property [0];
+						soldier.life = soldier.maxHp = soldier.property [0];
 						soldier.grownum = dis.readShort ();
 						soldier.buffround = dis.readByte ();
 						soldier.IncreaseLevel = dis.readByte ();
