@@ -10,6 +10,12 @@ namespace Spartacus.Tests
     /// </summary>
     public static class HostRun
     {
+        /// <summary>A player's way from the start to the title screen's server list, through the channel's sign-in.</summary>
+        public const string ToTheServerList = "click butOK;wait 8;click labTouchScreen;wait 4";
+
+        /// <summary>On from the server list to the game hall, through role select, the notice closed.</summary>
+        public const string ToTheHall = ToTheServerList + ";click startgameButton;wait 6;click ok_button;wait 12;click okbutton;wait 1;";
+
         public static string Run(string commands, params string[] args)
         {
             ProcessStartInfo start = new ProcessStartInfo("dotnet");

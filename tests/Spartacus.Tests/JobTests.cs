@@ -8,11 +8,9 @@ namespace Spartacus.Tests
     /// </summary>
     public class JobTests
     {
-        const string ToTheHall = "click butOK;wait 10;click labTouchScreen;wait 4;click startgameButton;wait 6;click ok_button;wait 12;click okbutton;wait 1;";
-
         static string Shown(string clicks)
         {
-            string shown = HostRun.Run(ToTheHall + clicks + ";show");
+            string shown = HostRun.Run(HostRun.ToTheHall + clicks + ";show");
             Assert.DoesNotContain("Exception", shown);
             Assert.DoesNotContain("nothing named", shown);
             return shown.Substring(shown.LastIndexOf("> show"));

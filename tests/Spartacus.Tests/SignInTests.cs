@@ -6,13 +6,11 @@ namespace Spartacus.Tests
 {
     public class SignInTests
     {
-        const string ToTheServerList = "click butOK;wait 8;click labTouchScreen;wait 4";
-
         [Fact]
         public void TheChannelSignInLeadsThroughTheServersAndRoleSelectToTheHallWithThePlayersData()
         {
             // the group service's reply (1, MSGSORT_LOGIN_GAME) is handled under the mended MSG_Define names
-            string shown = HostRun.Run(ToTheServerList + ";click startgameButton;wait 6;click ok_button;wait 12;show");
+            string shown = HostRun.Run(HostRun.ToTheServerList + ";click startgameButton;wait 6;click ok_button;wait 12;show");
 
             Assert.DoesNotContain("Exception", shown);
             Assert.Contains("SelectRoleName: Tester", shown);
@@ -33,7 +31,7 @@ namespace Spartacus.Tests
             string file = Path.Combine(Path.GetTempPath(), "spartacus-refused-" + Guid.NewGuid().ToString("N") + ".json");
             File.WriteAllText(file, data);
 
-            string shown = HostRun.Run(ToTheServerList + ";click startgameButton;wait 6;show", "--data", file);
+            string shown = HostRun.Run(HostRun.ToTheServerList + ";click startgameButton;wait 6;show", "--data", file);
 
             string after = shown.Substring(shown.LastIndexOf("> show"));
             Assert.Contains("账号已被封停", after);
