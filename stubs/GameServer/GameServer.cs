@@ -23,6 +23,7 @@ namespace GameServerStandIn
         readonly TcpListener[] listeners = new TcpListener[5];
         readonly List<TcpClient> clients = new List<TcpClient>();
         readonly Dictionary<string, string> vars = new Dictionary<string, string>();
+        readonly HashSet<string> afters = new HashSet<string>();
         JsonElement data;
         Http http;
         volatile bool running;
@@ -61,6 +62,10 @@ namespace GameServerStandIn
             vars["host"] = Host;
             vars["serverId"] = lastServerId.ToString(CultureInfo.InvariantCulture);
             vars["loginGameSub"] = Setting("loginGameSub", 52).ToString(CultureInfo.InvariantCulture);
+            foreach (JsonProperty server in data.EnumerateObject())
+                if (server.Value.ValueKind == JsonValueKind.Array)
+                    foreach (JsonElement r in server.Value.EnumerateArray())
+                        if (r.ValueKind == JsonValueKind.Object && r.TryGetProperty("after", out JsonElement a)) afters.Add(After(a));
             http = new Http(this, data);
             running = true;
             for (int i = 0; i < Names.Length; i++)
@@ -143,13 +148,18 @@ namespace GameServerStandIn
             }
         }
 
+        // "after": [head, sub] of an earlier request on the same connection.
+        string After(JsonElement a) => Num(a[0]) + "," + Num(a[1]);
+
         static bool IsHeartbeat(byte[] p) => p.Length == 2 && p[0] == 1 && p[1] == 0xFF;
 
-        // One TCP connection: read a frame, find the first rule whose head, sub and match fields begin the payload,
-        // send its reply messages in order. On the game server, everything after the reply to (1,53) is XORed.
+        // One TCP connection: read a frame, find the first rule whose head, sub and match fields begin the payload
+        // (and whose "after" names the latest request that any rule's "after" names), send its reply messages in
+        // order. On the game server, everything after the reply to (1,53) is XORed.
         void Serve(string server, NetworkStream s)
         {
             byte[] key = null;
+            string after = null;
             for (byte[] p; (p = Wire.ReadFrame(s)) != null;)
             {
                 if (IsHeartbeat(p)) continue;          // the game's first heartbeat may come before the key
@@ -158,7 +168,8 @@ namespace GameServerStandIn
                 Log(server + " <- " + Wire.Hex(p));
                 if (server == "group" && p.Length >= 3 && p[0] == 1 && p[1] == Setting("loginGameSub", 52))
                     lastServerId = p[2];
-                JsonElement? rule = Find(server, p);
+                JsonElement? rule = Find(server, p, after);
+                if (p.Length >= 2 && afters.Contains(p[0] + "," + p[1])) after = p[0] + "," + p[1];
                 if (rule == null)
                 {
                     Log(server + ": no rule for " + Wire.Hex(p));
@@ -182,11 +193,12 @@ namespace GameServerStandIn
             }
         }
 
-        JsonElement? Find(string server, byte[] p)
+        JsonElement? Find(string server, byte[] p, string after)
         {
             if (!data.TryGetProperty(server, out JsonElement rules)) return null;
             foreach (JsonElement r in rules.EnumerateArray())
             {
+                if (r.TryGetProperty("after", out JsonElement a) && After(a) != after) continue;
                 var prefix = new List<byte> { (byte)Num(r.GetProperty("head")) };
                 if (r.TryGetProperty("sub", out JsonElement sub)) prefix.Add((byte)Num(sub));
                 if (r.TryGetProperty("match", out JsonElement match)) prefix.AddRange(Encode(match));

@@ -1,5 +1,7 @@
 // Stand-in for NGUI's art holders: UIAtlas (the list of sprites it holds, by name and pixel size), UISpriteData
-// (one sprite of an atlas) and UIFont (the engine font that its labels use). No images are kept.
+// (one sprite of an atlas) and UIFont (the engine font that its labels use). No images are kept. An atlas starts
+// with the sprites that the text resource Atlas/<its name> lists, one name a line (blank art: the frames of the
+// sprite animations that the code plays).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -12,11 +14,22 @@ public class UISpriteData
 
 public class UIAtlas : MonoBehaviour
 {
-    List<UISpriteData> mSprites = new List<UISpriteData>();
+    List<UISpriteData> mSprites;
 
     public List<UISpriteData> spriteList
     {
-        get { return mSprites; }
+        get
+        {
+            if (mSprites == null)
+            {
+                mSprites = new List<UISpriteData>();
+                TextAsset names = Resources.Load<TextAsset>("Atlas/" + name);
+                if (names != null)
+                    foreach (string line in names.text.Split('\n'))
+                        if (line.Trim().Length > 0) mSprites.Add(new UISpriteData { name = line.Trim(), width = 1, height = 1 });
+            }
+            return mSprites;
+        }
         set { mSprites = value ?? new List<UISpriteData>(); }
     }
 }

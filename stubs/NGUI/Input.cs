@@ -1,5 +1,5 @@
-// Stand-in for NGUI's text input: UIInput keeps the text typed into it (cut to characterLimit), runs onChange
-// whenever the text changes and onSubmit when it is submitted. Typing is done by setting `value` (or `text`), and
+// Stand-in for NGUI's text input: UIInput keeps the text typed into it (cut to characterLimit), shows it on its
+// label, runs onChange whenever the text changes and onSubmit when it is submitted. Typing is done by setting `value` (or `text`), and
 // Submit() stands for the Enter key. UIInputSaved is the input kind the code names; UIInputValidator and
 // UIPopupList are only named by the code.
 using System.Collections.Generic;
@@ -11,6 +11,7 @@ public class UIInput : MonoBehaviour
 
     public InputType inputType = InputType.Standard;
     public int characterLimit;
+    public UILabel label;
     public List<EventDelegate> onChange = new List<EventDelegate>();
     public List<EventDelegate> onSubmit = new List<EventDelegate>();
 
@@ -25,6 +26,7 @@ public class UIInput : MonoBehaviour
             if (characterLimit > 0 && v.Length > characterLimit) v = v.Substring(0, characterLimit);
             if (v == mValue) return;
             mValue = v;
+            if (label != null) label.text = v;
             EventDelegate.Execute(onChange);
         }
     }

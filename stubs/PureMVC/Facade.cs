@@ -127,6 +127,14 @@ namespace PureMVC.Patterns
             mediator.OnRegister();
         }
 
+        public IMediator RetrieveMediator(string mediatorName)
+        {
+            lock (mapLock)
+            {
+                return mediatorName != null && mediators.TryGetValue(mediatorName, out IMediator mediator) ? mediator : null;
+            }
+        }
+
         public bool HasMediator(string mediatorName)
         {
             lock (mapLock)

@@ -48,6 +48,7 @@ namespace PureMVC.Interfaces
         bool HasProxy(string proxyName);
 
         void RegisterMediator(IMediator mediator);
+        IMediator RetrieveMediator(string mediatorName);
         IMediator RemoveMediator(string mediatorName);
         bool HasMediator(string mediatorName);
 

@@ -36,6 +36,7 @@ namespace Assets.valdaren.Spartacus.View
         string caption;
         EventDispatcher dialogEventDispatcher;
         Action<object> dialogCallback;
+        string requesterName;
         GameStatusVO gameStatus;
         MyInfoVo myInfo;
         GameObject panelg;
@@ -75,7 +76,16 @@ namespace Assets.valdaren.Spartacus.View
         }
 
         /// <summary>
-        /// The requester given as a callback, which receives the result.
+        /// The requester given by its mediator name; the result goes to that mediator when it is chosen.
+        /// </summary>
+        public OptionDialogMediator(DialogType dialogType, string requesterName, string title, string caption, string[] dialogResult)
+            : this(dialogType, EventDispatcher.NulDispatcher, title, caption, dialogResult)
+        {
+            this.requesterName = requesterName;
+        }
+
+        /// <summary>
+        /// The requester given as a callback, which receives "yes" for the first button and "cancel" for the others.
         /// </summary>
         public OptionDialogMediator(DialogType dialogType, Action<object> requester, string title, string caption, string[] dialogResult)
             : this(dialogType, EventDispatcher.NulDispatcher, title, caption, dialogResult)
@@ -109,14 +119,18 @@ namespace Assets.valdaren.Spartacus.View
         }
 
         /// <summary>
-        /// Hands the chosen result to the requester: to its callback when it gave one, otherwise
-        /// through its dispatcher.
+        /// Hands the chosen result to the requester: to its callback when it gave one, to the mediator that it
+        /// named, otherwise through its dispatcher.
         /// </summary>
         private void reportResult(string result)
         {
             if (dialogCallback != null)
             {
-                dialogCallback(result);
+                dialogCallback(result == dialogResult[0] ? "yes" : "cancel");
+            }
+            else if (requesterName != null)
+            {
+                new EventDispatcher(Facade.RetrieveMediator(requesterName) as ValdarenMediator).OnDialogResult(result);
             }
             else
             {

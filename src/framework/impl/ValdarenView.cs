@@ -396,7 +396,7 @@ namespace Assets.valdaren.framework.impl
 		{
 			GameObject go = AddSprite(parent, name, position);
 			UIInput input = go.AddComponent<UIInput>();
-			AddLabel(go, name + "_label", fontName, text, color, Vector3.zero, scale, UILabel.Effect.None);
+			input.label = AddLabel(go, name + "_label", fontName, text, color, Vector3.zero, scale, UILabel.Effect.None);
 			input.value = text;
 			AddBoxCollider(go, Vector3.zero, size);
 			return input;
