@@ -1464,6 +1464,15 @@ namespace Assets.valdaren.Spartacus.View
                 Debug.Log("gameStatus.soldierId =" + gameStatus.soldierId);
                 Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
             }
+            else if (result.Equals("delok"))
+            {
+                // The list, kept open under the menu, would read this release as its own.
+                Facade.RemoveMediator(AllSoldierListMediator.MEDIATOR_NAME);
+                Message msg = new Message(MSG_Define.MSG_HALL, MSG_Define.MSG_HALL_DEL_MULTI_SOLDIER);
+                msg.writeByte(1);
+                msg.writeInt(gameStatus.soldierId);
+                Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
+            }
             else if (result.Equals("constellOpen"))
             {
                 Message msg = new Message(MSG_Define.MSG_SOLDIER, MSG_Define.MSG_SOLDIER_OPENCONSTELLATION);
@@ -1488,6 +1497,9 @@ namespace Assets.valdaren.Spartacus.View
             int type = dis.readByte();
             switch (type)
             {
+                // The release that "delok" sends is read as a dedication; a release that the open
+                // list sends is the list's.
+                case MSG_Define.MSG_HALL_DEL_MULTI_SOLDIER when !Facade.HasMediator(AllSoldierListMediator.MEDIATOR_NAME):
                 case MSG_Define.MSG_HALL_DELSOLDIER:
                     Debug.Log("删除英灵");
                     byte flage = dis.readByte();
@@ -1498,7 +1510,8 @@ namespace Assets.valdaren.Spartacus.View
                         // The reward is looked up from star and level, then multiplied by
                         // breakthrough + 1. For example, 50 at breakthrough 2 gives 150. It is
                         // computed before the hero is removed, because it reads that hero.
-                        gameStatus.dialogTips = Common.getLocaleString("cs_ChurchMediator_402_0") + Configration.SoldierSacrificeReward[myInfo.Soldiers[gameStatus.soldierId].starLV - 1][myInfo.Soldiers[gameStatus.soldierId].level - 1] * (myInfo.Soldiers[gameStatus.soldierId].breakthrough + 1) + Common.getLocaleString("cs_ChurchMediator_402_1");
+                        string tip = type == MSG_Define.MSG_HALL_DELSOLDIER ? "cs_ChurchMediator_402_" : "cs_AllSoldierListMediator_176_";
+                        gameStatus.dialogTips = Common.getLocaleString(tip + "0") + Configration.SoldierSacrificeReward[myInfo.Soldiers[gameStatus.soldierId].starLV - 1][myInfo.Soldiers[gameStatus.soldierId].level - 1] * (myInfo.Soldiers[gameStatus.soldierId].breakthrough + 1) + Common.getLocaleString(tip + "1");
                         if (Facade.HasMediator(DialogTipsMediator.MEDIATOR_NAME))
                         {
                             Facade.RemoveMediator(DialogTipsMediator.MEDIATOR_NAME);
