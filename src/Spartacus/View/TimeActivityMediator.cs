@@ -509,8 +509,9 @@ namespace Assets.valdaren.Spartacus.View
                     int isvip = v >> 16;
                     // The server packs several values into one int: bits 8..15 give the number of
                     // reward days to list, and the bits from 16 up are read into isvip. Example: v
-                    // = 0x0001_1E00 gives maxDay 30 and isvip 1.
+                    // = 0x0001_1E00 gives maxDay 30 and isvip 1. The low byte is today's day of the month.
                     maxDay = (v >> 8) & 0xff;
+                    today = v & 0xff;
                     // The next byte is both the count shown in the label and the number of days
                     // drawn as already claimed in showList.
                     byte supplenum = dis.readByte();
@@ -519,8 +520,21 @@ namespace Assets.valdaren.Spartacus.View
                     // This flag must still be read so the stream stays aligned, even though the
                     // list is drawn either way.
                     bool ifcanadd = dis.readBool();
+                    // Then one flag a day (signed in or not) and the state of each day-count reward.
+                    daySignupStatus = new bool[maxDay];
+                    for (int i = 0; i < maxDay; i++)
+                    {
+                        daySignupStatus[i] = dis.readBool();
+                        if (daySignupStatus[i]) maxsuppnum++;
+                    }
+                    status = new byte[7];
+                    for (int i = 0; i < 7; i++)
+                    {
+                        status[i] = dis.readByte();
+                    }
 
                         showList(supplenum);
+                    SendNotification(INIT_TIMEACTIVITYMEDIATOR);
                     break;
                 case (byte)MSG_Define.MSG_SIGNIN_SUPPLEMENT://登陆
                     bool result = dis.readBool();
