@@ -20,7 +20,7 @@ namespace Spartacus.Tests
         public void SoldiersAreListedAndOneOpensInTheSoldierMenu()
         {
             string shown = Shown("click mainmenubut;wait 2;click mainicon_4;wait 3;click soldierList_0_0_3_3_101_0;wait 3");
-            Assert.Contains("soldierBag: 英雄背包：4/50", shown);
+            Assert.Contains("soldierBag: 英雄背包：7/50", shown);
             Assert.Contains("name: Agron", shown);
             Assert.Contains("selectSoliderName: Crixus Lv25", shown);
         }
@@ -29,7 +29,7 @@ namespace Spartacus.Tests
         public void ARecruitInTheChurchJoinsTheSoldiers()
         {
             string shown = Shown("click buildroom_hero_button;wait 3;click normalRecruitButton;wait 4;click closeButton;wait 2;click mainmenubut;wait 2;click mainicon_4;wait 3");
-            Assert.Contains("soldierBag: 英雄背包：5/50", shown);
+            Assert.Contains("soldierBag: 英雄背包：8/50", shown);
             Assert.Contains("name: Spartacus", shown);
         }
 

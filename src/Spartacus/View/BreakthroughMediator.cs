@@ -683,10 +683,10 @@ namespace Assets.valdaren.Spartacus.View
                         {
                             sdata = myInfo.Soldiers[inheritSoldierId[0]];
                         }
-                        // The ten property ints are only read when this check passes. The fields
-                        // after them are read regardless, so both sides must agree on whether they
-                        // were sent.
-                        if (myInfo.Soldiers[gameStatus.soldierId] != null)
+                        // The ten property ints are only read while the updated soldier is in the
+                        // roster (gameStatus.soldierId may name a sacrifice removed by command 22).
+                        // The fields after them are read regardless.
+                        if (myInfo.Soldiers.ContainsKey(sdata.sid))
                         {
                             sdata.property = new int[10];
                             for (int i = 0; i < 10; i++)

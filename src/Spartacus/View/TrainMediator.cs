@@ -745,7 +745,7 @@ namespace Assets.valdaren.Spartacus.View
 					}
 					
 					gameStatus.TipsType = 2;
-					gameStatus.dialogTips = Common.getLocaleString("cs_TrainMediator_379_0")+renown;
+					gameStatus.dialogTips = Common.getLocaleString("cs_TrainMediator_748_0")+renown;
 					if (Facade.HasMediator("MEDIATOR_DialogTipsMediator")) 
 					{
 						Facade.RemoveMediator("MEDIATOR_DialogTipsMediator");

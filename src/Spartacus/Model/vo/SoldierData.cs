@@ -65,7 +65,15 @@ namespace Assets.valdaren.Spartacus.Model.vo
         public int fight_index;
         public int actdistance;
         public int acttype;
-        public int life;
+        private int? battleLife;
+        /// <summary>
+        /// The life left: the first property (hp) as the server sent it, until a battle sets it.
+        /// </summary>
+        public int life
+        {
+            get { return battleLife ?? property[0]; }
+            set { battleLife = value; }
+        }
         public int maxHp;
         public int ShowLife;
         public int delay;
