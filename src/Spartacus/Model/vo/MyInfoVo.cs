@@ -38,7 +38,25 @@ namespace Assets.valdaren.Spartacus.Model.vo
         public byte GetItemType;
         public int ServerID;
         public string ServerName;
-        public bool isNotFull;
+
+        /// <summary>
+        /// Whether the bag has room: it holds fewer items than BagSize, worn items aside.
+        /// </summary>
+        public bool isNotFull
+        {
+            get
+            {
+                int inBag = 0;
+                foreach (Equipment equip in Equipments.Values)
+                {
+                    if (equip.soldier_id == 0)
+                    {
+                        inBag++;
+                    }
+                }
+                return inBag < BagSize;
+            }
+        }
 
         /// <summary>
         /// How many items of the given config id the bag holds.
