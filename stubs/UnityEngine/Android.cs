@@ -1,8 +1,10 @@
 // Stand-in for Unity's Android bridge (UnityEngine): AndroidJavaClass / AndroidJavaObject stand for the Java side of
 // the build's channel (the activity). Every call by name goes through AndroidJavaObject.HandleCall, the one place where
 // the stand-in's Java side answers: `login` signs in the user named by SignInUserId, answering on the next frame with
-// OnAndroidMessageNew("AndLog_<id>") sent to the scene's objects, as the activity's UnitySendMessage would; a payment
-// (`buy`) is never made, so it never answers paid; every other call does nothing and answers the default value.
+// OnAndroidMessageNew("AndLog_<id>") sent to the scene's objects, as the activity's UnitySendMessage would; `logout`
+// answers OnAndroidMessageNew("AndLogout_<id>") the same way; `onBackPressed` ends the program as the activity's back
+// does (Application.Quit); a payment (`buy`) is never made, so it never answers paid; every other call does nothing
+// and answers the default value.
 using System;
 using System.Collections.Generic;
 
@@ -38,6 +40,9 @@ namespace UnityEngine
         {
             if (methodName == "login" && SignInUserId != null)
                 lock (answers) answers.Add("AndLog_" + SignInUserId);
+            if (methodName == "logout" && SignInUserId != null)
+                lock (answers) answers.Add("AndLogout_" + SignInUserId);
+            if (methodName == "onBackPressed") Application.Quit();
             if (returnType == typeof(AndroidJavaObject)) return new AndroidJavaObject(target.className + "." + methodName);
             return returnType != null && returnType.IsValueType ? Activator.CreateInstance(returnType) : null;
         }

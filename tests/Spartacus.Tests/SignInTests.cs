@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using Xunit;
 
 namespace Spartacus.Tests
@@ -23,15 +21,29 @@ namespace Spartacus.Tests
         }
 
         [Fact]
+        public void ANewPlayerGoesFromTheCaptionsThroughTheHeadChoiceTheNewbieBattleAndTheFourSoldiersToTheHall()
+        {
+            // channel user 10002 is a new account: the captions' last tap opens the head choice as a popup over them, the
+            // pick's (23,2) reaches NewBieMediator, the newbie battle's end opens the four soldiers, whose (1,54) goes on
+            string shown = HostRun.Run(HostRun.ToTheServerList + ";click startgameButton;wait 8;click gotofight;wait 3;click gotofight;wait 3;"
+                + "click gotofight;wait 3;click gotofight;wait 4;click headicon_5;wait 30;click goToNext;wait 2;click goToNext;wait 2;"
+                + "click goToNext;wait 10;click soldier_1_108;wait 2;click butok;wait 15;show", "--user", "10002");
+
+            Assert.DoesNotContain("Exception", shown);
+            Assert.Contains("[HeadSelectView]", shown);
+            Assert.Contains("playername: Hero 55", shown);
+            Assert.Contains("[SelectFourSoldiersView]", shown);
+            string hall = shown.Substring(shown.LastIndexOf("> show"));
+            Assert.Contains("[GameHallView]", hall);
+            Assert.Contains("labName: Newcomer", hall);
+            Assert.Contains("labLevel: 1", hall);
+        }
+
+        [Fact]
         public void ARefusedSignInShowsTheServersText()
         {
-            string data = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data.json"));
-            int rule = data.IndexOf("{ \"head\": 1, \"sub\": 1,");
-            data = data.Insert(rule, "{ \"head\": 1, \"sub\": 1, \"reply\": [ [ {\"byte\":1}, {\"byte\":1}, {\"bool\":false}, {\"string\":\"账号已被封停\"} ] ] },\n");
-            string file = Path.Combine(Path.GetTempPath(), "spartacus-refused-" + Guid.NewGuid().ToString("N") + ".json");
-            File.WriteAllText(file, data);
-
-            string shown = HostRun.Run(HostRun.ToTheServerList + ";click startgameButton;wait 6;show", "--data", file);
+            // the shipped data refuses channel user 10003
+            string shown = HostRun.Run(HostRun.ToTheServerList + ";click startgameButton;wait 6;show", "--user", "10003");
 
             string after = shown.Substring(shown.LastIndexOf("> show"));
             Assert.Contains("账号已被封停", after);

@@ -1281,6 +1281,7 @@ namespace Assets.valdaren.Spartacus.View
 					string[] tempArray = sender.name.Split(new char[]{'_'});
 					defaultServerID = Convert.ToInt16(tempArray[3],16);
 					string tempString = sender.GetComponent <UILabel>().text;
+					defaultServerName = tempString;
 					sender.GetComponent <UILabel>().text = defaultServerLab.text;					
 					sender.gameObject.name ="server_name_"+((999-Convert.ToInt16(defaultServerLab.gameObject.name.Split(new char[]{'_'})[3])).ToString("x3")+
 						"_"+Convert.ToInt16(defaultServerLab.gameObject.name.Split(new char[]{'_'})[3]).ToString("x2"));

@@ -223,7 +223,8 @@ namespace Assets.valdaren.Spartacus.View
                         owpv.WindowType = typeof(SelectHeadMediator);
                         owpv.openMode = OpenWindowParmVO.OpenMode.Popup;
                         owpv.Paramers = new object[] { gameStatus.LastSelectedServerId };
-                        SendNotification("CMD_ChangeScreenCommand", owpv);
+                        // A popup over the captions, which stay to take the server's (23,2).
+                        SendNotification("CMD_PopupMenuCommand", owpv);
                     }
 
                    

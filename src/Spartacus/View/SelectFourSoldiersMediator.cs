@@ -143,9 +143,8 @@ namespace Assets.valdaren.Spartacus.View
                     Debug.Log("create role " + isSuccess);
                     if (isSuccess)
                     {
-                        // This is the same confirm sequence as the butok button. It sends the
-                        // chosen hero, advances the guide step to 2, then opens the loading screen
-                        // for the hall.
+                        // It sends the chosen hero, advances the guide step to 2, then opens the
+                        // loading screen for the hall.
                         Message msg = new Message(3, 17);
                         msg.writeByte(gameStatus.SelectIndex);
                         Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
@@ -378,19 +377,14 @@ namespace Assets.valdaren.Spartacus.View
             switch (sender.name)
             {
                 case "butok":
-                    Message msg = new Message(3, 17);
-                    msg.writeByte(gameStatus.SelectIndex);
+                    // Creates the role with a random name; the server's (1,54) reply goes on to the hall.
+                    tempg = sender;
+                    sender.GetComponent<BoxCollider>().enabled = false;
+                    setRandomName();
+                    Message msg = new Message(MSG_Define.MSGSORT_LOGIN, MSG_Define.MSG_LOGIN_CREATE);
+                    msg.writeString(surname + name);
+                    msg.writeByte(gameStatus.SelectHead);
                     Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
-                    gameStatus.NewbieGuideStep = 2;
-                    gameStatus.saveUserProfile();
-                    Message newGuide = new Message(1, 17);
-                    newGuide.writeByte(gameStatus.NewbieGuideStep);
-                    Facade.RetrieveProxy("PROXY_SocketProxy").Data = newGuide;
-                    OpenWindowParmVO openMainMediator = new OpenWindowParmVO();
-                    openMainMediator.openMode = OpenWindowParmVO.OpenMode.Open;
-                    openMainMediator.WindowType = typeof(ResourceLoadingMediator);
-                    openMainMediator.Paramers = new object[] { "ResourceLoadingMediator_ShowGameHall" };
-                    SendNotification("CMD_ChangeScreenCommand", openMainMediator);
                     break;
 
                 default:

@@ -23,10 +23,17 @@ namespace Assets.valdaren.Spartacus.View
         private GameStatusVO gameStatus;
         private MyInfoVo myInfo;
         private HeadSelectView selectHeadView;
+        // The server that the newbie's head choice is given (NewBieMediator); -1 when opened without one.
+        private int serverId = -1;
         public SelectHeadMediator()
             : base(MEDIATOR_NAME, new GameObject("SelectHeadView").AddComponent<HeadSelectView>())
         {
         
+        }
+        public SelectHeadMediator(int serverId)
+            : this()
+        {
+            this.serverId = serverId;
         }
         public override void OnRegister()
         {
@@ -58,6 +65,14 @@ namespace Assets.valdaren.Spartacus.View
                         // Screens listening for CHANGEHEAD read SelectHead again. In the hero
                         // screen, heads below 4 choose the male name list.
                         SendNotification("CHANGEHEAD");
+                        // The newbie's pick asks the server for the newbie battle, answered by (23,2).
+                        if (serverId >= 0)
+                        {
+                            Message msg = new Message(MSG_Define.MSG_NEWBIE, MSG_Define.MSG_NEWBIE_PRESETVIEW);
+                            msg.writeByte(gameStatus.SelectHead);
+                            msg.writeByte(serverId);
+                            Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
+                        }
                         
                         Facade.RemoveMediator(SelectHeadMediator.MEDIATOR_NAME);
                     }
