@@ -8,7 +8,8 @@ namespace Assets.valdaren.Spartacus
     /// <summary>
     /// The game's facade: the PureMVC instance that every proxy, mediator and command reaches. Start registers the
     /// game status, player and window event proxies (the window events read the game status, so it comes first),
-    /// the commands under their names and the application mediator, then starts up and opens the logo screen.
+    /// the commands under their names, the application mediator and the notification mediator that shows the
+    /// server's notices on its panel, then starts up and opens the logo screen.
     /// </summary>
     public class SpartacusFacade : Facade
     {
@@ -41,6 +42,7 @@ namespace Assets.valdaren.Spartacus
             RegisterCommand(StartBattleCommand.COMNAMD_NAME, typeof(StartBattleCommand));
 
             RegisterMediator(new ApplicationMediator(app));
+            RegisterMediator(new NotificationMediator());
 
             SendNotification(StartUpCommand.COMMAND_NAME);
             SendNotification(ChangeScreenCommand.COMMAND_NAME, typeof(GameLogoMediator));

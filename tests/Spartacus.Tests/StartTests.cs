@@ -42,5 +42,19 @@ namespace Spartacus.Tests
             Assert.Contains("网络连接已断开，是否重新连接？", shown);
             Assert.DoesNotContain("[MainView]", shown);
         }
+
+        [Fact]
+        public void ATipGoesAwayByItselfAndTheNextTipShows()
+        {
+            // a refused challenge shows the server's text as a tip
+            string shown = HostRun.Run(HostRun.ToTheHall + "click mainmenubut;wait 2;click mainicon_1;wait 3;click Friendlist_01_1_2002;wait 1;" +
+                                       "click pkbut;wait 1;show;wait 5;show;click pkbut;wait 1;show");
+
+            string[] shows = shown.Split("> show");
+            Assert.Equal(4, shows.Length);
+            Assert.Contains("dialogTips: Your friend is resting. Try again later.", shows[1]);
+            Assert.DoesNotContain("[DialogTipsView]", shows[2].Substring(0, shows[2].IndexOf("---")));
+            Assert.Contains("dialogTips: Your friend is resting. Try again later.", shows[3]);
+        }
     }
 }
