@@ -805,7 +805,7 @@ namespace Assets.valdaren.Spartacus.impl{
 				}
             }
             if(soldier.nextAction >= 0)
-            	facade.SendNotification("SHOW_SKILL_NAME",soldier.sid+"_"+soldier.side+"_"+
+            	facade.SendNotification("SHOW_SKILL_NAME",soldier.sid+"_"+soldier.side+
             	Configration.skillsConfig[soldier.nextAction].skillid);
             beh.behaviorid = soldier.nextAction;
             beh.damagelist.Clear();
