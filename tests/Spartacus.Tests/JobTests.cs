@@ -62,6 +62,22 @@ namespace Spartacus.Tests
         }
 
         [Fact]
+        public void ASecondFormationIsChosenFromTheListAndSaved()
+        {
+            string shown = Shown("click mainmenubut;wait 2;click mainicon_2;wait 3;click FormationIconBut;wait 2;click formButton_01;wait 2;click butDeside;wait 1");
+            Assert.Contains("nowFormation: Formation 2 Lv1", shown);
+            Assert.Contains("dialogTips: 阵型保存成功", shown);
+        }
+
+        [Fact]
+        public void ABabelFloorFoughtWithSkillsIsWonAndGoneOnFromToItsRewards()
+        {
+            string shown = Shown("click buildroom_babel_button;wait 3;click babelfight;wait 3;click fight_0;wait 90;click gobutton;wait 4");
+            Assert.Contains("showAllLabel: 1-5层奖励", shown);
+            Assert.Contains("itemName: Equipment 373", shown);
+        }
+
+        [Fact]
         public void TheExploreMenuListsTheExpeditions()
         {
             string shown = Shown("click buildroom_explore_button;wait 3");
