@@ -36,6 +36,11 @@ namespace Spartacus.Tests
             string shown = Shown("click buildroom_hero_button;wait 3;click normalRecruitButton;wait 4;click closeButton;wait 2;click mainmenubut;wait 2;click mainicon_4;wait 3");
             Assert.Contains("soldierBag: 英雄背包：9/50", shown);
             Assert.Contains("name: Spartacus", shown);
+            string training = Shown("click mainmenubut;wait 2;click mainicon_4;wait 3;click soldierList_0_0_3_3_101_0;wait 3;click soldierToTrain;wait 3;"
+                + "click TrainSoldierBut_0;wait 3;click soldierList_4_0_3_101;wait 2;click trainOk_0;wait 3;click trainQuick_0;wait 2");
+            Assert.Contains("trainQuick_0_label: 元宝加速", training);
+            Assert.Contains("trainQuickGold_0_label: 银币加速", training);
+            Assert.Contains("labCaption: 立即完成训练需要花费 1 元宝，是否继续？", training);
         }
 
         [Fact]
@@ -88,6 +93,19 @@ namespace Spartacus.Tests
             string shown = Shown("click buildroom_explore_button;wait 3");
             Assert.Contains("[ExploreMenuView]", shown);
             Assert.Contains("mapname: Expedition 4", shown);
+            // the newbie task claimed, help takes its place; on the world map, quick-fight tickets bought, one fight and ten
+            string played = HostRun.Run(HostRun.ToTheHall + "click closeButton;wait 1;click toTarget;wait 3;click get_2;wait 3;click closeButton;wait 2;"
+                + "click toHelp;wait 3;click AllHelpButton_6;wait 1;show;click closeButton;wait 1;click gotoworld;wait 3;click worldmap_1_2;wait 3;"
+                + "click MapButton_0001_1_0_1_0_3;wait 2;click QuickButton;wait 2;click QuickOne;wait 2;click butYes;wait 2;click QuickButton;wait 2;"
+                + "click QuickOne;wait 6;click closeButton;wait 1;click QuickButton;wait 2;click QuickTen;wait 6;click closeButton;wait 2;click butOK;wait 1;"
+                + "click closeDialog;wait 2;click returncity;wait 8;click mainmenubut;wait 2;click mainicon_3;wait 3;show");
+            Assert.DoesNotContain("Exception", played);
+            Assert.DoesNotContain("nothing named", played);
+            Assert.Contains("helptitle: Help 7", played);
+            Assert.Contains("count: x 20", played);
+            Assert.Contains("noitem: Equipment 159 x1", played);
+            Assert.Contains("wait: 战斗中，请稍候", played);
+            Assert.Contains("equipLabel: [ffffff]Ticket 819[-]", played.Substring(played.LastIndexOf("> show")));
         }
 
         [Fact]

@@ -31,6 +31,7 @@ namespace Spartacus.Tests
 
             Assert.DoesNotContain("Exception", shown);
             Assert.Contains("[HeadSelectView]", shown);
+            Assert.DoesNotContain("closeDialoglab", shown);
             Assert.Contains("playername: Hero 55", shown);
             Assert.Contains("[SelectFourSoldiersView]", shown);
             string hall = shown.Substring(shown.LastIndexOf("> show"));

@@ -46,6 +46,11 @@ namespace Assets.valdaren.Spartacus.View
         {
             base.OnInitializeViewCompleted(valdarenView);
             selectHeadView = ViewComponent as HeadSelectView;
+            // The newbie's captions wait for the pick's (23,2), so the pick can't be closed without one.
+            if (serverId >= 0)
+            {
+                selectHeadView.getImageButton("closeDialog").gameObject.SetActive(false);
+            }
         }
         public override void OnClick(GameObject sender)
         {
