@@ -8,12 +8,20 @@ namespace Spartacus.Tests
     /// </summary>
     public class JobTests
     {
+        /// <summary>All that the screens showed, from the hall on through the clicks, with no exception and every click found.</summary>
+        static string Played(string clicks)
+        {
+            string played = HostRun.Run(HostRun.ToTheHall + clicks + ";show");
+            Assert.DoesNotContain("Exception", played);
+            Assert.DoesNotContain("nothing named", played);
+            return played;
+        }
+
+        /// <summary>What the screens showed at the end.</summary>
         static string Shown(string clicks)
         {
-            string shown = HostRun.Run(HostRun.ToTheHall + clicks + ";show");
-            Assert.DoesNotContain("Exception", shown);
-            Assert.DoesNotContain("nothing named", shown);
-            return shown.Substring(shown.LastIndexOf("> show"));
+            string played = Played(clicks);
+            return played.Substring(played.LastIndexOf("> show"));
         }
 
         [Fact]
@@ -94,13 +102,11 @@ namespace Spartacus.Tests
             Assert.Contains("[ExploreMenuView]", shown);
             Assert.Contains("mapname: Expedition 4", shown);
             // the newbie task claimed, help takes its place; on the world map, quick-fight tickets bought, one fight and ten
-            string played = HostRun.Run(HostRun.ToTheHall + "click closeButton;wait 1;click toTarget;wait 3;click get_2;wait 3;click closeButton;wait 2;"
-                + "click toHelp;wait 3;click AllHelpButton_6;wait 1;show;click closeButton;wait 1;click gotoworld;wait 3;click worldmap_1_2;wait 3;"
+            string played = Played("click closeButton;wait 1;click toTarget;wait 3;click get_2;wait 3;click closeButton;wait 2;"
+                + "click toHelp;wait 3;click AllHelpButton_6;wait 1;click closeButton;wait 1;click gotoworld;wait 3;click worldmap_1_2;wait 3;"
                 + "click MapButton_0001_1_0_1_0_3;wait 2;click QuickButton;wait 2;click QuickOne;wait 2;click butYes;wait 2;click QuickButton;wait 2;"
                 + "click QuickOne;wait 6;click closeButton;wait 1;click QuickButton;wait 2;click QuickTen;wait 6;click closeButton;wait 2;click butOK;wait 1;"
-                + "click closeDialog;wait 2;click returncity;wait 8;click mainmenubut;wait 2;click mainicon_3;wait 3;show");
-            Assert.DoesNotContain("Exception", played);
-            Assert.DoesNotContain("nothing named", played);
+                + "click closeDialog;wait 2;click returncity;wait 8;click mainmenubut;wait 2;click mainicon_3;wait 3");
             Assert.Contains("helptitle: Help 7", played);
             Assert.Contains("count: x 20", played);
             Assert.Contains("noitem: Equipment 159 x1", played);
