@@ -105,12 +105,12 @@ namespace Spartacus.Tests
             string played = Played("click closeButton;wait 1;click toTarget;wait 3;click get_2;wait 3;click closeButton;wait 2;"
                 + "click toHelp;wait 3;click AllHelpButton_6;wait 1;click closeButton;wait 1;click gotoworld;wait 3;click worldmap_1_2;wait 3;"
                 + "click MapButton_0001_1_0_1_0_3;wait 2;click QuickButton;wait 2;click QuickOne;wait 2;click butYes;wait 2;click QuickButton;wait 2;"
-                + "click QuickOne;wait 6;click closeButton;wait 1;click QuickButton;wait 2;click QuickTen;wait 6;click closeButton;wait 2;click butOK;wait 1;"
+                + "click QuickOne;wait 6;click closeButton;wait 1;click QuickButton;wait 2;click QuickTen;wait 6;click closeButton;wait 2;"
                 + "click closeDialog;wait 2;click returncity;wait 8;click mainmenubut;wait 2;click mainicon_3;wait 3");
             Assert.Contains("helptitle: Help 7", played);
             Assert.Contains("count: x 20", played);
             Assert.Contains("noitem: Equipment 159 x1", played);
-            Assert.Contains("wait: 战斗中，请稍候", played);
+            Assert.Contains("roundlab: 第10次\n  explab: 80\n  goldlab: 150\n  itemlab: 获得物品：\n  noitem: Equipment 159 x1\n  roundlab: 扫荡完成", played);
             Assert.Contains("equipLabel: [ffffff]Ticket 819[-]", played.Substring(played.LastIndexOf("> show")));
         }
 
