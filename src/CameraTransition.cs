@@ -39,8 +39,8 @@ public class CameraTransition : MonoBehaviour {
             AnimationClip clip = anim.clip;
             AnimationEvent clipEvent = new AnimationEvent();
             clipEvent.functionName = "CameraTransitionOnAnimationListComplete";
-            // Event time is length squared times 0.01, for example 0.09 s into a 3 s clip.
-            clipEvent.time = clip.length * (clip.length * 0.01f);
+            // Event time is the clip's end, for example 3 s into a 3 s clip.
+            clipEvent.time = clip.length;
             clipEvent.objectReferenceParameter = clip;
             clip.AddEvent(clipEvent);
             aniClipList.Add(anim.clip);
@@ -82,6 +82,7 @@ public class CameraTransition : MonoBehaviour {
         animation.Stop();
         iTween.Stop(gameObject, true);
         playList.Clear();
+        playCount = 0;
         StopAllCoroutines();
         state = PlayState.Stop;
     }
