@@ -5,6 +5,7 @@ using System.IO;
 using System.Xml;
 using System.Xml.Schema;
 using System.Xml.Serialization;
+using System.Globalization;
 using UnityEngine;
 public class EquipmentEffect
 {
@@ -78,11 +79,13 @@ public class EquipmentEffect
         reader.ReadStartElement("ArrayOfEquipmentEffect");
         List<EquipmentEffect> list = new List<EquipmentEffect>();//记录集合
         //检索元素的开始标记
-        while (reader.ReadToNextSibling("EquipmentEffect"))
+        bool found = reader.IsStartElement("EquipmentEffect") || (reader.IsStartElement() && reader.ReadToNextSibling("EquipmentEffect"));
+        while (found)
         {
             EquipmentEffect equipmentEffect = new EquipmentEffect();//实体对象
             equipmentEffect.ReadXml(reader);
             list.Add(equipmentEffect);
+            found = reader.ReadToNextSibling("EquipmentEffect");
         }
         //检索元素的结束标记。
         reader.ReadEndElement();
@@ -186,10 +189,10 @@ public class EquipmentEffect
         writer.WriteAttributeString("id", EquipmentId.ToString());
         writer.WriteAttributeString("name", EffectName.ToString());
         writer.WriteAttributeString("containername", ContainerName.ToString());
-        // Values are written with the current culture, so a comma decimal separator would break
-        // PaseVector3 on reading.
-        writer.WriteAttributeString("position", string.Format("{0},{1},{2}", LocalPosition.x, LocalPosition.y, LocalPosition.z));
-        writer.WriteAttributeString("rotate", string.Format("{0},{1},{2}", LocalAngle.x, LocalAngle.y, LocalAngle.z));
+        // Values are written with the invariant culture, so PaseVector3 can read them back on any
+        // system.
+        writer.WriteAttributeString("position", string.Format(CultureInfo.InvariantCulture, "{0},{1},{2}", LocalPosition.x, LocalPosition.y, LocalPosition.z));
+        writer.WriteAttributeString("rotate", string.Format(CultureInfo.InvariantCulture, "{0},{1},{2}", LocalAngle.x, LocalAngle.y, LocalAngle.z));
     }
 
     private Vector3 PaseVector3(string text)
@@ -197,7 +200,7 @@ public class EquipmentEffect
         // Needs at least three comma-separated parts, e.g. "0,0,90" gives (0,0,90); extra parts
         // are ignored.
         string[] ss = text.Split(',');
-        Vector3 zeroVector = new Vector3(float.Parse(ss[0]), float.Parse(ss[1]), float.Parse(ss[2]));
+        Vector3 zeroVector = new Vector3(float.Parse(ss[0], CultureInfo.InvariantCulture), float.Parse(ss[1], CultureInfo.InvariantCulture), float.Parse(ss[2], CultureInfo.InvariantCulture));
         return zeroVector;
     }
 
