@@ -9,6 +9,8 @@ public class FDragableContainer : MonoBehaviour
 	private bool VDraged;
 	private Vector3 pressedPosition;
 	private Vector3 lastPosition;
+	// Half-excess the layout has already added to the position, per axis.
+	private Vector2 laidOut;
 
 
 	public GameObject eventObject;
@@ -127,8 +129,7 @@ public class FDragableContainer : MonoBehaviour
 				// Only on a size change. checkPosition adds this vector as a displacement rather
 				// than setting the position, so repeating it would keep moving the content.
 				if(maxRange!=temp){
-						maxRange=temp;
-						checkPosition(new Vector3((maxRange.x - clipRange.x) / 2, -(maxRange.y - clipRange.y) / 2, 0));
+						applyRange(temp);
 			}
 		}
 	}
@@ -138,10 +139,20 @@ public class FDragableContainer : MonoBehaviour
 		if(g!=null){
 			Vector2 temp=new Vector2(g.TotalW,g.TotalH);
 			if(maxRange!=temp){
-				maxRange=temp;
-				checkPosition(new Vector3((maxRange.x - clipRange.x) / 2, -(maxRange.y - clipRange.y) / 2, 0));
+				applyRange(temp);
 			}
 		}
+	}
+
+	// Moves by the change of the half-excess only; an axis smaller than the clip cannot move
+	// (checkPosition), so its laid-out offset stays.
+	private void applyRange(Vector2 temp){
+		maxRange=temp;
+		float rx = maxRange.x > clipRange.x ? (maxRange.x - clipRange.x) / 2 : 0f;
+		float ry = maxRange.y > clipRange.y ? (maxRange.y - clipRange.y) / 2 : 0f;
+		checkPosition(new Vector3(rx - laidOut.x, -(ry - laidOut.y), 0));
+		if (maxRange.x >= clipRange.x) laidOut.x = rx;
+		if (maxRange.y >= clipRange.y) laidOut.y = ry;
 	}
 	void FixedUpdate()
 	{
@@ -290,6 +301,7 @@ public class FDragableContainer : MonoBehaviour
 		if (isreset) {
 			isreset = false;
 			gameObject.transform.localPosition=new Vector3((maxRange.x - clipRange.x) / 2, -(maxRange.y - clipRange.y) / 2, 0f);
+			eventObject.transform.localPosition=new Vector3(-(maxRange.x - clipRange.x) / 2, (maxRange.y - clipRange.y) / 2, 0f);
 
 		} else {
 			tempx=(int)drag.x;
