@@ -166,6 +166,7 @@ public class MouseOrbitEx : MonoBehaviour
         }
 
 
+        UnsubscribeEvent();
         EasyTouch.On_PinchIn += EasyTouch_On_PinchIn;
         EasyTouch.On_PinchOut += EasyTouch_On_PinchOut;
 
