@@ -819,7 +819,6 @@ namespace Assets.valdaren.Spartacus
 
             if (Application.platform == RuntimePlatform.WindowsWebPlayer
                 || Application.platform == RuntimePlatform.OSXWebPlayer
-                || Application.platform == RuntimePlatform.OSXPlayer
                 )
             {
                 return dataPath + "/" + Configration.GAME_NAME + "/" + url;
