@@ -63,15 +63,25 @@ namespace Assets.valdaren.Spartacus.Controller
                     else if (notification.Body is Type)
                     {
 
+                        gsvo.CurrentMediatorName = mediatorNameOf(notification.Body as Type);
                         wvo.addChangeEvent(notification.Body as Type, null);
                     }
                     else if (notification.Body is OpenWindowParmVO)
                     {
                         OpenWindowParmVO owvo = notification.Body as OpenWindowParmVO;
+                        gsvo.CurrentMediatorName = mediatorNameOf(owvo.WindowType);
                         wvo.addChangeEvent(owvo.WindowType, owvo.Paramers);
                     }
                     break;
             }
+        }
+
+        // The name the mediator registers under: its own MEDIATOR_NAME, which is not always
+        // "MEDIATOR_" + its class name (ExploreDialogMediator's is "Mediator_ExploreDialogMSGMediator").
+        private static string mediatorNameOf(Type type)
+        {
+            System.Reflection.FieldInfo name = type.GetField("MEDIATOR_NAME");
+            return name != null ? (string)name.GetValue(null) : "MEDIATOR_" + type.Name;
         }
     }
 }
