@@ -205,9 +205,10 @@ namespace Assets.valdaren.Spartacus.Controller
               XmlNodeList xmlList9 = root.SelectNodes("JobConfig/Job");
             Configration.jobNames = new string[xmlList9.Count];
             Configration.jobModels = new string[xmlList9.Count];
-            // This holds only jobs flagged in_smith = 1. It is sized by that filtered count, but
-            // the loop below writes into it at the index of the job in the full list.
+            // This holds only jobs flagged in_smith = 1. It is sized by that filtered count, and
+            // the loop below fills it in the order the flagged jobs appear.
             XmlNodeList xmlList10 = root.SelectNodes("JobConfig/Job[@in_smith=" + 1 + "]");
+            int smithIndex = 0;
             Configration.inSmithJobName = new string[xmlList10.Count];
             Debug.Log("!!!!!!!!!!!!!!!!inSmithConfig.Count =" + xmlList10.Count);
             for (int i = 0; i < xmlList9.Count; i++)
@@ -219,7 +220,7 @@ namespace Assets.valdaren.Spartacus.Controller
                 // an empty attribute.
                 if (byte.Parse(pro.GetAttribute("in_smith")) == 1)
                 {
-                    Configration.inSmithJobName[i] = pro.GetAttribute("name");
+                    Configration.inSmithJobName[smithIndex++] = pro.GetAttribute("name");
                 }
             }
 
@@ -252,10 +253,19 @@ namespace Assets.valdaren.Spartacus.Controller
             }
             //获取武将的
             XmlNodeList xmlList11 = root.SelectNodes("Heros/Hero");
-            // comboID is indexed directly by hero id, not by position. The array is three slots
-            // longer than the hero count, so it only fits if ids below 500 stay within that bound.
+            // comboID is indexed directly by hero id, not by position. The array is at least three
+            // slots longer than the hero count and grows to fit the largest id below 500.
             // Slots with no hero stay null.
-            Configration.comboID = new int[xmlList11.Count + 3][];
+            int comboSize = xmlList11.Count + 3;
+            foreach (XmlNode heroNode in xmlList11)
+            {
+                int heroId = int.Parse(((XmlElement)heroNode).GetAttribute("id"));
+                if (heroId < 500 && heroId + 1 > comboSize)
+                {
+                    comboSize = heroId + 1;
+                }
+            }
+            Configration.comboID = new int[comboSize][];
             Debug.LogWarning("herolist.count=" + xmlList11.Count);
             for (int i = 0; i < xmlList11.Count; i++)
             {
