@@ -553,7 +553,7 @@ namespace Assets.valdaren.Spartacus.Model
                             }
                             else
                             {
-                                if(gameStatus.MapPlaceInfoList[gameStatus.searchtempid - 1].PlaceInfo[gameStatus.searchlevelID+1]<3){
+                                if(gameStatus.MapPlaceInfoList[gameStatus.searchtempid - 1].PlaceInfo[gameStatus.searchlevelID+1]==0){
                                 
                                     gameStatus.MapPlaceInfoList[gameStatus.searchtempid - 1].PlaceInfo[gameStatus.searchlevelID+ 1] = 1;
 
@@ -596,6 +596,7 @@ namespace Assets.valdaren.Spartacus.Model
 								gameStatus.MapPlaceInfoList[gameStatus.searchtempid -1].PlaceInfo[gameStatus.searchlevelID ]=4;
 							}else{
 								
+								if(gameStatus.MapPlaceInfoList[gameStatus.searchtempid -1].PlaceInfo[gameStatus.searchlevelID +1]<3)
 								gameStatus.MapPlaceInfoList[gameStatus.searchtempid -1].PlaceInfo[gameStatus.searchlevelID +1]=3;
 							}
 							if(gameStatus.MapPlaceInfoList[gameStatus.searchtempid -1].PlaceInfo[gameStatus.searchlevelID]<= 3){
@@ -808,12 +809,12 @@ namespace Assets.valdaren.Spartacus.Model
                     myInfo.Soldiers[equipInfo.soldier_id].equipments[(int)Configration.equipmentConfig[equipInfo.configId][2]] = equipInfo.id;
                 }
 					myInfo.Equipments [equipInfo.id] = equipInfo;
+                    equipInfo.equipmentEffectList = Configration.SelectEquipmentEffect(equipInfo.configId);
 					if (cmd == 3) {
 						SendNotification ("NOTIFICATION_EQUIPMENT_CHANGE",equipInfo);
 					} else {
 						SendNotification("NOTIFICATION_EQUIPMENT_NEW",equipInfo);
 					}
-                    equipInfo.equipmentEffectList = Configration.SelectEquipmentEffect(equipInfo.configId);
 				break;
 			case 4:
 				int equipid = dis.readInt ();
@@ -863,6 +864,7 @@ namespace Assets.valdaren.Spartacus.Model
                     sdata.position = dis.readSByte();
                     Debug.LogWarning("hero" + sdata.hero);
                     XmlElement xml = (XmlElement)Configration.heroConfig.SelectSingleNode("Hero[@id='" + sdata.hero + "']");
+                    if (xml != null)
                     sdata.heroface =short.Parse(xml.GetAttribute("face"));
 					sdata.starLV = dis.readByte ();
 					sdata.level = dis.readByte ();
