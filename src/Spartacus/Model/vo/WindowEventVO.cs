@@ -139,6 +139,23 @@ namespace Assets.valdaren.Spartacus.Model.vo
             public object[] args;
         }
 
+        private static ConstructorInfo findConstructor(Type type, object[] args)
+        {
+            foreach (ConstructorInfo ci in type.GetConstructors())
+            {
+                ParameterInfo[] ps = ci.GetParameters();
+                if (ps.Length != args.Length) continue;
+                bool ok = true;
+                for (int i = 0; i < ps.Length && ok; i++)
+                {
+                    Type pt = ps[i].ParameterType;
+                    ok = args[i] == null ? (!pt.IsValueType || Nullable.GetUnderlyingType(pt) != null) : pt.IsInstanceOfType(args[i]);
+                }
+                if (ok) return ci;
+            }
+            return null;
+        }
+
 
 
 
@@ -153,6 +170,8 @@ namespace Assets.valdaren.Spartacus.Model.vo
                     // addEvent or addRemoveEvent block until it is cleared. Handlers reached from
                     // here must not queue new window events synchronously on this list, because
                     // adding during the foreach would invalidate the enumerator.
+                    try
+                    {
                     foreach (WinEvent effect in this.needToDo)
                     {
                         switch (effect.effectType)
@@ -172,12 +191,12 @@ namespace Assets.valdaren.Spartacus.Model.vo
                                     {
                                         Debug.Log("CreateWIndow params can not be null!!!");
                                     }
-                                    // A null argument is logged, but o.GetType() then throws and
-                                    // the rest of this frame's events are not processed.
-                                    types[i] = o.GetType();
+                                    // A null argument has no runtime type, so the constructor is
+                                    // then chosen by parameter count and assignability.
+                                    types[i] = o == null ? null : o.GetType();
                                 }
 
-                                ConstructorInfo c = effect.type.GetConstructor(types);
+                                ConstructorInfo c = Array.IndexOf(types, null) >= 0 ? findConstructor(effect.type, effect.args) : effect.type.GetConstructor(types);
                                 if (c == null)
                                 {
                                     Debug.Log("Error mediator Constructor!!!!!!!!!!!!!");
@@ -231,10 +250,13 @@ namespace Assets.valdaren.Spartacus.Model.vo
                                 break;
                         }
                     }
-                    // Clearing happens only after every event has been handled. An exception
-                    // thrown inside the loop leaves the whole batch queued, so it is run again on
-                    // the next frame.
-                    this.needToDo.Clear();
+                    }
+                    finally
+                    {
+                        // The batch is cleared once the pass ends, also when an event throws, so
+                        // handled events are not run again on the next frame.
+                        this.needToDo.Clear();
+                    }
                 }
             }
 
