@@ -583,7 +583,7 @@ namespace Assets.valdaren.Spartacus.View
 					bgUI.MakePixelPerfect();
 				}
 				
-				allchangeView.AddImage(equipObj,"equipimg","equipAtlas","equip_" + equip.configId,new Vector3(0,0,-2),Vector3.one,UISprite.Type.Simple,UIWidget.Pivot.Center,UISprite.FillDirection.Horizontal);
+				allchangeView.AddImage(equipObj,"equipimg","equipAtlas","equip_" + Configration.getEquipmentIcon(equip.configId),new Vector3(0,0,-2),Vector3.one,UISprite.Type.Simple,UIWidget.Pivot.Center,UISprite.FillDirection.Horizontal);
 				UISprite boxUI = allchangeView.AddImage(equipObj,"box","newgeneralAtlas","box",new Vector3(0,0,-1),new Vector3(100,66,1),UISprite.Type.Sliced,UIWidget.Pivot.Center,UISprite.FillDirection.Horizontal);
 				// A second, fully transparent box sized 100x66.
 				boxUI.color = new Color32(255,255,255,0);
