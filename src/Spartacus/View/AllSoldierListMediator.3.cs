@@ -80,7 +80,7 @@ namespace Assets.valdaren.Spartacus.View {
 						}
 					tempDelectCount++;
 					}else if (starType==0&&jobType>0) {
-						if (soldier.job==jobType-1) {
+						if (soldier != null && soldier.job==jobType-1) {
 							
 							if (soldier == null) {
 								continue;
@@ -104,7 +104,7 @@ namespace Assets.valdaren.Spartacus.View {
 						}
 					}
 					else if (starType>0&&jobType==0) {
-						if (soldier.starLV==starType) {
+						if (soldier != null && soldier.starLV==starType) {
 							
 							if (soldier == null) {
 								continue;
@@ -128,7 +128,7 @@ namespace Assets.valdaren.Spartacus.View {
 							continue;
 						}
 					}else if (starType>0&&jobType>0) {
-						if (soldier.starLV==starType&&soldier.job==jobType-1) {
+						if (soldier != null && soldier.starLV==starType&&soldier.job==jobType-1) {
 							
 							if (soldier == null) {
 								continue;
