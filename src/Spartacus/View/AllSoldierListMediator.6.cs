@@ -116,9 +116,9 @@ namespace Assets.valdaren.Spartacus.View
                     enterDelect.gameObject.SetActive(true);
                     returnDelect.gameObject.SetActive(true);
                     selectDelect.gameObject.SetActive(false);
-                    // Entering recycle mode checks only propertyType to choose the plain recycle
-                    // list; a star or class filter alone still leads to showDelectSoldierList.
-                    if (propertyType == 0)
+                    // Entering recycle mode shows the plain recycle list only when all three
+                    // filters are zero.
+                    if (propertyType == 0 && starType == 0 && jobType == 0)
                     {
                         showDelectSoldierList();
                     }
@@ -682,18 +682,18 @@ namespace Assets.valdaren.Spartacus.View
                                 //使用经验相关				
                                 if (starType == 0 && jobType == 0 && propertyType == 0)
                                 {
-                                    if (System.Convert.ToInt32(objName[5]) != 0)
+                                    if (System.Convert.ToInt32(objName[objName.Length - 2]) != 0)
                                     {
                                         switch (Versions)
                                         {
                                             case Amend_Show.TheFirstEdition:
                                                 Debug.Log("有效操作");
-                                                gameStatus.soldierId = System.Convert.ToInt32(objName[5]);
+                                                gameStatus.soldierId = System.Convert.ToInt32(objName[objName.Length - 2]);
                                                 SendNotification("USE_EXP");
                                                 Facade.RemoveMediator(MEDIATOR_NAME);
                                                 break;
                                             case Amend_Show.TheSecondEdition:
-                                                if (JudgeGhostUpgrade(System.Convert.ToInt32(objName[5])))
+                                                if (JudgeGhostUpgrade(System.Convert.ToInt32(objName[objName.Length - 2])))
                                                 {
                                                     SendNotification("USE_EXP");
                                                     Facade.RemoveMediator(MEDIATOR_NAME);
@@ -702,8 +702,7 @@ namespace Assets.valdaren.Spartacus.View
                                                 {
                                                     // The hero id is kept in temp so the "toUseExp"
                                                     // answer of the confirm dialog can act on it later.
-                                                    // The filtered branch below stores field 4 instead.
-                                                    temp = System.Convert.ToInt32(objName[5]);
+                                                    temp = System.Convert.ToInt32(objName[objName.Length - 2]);
                                                     SendNotification("CMD_PopupMenuCommand",
                                                         new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator),
                                                         new object[] { OptionDialogMediator.DialogType.YesNo, qf, Common.getLocaleString("cs_SoldierMenuMediator_1344_0"), 
@@ -719,27 +718,25 @@ namespace Assets.valdaren.Spartacus.View
                                 }
                                 else
                                 {
-                                    if (System.Convert.ToInt32(objName[5]) != 0)
+                                    if (System.Convert.ToInt32(objName[objName.Length - 2]) != 0)
                                     {
                                         switch (Versions)
                                         {
                                             case Amend_Show.TheFirstEdition:
                                                 Debug.Log("有效操作");
-                                                gameStatus.soldierId = System.Convert.ToInt32(objName[4]);
+                                                gameStatus.soldierId = System.Convert.ToInt32(objName[objName.Length - 2]);
                                                 SendNotification("USE_EXP");
                                                 Facade.RemoveMediator(MEDIATOR_NAME);
                                                 break;
                                             case Amend_Show.TheSecondEdition:
-                                                // This check reads field 5, while temp and
-                                                // TheFirstEdition in this branch use field 4.
-                                                if (JudgeGhostUpgrade(System.Convert.ToInt32(objName[5])))
+                                                if (JudgeGhostUpgrade(System.Convert.ToInt32(objName[objName.Length - 2])))
                                                 {
                                                     SendNotification("USE_EXP");
                                                     Facade.RemoveMediator(MEDIATOR_NAME);
                                                 }
                                                 else
                                                 {
-                                                    temp = System.Convert.ToInt32(objName[4]);
+                                                    temp = System.Convert.ToInt32(objName[objName.Length - 2]);
                                                     SendNotification("CMD_PopupMenuCommand",
                                                         new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator),
                                                         new object[] { OptionDialogMediator.DialogType.YesNo, qf, Common.getLocaleString("cs_SoldierMenuMediator_1344_0"), 
