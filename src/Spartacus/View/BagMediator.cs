@@ -89,8 +89,8 @@ namespace Assets.valdaren.Spartacus.View
 		private byte maxpage;
 		private byte nowpage;
 		/// <summary>
-		/// Chooses which jump link showPage shows on an empty page. OnClick maps 1 to the smithy, 2
-		/// to the shop and 3 to the world map.
+		/// Chooses which jump link showPage shows on an empty page. OnClick maps 0 to the shop, 1
+		/// to the smithy and 2 to the world map.
 		/// </summary>
 		private byte jumpType;//用于跳转类型标记0物品，1装备等0-4，3全装备
 		
@@ -452,6 +452,20 @@ namespace Assets.valdaren.Spartacus.View
 			case "NOTIFICATION_EQUIPMENT_NEW":
 				Debug.Log("innew");
 				
+				if(childType==0)
+				{
+					showCategoryItem(0);
+				}
+				else if(childType==1)
+				{
+					showCategoryEquip(bagchildType);
+				}
+				else if(childType==2)
+				{
+					showCategoryItem(1);
+				}
+				else if(childType==3)
+				{
 				// A new item fills the first slot that is either missing or holds no item id. If
 				// every slot up to 75 is taken, the item is not shown.
 				for (int i = 0; i < 75; i++) {
@@ -461,6 +475,7 @@ namespace Assets.valdaren.Spartacus.View
 						bagGrid.Sort();
 						break;
 					}
+				}
 				}
 				
 				break;
@@ -1463,12 +1478,12 @@ namespace Assets.valdaren.Spartacus.View
 					SendNotification ("CMD_PopupMenuCommand",typeof(SmithMediator));
 					
 					
-				}else if(jumpType==2){
+				}else if(jumpType==0){
 					Facade.RemoveMediator(MEDIATOR_NAME);
 					SendNotification ("CMD_PopupMenuCommand",typeof(ShopMediator));
 					
 					
-				}else if(jumpType==3){
+				}else if(jumpType==2){
 					
 					Facade.RemoveMediator(MEDIATOR_NAME);
 					SendNotification ("CMD_PopupMenuCommand",typeof(WorldMapMediator));
@@ -1845,7 +1860,7 @@ namespace Assets.valdaren.Spartacus.View
 			if (obj == bagGrid.gameObject) {
 				// This resets the arrows, the page label and the drag lock, and turns the cell
 				// colliders back on.
-				if(dragDirection==DragVO.DragDirection.RIGHT || dragDirection==DragVO.DragDirection.NONE)
+				if(dragDirection==DragVO.DragDirection.RIGHT || dragDirection==DragVO.DragDirection.LEFT || dragDirection==DragVO.DragDirection.NONE)
 				{
 					Collider[] cc=bagGrid.gameObject.GetComponentsInChildren<Collider>();
 					foreach(Collider cs in cc)
