@@ -193,9 +193,6 @@ namespace Assets.valdaren.Spartacus.View.Component
         // later.
         effectObjects[effectID] = effectGo;
         Unity_Ex.GameObjectToParent(effectGo, effectGo.transform.localPosition, effectGo.transform.localScale, Quaternion.identity, gameObject);
-        // Unload(false) frees the bundle's compressed data but keeps the instance already created
-        // from it.
-        url.Unload(false);
         AddEffectTimeEvent(effectGo, ep, attacker);
     }
 
@@ -246,7 +243,6 @@ namespace Assets.valdaren.Spartacus.View.Component
         GameObject effectGo = (GameObject)Object.Instantiate(url.mainAsset);
         effectObjects[effectID] = effectGo;
         Unity_Ex.GameObjectToParent(effectGo, effectGo.transform.localPosition, effectGo.transform.localScale, Quaternion.identity, gameObject);
-        url.Unload(false);
     }
 
     void playHeadIconEffect()
@@ -698,9 +694,8 @@ namespace Assets.valdaren.Spartacus.View.Component
                     // The event's id is its index in eventParms. onAnimationFrameEvent looks
                     // entries up by this index, so eventParms must only ever be appended to.
                     ep.id = eventParms.Count - 1;
-                    // The frame event is attached to the job-suffixed clip name, so for a
-                    // non-negative id it lands on a different clip than the one configured above.
-                    ani = animation.GetClip("b_" + ac.id + aniSuffix);
+                    // The frame event is attached to the same clip that was configured above.
+                    ani = animation.GetClip(name);
                     AnimationEvent eve = new AnimationEvent();
                     int start = animationConfig.animationConfig[ac.id].start;
                     // Same 30 fps frame-to-seconds rule as above, relative to the clip start.
@@ -727,7 +722,7 @@ namespace Assets.valdaren.Spartacus.View.Component
                 posType = posType.Substring(0, posType.IndexOf(':'));
                 posValue = attachEffect.pos.Substring(colonIndex + 1);
             }
-            Transform parent = null;
+            Transform parent = transform;
             switch (posType)
             {
                 case "bone":
@@ -801,7 +796,7 @@ namespace Assets.valdaren.Spartacus.View.Component
 
         // A skill whose config gives a damageTriggeringTime gets its hits from the effect's timer
         // instead of fixed clip events, so the loop adds nothing.
-        XmlNode damageTriggeringNode = skillNode.SelectSingleNode("e[@damageTriggeringTime]");
+        XmlNode damageTriggeringNode = skillNode != null ? skillNode.SelectSingleNode("e[@damageTriggeringTime]") : null;
 
         // Without a timed trigger, one ProcessHit event fires every 0.2 s per act. actcount 3
         // gives events at 0.2, 0.4 and 0.6 s, and each releases one damage entry per target.
@@ -1202,6 +1197,8 @@ namespace Assets.valdaren.Spartacus.View.Component
             if (weaponEffect != null && weaponEffect.activeInHierarchy) yield break;
 
             loadEffect(effectID);
+            yield return Configration.effectDic[effectID];
+            weaponEffect = (GameObject)Instantiate(Configration.effectDic[effectID].assetBundle.mainAsset);
             string[] parms = effectConfig.GetAttribute("parm").Split(new char[] { ',' });
             Unity_Ex.GameObjectToParent(weaponEffect, new Vector3(float.Parse(parms[0]), float.Parse(parms[1]), float.Parse(parms[2]))
                 , new Vector3(float.Parse(parms[3]), float.Parse(parms[4]), float.Parse(parms[5]))
@@ -1663,7 +1660,6 @@ namespace Assets.valdaren.Spartacus.View.Component
         // Run time advances with the battle speed multiplier, so at speed 2 the move takes half
         // the real time.
         _costTime += Time.deltaTime * speed;
-        _timeNeed = 0.1f;
         if (_costTime > _timeNeed)
         {
             _costTime = _timeNeed;
@@ -2056,7 +2052,7 @@ namespace Assets.valdaren.Spartacus.View.Component
                 break;
             default:
                 // A pending relive takes effect only once the death clip is playing.
-                if (reLiveLife > 0 && animation.IsPlaying("b_" + BEHAVIOR_DEAD))
+                if (reLiveLife > 0 && animation.IsPlaying("b_" + BEHAVIOR_DEAD + aniSuffix))
                 {
                     soldierData.life = reLiveLife;
                     PlayBehavior(BEHAVIOR_IDLE);
