@@ -118,6 +118,7 @@ namespace Assets.valdaren.Spartacus.View
 				break;
 				
 			case "IncentiveView":
+				incentiveView = valdarenView as IncentiveView;
 				Message msg1 = new Message(17, 2);
 				Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg1;
 				break;
@@ -647,7 +648,8 @@ namespace Assets.valdaren.Spartacus.View
 				SendNotification(SHOW_DAILYQUESTMEDIATOR);
 				break;
 			case SHOW_INCENTIVEMEDIATOR:
-				tweenoverg.transform.localPosition = Vector3.left * 960;
+				if (tweenoverg != null)
+					tweenoverg.transform.localPosition = Vector3.left * 960;
 				tweenoverg = incentiveView.gameObject;
 				tweenoverg.transform.localPosition = new Vector3(0,0,-6);
 				break;
