@@ -97,17 +97,14 @@ namespace Assets.valdaren.Spartacus.View
                 if (equipProperty[2] < 5 && pair.Key != 0 && pair.Key < 130)	//第三个值是武器种类（0是默认类）
                 {
                 
-                    // equipnum is never reset, so calling this a second time would add to the old
-                    // count.
+                    // This count is replaced below by the number of entries actually filled.
                     this.equipnum++;
                 }
             }
 
-            // The array size comes from counting equipmentConfig alone, while the fill loop below
-            // runs over every produce row and equipment pair that matches. If the produce config
-            // has more matching pairs than the count, j runs past the end and throws. If it has
-            // fewer, the remaining slots stay 0.
-            this.allequipnum = new short[this.equipnum];
+            // The entries are collected in a list, so the array size and equipnum follow the
+            // number of produce row and equipment pairs that match.
+            List<short> equipList = new List<short>();
             int j = 0;
             foreach (KeyValuePair<short, int[]> pair in Configration.produceConfig)
             {
@@ -116,13 +113,15 @@ namespace Assets.valdaren.Spartacus.View
                 {
                     short[] equipProperty = equip.Value;
                     //装备（equipment）
-                    if (equipProperty[2] < 5 && produce[1] == equip.Key && pair.Key != 0 && equip.Key < 130)	//第三个值是武器种类（0是默认类）
+                    if (equipProperty[2] < 5 && produce[1] == equip.Key && equip.Key != 0 && equip.Key < 130)	//第三个值是武器种类（0是默认类）
                     {
-                        allequipnum[j] = (short)produce[12];
+                        equipList.Add((short)produce[12]);
                         j++;
                     }
                 }
             }
+            this.allequipnum = equipList.ToArray();
+            this.equipnum = j;
         }
 
         //显示装备
