@@ -377,7 +377,7 @@ namespace Assets.valdaren.Spartacus.View
                             this.gameStatus.SceneType = 100;
                             foreach (SoldierData data2 in this.myInfo.Soldiers.Values)
                             {
-                                if (data2.isFighting)
+                                if (data2 != null && data2.isFighting)
                                 {
                                     int[] numArray = new int[data2.equipments.Length];
                                     for (int i = 0; i < data2.equipments.Length; i++)
