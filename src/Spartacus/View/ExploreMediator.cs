@@ -487,7 +487,7 @@ namespace Assets.valdaren.Spartacus.View
             if (exploreBackGround != null)
             {
                 GameObject.Destroy(exploreBackGround);
-                resourceCache.RemoveResource("exploreBackGround");
+                resourceCache.RemoveResource("battleBackGround");
             }
             if (soldierFBXGOs != null)
             {
@@ -1583,8 +1583,11 @@ namespace Assets.valdaren.Spartacus.View
                 www = new WWW(Configration.getUrl(url));
                 yield return www;
                 // The downloaded bundle is cached under its relative path, so later chests skip
-                // the download. The cached WWW is reused even if it held an error.
-                ResourceCache.Instance.AddResource(url, www);
+                // the download. A WWW that held an error is not cached.
+                if (string.IsNullOrEmpty(www.error))
+                {
+                    ResourceCache.Instance.AddResource(url, www);
+                }
             }
             if (string.IsNullOrEmpty(www.error))
             {
