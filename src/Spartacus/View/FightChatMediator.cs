@@ -306,8 +306,8 @@ namespace Assets.valdaren.Spartacus.View
 
 								string[] names = alltalk[index].name.Split('_');
 								// The sender id is appended only while the name still has two
-								// parts. A label that already holds an id keeps its first id when
-								// the label is reused.
+								// parts. After the branches the name is rebuilt with the current
+								// sender id, so a reused label always matches its message.
 								if (names.Length < 3) {
 									alltalk[index].name = alltalk[index].name + "_" + msgVo.id;
 								}
@@ -338,6 +338,8 @@ namespace Assets.valdaren.Spartacus.View
 								}
 							}
 
+
+							alltalk[index].name = "talk_" + index.ToString("x2") + "_" + msgVo.id;
 
 							// Dragging is turned on only when there are more than 4 messages,
 							// which is taken as the point where the list overflows the panel.
@@ -424,6 +426,8 @@ namespace Assets.valdaren.Spartacus.View
 									privatetalk[index].name = privatetalk[index].name + "_" + msgVo.id;
 								}
 							}
+
+							privatetalk[index].name = "privatetalk_" + index.ToString("x2") + "_" + msgVo.id;
 
 							if (chatSock.RecivedPrivateMsgs.Count > 4)
 							{
