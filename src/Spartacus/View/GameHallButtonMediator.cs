@@ -462,6 +462,14 @@ namespace Assets.valdaren.Spartacus.View
 			}
 		}
 
+		private void ensureOnlineTime()
+		{
+			if(onlinetime != null) return;
+			onlinetime = gameHallButtonView.AddCountDown(onlineg,"onlinerewardtime",string.Empty,0,Color.red,new Vector3(0,45,-1),Vector3.one*16,UILabel.Effect.Outline,UIWidget.Pivot.Center);
+			onlinetime.Pattern = "%h:%m:%s";
+			onlinetime.color = Color.yellow;
+		}
+
 		public override void OnRegister()
 		{
 			base.OnRegister();
@@ -964,6 +972,7 @@ namespace Assets.valdaren.Spartacus.View
 					onlineg.SetActive(false);
 				}else if(gameStatus.Onlinetype == 0){
 					onlineg.SetActive(true);
+					ensureOnlineTime();
 					
 					fanim.gameObject.SetActive(true);
 					onlinetime.gameObject.SetActive(false);
@@ -972,6 +981,7 @@ namespace Assets.valdaren.Spartacus.View
 					onlineg.SetActive(true);
 					
 					fanim.gameObject.SetActive(false);
+					ensureOnlineTime();
 					onlinetime.gameObject.SetActive(true);
 					if(onlinetime != null)
 					{
