@@ -389,7 +389,7 @@ namespace Assets.valdaren.Spartacus.View {
 					short itemId = dis.readShort();
 
 					//更新记录抽奖数量
-					if (itemId != 41 || itemId != 42)
+					if (itemId != 41 && itemId != 42)
 					{
 						if (chickType == 1)
 						{	//记录抽奖次序
