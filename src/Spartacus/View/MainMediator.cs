@@ -361,7 +361,7 @@ namespace Assets.valdaren.Spartacus.View
 							gameStatus.Username=txtUserName.value;
 							gameStatus.Password=txtPassword.value;
 						}
-						else
+						else if (!string.IsNullOrEmpty(regUserName))
 						{
 							gameStatus.Username=regUserName;
 							gameStatus.Password=regPassword;					
