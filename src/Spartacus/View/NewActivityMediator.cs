@@ -374,11 +374,14 @@ namespace Assets.valdaren.Spartacus.View
                 }
             }
             // The first event is selected by default and its details are requested right away.
-            // This relies on at least one event, because index 0 is read here.
-            Message msg1 = new Message(32, 2);
-            msg1.writeInt(activityID[0]);
-            Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg1;
-            newactivityList(1);
+            // This is skipped when there are no events, because index 0 is read here.
+            if (activitylength > 0)
+            {
+                Message msg1 = new Message(32, 2);
+                msg1.writeInt(activityID[0]);
+                Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg1;
+                newactivityList(1);
+            }
             NGUIFix26To35.SetGridPositon(activityListDragPanel, activityGrid, new Vector3(-285, 110, -5));
         }
 
