@@ -3051,17 +3051,20 @@ namespace Assets.valdaren.Spartacus.View
                 case "leftbutton":
                     if (selectedFormationId > 0)
                     {
-                        // changeFormationID is 1-based here. Left gives selected - 1 + 1 =
-                        // selected, and right gives selected + 2, so it moves one formation either
-                        // way across ids 0..4 (0-based). The change itself is applied by a
-                        // CHANGEFORMATION notification from elsewhere.
-                        gameStatus.changeFormationID = (byte)(selectedFormationId);
+                        // changeFormationID is 0-based, like selectedFormationId. Left gives
+                        // selected - 1, and right gives selected + 1, so it moves one formation either
+                        // way across ids 0..4 (0-based). CHANGEFORMATION applies it, as from the list.
+                        gameStatus.changeFormationID = (byte)(selectedFormationId - 1);
+                        SendNotification(CHANGEFORMATION);
+                        SendNotification(NEED_TO_SAVE_FORMATION);
                     }
                     break;
                 case "rightbutton":
                     if (selectedFormationId < 4)
                     {
-                        gameStatus.changeFormationID = (byte)(selectedFormationId + 2);
+                        gameStatus.changeFormationID = (byte)(selectedFormationId + 1);
+                        SendNotification(CHANGEFORMATION);
+                        SendNotification(NEED_TO_SAVE_FORMATION);
                     }
                     break;
                 default:
