@@ -253,6 +253,10 @@ namespace Assets.valdaren.Spartacus.View
 				GameObject.Destroy(broadcastMSGObject);
 				broadcastMsgList.Remove(broadcastMsgList[0]);
 				isShowingBroadcastMsg = false;
+				if(broadcastMsgList.Count != 0)
+				{
+					showBroadcastMSG(broadcastMsgList[0]);
+				}
 				break;
 			default:
 				break;
