@@ -1912,7 +1912,7 @@ namespace Assets.valdaren.Spartacus.View
                     break;
                 case "NOTIFICATION_STORY_CHANGED":
                     // When the bag is full, the bag options popup appears instead of the fight.
-                    // Otherwise the fight request is sent without a difficulty byte.
+                    // Otherwise the fight request is sent with the difficulty byte.
                     if (!myInfo.isNotFull)
                     {
                         SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), OptionDialogMediator.DialogType.Bag, qf, Common.getLocaleString("cs_SearchDialogMediator_719_0"), Common.getLocaleString("cs_SearchDialogMediator_719_1"), new string[] { "but_Buy", "but_Del", "but_fight" }));
@@ -1923,6 +1923,7 @@ namespace Assets.valdaren.Spartacus.View
                         Message socketDataMessage = new Message(6, 3);
 
                         socketDataMessage.writeShort(clickid);
+                        socketDataMessage.writeByte(gameStatus.searchlevel);
                         Facade.RetrieveProxy("PROXY_SocketProxy").Data = socketDataMessage;
                         return;
                     }
