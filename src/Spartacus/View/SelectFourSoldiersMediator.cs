@@ -279,6 +279,12 @@ namespace Assets.valdaren.Spartacus.View
 
                 yield return www;
 
+                if (!string.IsNullOrEmpty(www.error) || www.assetBundle == null)
+                {
+                    Debug.Log(www.error);
+                    yield break;
+                }
+
                 ResourceCache.Instance.AddResource(url, www);
 
             }
