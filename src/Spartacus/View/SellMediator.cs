@@ -250,7 +250,7 @@ namespace Assets.valdaren.Spartacus.View
 			case "NOTIFICATION_INPUT_SENDMSG":
 				// A blank or zero quantity disables the sell button, so a sale of zero cannot be
 				// sent.
-				if (string.Empty.Equals(itemnumlab.text.Trim()) || "0".Equals(itemnumlab.text.Trim()) || "00".Equals(itemnumlab.text.Trim()))
+				if (string.Empty.Equals(itemnumlab.text.Trim()) || "0".Equals(itemnumlab.text.Trim()) || "00".Equals(itemnumlab.text.Trim()) || "000".Equals(itemnumlab.text.Trim()))
 				{
 					sellItemButton.isEnabled = false;
 				}
