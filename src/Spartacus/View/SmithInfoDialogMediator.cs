@@ -796,10 +796,12 @@ namespace Assets.valdaren.Spartacus.View{
 						SendNotification(PopupMenuCommand.COMMAND_NAME, typeof(DialogTipsMediator));
 					}
 				}else{
+					byte keptBlueprintType = sendblueprintType;
 					showSmithInfo(gameStatus.smithID);
 					// The rebuild resets the blueprint tile to the default one, so a swapped
 					// blueprint is drawn again and the compose button is shown.
 					if(tempSendBlueprintID != 0){
+						sendblueprintType = keptBlueprintType;
 						changeBlueprint(tempSendBlueprintID,sendblueprintType);
 						jumpButton.gameObject.SetActive(false);
 						jumpComposeButton.gameObject.SetActive(true);
@@ -1004,8 +1006,10 @@ namespace Assets.valdaren.Spartacus.View{
 				processItem(notification.Body as byte[]);
 				break;
 			case CHANGE_SMITHMEDIATOR:
+				byte keptBlueprintType = sendblueprintType;
 				showSmithInfo(gameStatus.smithID);
 				if(tempSendBlueprintID != 0){
+					sendblueprintType = keptBlueprintType;
 					changeBlueprint(tempSendBlueprintID,sendblueprintType);
 					jumpButton.gameObject.SetActive(false);
 					jumpComposeButton.gameObject.SetActive(true);
