@@ -218,6 +218,7 @@ namespace Assets.valdaren.Spartacus.View
             notis.Add(CLOSEBAG);
             notis.Add(RETURNSKILL);
             notis.Add(SHOW_SOLDIER_INFO);
+            notis.Add(JUMP_SHOW_SOLDIER_INFO);
             notis.Add(OPEN_CONSTELL);
 
             notis.Add(MSG_Define.MSG_HEADER_NAME[MSG_Define.MSG_SOLDIER]);
