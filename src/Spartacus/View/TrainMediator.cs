@@ -527,6 +527,7 @@ namespace Assets.valdaren.Spartacus.View
 				}
 				else
 				{
+					this.SendNotification("MEDIATOR_NAME_HIDE_LOADING");
 					gameStatus.TipsType = 2;
 					gameStatus.dialogTips = Configration.getString(opstate);
 					if (Facade.HasMediator("MEDIATOR_DialogTipsMediator")) 
@@ -1011,7 +1012,6 @@ namespace Assets.valdaren.Spartacus.View
 					{
 						sdata.property[i] = dis.readInt();
 					}
-				}
 
 				sdata.grownum = dis.readShort();
 				
@@ -1072,6 +1072,7 @@ namespace Assets.valdaren.Spartacus.View
 				if(!isFirstGame)
 				{
 					updataTimelab(sdata);
+				}
 				}
 				
 			}
