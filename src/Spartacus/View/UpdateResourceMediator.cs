@@ -563,6 +563,7 @@ namespace Assets.valdaren.Spartacus.View
                             DateTime time = DateTime.Now;
                             byte[] downloadBuff = new byte[0x10000];    //64K
                             int downloadedBytes = 0;
+                            bool retried = false;
                             for (int i = 0; i < resFiles.Length; i++)
                             {
 
@@ -619,13 +620,23 @@ namespace Assets.valdaren.Spartacus.View
                                         resFileHash += hashValue;
                                         progress = ((float)uIndex / needUpdate) * 1000;
                                         uIndex++;
+                                        retried = false;
                                         Debug.Log("downloaded " + progress + " " + uIndex + " " + (uIndex / (float)needUpdate) + " " + (int)((uIndex / (float)needUpdate) * 1000));
                                     }
                                     else
                                     {
                                         Debug.Log("//下载文件校验失败");
                                         File.Delete(Configration.getFileUrl(resFiles[i].filename));
-                                        i--;
+                                        if (!retried)
+                                        {
+                                            retried = true;
+                                            i--;
+                                        }
+                                        else
+                                        {
+                                            retried = false;
+                                            uIndex++;
+                                        }
                                     }
                                 }
                                 else
