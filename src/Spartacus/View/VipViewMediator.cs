@@ -104,8 +104,8 @@ namespace Assets.valdaren.Spartacus.View {
 		private DataInputStream dis = new DataInputStream();
 		/// <summary>
 		/// Per-tier flag from the server, with true meaning the gift bag can still be bought. It
-		/// stays null until the all-goods reply arrives, so the arrow handlers depend on that reply
-		/// having come first.
+		/// stays null until the all-goods reply arrives, and until then the arrow handlers leave the
+		/// buy button as it is.
 		/// </summary>
 		private bool[] statusVip;
 		private byte UmengIndex;
@@ -1940,6 +1940,9 @@ namespace Assets.valdaren.Spartacus.View {
 						vipcount += 1;
 						viplistg[vipcount].SetActive(true);
 						viplistlabg[vipcount].SetActive(true);
+						if (statusVip == null) {
+							break;
+						}
 						Debug.LogWarning("status=" + statusVip[vipcount]);
 						if (statusVip[vipcount]) {
 							buybut[vipcount].gameObject.SetActive(true);
@@ -1960,6 +1963,9 @@ namespace Assets.valdaren.Spartacus.View {
 						vipcount -= 1;
 						viplistg[vipcount].SetActive(true);
 						viplistlabg[vipcount].SetActive(true);
+						if (statusVip == null) {
+							break;
+						}
 						Debug.LogWarning("status=" + statusVip[vipcount]);
 						if (statusVip[vipcount]) {
 							buybut[vipcount].gameObject.SetActive(true);
