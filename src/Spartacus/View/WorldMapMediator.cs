@@ -475,7 +475,7 @@ namespace Assets.valdaren.Spartacus.View
             }
             // Puts the new region back at full scale once any of its own tweens ends, so it does
             // not stay at the small start scale.
-            if (obj == allmapg[gameStatus.searchtempid])
+            if (gameStatus.searchtempid < allmapg.Length && obj == allmapg[gameStatus.searchtempid])
                 allmapg[gameStatus.searchtempid].transform.localScale = Vector3.one;
         }
 
