@@ -775,7 +775,7 @@ namespace Assets.valdaren.Spartacus.impl{
                     beh.behaviorid = -2;
                     return;
                 }
-				else if (soldier.buff_value[16] > 0 && soldier.forceAtkSoldier.property[0] > 0)
+				else if (soldier.buff_value[16] > 0 && soldier.forceAtkSoldier.life > 0)
 				{
 					soldier.nextAction = -1;
 					listdest = new List<SoldierData>();
