@@ -61,7 +61,7 @@ namespace Assets.valdaren.The3rdSide.I4.Sdki4
                 {
                     Debug.Log("ITOOLS_UID:ERROR!!!!@@@@@@");
                 }
-                if (split[1] != null && split[1] != string.Empty)
+                if (split.Length > 1 && split[1] != null && split[1] != string.Empty)
                 {
                     I4_PWD = split[1];
                 }
