@@ -150,7 +150,7 @@ namespace Assets.valdaren.framework.IO
 								}
 
 								if (length == 0) {
-										length = readShort ();
+										length = (ushort)readShort ();
 								}
 
 								if (length == 0) {
@@ -181,7 +181,7 @@ namespace Assets.valdaren.framework.IO
 								} 
 
 								if (length == 0) {
-										length = readShort ();
+										length = (ushort)readShort ();
 								} 
 
 								if (length == 0) {
