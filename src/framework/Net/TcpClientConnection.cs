@@ -203,7 +203,7 @@ namespace Assets.valdaren.framework.Net
 								}
 						} catch (Exception exc) {
 								if (isRunning) {
-							isRunning=false;
+							DisConnect ();
 										isNetError = true;
 										Debug.LogWarning (exc.ToString ());
 										Debug.LogWarning ("断开连接");
@@ -232,7 +232,7 @@ namespace Assets.valdaren.framework.Net
 					}
 										try {
 												ns.Write (item, 0, item.Length);
-						} catch (SocketException exc) {
+						} catch (Exception exc) {
 							if (isRunning) {
 																Debug.LogWarning (this + " write Error " + exc.ToString ());
 																isNetError = true;
