@@ -756,6 +756,17 @@ namespace Assets.valdaren.framework.impl
 						}
 						break;
 
+					case TweenType.PositionAndWidth:
+						if (uitweener is TweenPosition)
+						{
+							_isRunning = false;
+						}
+						else if (NGUIFix26To35.IsTweenWidth(uitweener))
+						{
+							_isRunningSecondTween = false;
+						}
+						break;
+
 					case TweenType.WidthAndColor:
 						if(NGUIFix26To35.IsTweenWidth(uitweener))
 						{
