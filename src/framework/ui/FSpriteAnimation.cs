@@ -142,13 +142,15 @@ namespace Assets.valdaren.framework.ui
         }
 
         /// <summary>
-        /// allFrames is never cleared before the loop, so a second call adds duplicate frame
-        /// numbers on top of the old ones. allSprite.Add throws if the atlas holds the same sprite
+        /// Clears the old frames and lastFrame before the loop, so a second call starts fresh.
+        /// allSprite.Add throws if the atlas holds the same sprite
         /// name twice.
         /// </summary>
         private void SetSprites()
         {
             allSprite.Clear();
+            allFrames.Clear();
+            lastFrame = -1;
             List<SpriteInfo> allSpriteInfo = NGUIFix26To35.GetSpriteInfoList(atlas);
             foreach (SpriteInfo info in allSpriteInfo)
             {
