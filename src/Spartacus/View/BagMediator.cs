@@ -1088,7 +1088,7 @@ namespace Assets.valdaren.Spartacus.View
 					bagView.AddImage(childObj_a, "box", "newgeneralAtlas", "box_"+categoryEquip[i].property_lv.ToString(),
                         Vector3.zero, Vector3.one, UISprite.Type.Simple, UIWidget.Pivot.Center);
 					
-					bagView.AddImage(childObj_a, "itembg_"+categoryEquip[i].configId, "equipAtlas", "equip_" + categoryEquip[i].configId,
+					bagView.AddImage(childObj_a, "itembg_"+categoryEquip[i].configId, "equipAtlas", "equip_" + Configration.getEquipmentIcon(categoryEquip[i].configId),
                         new Vector3(0, 0, -1), Vector3.one, UISprite.Type.Simple, UIWidget.Pivot.Center);
 					
 					if(Configration.isEngVerBuilding)

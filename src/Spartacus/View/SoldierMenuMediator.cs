@@ -1267,7 +1267,7 @@ namespace Assets.valdaren.Spartacus.View
                     boxbg.spriteName = "box_" + equip.property_lv;
                     boxbg.MakePixelPerfect();
                 }
-                equipView.AddImage(box, "equipimg", "equipAtlas", "equip_" + equip.configId, new Vector3(0, 0, -5), Vector3.one);
+                equipView.AddImage(box, "equipimg", "equipAtlas", "equip_" + Configration.getEquipmentIcon(equip.configId), new Vector3(0, 0, -5), Vector3.one);
                 UILabel namelab = equipView.AddLabel(box, "equipNamelab", string.Empty, Configration.equipnameColor[equip.property_lv] + equip.name + "[-]", Color.white, new Vector3(0, -30 - 20, -2), Vector3.one * 16, UILabel.Effect.Shadow);
                 namelab.width = 102;
                 NGUIFix26To35.SetUILabelOverflow(namelab, "ResizeHeight");
