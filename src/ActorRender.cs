@@ -182,6 +182,7 @@ public class ActorRender : MonoBehaviour {
         {
             www = new WWW(Configration.getUrl(url));
             yield return www;
+            if (!string.IsNullOrEmpty(www.error)) yield break;
             ResourceCache.Instance.AddResource(url, www);
         }
         AssetBundle bundle = www.assetBundle;
@@ -283,6 +284,7 @@ public class ActorRender : MonoBehaviour {
             {
                 www=new WWW(Configration.getUrl(url));
                 yield return www;
+                if (!string.IsNullOrEmpty(www.error)) yield break;
                 ResourceCache.Instance.AddResource(url, www);
             }
             AssetBundle bundle = www.assetBundle;

@@ -830,6 +830,7 @@ namespace Assets.valdaren.Spartacus.View
 			{
 				www = new WWW(Configration.getUrl(url));
 				yield return www;
+				if (!string.IsNullOrEmpty(www.error)) yield break;
 				ResourceCache.Instance.AddResource(url, www);
 			}
 			// The instance is parented to the view and scaled by 240 so that a 3D effect shows at

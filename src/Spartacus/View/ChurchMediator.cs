@@ -153,6 +153,7 @@ namespace Assets.valdaren.Spartacus.View
             {
                 www = new WWW(Configration.getUrl(url));
                 yield return www;
+                if (!string.IsNullOrEmpty(www.error)) yield break;
                 ResourceCache.Instance.AddResource(url, www);
             }
             // mainAsset is read only after the WWW has finished, either by yielding on it or
@@ -203,6 +204,7 @@ namespace Assets.valdaren.Spartacus.View
             {
                 www = new WWW(Configration.getUrl(url));
                 yield return www;
+                if (!string.IsNullOrEmpty(www.error)) yield break;
                 ResourceCache.Instance.AddResource(url, www);
             }
             boostAppearEffectGO = (GameObject)UnityEngine.Object.Instantiate(www.assetBundle.mainAsset);
@@ -248,6 +250,7 @@ namespace Assets.valdaren.Spartacus.View
                 {
                     www = new WWW(Configration.getUrl(resName));
                     yield return www;
+                    if (!string.IsNullOrEmpty(www.error)) yield break;
                     ResourceCache.Instance.AddResource(resName, www);
                 }
                 effectDiamondGOs[i] = (GameObject)UnityEngine.Object.Instantiate(www.assetBundle.mainAsset);
@@ -271,6 +274,7 @@ namespace Assets.valdaren.Spartacus.View
                 {
                     www = new WWW(Configration.getUrl(resName));
                     yield return www;
+                    if (!string.IsNullOrEmpty(www.error)) yield break;
                     ResourceCache.Instance.AddResource(resName, www);
                 }
                 effectBottomGOs[i] = (GameObject)UnityEngine.Object.Instantiate(www.assetBundle.mainAsset);

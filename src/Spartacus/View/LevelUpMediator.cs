@@ -122,6 +122,7 @@ namespace Assets.valdaren.Spartacus.View
 			else {
 				www = new WWW (Configration.getUrl(url));
 				yield return www;
+				if (!string.IsNullOrEmpty(www.error)) yield break;
 				ResourceCache.Instance.AddResource (url, www);
 			}
 			

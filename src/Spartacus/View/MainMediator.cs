@@ -842,6 +842,7 @@ namespace Assets.valdaren.Spartacus.View
 			}else{
 				www=new WWW(Configration.getUrl(url));
 				yield return www;
+				if (!string.IsNullOrEmpty(www.error)) yield break;
 				ResourceCache.Instance.AddResource(url,www);	
 			} 
 			fbxBottomGO = (GameObject)UnityEngine.Object.Instantiate(www.assetBundle.mainAsset);

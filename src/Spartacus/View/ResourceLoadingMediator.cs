@@ -330,6 +330,7 @@ namespace Assets.valdaren.Spartacus.View
                 Debug.Log("111");
                 yield return www;
                 Debug.Log("2");
+                if (!string.IsNullOrEmpty(www.error)) yield break;
                 ResourceCache.Instance.AddResource(url, www);
             }
             GameObject battleBackGround = (GameObject)UnityEngine.Object.Instantiate(www.assetBundle.mainAsset);

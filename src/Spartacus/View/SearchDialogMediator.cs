@@ -606,6 +606,7 @@ namespace Assets.valdaren.Spartacus.View
             {
                 www = new WWW(Configration.getUrl(url));
                 yield return www;
+                if (!string.IsNullOrEmpty(www.error)) yield break;
                 ResourceCache.Instance.AddResource(url, www);
             }
             bossBackgroundEffectGO = (GameObject)UnityEngine.Object.Instantiate(www.assetBundle.mainAsset);
