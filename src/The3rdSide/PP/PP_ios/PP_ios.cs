@@ -57,7 +57,7 @@ namespace Assets.valdaren.The3rdSide.PP.PP_ios
                 {
                     Debug.Log("SDKPP_UID:ERROR!!!!@@@@@@");
                 }
-                if (split[1] != null && split[1] != string.Empty)
+                if (split.Length > 1 && split[1] != null && split[1] != string.Empty)
                 {
                     SDKPP_PWD = split[1];
                 }

@@ -58,7 +58,7 @@ namespace Assets.valdaren.The3rdSide.TBT.TBT_IOS
                 {
                     Debug.Log("ITOOLS_UID:ERROR!!!!@@@@@@");
                 }
-                if (split[1] != null && split[1] != string.Empty)
+                if (split.Length > 1 && split[1] != null && split[1] != string.Empty)
                 {
                     SDKTBT_PWD = split[1];
                 }

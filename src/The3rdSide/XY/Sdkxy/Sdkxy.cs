@@ -61,7 +61,7 @@ namespace Assets.valdaren.The3rdSide.XY.Sdkxy
                 {
                     Debug.Log("ITOOLS_UID:ERROR!!!!@@@@@@");
                 }
-                if (split[1] != null && split[1] != string.Empty)
+                if (split.Length > 1 && split[1] != null && split[1] != string.Empty)
                 {
                     XY_PWD = split[1];
                 }

@@ -56,7 +56,7 @@ namespace Assets.valdaren.The3rdSide.ZW_91SDK.ZW_91SDKutils
                 {
                     Debug.Log("ITOOLS_UID:ERROR!!!!@@@@@@");
                 }
-                if (split[1] != null && split[1] != string.Empty)
+                if (split.Length > 1 && split[1] != null && split[1] != string.Empty)
                 {
                     SDK91_PWD = split[1];
                 }
