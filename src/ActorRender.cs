@@ -234,8 +234,8 @@ public class ActorRender : MonoBehaviour {
                 EquipmentEffect equipmentEffect = new EquipmentEffect();
                 equipmentEffect.EffectName = effectItems[0];
                 equipmentEffect.ContainerName = effectItems[1];
-                equipmentEffect.LocalPosition = new Vector3(float.Parse(effectItems[2]), float.Parse(effectItems[3]), float.Parse(effectItems[4]));
-                equipmentEffect.LocalAngle = new Vector3(float.Parse(effectItems[5]), float.Parse(effectItems[6]), float.Parse(effectItems[7]));
+                equipmentEffect.LocalPosition = new Vector3(float.Parse(effectItems[2], System.Globalization.CultureInfo.InvariantCulture), float.Parse(effectItems[3], System.Globalization.CultureInfo.InvariantCulture), float.Parse(effectItems[4], System.Globalization.CultureInfo.InvariantCulture));
+                equipmentEffect.LocalAngle = new Vector3(float.Parse(effectItems[5], System.Globalization.CultureInfo.InvariantCulture), float.Parse(effectItems[6], System.Globalization.CultureInfo.InvariantCulture), float.Parse(effectItems[7], System.Globalization.CultureInfo.InvariantCulture));
                 equipmentEffectList.Add(equipmentEffect);
             }
             yield return StartCoroutine(AttachEffect(soldierGo, equipmentEffectList));
