@@ -62,10 +62,10 @@ namespace Spartacus.Tests
         }
 
         [Fact]
-        public void TheFormationShowsTheSoldiersInIt()
+        public void TheFormationShowsTheSoldiersInItAndItsArrowsStepThroughTheFormations()
         {
-            string shown = Shown("click mainmenubut;wait 2;click mainicon_2;wait 3");
-            Assert.Contains("nowFormation: Formation 1 Lv1", shown);
+            string shown = Shown("click mainmenubut;wait 2;click mainicon_2;wait 3;click rightbutton;wait 2;click rightbutton;wait 2;click leftbutton;wait 2");
+            Assert.Contains("nowFormation: Formation 2 Lv1", shown);
             Assert.Contains("name: Varro", shown);
             Assert.Contains("name: Oenomaus", shown);
         }
