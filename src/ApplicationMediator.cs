@@ -232,18 +232,18 @@ public class ApplicationMediator : ValdarenMediator
                 switch ((int)notification.Body)
                 {
                     case -600:
-                        SendNotification("command_ShowInformationCommand", new InformationVO(qf, Common.getLocaleString("cs_ArenaMediator_156_0"), Common.getLocaleString("cs_MainMediator_245_0"), "network_err"));
+                        SendNotification("command_ShowInformationCommand", new InformationVO(eventDispatcher, Common.getLocaleString("cs_ArenaMediator_156_0"), Common.getLocaleString("cs_MainMediator_245_0"), "network_err"));
                         break;
                     case -404:
                         gameStatus.ErrorCode = 0;
                         if (gameStatus.NewbieGuideStep < 25)
                         {
-                            SendNotification("command_ShowInformationCommand", new InformationVO(qf, Common.getLocaleString("cs_ArenaMediator_156_0"), Common.getLocaleString("cs_MainMediator_245_0"), "network_err"));
+                            SendNotification("command_ShowInformationCommand", new InformationVO(eventDispatcher, Common.getLocaleString("cs_ArenaMediator_156_0"), Common.getLocaleString("cs_MainMediator_245_0"), "network_err"));
                         }
                         else
                         {
                             SendNotification("CMD_PopupMenuCommand",
-                                new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), new object[] { OptionDialogMediator.DialogType.YesNo, qf, Common.getLocaleString("cs_ArenaMediator_156_0"), Common.getLocaleString("cs_MainMediator_248_0"),new string[] { "reline", "tomain" } }));
+                                new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), new object[] { OptionDialogMediator.DialogType.YesNo, eventDispatcher, Common.getLocaleString("cs_ArenaMediator_156_0"), Common.getLocaleString("cs_MainMediator_248_0"),new string[] { "reline", "tomain" } }));
                         }
                         break;
                     case -500:

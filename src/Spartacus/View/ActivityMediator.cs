@@ -539,7 +539,7 @@ namespace Assets.valdaren.Spartacus.View
                         activityView.AddImage(GoodsName, "activityIcon", "activityAtlas", "activityicon_" + Configration.activityId[i][ACTVAL_PIC_ID], Vector3.zero,
                                 Vector3.one, UISprite.Type.Simple, UIWidget.Pivot.Center, UISprite.FillDirection.Horizontal);
                         Unity_Ex.AddBoxCollider(GoodsName, Vector3.zero,
-                                        new Vector3(150, 80, 1), qf);
+                                        new Vector3(150, 80, 1), eventDispatcher);
                         GoodsName.AddComponent<UIDragScrollView>();
                     }
                 }

@@ -366,7 +366,7 @@ namespace Assets.valdaren.Spartacus.View
                                                         // gameStatus.dialogTips inside the argument list,
                                                         // and the "soldierToTrain" answer continues the
                                                         // training pick.
-                                                        SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), new object[] { OptionDialogMediator.DialogType.YesNo, qf, Common.getLocaleString("cs_ChurchMediator_710_0"), gameStatus.dialogTips = tempText, new string[] { "soldierToTrain", "cancel" } }));
+                                                        SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), new object[] { OptionDialogMediator.DialogType.YesNo, eventDispatcher, Common.getLocaleString("cs_ChurchMediator_710_0"), gameStatus.dialogTips = tempText, new string[] { "soldierToTrain", "cancel" } }));
                                                     }
                                                 }
                                                 break;
@@ -705,7 +705,7 @@ namespace Assets.valdaren.Spartacus.View
                                                     temp = System.Convert.ToInt32(objName[objName.Length - 2]);
                                                     SendNotification("CMD_PopupMenuCommand",
                                                         new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator),
-                                                        new object[] { OptionDialogMediator.DialogType.YesNo, qf, Common.getLocaleString("cs_SoldierMenuMediator_1344_0"), 
+                                                        new object[] { OptionDialogMediator.DialogType.YesNo, eventDispatcher, Common.getLocaleString("cs_SoldierMenuMediator_1344_0"), 
                     Common.getLocaleString("cs_AllSoldierListMediator_3820_0"), new string[] { "toUseExp", "cancel" } }));
                                                 }
                                                 break;
@@ -739,7 +739,7 @@ namespace Assets.valdaren.Spartacus.View
                                                     temp = System.Convert.ToInt32(objName[objName.Length - 2]);
                                                     SendNotification("CMD_PopupMenuCommand",
                                                         new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator),
-                                                        new object[] { OptionDialogMediator.DialogType.YesNo, qf, Common.getLocaleString("cs_SoldierMenuMediator_1344_0"), 
+                                                        new object[] { OptionDialogMediator.DialogType.YesNo, eventDispatcher, Common.getLocaleString("cs_SoldierMenuMediator_1344_0"), 
                     Common.getLocaleString("cs_AllSoldierListMediator_3820_0"), new string[] { "toUseExp", "cancel" } }));
                                                 }
                                                 break;

@@ -195,7 +195,7 @@ namespace Assets.valdaren.Spartacus.View
                 babelView.AddLabel(listg, "getStars", "", Common.getLocaleString("cs_BabelMediator_138_0") + star[i], Color.yellow, new Vector3(70, -16, -1), Vector3.one * 17, UILabel.Effect.Shadow, UIWidget.Pivot.Left);
                 // A box collider is needed on each row to receive the roleinfoClick tap.
                 // UIDragScrollView lets a drag that starts on a row still scroll the panel.
-                Unity_Ex.AddBoxCollider(listg, new Vector3(0f, 0, -1f), new Vector3(431, 66, 1), qf);
+                Unity_Ex.AddBoxCollider(listg, new Vector3(0f, 0, -1f), new Vector3(431, 66, 1), eventDispatcher);
                 listg.AddComponent<UIDragScrollView>();
             }
             // The grid is only positioned after all rows exist. The loading overlay raised in

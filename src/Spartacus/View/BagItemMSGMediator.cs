@@ -629,7 +629,7 @@ namespace Assets.valdaren.Spartacus.View
 									OpenWindowParmVO.OpenMode.Popup,
 									typeof(OptionDialogMediator),
 									OptionDialogMediator.DialogType.YesNo,
-									qf,
+									eventDispatcher,
 									Common.getLocaleString("cs_BagItemMSGMediator_349_0"),
 									Common.getLocaleString("cs_BagItemMSGMediator_349_1")
 				                              +"["+Configration.equipnameColor[equip1.property_lv]+equip1.name+"[-]]?\n"
@@ -640,7 +640,7 @@ namespace Assets.valdaren.Spartacus.View
 									OpenWindowParmVO.OpenMode.Popup,
 									typeof(OptionDialogMediator),
 									OptionDialogMediator.DialogType.YesNo,
-									qf,
+									eventDispatcher,
 									Common.getLocaleString("cs_BagItemMSGMediator_349_0"),
 									Common.getLocaleString("cs_BagItemMSGMediator_349_1")
 				                              +"["+Configration.equipnameColor[equip1.property_lv]+equip1.name+"[-]]?\n"

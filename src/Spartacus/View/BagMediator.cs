@@ -977,7 +977,7 @@ namespace Assets.valdaren.Spartacus.View
 			// The collider and the MyButtonSet moveType of 2 are what let the slot receive clicks
 			// and start page swipes in onBagBoxDragMove.
 			obj.gameObject.AddComponent<BoxCollider>().size =new Vector3(70f,70f,bagView.getBoxColliderZValue());
-			obj.gameObject.AddComponent<Assets.valdaren.framework.impl.EventHandler> ().EventDispatcher = qf; 
+			obj.gameObject.AddComponent<Assets.valdaren.framework.impl.EventHandler> ().EventDispatcher = eventDispatcher; 
 
 			obj.gameObject.AddComponent<UIButtonScale>();
 			obj.gameObject.AddComponent<MyButtonSet>().moveType = 2;
@@ -1018,7 +1018,7 @@ namespace Assets.valdaren.Spartacus.View
 			bgbox.transform.localScale = Vector3.one;
 			bgbox.AddComponent<BoxCollider>().size =new Vector3(580f,300f,bagView.getBoxColliderZValue());
 			bgbox.AddComponent<MyButtonSet>().moveType = 2;
-			bgbox.AddComponent<Assets.valdaren.framework.impl.EventHandler>().EventDispatcher=qf;
+			bgbox.AddComponent<Assets.valdaren.framework.impl.EventHandler>().EventDispatcher=eventDispatcher;
 			if(bgbox.AddComponent<UIWidget>()!=null)
 			{
 				bgbox.AddComponent<UIWidget>().depth =0;
@@ -1526,14 +1526,14 @@ namespace Assets.valdaren.Spartacus.View
 						if(Configration.costValue[9+(mc.BagSize-45)/5][0]==0)
 						{
 							SendNotification ("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup,
-                                typeof(OptionDialogMediator), new object[]{OptionDialogMediator.DialogType.YesNo, qf, Common.getLocaleString("cs_BagMediator_98_0"),Common.getLocaleString("cs_BagMediator_98_1")+Configration.costValue[9+(mc.BagSize-45)/5][1]+Common.getLocaleString("cs_BagMediator_98_3"), new string[] { "openbag",
+                                typeof(OptionDialogMediator), new object[]{OptionDialogMediator.DialogType.YesNo, eventDispatcher, Common.getLocaleString("cs_BagMediator_98_0"),Common.getLocaleString("cs_BagMediator_98_1")+Configration.costValue[9+(mc.BagSize-45)/5][1]+Common.getLocaleString("cs_BagMediator_98_3"), new string[] { "openbag",
 								"cancel" }
 							}));
 						}
 						else if(Configration.costValue[9+(mc.BagSize-45)/5][0]==1)
 						{
 							SendNotification ("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup,
-                                                                                           typeof(OptionDialogMediator), new object[]{OptionDialogMediator.DialogType.YesNo, qf, Common.getLocaleString("cs_BagMediator_98_0"),Common.getLocaleString("cs_BagMediator_98_1")+Configration.costValue[9+(mc.BagSize-45)/5][1]+Common.getLocaleString("cs_BagMediator_98_2"), new string[] { "openbag",
+                                                                                           typeof(OptionDialogMediator), new object[]{OptionDialogMediator.DialogType.YesNo, eventDispatcher, Common.getLocaleString("cs_BagMediator_98_0"),Common.getLocaleString("cs_BagMediator_98_1")+Configration.costValue[9+(mc.BagSize-45)/5][1]+Common.getLocaleString("cs_BagMediator_98_2"), new string[] { "openbag",
 								"cancel" }
 							}));
 						}

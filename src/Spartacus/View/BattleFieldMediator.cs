@@ -881,7 +881,7 @@ namespace Assets.valdaren.Spartacus.View
 
 			this.panBattle = battleFieldView.getPane("panBattle");
 			this.panBattle.gameObject.AddComponent<BoxCollider>().size = new Vector3(Configration.STANDARD_WIDTH, Configration.STANDARD_HEIGHT, battleFieldView.getBoxColliderZValue());
-			this.panBattle.gameObject.AddComponent<Assets.valdaren.framework.impl.EventHandler>().EventDispatcher = qf;
+			this.panBattle.gameObject.AddComponent<Assets.valdaren.framework.impl.EventHandler>().EventDispatcher = eventDispatcher;
 			
 			this.initBattleField();
 			// Soldiers, Configs and Players are indexed in parallel. Entry i of each must describe

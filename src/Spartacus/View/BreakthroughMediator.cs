@@ -1709,7 +1709,7 @@ namespace Assets.valdaren.Spartacus.View
 
                     Unity_Ex.GameObjectToParent(this.inheritView.gameObject, this.breakthroughPanel.gameObject);
 
-                    this.inheritView.InitializeView(this.qf);
+                    this.inheritView.InitializeView(this.eventDispatcher);
                     // Drawn 5 depth levels above the breakthrough view, so it covers it.
                     this.inheritView.Depth = (this.ViewComponent as ValdarenView).getDepth() + 5;
 					break;
@@ -1765,11 +1765,11 @@ namespace Assets.valdaren.Spartacus.View
                         }
                         else if (this.myInfo.Gold < Configration.costValue[31][1])
                         {
-                            this.SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), new object[] { OptionDialogMediator.DialogType.YesNo, qf, Common.getLocaleString("cs_SoldierMenuMediator_1344_0"), "您的钻石不足，点击获取更多钻石", new string[] { "tovip", "cancel" } }));
+                            this.SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), new object[] { OptionDialogMediator.DialogType.YesNo, eventDispatcher, Common.getLocaleString("cs_SoldierMenuMediator_1344_0"), "您的钻石不足，点击获取更多钻石", new string[] { "tovip", "cancel" } }));
                         }
                         else
                         {
-                            this.SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), new object[] { OptionDialogMediator.DialogType.YesNo, qf, Common.getLocaleString("cs_BagMediator_98_0"), Common.getLocaleString("cs_BreakthroughMediator_1348_0") + Configration.costValue[31][1] + Common.getLocaleString("cs_BreakthroughMediator_1348_1"), new string[] { "inherit", "cancel" } }));
+                            this.SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), new object[] { OptionDialogMediator.DialogType.YesNo, eventDispatcher, Common.getLocaleString("cs_BagMediator_98_0"), Common.getLocaleString("cs_BreakthroughMediator_1348_0") + Configration.costValue[31][1] + Common.getLocaleString("cs_BreakthroughMediator_1348_1"), new string[] { "inherit", "cancel" } }));
                         }
 
                         
@@ -1850,7 +1850,7 @@ namespace Assets.valdaren.Spartacus.View
                     else
                     {
 
-                        this.SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), new object[] { OptionDialogMediator.DialogType.YesNo, qf, Common.getLocaleString("cs_SoldierMenuMediator_1344_0"), Common.getLocaleString("cs_BreakthroughMediator_1552_0"), new string[] { "toInherit", "cancel" } }));
+                        this.SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), new object[] { OptionDialogMediator.DialogType.YesNo, eventDispatcher, Common.getLocaleString("cs_SoldierMenuMediator_1344_0"), Common.getLocaleString("cs_BreakthroughMediator_1552_0"), new string[] { "toInherit", "cancel" } }));
 
                     }
 

@@ -176,7 +176,7 @@ namespace Assets.valdaren.Spartacus.View
             btnGO.AddComponent<BoxCollider>().size = new Vector3(580, 195, composeView.getBoxColliderZValue());
             btnGO.AddComponent<MyButtonSet>().moveType = 2;
             // moveType 2 is what onBoxDragMove requires before it will turn a page.
-            btnGO.AddComponent<Assets.valdaren.framework.impl.EventHandler>().EventDispatcher = qf;
+            btnGO.AddComponent<Assets.valdaren.framework.impl.EventHandler>().EventDispatcher = eventDispatcher;
         }
 
         private void initUI()
@@ -1190,7 +1190,7 @@ namespace Assets.valdaren.Spartacus.View
                         // The amount parsed later in case 12 comes from this text.
                         supplementgold = dis.readString();      //服务器返回的数据为提示信息格式为   xxx钻石
                         SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), new object[]{
-                                OptionDialogMediator.DialogType.YesNo,qf,Common.getLocaleString("cs_ComposeMediator_674_0"),supplementgold,
+                                OptionDialogMediator.DialogType.YesNo,eventDispatcher,Common.getLocaleString("cs_ComposeMediator_674_0"),supplementgold,
                                 new string[] {"supplementok","cancel"}}));
                     }
                     else
@@ -1273,7 +1273,7 @@ namespace Assets.valdaren.Spartacus.View
                         int supplementNum = dis.readNumber();
                         Debug.Log("supplementNum ==" + supplementNum);
                         SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), new object[]{
-                                OptionDialogMediator.DialogType.YesNo,qf,Common.getLocaleString("cs_ComposeMediator_674_0"),
+                                OptionDialogMediator.DialogType.YesNo,eventDispatcher,Common.getLocaleString("cs_ComposeMediator_674_0"),
                                     Common.getLocaleString("cs_ComposeMediator_698_0")+supplementNum + Common.getLocaleString("cs_ComposeMediator_698_1"),new string[] {"replenishok","cancel"}}));
                     }
                     else

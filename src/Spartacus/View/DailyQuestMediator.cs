@@ -313,7 +313,7 @@ namespace Assets.valdaren.Spartacus.View
 						= Vector3.one;
 					boxImage.gameObject.AddComponent<UIButtonScale>();
 					boxImage.gameObject.AddComponent<Assets.valdaren.framework.impl.EventHandler>().EventDispatcher = 
-						qf;
+						eventDispatcher;
 				}
 			}
 			

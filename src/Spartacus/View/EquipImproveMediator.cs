@@ -344,7 +344,7 @@ namespace Assets.valdaren.Spartacus.View
 						{
 							SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator),
 								OptionDialogMediator.DialogType.YesNo,
-								qf,
+								eventDispatcher,
 								Common.getLocaleString("cs_SoldierMenuMediator_1344_0"),
 								Common.getLocaleString("cs_EquipImproveMediator_271_0"), new string[] { "toshop", "cancel" })
 							);

@@ -125,7 +125,7 @@ namespace Assets.valdaren.Spartacus.View
                     {
                         // The purchase is only sent after the player picks "addfightnum" in this
                         // dialog; OnDialogResult handles that reply.
-                        base.SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), new object[] { OptionDialogMediator.DialogType.YesNo, this.qf, Common.getLocaleString("cs_SoldierMenuMediator_1344_0"), Common.getLocaleString("cs_ExploreDialogMediator_376_0") + Configration.costValue[0x25][1] + Common.getLocaleString("cs_ExploreDialogMediator_376_1"), new string[] { "addfightnum", "cancel" } }), null);
+                        base.SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), new object[] { OptionDialogMediator.DialogType.YesNo, this.eventDispatcher, Common.getLocaleString("cs_SoldierMenuMediator_1344_0"), Common.getLocaleString("cs_ExploreDialogMediator_376_0") + Configration.costValue[0x25][1] + Common.getLocaleString("cs_ExploreDialogMediator_376_1"), new string[] { "addfightnum", "cancel" } }), null);
                     }
                     break;
 
@@ -153,7 +153,7 @@ namespace Assets.valdaren.Spartacus.View
                         // sent to the server.
                         if (this.exploreCount <= 0)
                         {
-                            base.SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), new object[] { OptionDialogMediator.DialogType.Information, this.qf, Common.getLocaleString("cs_BagMediator_98_0"), Common.getLocaleString("cs_ExploreDialogMediator_397_0"), new string[] { "okey" } }), null);
+                            base.SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), new object[] { OptionDialogMediator.DialogType.Information, this.eventDispatcher, Common.getLocaleString("cs_BagMediator_98_0"), Common.getLocaleString("cs_ExploreDialogMediator_397_0"), new string[] { "okey" } }), null);
                         }
                         else
                         {

@@ -412,7 +412,7 @@ namespace Assets.valdaren.Spartacus.View
                         SendNotification(PopupMenuCommand.COMMAND_NAME,
                                     new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator)
                                                     , OptionDialogMediator.DialogType.YesNo,
-                                                    qf,
+                                                    eventDispatcher,
                                                     Common.getLocaleString("cs_FriendMediator_177_0"),
                                                     Common.getLocaleString("cs_FriendMediator_219_0"),
                                                     new string[] { "del", "cancel" }));

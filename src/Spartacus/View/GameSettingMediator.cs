@@ -206,7 +206,7 @@ namespace Assets.valdaren.Spartacus.View
                             }
                         }
 
-                        SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), new object[] { OptionDialogMediator.DialogType.YesNo, qf,
+                        SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), new object[] { OptionDialogMediator.DialogType.YesNo, eventDispatcher,
                         Common.getLocaleString("cs_SearchDialogMediator_719_0"), Common.getLocaleString("cs_GameSettingMediator_84"), new string[] { "Yes", "cancel" } }));
                     }
 

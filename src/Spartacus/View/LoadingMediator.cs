@@ -73,7 +73,7 @@ namespace Assets.valdaren.Spartacus.View
 		{
 			ValdarenView _view = (ViewComponent as ValdarenView);
 			SendNotification("ADD_LOADING", _view.gameObject);
-			_view.InitializeView(qf);
+			_view.InitializeView(eventDispatcher);
 		}
 	}
 }

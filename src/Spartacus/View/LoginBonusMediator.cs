@@ -353,7 +353,7 @@ namespace Assets.valdaren.Spartacus.View
 							base.SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), new object[]
 							{
 								OptionDialogMediator.DialogType.YesNo,
-								this.qf,
+								this.eventDispatcher,
 								Common.getLocaleString("cs_ChurchMediator_710_0"),
 								Common.getLocaleString("cs_LoginBonusMediator_399_0") + Configration.costValue[36][1] + Common.getLocaleString("cs_LoginBonusMediator_399_1"),
 								new string[]

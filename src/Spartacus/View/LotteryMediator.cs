@@ -1297,7 +1297,7 @@ namespace Assets.valdaren.Spartacus.View {
 					// goes straight to the animation without checking the balance here.
 					if (gameStatus.LotteryACount > 0 && chickType==1 && myInfo.Gold < 100)
 					{
-						SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), new object[] { OptionDialogMediator.DialogType.YesNo, qf, Common.getLocaleString("cs_SoldierMenuMediator_1344_0"), "您的钻石不足，点击获取更多钻石",new string[]{"tovip","cancel"} }));
+						SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), new object[] { OptionDialogMediator.DialogType.YesNo, eventDispatcher, Common.getLocaleString("cs_SoldierMenuMediator_1344_0"), "您的钻石不足，点击获取更多钻石",new string[]{"tovip","cancel"} }));
 					}
 					else {
 						// This is set as soon as a draw is started, even before the server

@@ -119,7 +119,7 @@ namespace Assets.valdaren.Spartacus.View
                     //popup a sure tips.
                     SendNotification("CMD_PopupMenuCommand",
                         new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator),
-                        new object[] { OptionDialogMediator.DialogType.YesNo, qf, Common.getLocaleString("cs_MailMediator_68_0"), Common.getLocaleString("cs_MailMediator_68_1"), new string[] { "delAll", "cancel" }  }));
+                        new object[] { OptionDialogMediator.DialogType.YesNo, eventDispatcher, Common.getLocaleString("cs_MailMediator_68_0"), Common.getLocaleString("cs_MailMediator_68_1"), new string[] { "delAll", "cancel" }  }));
 				break;
 
 			case "closeButton": //close the mail view
@@ -180,7 +180,7 @@ namespace Assets.valdaren.Spartacus.View
                     //popup a sure tips.
                     SendNotification("CMD_PopupMenuCommand",
                         new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator),
-                        new object[] { OptionDialogMediator.DialogType.YesNo, qf, Common.getLocaleString("cs_MailMediator_68_0"), Common.getLocaleString("cs_MailMediator_106_0"), new string[] { "del_" + delid, "cancel" }  }));
+                        new object[] { OptionDialogMediator.DialogType.YesNo, eventDispatcher, Common.getLocaleString("cs_MailMediator_68_0"), Common.getLocaleString("cs_MailMediator_106_0"), new string[] { "del_" + delid, "cancel" }  }));
                 }
                 else if (sender.name.StartsWith("mail_")) //show mail detail
                 {
@@ -626,7 +626,7 @@ namespace Assets.valdaren.Spartacus.View
                 // The collider covers the whole row so a tap anywhere on it arrives in OnClick
                 // under the name "mail_" plus the id.
                 mailitem.AddComponent<BoxCollider>().size = new Vector3(460, 68, mailView.getBoxColliderZValue());
-                mailitem.AddComponent<Assets.valdaren.framework.impl.EventHandler>().EventDispatcher = qf;
+                mailitem.AddComponent<Assets.valdaren.framework.impl.EventHandler>().EventDispatcher = eventDispatcher;
 
 
                 //按钮完成统一的viewbuttonscale效果

@@ -419,7 +419,7 @@ namespace Assets.valdaren.Spartacus.View
 						//隐藏等待界面
 						SendNotification("MEDIATOR_NAME_HIDE_LOADING");
 						string errorMsg=dis.readString();
-						SendNotification ("command_ShowInformationCommand",new InformationVO(qf,Common.getLocaleString("cs_MainMediator_124_0"),errorMsg));
+						SendNotification ("command_ShowInformationCommand",new InformationVO(eventDispatcher,Common.getLocaleString("cs_MainMediator_124_0"),errorMsg));
 						
 					}
 					//隐藏等待界面
@@ -445,7 +445,7 @@ namespace Assets.valdaren.Spartacus.View
 					}else{
 						//隐藏等待界面
 						SendNotification("MEDIATOR_NAME_HIDE_LOADING");
-						SendNotification("command_ShowInformationCommand",new InformationVO(qf,Common.getLocaleString("cs_MainMediator_124_0"),dis.readString()));
+						SendNotification("command_ShowInformationCommand",new InformationVO(eventDispatcher,Common.getLocaleString("cs_MainMediator_124_0"),dis.readString()));
 					}
 					break;
 					
@@ -490,10 +490,10 @@ namespace Assets.valdaren.Spartacus.View
 							Facade.RetrieveProxy("PROXY_SocketProxy").Data = registerMessage;
 						}
 						
-						SendNotification("command_ShowInformationCommand",new InformationVO(qf,Common.getLocaleString("cs_MainMediator_124_0"),Common.getLocaleString("cs_MainMediator_237_0")));
+						SendNotification("command_ShowInformationCommand",new InformationVO(eventDispatcher,Common.getLocaleString("cs_MainMediator_124_0"),Common.getLocaleString("cs_MainMediator_237_0")));
 						
 					}else{
-						SendNotification("command_ShowInformationCommand",new InformationVO(qf,Common.getLocaleString("cs_MainMediator_124_0"),dis.readString()));
+						SendNotification("command_ShowInformationCommand",new InformationVO(eventDispatcher,Common.getLocaleString("cs_MainMediator_124_0"),dis.readString()));
 					}
 					break;
 					
@@ -518,7 +518,7 @@ namespace Assets.valdaren.Spartacus.View
 					{
 						//隐藏等待界面
 						SendNotification("MEDIATOR_NAME_HIDE_LOADING");
-						SendNotification ("command_ShowInformationCommand",new InformationVO(qf,Common.getLocaleString("cs_MainMediator_124_0"),
+						SendNotification ("command_ShowInformationCommand",new InformationVO(eventDispatcher,Common.getLocaleString("cs_MainMediator_124_0"),
 							dis.readString(),"reconnect"));
 					}
 					break;
@@ -751,7 +751,7 @@ namespace Assets.valdaren.Spartacus.View
 			
 			if(gameStatus.ErrorCode == -500)//error code=-500 断线超时
 			{
-				SendNotification("command_ShowInformationCommand",new InformationVO(qf,Common.getLocaleString("cs_ArenaMediator_156_0"),Common.getLocaleString("cs_MainMediator_341_0"),"network_err"));
+				SendNotification("command_ShowInformationCommand",new InformationVO(eventDispatcher,Common.getLocaleString("cs_ArenaMediator_156_0"),Common.getLocaleString("cs_MainMediator_341_0"),"network_err"));
 				gameStatus.ErrorCode = 0;//清空error code
 			}
 		}
@@ -1242,7 +1242,7 @@ namespace Assets.valdaren.Spartacus.View
 					if(txtReUserName.value.Equals("")||txtRePassword.value.Equals("")||txtReRePassword.value.Equals("")
 						||!txtRePassword.value.Equals(txtReRePassword.value))
 					{
-						SendNotification ("command_ShowInformationCommand", new InformationVO(qf,Common.getLocaleString("cs_MainMediator_124_0"),Common.getLocaleString("cs_MainMediator_680_0")));
+						SendNotification ("command_ShowInformationCommand", new InformationVO(eventDispatcher,Common.getLocaleString("cs_MainMediator_124_0"),Common.getLocaleString("cs_MainMediator_680_0")));
 						
 					}else
 					{

@@ -379,7 +379,7 @@ namespace Assets.valdaren.Spartacus.View
                     }
                     else if (myInfo.countEquipmentById(324) == 0 && myInfo.Gold < Configration.costValue[28][1])
                     {
-                        this.SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), OptionDialogMediator.DialogType.YesNo, qf, Common.getLocaleString("cs_SoldierMenuMediator_1344_0"), Common.getLocaleString("cs_MyStatusMediator_356_0"), new string[] { "tovip", "cancel" }));
+                        this.SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), OptionDialogMediator.DialogType.YesNo, eventDispatcher, Common.getLocaleString("cs_SoldierMenuMediator_1344_0"), Common.getLocaleString("cs_MyStatusMediator_356_0"), new string[] { "tovip", "cancel" }));
                     }
                     else
                     {
@@ -387,11 +387,11 @@ namespace Assets.valdaren.Spartacus.View
                         this.gameStatus.IsAddPower = true;
                         if (myInfo.countEquipmentById(324) != 0)
                         {
-                            this.SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), OptionDialogMediator.DialogType.YesNo, qf, Common.getLocaleString("cs_MyStatusMediator_150_0"), Common.getLocaleString("cs_MyStatusMediator_257_0"), new string[] { "addpower", "cancel" }));
+                            this.SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), OptionDialogMediator.DialogType.YesNo, eventDispatcher, Common.getLocaleString("cs_MyStatusMediator_150_0"), Common.getLocaleString("cs_MyStatusMediator_257_0"), new string[] { "addpower", "cancel" }));
                         }
                         else
                         {
-                            this.SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), OptionDialogMediator.DialogType.YesNo, qf, Common.getLocaleString("cs_MyStatusMediator_150_0"), Common.getLocaleString("cs_MyStatusMediator_150_1") + Configration.costValue[28][1] + Common.getLocaleString("cs_MyStatusMediator_150_2"), new string[] { "addpower", "cancel" }));
+                            this.SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), OptionDialogMediator.DialogType.YesNo, eventDispatcher, Common.getLocaleString("cs_MyStatusMediator_150_0"), Common.getLocaleString("cs_MyStatusMediator_150_1") + Configration.costValue[28][1] + Common.getLocaleString("cs_MyStatusMediator_150_2"), new string[] { "addpower", "cancel" }));
                         }
                     }
                     break;

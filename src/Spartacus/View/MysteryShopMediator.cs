@@ -372,7 +372,7 @@ namespace Assets.valdaren.Spartacus.View
                     {
                         // The refresh confirmation shows the cost from costValue[0x17][1]. The
                         // same entry is checked against Gold in OnDialogResult.
-                        base.SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), new object[] { OptionDialogMediator.DialogType.YesNo, qf, Common.getLocaleString("cs_ChurchMediator_710_0"), Common.getLocaleString("cs_MysteryShopMediator_512_0") + Configration.costValue[0x17][1] + Common.getLocaleString("cs_MysteryShopMediator_512_1"), new string[] { "refresh", "cancelRefresh" } }));
+                        base.SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), new object[] { OptionDialogMediator.DialogType.YesNo, eventDispatcher, Common.getLocaleString("cs_ChurchMediator_710_0"), Common.getLocaleString("cs_MysteryShopMediator_512_0") + Configration.costValue[0x17][1] + Common.getLocaleString("cs_MysteryShopMediator_512_1"), new string[] { "refresh", "cancelRefresh" } }));
                     }
                     else if (name == "addmoney")
                     {
@@ -401,7 +401,7 @@ namespace Assets.valdaren.Spartacus.View
                                 // the VIP screen.
                                 if (this.myInfo.Gold < this.goldcount[this.myInfo.GoldCount])
                                 {
-                                    base.SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), new object[] { OptionDialogMediator.DialogType.YesNo, qf, Common.getLocaleString("cs_SoldierMenuMediator_1344_0"), Common.getLocaleString("cs_MysteryShopMediator_540_0"), new string[] { "tovip", "cancel" } }));
+                                    base.SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), new object[] { OptionDialogMediator.DialogType.YesNo, eventDispatcher, Common.getLocaleString("cs_SoldierMenuMediator_1344_0"), Common.getLocaleString("cs_MysteryShopMediator_540_0"), new string[] { "tovip", "cancel" } }));
                                 }
                                 else
                                 {
@@ -470,7 +470,7 @@ namespace Assets.valdaren.Spartacus.View
                         // confirms.
                         this.gameStatus.buyitemID = short.Parse(strArray[1]);
                         this.buyindex = int.Parse(strArray[5]);
-                        base.SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), new object[] { OptionDialogMediator.DialogType.YesNo, qf, Common.getLocaleString("cs_FriendMediator_177_0"), Common.getLocaleString("cs_MysteryShopMediator_635_0"), new string[] { "buy", "cancel" } }));
+                        base.SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), new object[] { OptionDialogMediator.DialogType.YesNo, eventDispatcher, Common.getLocaleString("cs_FriendMediator_177_0"), Common.getLocaleString("cs_MysteryShopMediator_635_0"), new string[] { "buy", "cancel" } }));
                     }
                     return;
                 }
@@ -519,7 +519,7 @@ namespace Assets.valdaren.Spartacus.View
                 // is MSG_SHOP 0xd0.
                 if (this.myInfo.Gold < Configration.costValue[0x17][1])
                 {
-                    base.SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), new object[] { OptionDialogMediator.DialogType.Information, qf, Common.getLocaleString("cs_ChurchMediator_710_0"), Common.getLocaleString("cs_MysteryShopMediator_483_0"), new string[] { "ok" } }));
+                    base.SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), new object[] { OptionDialogMediator.DialogType.Information, eventDispatcher, Common.getLocaleString("cs_ChurchMediator_710_0"), Common.getLocaleString("cs_MysteryShopMediator_483_0"), new string[] { "ok" } }));
                 }
                 else
                 {

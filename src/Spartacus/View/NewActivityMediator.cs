@@ -360,7 +360,7 @@ namespace Assets.valdaren.Spartacus.View
                     newactivityView.AddImage(activityMarked, "activityOver", "newseverAtlas", "activityover", Vector3.zero, Vector3.one, UISprite.Type.Simple, UIWidget.Pivot.Center, UISprite.FillDirection.Horizontal);
                     activityMark.color = new Color32(50, 50, 50, 255);
                 }
-                Unity_Ex.AddBoxCollider(activityMarked, Vector3.zero, new Vector3(150, 80, 1), qf);
+                Unity_Ex.AddBoxCollider(activityMarked, Vector3.zero, new Vector3(150, 80, 1), eventDispatcher);
                 //拖拽框自动移动
                 activityMarked.AddComponent<UIDragScrollView>();
             }

@@ -513,7 +513,7 @@ namespace Assets.valdaren.Spartacus.View
                 case "addpower":
                     gamestatus.IsAddFightNum = true;
                     SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), 
-                        new object[] { OptionDialogMediator.DialogType.YesNo, qf, Common.getLocaleString("cs_BagItemMSGMediator_349_0"), Common.getLocaleString("cs_NewFightRoomMediator_555_0"),
+                        new object[] { OptionDialogMediator.DialogType.YesNo, eventDispatcher, Common.getLocaleString("cs_BagItemMSGMediator_349_0"), Common.getLocaleString("cs_NewFightRoomMediator_555_0"),
                                     new string[] { "addok", "cancel" } }));
                     break;
                 case "arena_0":

@@ -965,7 +965,7 @@ namespace Assets.valdaren.Spartacus.View
 		private void showOptionDialog(string title, string content, string okResult)
 		{
 			SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator),
-				new object[]{OptionDialogMediator.DialogType.YesNo, qf, title, content, new string[]{okResult, "cancel"}}));
+				new object[]{OptionDialogMediator.DialogType.YesNo, eventDispatcher, title, content, new string[]{okResult, "cancel"}}));
 		}
 		
 		/// <summary>

@@ -2808,7 +2808,7 @@ namespace Assets.valdaren.Spartacus.View
                             }
                             soldierComboView = new GameObject().AddComponent<SoldierComboView>();
                             Unity_Ex.GameObjectToParent(soldierComboView.gameObject, newformation.gameObject);
-                            soldierComboView.InitializeView(qf);
+                            soldierComboView.InitializeView(eventDispatcher);
                             soldierComboView.Depth = (this.ViewComponent as ValdarenView).getDepth() + 5;
                         }
                         else
@@ -2880,7 +2880,7 @@ namespace Assets.valdaren.Spartacus.View
                             }
                             soldierComboView = new GameObject().AddComponent<SoldierComboView>();
                             Unity_Ex.GameObjectToParent(soldierComboView.gameObject, newformation.gameObject);
-                            soldierComboView.InitializeView(qf);
+                            soldierComboView.InitializeView(eventDispatcher);
                             soldierComboView.Depth = (this.ViewComponent as ValdarenView).getDepth() + 5;
                         }
                         else

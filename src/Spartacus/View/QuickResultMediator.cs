@@ -197,13 +197,13 @@ namespace Assets.valdaren.Spartacus.View
                     {
                         SendNotification("CMD_PopupMenuCommand",
                            new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator),
-                           new object[] { OptionDialogMediator.DialogType.Information, qf, Common.getLocaleString("cs_ChurchMediator_710_0"), dis.readString(), new string[] { "closeQuickResult"} }));
+                           new object[] { OptionDialogMediator.DialogType.Information, eventDispatcher, Common.getLocaleString("cs_ChurchMediator_710_0"), dis.readString(), new string[] { "closeQuickResult"} }));
                     }
                     else
                     {
                         SendNotification("CMD_PopupMenuCommand",
                               new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator),
-                              new object[] { OptionDialogMediator.DialogType.Information, qf, Common.getLocaleString("cs_ChurchMediator_710_0"), dis.readString(), new string[] { "cancel"} }));
+                              new object[] { OptionDialogMediator.DialogType.Information, eventDispatcher, Common.getLocaleString("cs_ChurchMediator_710_0"), dis.readString(), new string[] { "cancel"} }));
                     }
                     break;
             }

@@ -104,7 +104,7 @@ namespace Assets.valdaren.Spartacus.View
                 rankviw.AddLabel(obj, "getStars", string.Empty, Common.getLocaleString("cs_RankDialogMediator_129_0"), Color.yellow, new Vector3(50f, -18f, -1f), Vector3.one * 18, UILabel.Effect.Shadow, UIWidget.Pivot.Left);
                 // The collider and drag script let a drag that starts on a row still scroll the
                 // list.
-                Unity_Ex.AddBoxCollider(obj, new Vector3(0f, 0f, -1f), new Vector3(431f, 66f, 1f), qf);
+                Unity_Ex.AddBoxCollider(obj, new Vector3(0f, 0f, -1f), new Vector3(431f, 66f, 1f), eventDispatcher);
                 obj.AddComponent<UIDragScrollView>();
             }
             // Lays out the grid once all rows exist, so rows added after this call would not be

@@ -904,7 +904,7 @@ namespace Assets.valdaren.Spartacus.View
             UIButtonScale bs = button.AddComponent<UIButtonScale>();
             bs.hover = Vector3.one * 1.02f;
             bs.pressed = Vector3.one;
-            button.AddComponent<Assets.valdaren.framework.impl.EventHandler>().EventDispatcher = qf;
+            button.AddComponent<Assets.valdaren.framework.impl.EventHandler>().EventDispatcher = eventDispatcher;
             sDialogView.AddImage(button, "selectrect", "searchAtlas", "selectrect", new Vector3(0, -10, -1), new Vector3(146, 180, 1), UISprite.Type.Sliced, UIWidget.Pivot.Center, UISprite.FillDirection.Horizontal).color = new Color32(255, 255, 255, 0);
             getui1 = sDialogView.AddImage(button, "childrect", "searchAtlas", "childrect", new Vector3(0, -10, -2),Vector3.one);
             getnamelab = sDialogView.AddLabel(button, "titleName", string.Empty, Common.getLocaleString("cs_SearchDialogMediator_347_0"), Color.white , new Vector3(0, 65, -2), Vector3.one * 16,UILabel.Effect.Outline) ;
@@ -1093,7 +1093,7 @@ namespace Assets.valdaren.Spartacus.View
                UIButtonScale bs = button.AddComponent<UIButtonScale>();
                bs.hover = Vector3.one * 1.02f;
                bs.pressed = Vector3.one;
-               button.AddComponent<Assets.valdaren.framework.impl.EventHandler>().EventDispatcher = qf;
+               button.AddComponent<Assets.valdaren.framework.impl.EventHandler>().EventDispatcher = eventDispatcher;
                sDialogView.AddImage(button, "selectrect", "searchAtlas", "selectrect", new Vector3(0, -10, -1), new Vector3(146, 180, 1),
                                           UISprite.Type.Sliced, UIWidget.Pivot.Center,
                                           UISprite.FillDirection.Horizontal).color = new Color32(255, 255, 255, 0);
@@ -1476,13 +1476,13 @@ namespace Assets.valdaren.Spartacus.View
                     int cost = Configration.costValue[9 + (myInfo.BagSize - 45) / 5][0];
                     if (cost == 0)
                     {
-                        SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), OptionDialogMediator.DialogType.YesNo, qf, Common.getLocaleString("cs_BagMediator_98_0"), 
+                        SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), OptionDialogMediator.DialogType.YesNo, eventDispatcher, Common.getLocaleString("cs_BagMediator_98_0"), 
                                                                       Common.getLocaleString("cs_BagMediator_98_1") +Configration.costValue[9 + (myInfo.BagSize - 45) / 5][1]+
                                                                       Common.getLocaleString("cs_BagMediator_98_3"), new string[] { "openbag", "cancel" }));
                     }
                     else if (cost == 1)
                     {
-                        SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), OptionDialogMediator.DialogType.YesNo, qf, Common.getLocaleString("cs_BagMediator_98_0"),
+                        SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), OptionDialogMediator.DialogType.YesNo, eventDispatcher, Common.getLocaleString("cs_BagMediator_98_0"),
                         Common.getLocaleString("cs_BagMediator_98_1") + Configration.costValue[9 + (myInfo.BagSize - 45) / 5][1] +
                                                                       Common.getLocaleString("cs_BagMediator_98_2"), new string[] { "openbag", "cancel" }));
                     }
@@ -1543,7 +1543,7 @@ namespace Assets.valdaren.Spartacus.View
                 // If there are not enough, a purchase is offered.
                 if (this.myInfo.countEquipmentById(819) < 1)
                 {
-                    SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), OptionDialogMediator.DialogType.YesNo, this.qf, Common.getLocaleString("cs_SearchDialogMediator_719_0"), Common.getLocaleString("cs_SearchDialogMediator_1068_0"), new string[] { "quickfight", "cancel" }));
+                    SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), OptionDialogMediator.DialogType.YesNo, this.eventDispatcher, Common.getLocaleString("cs_SearchDialogMediator_719_0"), Common.getLocaleString("cs_SearchDialogMediator_1068_0"), new string[] { "quickfight", "cancel" }));
                 }
                 else
                 {
@@ -1555,7 +1555,7 @@ namespace Assets.valdaren.Spartacus.View
             {
                 if (this.myInfo.countEquipmentById(819) < 10)
                 {
-                    SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), OptionDialogMediator.DialogType.YesNo, this.qf, Common.getLocaleString("cs_SearchDialogMediator_719_0"), Common.getLocaleString("cs_SearchDialogMediator_1068_0"), new string[] { "quickfight", "cancel" }));
+                    SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), OptionDialogMediator.DialogType.YesNo, this.eventDispatcher, Common.getLocaleString("cs_SearchDialogMediator_719_0"), Common.getLocaleString("cs_SearchDialogMediator_1068_0"), new string[] { "quickfight", "cancel" }));
                 }
                 else
                 {
@@ -1916,7 +1916,7 @@ namespace Assets.valdaren.Spartacus.View
                     // Otherwise the fight request is sent with the difficulty byte.
                     if (!myInfo.isNotFull)
                     {
-                        SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), OptionDialogMediator.DialogType.Bag, qf, Common.getLocaleString("cs_SearchDialogMediator_719_0"), Common.getLocaleString("cs_SearchDialogMediator_719_1"), new string[] { "but_Buy", "but_Del", "but_fight" }));
+                        SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), OptionDialogMediator.DialogType.Bag, eventDispatcher, Common.getLocaleString("cs_SearchDialogMediator_719_0"), Common.getLocaleString("cs_SearchDialogMediator_719_1"), new string[] { "but_Buy", "but_Del", "but_fight" }));
                         return;
                     }
                     else
@@ -2021,7 +2021,7 @@ namespace Assets.valdaren.Spartacus.View
                         }
                         else
                         {
-                            SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), OptionDialogMediator.DialogType.Quick, qf, Common.getLocaleString("cs_SearchDialogMediator_719_0"), Common.getLocaleString("cs_SearchDialogMediator_1438_0"), new string[] { "QuickOne", "QuickTen", "cancel" }));
+                            SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), OptionDialogMediator.DialogType.Quick, eventDispatcher, Common.getLocaleString("cs_SearchDialogMediator_719_0"), Common.getLocaleString("cs_SearchDialogMediator_1438_0"), new string[] { "QuickOne", "QuickTen", "cancel" }));
                         }
                     }
                     else
@@ -2042,7 +2042,7 @@ namespace Assets.valdaren.Spartacus.View
                         }
                         else
                         {
-                            SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), OptionDialogMediator.DialogType.Quick, qf, Common.getLocaleString("cs_SearchDialogMediator_719_0"), Common.getLocaleString("cs_SearchDialogMediator_1438_0"), new string[] { "QuickOne", "QuickTen", "cancel" }));
+                            SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), OptionDialogMediator.DialogType.Quick, eventDispatcher, Common.getLocaleString("cs_SearchDialogMediator_719_0"), Common.getLocaleString("cs_SearchDialogMediator_1438_0"), new string[] { "QuickOne", "QuickTen", "cancel" }));
                         }
                     }
                     break;
@@ -2104,17 +2104,17 @@ namespace Assets.valdaren.Spartacus.View
                         // offered VIP instead.
                         if (myInfo.countEquipmentById(324) == 0 && myInfo.Gold < Configration.costValue[28][1])
                         {
-                            SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), OptionDialogMediator.DialogType.YesNo, qf, Common.getLocaleString("cs_SoldierMenuMediator_1344_0"), Common.getLocaleString("cs_SearchDialogMediator_1515_0"), new string[] { "tovip", "cancel" }));
+                            SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), OptionDialogMediator.DialogType.YesNo, eventDispatcher, Common.getLocaleString("cs_SoldierMenuMediator_1344_0"), Common.getLocaleString("cs_SearchDialogMediator_1515_0"), new string[] { "tovip", "cancel" }));
                             return;
                         }
                         gameStatus.IsAddPower = true;
                         if (myInfo.countEquipmentById(324) != 0)
                         {
-                            SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), OptionDialogMediator.DialogType.YesNo, qf, Common.getLocaleString("cs_MyStatusMediator_150_0"), Common.getLocaleString("cs_MyStatusMediator_257_0"), new string[] { "addpower", "cancelAddpower" }));
+                            SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), OptionDialogMediator.DialogType.YesNo, eventDispatcher, Common.getLocaleString("cs_MyStatusMediator_150_0"), Common.getLocaleString("cs_MyStatusMediator_257_0"), new string[] { "addpower", "cancelAddpower" }));
                         }
                         else
                         {
-                            SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), OptionDialogMediator.DialogType.YesNo, qf, Common.getLocaleString("cs_SearchDialogMediator_719_0"), Common.getLocaleString("cs_SearchDialogMediator_925_0") + Configration.costValue[28][1] +
+                            SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), OptionDialogMediator.DialogType.YesNo, eventDispatcher, Common.getLocaleString("cs_SearchDialogMediator_719_0"), Common.getLocaleString("cs_SearchDialogMediator_925_0") + Configration.costValue[28][1] +
                                                                            Common.getLocaleString("cs_SearchDialogMediator_925_1"), new string[] { "addpower", "cancelAddpower" }));
                         }
                     }
@@ -2197,7 +2197,7 @@ namespace Assets.valdaren.Spartacus.View
                     }
                     else if (!myInfo.isNotFull)
                     {
-                        SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), OptionDialogMediator.DialogType.Bag, qf, Common.getLocaleString("cs_SearchDialogMediator_719_0"), Common.getLocaleString("cs_SearchDialogMediator_719_1"), new string[] { "but_Buy", "but_Del", "but_fight" }));
+                        SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), OptionDialogMediator.DialogType.Bag, eventDispatcher, Common.getLocaleString("cs_SearchDialogMediator_719_0"), Common.getLocaleString("cs_SearchDialogMediator_719_1"), new string[] { "but_Buy", "but_Del", "but_fight" }));
                     }
                     else
                     {

@@ -199,7 +199,7 @@ namespace Assets.valdaren.Spartacus.View
 				
 				// Each card's collider routes clicks to OnClick, and the drag component lets the
 				// player scroll the list by dragging a card.
-				Unity_Ex.AddBoxCollider (tempGroup, new Vector3 (-268, 0, 0), new Vector3 (166, 260, 1), qf);
+				Unity_Ex.AddBoxCollider (tempGroup, new Vector3 (-268, 0, 0), new Vector3 (166, 260, 1), eventDispatcher);
 				 tempGroup.AddComponent<UIDragScrollView>();
 			} 
 			NGUIFix26To35.SetGridPositon(SelectRolePanel, SelectRoleGrid, new Vector3 (-10, 0, -5));

@@ -178,7 +178,7 @@ namespace Assets.valdaren.Spartacus.View{
 			// ("changebgbox") closes the list.
 			changeBG.AddComponent<BoxCollider>().size = new Vector3(1600,800,1);
 			NGUIFix26To35.AddWidgetForBoxCollider (changeBG);
-			changeBG.AddComponent<Assets.valdaren.framework.impl.EventHandler>().EventDispatcher=qf;
+			changeBG.AddComponent<Assets.valdaren.framework.impl.EventHandler>().EventDispatcher=eventDispatcher;
 			smithInfoView.AddImage(changeListg,"changerect","newgeneralAtlas","rect_9",Vector3.down*48,Vector3.one,UISprite.Type.Simple,UIWidget.Pivot.Center,UISprite.FillDirection.Horizontal);
 
 			for(int i = 0;i < 4;++i){
@@ -760,7 +760,7 @@ namespace Assets.valdaren.Spartacus.View{
 					supplementgold = dis.readString();
 					SendNotification (PopupMenuCommand.COMMAND_NAME, new OpenWindowParmVO (OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), new object[] {
 						OptionDialogMediator.DialogType.YesNo,
-						qf,
+						eventDispatcher,
 						Common.getLocaleString("cs_SmithInfoDialogMediator_505_0"),
 						supplementgold,
 						new String[] { "supplementok", "cancel" }
@@ -830,7 +830,7 @@ namespace Assets.valdaren.Spartacus.View{
 					Debug.Log ("supplementNum =="+supplementNum);
 					SendNotification (PopupMenuCommand.COMMAND_NAME, new OpenWindowParmVO (OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), new object[] {
 						OptionDialogMediator.DialogType.YesNo,
-						qf,
+						eventDispatcher,
 						Common.getLocaleString("cs_SmithInfoDialogMediator_505_0"),
 						Common.getLocaleString("cs_SmithInfoDialogMediator_558_0")+supplementNum+Common.getLocaleString("cs_SmithInfoDialogMediator_558_1"),
 						new String[] { "replenishok", "cancel" }
@@ -914,7 +914,7 @@ namespace Assets.valdaren.Spartacus.View{
 
 						SendNotification (PopupMenuCommand.COMMAND_NAME, new OpenWindowParmVO (OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), new object[] {
 							OptionDialogMediator.DialogType.YesNo,
-							qf,
+							eventDispatcher,
 							Common.getLocaleString ("cs_ChurchMediator_710_0"),
 							gameStatus.smithlab+",是否装备？",
 							new String[] { "upequipment", "cancel" }

@@ -537,7 +537,7 @@ namespace Assets.valdaren.Spartacus.View
 					// comes back through this method and takes the final else branch.
 					equipImproveView = new GameObject().AddComponent<EquipImproveView>();
 					Unity_Ex.GameObjectToParent(this.equipImproveView.gameObject, this.allMenu.gameObject);
-					this.equipImproveView.InitializeView(this.qf);
+					this.equipImproveView.InitializeView(this.eventDispatcher);
 					this.equipImproveView.Depth = (this.ViewComponent as ValdarenView).getDepth() + 5;
 			}
 			else if (view.name.Equals("SmithView"))
@@ -747,7 +747,7 @@ namespace Assets.valdaren.Spartacus.View
 			BoxCollider bxc = boxckg.AddComponent<BoxCollider>();
 			bxc.size = new Vector3(580f, 195f, smithView.getBoxColliderZValue());
 			boxckg.AddComponent<MyButtonSet>().moveType = 2;
-			boxckg.AddComponent<EventHandler>().EventDispatcher = qf;
+			boxckg.AddComponent<EventHandler>().EventDispatcher = eventDispatcher;
 		}
 
 		/// <summary>
@@ -1514,7 +1514,7 @@ namespace Assets.valdaren.Spartacus.View
 	                    this.SendNotification( "CMD_PopupMenuCommand", new OpenWindowParmVO( OpenWindowParmVO.OpenMode.Popup, typeof( OptionDialogMediator ), new object[]
 						{
 							OptionDialogMediator.DialogType.YesNo,
-							this.qf,
+							this.eventDispatcher,
 							Common.getLocaleString( "cs_SoldierMenuMediator_1344_0" ),
 							Common.getLocaleString("cs_SmithMediator_1206_0"),
 							new string[]
@@ -1618,7 +1618,7 @@ namespace Assets.valdaren.Spartacus.View
 						}
 						equipImproveView = new GameObject().AddComponent<EquipImproveView>();
 						Unity_Ex.GameObjectToParent(this.equipImproveView.gameObject, this.allMenu.gameObject);
-						this.equipImproveView.InitializeView(this.qf);
+						this.equipImproveView.InitializeView(this.eventDispatcher);
 						this.equipImproveView.Depth = (ViewComponent as ValdarenView).getDepth() + 5;
 						}
 					}
@@ -1739,7 +1739,7 @@ namespace Assets.valdaren.Spartacus.View
 									this.SendNotification( "CMD_PopupMenuCommand", new OpenWindowParmVO( OpenWindowParmVO.OpenMode.Popup, typeof( OptionDialogMediator ), new object[]
 								    {
 									    OptionDialogMediator.DialogType.YesNo,
-									    qf,
+									    eventDispatcher,
 									    Common.getLocaleString( "cs_ChurchMediator_710_0" ),
 									    Common.getLocaleString( "cs_SmithMediator_1382_0")+Configration.costValue[35][1]+Common.getLocaleString( "cs_SmithMediator_1382_1")+this.starLevel[this.childidx]+Common.getLocaleString( "cs_SmithMediator_1382_2"),
 									    new string[]

@@ -74,7 +74,7 @@ namespace Assets.valdaren.Spartacus.View
             SoldierView soldierView = (SoldierView)ViewComponent;
             Unity_Ex.GameObjectToParent(soldierView.gameObject, position, Vector3.one, Quaternion.identity, parent);
             soldierView.SoldierData = soldierData;
-            soldierView.InitializeView(qf);
+            soldierView.InitializeView(eventDispatcher);
         }
 
         public override void HandleNotification(INotification notification)
@@ -86,7 +86,7 @@ namespace Assets.valdaren.Spartacus.View
                 // is built when its recruit effect ends.
                 case "SHOW_SOLDIER_LOADING":
                 case "ON_ChurchMediator_BOOST_EFFECT_OVER":
-                    soldierView.StartCoroutine(soldierView.showFBX(soldierView.name, soldierConfig, soldierView.gameObject.layer, qf));
+                    soldierView.StartCoroutine(soldierView.showFBX(soldierView.name, soldierConfig, soldierView.gameObject.layer, eventDispatcher));
                     break;
                 // The model may still be loading, and then there is nothing to pose or turn.
                 case SOLDIER_ON_CLICK:

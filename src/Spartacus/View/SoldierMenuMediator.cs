@@ -636,7 +636,7 @@ namespace Assets.valdaren.Spartacus.View
                     {
                         equipView = new GameObject().AddComponent<SoldierEquipView>();
                         Unity_Ex.GameObjectToParent(equipView.gameObject, menuPanel.gameObject);
-                        equipView.InitializeView(qf);
+                        equipView.InitializeView(eventDispatcher);
                         equipView.Depth = (ViewComponent as ValdarenView).getDepth() + 5;
                         equipView.gameObject.transform.localPosition = Vector3.zero;
                         tweenoverg = equipView.gameObject;
@@ -645,7 +645,7 @@ namespace Assets.valdaren.Spartacus.View
                     {
                         skillView = new GameObject().AddComponent<SoldierSkillView>();
                         Unity_Ex.GameObjectToParent(skillView.gameObject, menuPanel.gameObject);
-                        skillView.InitializeView(qf);
+                        skillView.InitializeView(eventDispatcher);
                         skillView.Depth = (ViewComponent as ValdarenView).getDepth() + 5;
                         skillView.gameObject.transform.localPosition = Vector3.zero;
                         tweenoverg = skillView.gameObject;
@@ -654,7 +654,7 @@ namespace Assets.valdaren.Spartacus.View
                     {
                         constrllView = new GameObject().AddComponent<SoldierConstellView>();
                         Unity_Ex.GameObjectToParent(constrllView.gameObject, menuPanel.gameObject);
-                        constrllView.InitializeView(qf);
+                        constrllView.InitializeView(eventDispatcher);
                         constrllView.Depth = (ViewComponent as ValdarenView).getDepth() + 5;
                         constrllView.gameObject.transform.localPosition = Vector3.zero;
                         tweenoverg = constrllView.gameObject;
@@ -2479,7 +2479,7 @@ namespace Assets.valdaren.Spartacus.View
                 case ("soldierToDelect"):
                     SendNotification("CMD_PopupMenuCommand",
                         new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator),
-                            new object[] { OptionDialogMediator.DialogType.YesNo, qf, Common.getLocaleString("cs_ChurchMediator_710_0"), Common.getLocaleString("cs_ChurchMediator_710_1"), new string[] { "soldierDedication", "cancel" } }));
+                            new object[] { OptionDialogMediator.DialogType.YesNo, eventDispatcher, Common.getLocaleString("cs_ChurchMediator_710_0"), Common.getLocaleString("cs_ChurchMediator_710_1"), new string[] { "soldierDedication", "cancel" } }));
                     break;
                 case ("soldierToFormation"):
                     gameStatus.isJumpMenu = true;
@@ -2530,7 +2530,7 @@ namespace Assets.valdaren.Spartacus.View
                     }
                     skillView = new GameObject().AddComponent<SoldierSkillView>();
                     Unity_Ex.GameObjectToParent(skillView.gameObject, menuPanel.gameObject);
-                    skillView.InitializeView(qf);
+                    skillView.InitializeView(eventDispatcher);
                     skillView.Depth = (ViewComponent as ValdarenView).getDepth() + 5;
                     // The new tab view waits 800 px left until its init callback sends SHOW_*,
                     // which moves it to the origin.
@@ -2576,7 +2576,7 @@ namespace Assets.valdaren.Spartacus.View
                     }
                     constrllView = new GameObject().AddComponent<SoldierConstellView>();
                     Unity_Ex.GameObjectToParent(constrllView.gameObject, menuPanel.gameObject);
-                    constrllView.InitializeView(qf);
+                    constrllView.InitializeView(eventDispatcher);
                     constrllView.Depth = (ViewComponent as ValdarenView).getDepth() + 5;
                     constrllView.gameObject.transform.localPosition = Vector3.left * 800;
                     
@@ -2600,7 +2600,7 @@ namespace Assets.valdaren.Spartacus.View
                     }
                     equipView = new GameObject().AddComponent<SoldierEquipView>();
                     Unity_Ex.GameObjectToParent(equipView.gameObject, menuPanel.gameObject);
-                    equipView.InitializeView(qf);
+                    equipView.InitializeView(eventDispatcher);
 
                     equipView.Depth = (ViewComponent as ValdarenView).getDepth() + 5;
                     equipView.gameObject.transform.localPosition = Vector3.left * 800;
@@ -2727,7 +2727,7 @@ namespace Assets.valdaren.Spartacus.View
                         }
                         SendNotification("CMD_PopupMenuCommand",
                         new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator),
-                            new object[] { OptionDialogMediator.DialogType.YesNo, qf, Common.getLocaleString("cs_SoldierMenuMediator_1344_0"), str, new string[] { "delok", "cancel" } }));
+                            new object[] { OptionDialogMediator.DialogType.YesNo, eventDispatcher, Common.getLocaleString("cs_SoldierMenuMediator_1344_0"), str, new string[] { "delok", "cancel" } }));
                     }
                     break;
                 case ("constellrefresh"):
@@ -2739,7 +2739,7 @@ namespace Assets.valdaren.Spartacus.View
                         {
                             SendNotification("CMD_PopupMenuCommand",
                         new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator),
-                            new object[] { OptionDialogMediator.DialogType.YesNo, qf, Common.getLocaleString("cs_SoldierMenuMediator_1344_0"), Common.getLocaleString("cs_SoldierMenuMediator_2642_0"), new string[] { "tovip", "cancel" } }));
+                            new object[] { OptionDialogMediator.DialogType.YesNo, eventDispatcher, Common.getLocaleString("cs_SoldierMenuMediator_1344_0"), Common.getLocaleString("cs_SoldierMenuMediator_2642_0"), new string[] { "tovip", "cancel" } }));
                         }
                         else
                         {
@@ -2827,7 +2827,7 @@ namespace Assets.valdaren.Spartacus.View
                         {
                             SendNotification("CMD_PopupMenuCommand",
                         new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator),
-                            new object[] { OptionDialogMediator.DialogType.YesNo, qf, Common.getLocaleString("cs_SoldierMenuMediator_1344_0"), Common.getLocaleString("cs_SoldierMenuMediator_2642_0"), new string[] { "tovip", "cancel" } }));
+                            new object[] { OptionDialogMediator.DialogType.YesNo, eventDispatcher, Common.getLocaleString("cs_SoldierMenuMediator_1344_0"), Common.getLocaleString("cs_SoldierMenuMediator_2642_0"), new string[] { "tovip", "cancel" } }));
                         }
                         else
                         {
@@ -3064,13 +3064,13 @@ namespace Assets.valdaren.Spartacus.View
                             {
                                 SendNotification("CMD_PopupMenuCommand",
                         new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator),
-                            new object[] { OptionDialogMediator.DialogType.YesNo, qf, Common.getLocaleString("cs_SoldierMenuMediator_1344_0"), Common.getLocaleString("cs_SoldierMenuMediator_2642_0"), new string[] { "tovip", "cancel" } }));
+                            new object[] { OptionDialogMediator.DialogType.YesNo, eventDispatcher, Common.getLocaleString("cs_SoldierMenuMediator_1344_0"), Common.getLocaleString("cs_SoldierMenuMediator_2642_0"), new string[] { "tovip", "cancel" } }));
                             }
                             else
                             {
                                 SendNotification("CMD_PopupMenuCommand",
                             new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator),
-                                new object[] { OptionDialogMediator.DialogType.YesNo, qf, Common.getLocaleString("cs_SoldierMenuMediator_1344_0"), Common.getLocaleString("cs_SoldierMenuMediator_2907_0") + Configration.costValue[2 + constelID][1] + Common.getLocaleString("cs_SoldierMenuMediator_2907_3")+ constellopen[constelID] + Common.getLocaleString("cs_SoldierMenuMediator_2907_2"), new string[] { "constellOpen", "cancel" } }));
+                                new object[] { OptionDialogMediator.DialogType.YesNo, eventDispatcher, Common.getLocaleString("cs_SoldierMenuMediator_1344_0"), Common.getLocaleString("cs_SoldierMenuMediator_2907_0") + Configration.costValue[2 + constelID][1] + Common.getLocaleString("cs_SoldierMenuMediator_2907_3")+ constellopen[constelID] + Common.getLocaleString("cs_SoldierMenuMediator_2907_2"), new string[] { "constellOpen", "cancel" } }));
                             }
                         }
                         else if (Configration.costValue[2 + constelID][0] == 1)//vip
@@ -3079,13 +3079,13 @@ namespace Assets.valdaren.Spartacus.View
                             {
                                 SendNotification("CMD_PopupMenuCommand",
                         new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator),
-                            new object[] { OptionDialogMediator.DialogType.YesNo, qf, Common.getLocaleString("cs_SoldierMenuMediator_1344_0"), Common.getLocaleString("cs_SoldierMenuMediator_2642_0"), new string[] { "tovip", "cancel" } }));
+                            new object[] { OptionDialogMediator.DialogType.YesNo, eventDispatcher, Common.getLocaleString("cs_SoldierMenuMediator_1344_0"), Common.getLocaleString("cs_SoldierMenuMediator_2642_0"), new string[] { "tovip", "cancel" } }));
                             }
                             else
                             {
                                 SendNotification("CMD_PopupMenuCommand",
                             new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator),
-                                new object[] { OptionDialogMediator.DialogType.YesNo, qf, Common.getLocaleString("cs_SoldierMenuMediator_1344_0"), Common.getLocaleString("cs_SoldierMenuMediator_2907_0")+Configration.costValue[2 + constelID][1] + Common.getLocaleString("cs_SoldierMenuMediator_2907_1")+ constellopen[constelID] + Common.getLocaleString("cs_SoldierMenuMediator_2907_2"), new string[] { "constellOpen", "cancel" } }));
+                                new object[] { OptionDialogMediator.DialogType.YesNo, eventDispatcher, Common.getLocaleString("cs_SoldierMenuMediator_1344_0"), Common.getLocaleString("cs_SoldierMenuMediator_2907_0")+Configration.costValue[2 + constelID][1] + Common.getLocaleString("cs_SoldierMenuMediator_2907_1")+ constellopen[constelID] + Common.getLocaleString("cs_SoldierMenuMediator_2907_2"), new string[] { "constellOpen", "cancel" } }));
                             }
                         }
                     }

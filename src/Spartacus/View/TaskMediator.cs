@@ -1072,7 +1072,7 @@ namespace Assets.valdaren.Spartacus.View
 					}
 					incentiveView = new GameObject().AddComponent<IncentiveView>();
 					impl.Unity_Ex.GameObjectToParent(incentiveView.gameObject, Missondialogg.gameObject);
-					incentiveView.InitializeView(qf);
+					incentiveView.InitializeView(eventDispatcher);
 					incentiveView.Depth = (this.ViewComponent as ValdarenView).getDepth() + 5;
 
 
@@ -1087,7 +1087,7 @@ namespace Assets.valdaren.Spartacus.View
 					}
 					dailyquestView = new GameObject().AddComponent<DailyQuestView>();
 					impl.Unity_Ex.GameObjectToParent(dailyquestView.gameObject, Missondialogg.gameObject);
-					dailyquestView.InitializeView(qf);
+					dailyquestView.InitializeView(eventDispatcher);
 					dailyquestView.Depth = (this.ViewComponent as ValdarenView).getDepth() + 5;
 					break;
 				case "butTab_0":
@@ -1743,7 +1743,7 @@ namespace Assets.valdaren.Spartacus.View
                     else
                     {
                         SendNotification("CMD_PopupMenuCommand" , new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator),
-						OptionDialogMediator.DialogType.YesNo, qf, Common.getLocaleString("cs_SoldierMenuMediator_1344_0"),Common.getLocaleString("cs_TaskMediator_1541_0"), new[] { "toSearchDialog", "cancel" }));   
+						OptionDialogMediator.DialogType.YesNo, eventDispatcher, Common.getLocaleString("cs_SoldierMenuMediator_1344_0"),Common.getLocaleString("cs_TaskMediator_1541_0"), new[] { "toSearchDialog", "cancel" }));   
                     }
                     break;
 				case 1:
@@ -1807,7 +1807,7 @@ namespace Assets.valdaren.Spartacus.View
 							else{
 							task.nameLabel=taskView.AddLabel(missonObj, "missionname", string.Empty, mission.GetAttribute("name"), Color.white, new Vector3(0, -50, -1), Vector3.one * 16f, UILabel.Effect.Shadow, UIWidget.Pivot.Center);
 							}
-                            impl.Unity_Ex.AddBoxCollider(missonObj, Vector3.zero, new Vector3(70f, 70f, 1), qf);
+                            impl.Unity_Ex.AddBoxCollider(missonObj, Vector3.zero, new Vector3(70f, 70f, 1), eventDispatcher);
                             tab.text = mission.GetAttribute("name");
                             task.taskObj = missonObj;
                         }
@@ -1833,7 +1833,7 @@ namespace Assets.valdaren.Spartacus.View
 							else{
 							task.nameLabel=taskView.AddLabel(minormissonObj, "missionname", string.Empty, mission.GetAttribute("name"), Color.white, new Vector3(0, -50, -1), Vector3.one * 15f, UILabel.Effect.Shadow, UIWidget.Pivot.Center);
 							}
-                            impl.Unity_Ex.AddBoxCollider(minormissonObj, Vector3.zero, new Vector3(70f, 70f, 1), qf);
+                            impl.Unity_Ex.AddBoxCollider(minormissonObj, Vector3.zero, new Vector3(70f, 70f, 1), eventDispatcher);
                             // Only side missions sit in the scrolling list. Main missions are not
                             // given drag forwarding.
                             minormissonObj.AddComponent<UIDragScrollView>();

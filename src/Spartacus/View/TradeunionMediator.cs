@@ -564,7 +564,7 @@ namespace Assets.valdaren.Spartacus.View
                     // OnDialogResult with the button's own name.
                     SendNotification(PopupMenuCommand.COMMAND_NAME,
                         new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator),
-                        OptionDialogMediator.DialogType.YesNo, qf,
+                        OptionDialogMediator.DialogType.YesNo, eventDispatcher,
                         "删除",
                         "是否移除XXX",
             new string[] { "toChildTargetRemove", "cancel" }));
@@ -573,7 +573,7 @@ namespace Assets.valdaren.Spartacus.View
                 case "toChildTargeTmake":
                     SendNotification(PopupMenuCommand.COMMAND_NAME,
                          new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator),
-                         OptionDialogMediator.DialogType.YesNo, qf,
+                         OptionDialogMediator.DialogType.YesNo, eventDispatcher,
                          "转让",
                          "是否转让XXX军团",
              new string[] { "toChildTargeTmake", "cancel" }));
@@ -582,7 +582,7 @@ namespace Assets.valdaren.Spartacus.View
                 case "toChildTargetLift":
                     SendNotification(PopupMenuCommand.COMMAND_NAME,
                            new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator),
-                           OptionDialogMediator.DialogType.YesNo, qf,
+                           OptionDialogMediator.DialogType.YesNo, eventDispatcher,
                            "提升",
                            "是否提升军团的职位",
                new string[] { "toChildTargetLift", "cancel" }));
@@ -591,7 +591,7 @@ namespace Assets.valdaren.Spartacus.View
                 case "toChildTargeJoin":
                     SendNotification(PopupMenuCommand.COMMAND_NAME,
                          new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator),
-                         OptionDialogMediator.DialogType.YesNo, qf,
+                         OptionDialogMediator.DialogType.YesNo, eventDispatcher,
                          "添加",
                          "是否添加XXX为好友",
              new string[] { "toChildTargeJoin", "cancel" }));

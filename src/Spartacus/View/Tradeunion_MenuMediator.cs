@@ -214,7 +214,7 @@ namespace Assets.valdaren.Spartacus.View
                         // OnDialogResult.
                         SendNotification(PopupMenuCommand.COMMAND_NAME,
                             new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator),
-                            OptionDialogMediator.DialogType.YesNo, qf,
+                            OptionDialogMediator.DialogType.YesNo, eventDispatcher,
                             Common.getLocaleString("cs_Tradeunion_MenuMediator_160_0"),
                             Common.getLocaleString("cs_Tradeunion_MenuMediator_160_1"),
                 new string[] { "okey", "cancel" }));

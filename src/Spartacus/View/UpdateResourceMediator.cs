@@ -91,7 +91,7 @@ namespace Assets.valdaren.Spartacus.View
             if (Application.internetReachability == NetworkReachability.NotReachable)
             {
                 SendNotification("command_ShowInformationCommand",
-                    new InformationVO(qf, Common.getLocaleString("cs_UpdateResourceMediator_networkerr_title"), Common.getLocaleString("cs_UpdateResourceMediator_networkerr_body"),
+                    new InformationVO(eventDispatcher, Common.getLocaleString("cs_UpdateResourceMediator_networkerr_title"), Common.getLocaleString("cs_UpdateResourceMediator_networkerr_body"),
                     "NetworkERR"));
             }
             else
@@ -334,7 +334,7 @@ namespace Assets.valdaren.Spartacus.View
             if (hasNewVersion)
             {
                 SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup,
-                             typeof(OptionDialogMediator), OptionDialogMediator.DialogType.YesNo, qf,
+                             typeof(OptionDialogMediator), OptionDialogMediator.DialogType.YesNo, eventDispatcher,
                              Common.getLocaleString("cs_BagMediator_98_0"), Common.getLocaleString("cs_UpdateResourceMediator_newversion_detected"),
                              new string[] { "GotoUpdate", "QuitApp" }));
 
@@ -460,7 +460,7 @@ namespace Assets.valdaren.Spartacus.View
                         {
 
                             SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup,
-                             typeof(OptionDialogMediator), OptionDialogMediator.DialogType.Information, qf,
+                             typeof(OptionDialogMediator), OptionDialogMediator.DialogType.Information, eventDispatcher,
                              Common.getLocaleString("cs_ChurchMediator_710_0"), "检测到新内容需要更新，\n建议在wifi环境下进行更新，\n点击确认继续。。。", new string[] { "updata" }));
 
                             while (!allowUpdate) yield return new WaitForSeconds(0.5f);

@@ -2043,7 +2043,7 @@ namespace Assets.valdaren.Spartacus.View {
 					// Gold is checked locally before buying. If it falls short, the player is
 					// offered the recharge panel through the "tovip" dialog answer.
 					if (myInfo.Gold < vipGold[vipcount]) {
-						SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), OptionDialogMediator.DialogType.YesNo, qf, Common.getLocaleString("cs_SoldierMenuMediator_1344_0"), Common.getLocaleString("cs_VipViewMediator_1892_0"), new string[] {"tovip", "cancel"}));
+						SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), OptionDialogMediator.DialogType.YesNo, eventDispatcher, Common.getLocaleString("cs_SoldierMenuMediator_1344_0"), Common.getLocaleString("cs_VipViewMediator_1892_0"), new string[] {"tovip", "cancel"}));
 					} else {
 						Message msg2 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_BUY_VIP_BAG);
 						// The server receives the 0-based tier index, the same index that the

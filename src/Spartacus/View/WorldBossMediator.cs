@@ -370,7 +370,7 @@ namespace Assets.valdaren.Spartacus.View
 						this.SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), new object[]
 						{
 							OptionDialogMediator.DialogType.YesNo,
-							this.qf,
+							this.eventDispatcher,
 							Common.getLocaleString("cs_ChurchMediator_710_0"),
 							Common.getLocaleString("cs_WorldBossMediator_161_0") + Configration.costValue[22][1] + Common.getLocaleString("cs_WorldBossMediator_161_1"),
 							new string[]
@@ -402,7 +402,7 @@ namespace Assets.valdaren.Spartacus.View
 						this.SendNotification("CMD_PopupMenuCommand", new OpenWindowParmVO(OpenWindowParmVO.OpenMode.Popup, typeof(OptionDialogMediator), new object[]
 						{
 							OptionDialogMediator.DialogType.YesNo,
-							this.qf,
+							this.eventDispatcher,
 							Common.getLocaleString("cs_ChurchMediator_710_0"),
 							Common.getLocaleString("cs_WorldBossMediator_184_0") + Configration.costValue[21][1] + Common.getLocaleString("cs_WorldBossMediator_184_1"),
 							new string[]

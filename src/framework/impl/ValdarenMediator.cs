@@ -14,7 +14,7 @@ namespace Assets.valdaren.framework.impl
 	public class ValdarenMediator : Mediator
 	{
 		//共享的响应代理
-		protected EventDispatcher qf;
+		protected EventDispatcher eventDispatcher;
 
 		//动画组
 		private List<Tween> tweens = new List<Tween>();
@@ -51,7 +51,7 @@ namespace Assets.valdaren.framework.impl
 		public ValdarenMediator(string name, object viewComponent=null, bool isModel=false)
 			: base(name, viewComponent)
 		{
-			qf = new EventDispatcher(this);
+			eventDispatcher = new EventDispatcher(this);
 			this.isModel = isModel;
 		}
 
@@ -306,7 +306,7 @@ namespace Assets.valdaren.framework.impl
 				case TweenType.PositionAndScale:
 					if (tween.eventReceiver.GetComponent<EventHandler>() == null) {
 						EventHandler eventHandler = (EventHandler)tween.eventReceiver.AddComponent<EventHandler>();
-						eventHandler.EventDispatcher = qf; }
+						eventHandler.EventDispatcher = eventDispatcher; }
 					// Combined types start two tweeners that share one duration and both report
 					// back; the tween ends only after both have finished.
 					TweenPosition tweenPosition = TweenPosition.Begin(tween.eventReceiver, tween.duration, tween.p);
@@ -322,7 +322,7 @@ namespace Assets.valdaren.framework.impl
 				case TweenType.PositionAndWidth:
 					if (tween.eventReceiver.GetComponent<EventHandler>() == null) {
 						EventHandler eventHandler = (EventHandler)tween.eventReceiver.AddComponent<EventHandler>();
-						eventHandler.EventDispatcher = qf; }
+						eventHandler.EventDispatcher = eventDispatcher; }
 					TweenPosition tweenPosition2 = TweenPosition.Begin(tween.eventReceiver, tween.duration, tween.p);
 					tweenPosition2.method = tween.method;
 					tweenPosition2.eventReceiver = tween.eventReceiver;
@@ -337,7 +337,7 @@ namespace Assets.valdaren.framework.impl
 				case TweenType.PositionAndColor:
 					if (tween.eventReceiver.GetComponent<EventHandler>() == null) {
 						EventHandler eventHandler = (EventHandler)tween.eventReceiver.AddComponent<EventHandler>();
-						eventHandler.EventDispatcher = qf; }
+						eventHandler.EventDispatcher = eventDispatcher; }
 					TweenPosition tweenPosition1 = TweenPosition.Begin(tween.eventReceiver, tween.duration, tween.p);
 					tweenPosition1.method = tween.method;
 					tweenPosition1.eventReceiver = tween.eventReceiver;
@@ -351,7 +351,7 @@ namespace Assets.valdaren.framework.impl
 				case TweenType.ScaleAndColor:
 					if (tween.eventReceiver.GetComponent<EventHandler>() == null) {
 						EventHandler eventHandler = (EventHandler)tween.eventReceiver.AddComponent<EventHandler>();
-						eventHandler.EventDispatcher = qf; }
+						eventHandler.EventDispatcher = eventDispatcher; }
 					TweenScale tweenScale1 = TweenScale.Begin(tween.eventReceiver, tween.duration, tween.p);
 					tweenScale1.method = tween.method;
 					tweenScale1.eventReceiver = tween.eventReceiver;
@@ -365,7 +365,7 @@ namespace Assets.valdaren.framework.impl
 				case TweenType.WidthAndColor:
 					if (tween.eventReceiver.GetComponent<EventHandler>() == null) {
 						EventHandler eventHandler = (EventHandler)tween.eventReceiver.AddComponent<EventHandler>();
-						eventHandler.EventDispatcher = qf; }
+						eventHandler.EventDispatcher = eventDispatcher; }
 					UITweener tweenWidth;
 						tweenWidth = NGUIFix26To35.TweenWidthBegin(tween.eventReceiver, tween.duration, tween.width);
 					tweenWidth.method = tween.method;
@@ -380,7 +380,7 @@ namespace Assets.valdaren.framework.impl
 				case TweenType.Position:
 					if (tween.eventReceiver.GetComponent<EventHandler>() == null) {
 						EventHandler eventHandler = (EventHandler)tween.eventReceiver.AddComponent<EventHandler>();
-						eventHandler.EventDispatcher = qf; }
+						eventHandler.EventDispatcher = eventDispatcher; }
 					TweenPosition tweenPosition0 = TweenPosition.Begin(tween.eventReceiver, tween.duration, tween.p);
 					tweenPosition0.method = tween.method;
 					tweenPosition0.eventReceiver = tween.eventReceiver;
@@ -390,7 +390,7 @@ namespace Assets.valdaren.framework.impl
 				case TweenType.Scale:
 					if (tween.eventReceiver.GetComponent<EventHandler>() == null) {
 						EventHandler eventHandler = (EventHandler)tween.eventReceiver.AddComponent<EventHandler>();
-						eventHandler.EventDispatcher = qf; }
+						eventHandler.EventDispatcher = eventDispatcher; }
 					TweenScale tweenScale0 = TweenScale.Begin(tween.eventReceiver, tween.duration, tween.p);
 					tweenScale0.method = tween.method;
 					tweenScale0.eventReceiver = tween.eventReceiver;
@@ -400,7 +400,7 @@ namespace Assets.valdaren.framework.impl
 				case TweenType.Width:
 					if (tween.eventReceiver.GetComponent<EventHandler>() == null) {
 						EventHandler eventHandler = (EventHandler)tween.eventReceiver.AddComponent<EventHandler>();
-						eventHandler.EventDispatcher = qf; }
+						eventHandler.EventDispatcher = eventDispatcher; }
 					UITweener tweenWidth0;
 						tweenWidth0 = NGUIFix26To35.TweenWidthBegin(tween.eventReceiver, tween.duration, tween.width);
 					tweenWidth0.method = tween.method;
@@ -411,7 +411,7 @@ namespace Assets.valdaren.framework.impl
 				case TweenType.Height:
 					if (tween.eventReceiver.GetComponent<EventHandler>() == null) {
 						EventHandler eventHandler = (EventHandler)tween.eventReceiver.AddComponent<EventHandler>();
-						eventHandler.EventDispatcher = qf; }
+						eventHandler.EventDispatcher = eventDispatcher; }
 					UITweener tweenHeight;
 						tweenHeight = NGUIFix26To35.TweenHeightBegin(tween.eventReceiver, tween.duration, tween.width);
 					tweenHeight.method = tween.method;
@@ -422,7 +422,7 @@ namespace Assets.valdaren.framework.impl
 				case TweenType.Rotation:
 					if (tween.eventReceiver.GetComponent<EventHandler>() == null) {
 						EventHandler eventHandler = (EventHandler)tween.eventReceiver.AddComponent<EventHandler>();
-						eventHandler.EventDispatcher = qf; }
+						eventHandler.EventDispatcher = eventDispatcher; }
 					TweenRotation tweenRotation = TweenRotation.Begin(tween.eventReceiver, tween.duration, tween.quaternion);
 					tweenRotation.method = tween.method;
 					tweenRotation.eventReceiver = tween.eventReceiver;
@@ -432,7 +432,7 @@ namespace Assets.valdaren.framework.impl
 				case TweenType.Color:
 					if (tween.eventReceiver.GetComponent<EventHandler>() == null) {
 						EventHandler eventHandler = (EventHandler)tween.eventReceiver.AddComponent<EventHandler>();
-						eventHandler.EventDispatcher = qf; }
+						eventHandler.EventDispatcher = eventDispatcher; }
 					TweenColor tweenColor2 = TweenColor.Begin(tween.eventReceiver, tween.duration, tween.color);
 					tweenColor2.method = tween.method;
 					tweenColor2.eventReceiver = tween.eventReceiver;
@@ -614,7 +614,7 @@ namespace Assets.valdaren.framework.impl
 			if (valdarenView != null)
 			{
 				SendNotification(isModel?"ADD_DIALOG_TO_SCENE_2D":"ADD_CHILD_TO_SCENE_2D", valdarenView.gameObject);
-				valdarenView.InitializeView(qf);
+				valdarenView.InitializeView(eventDispatcher);
 			}
 
 		}
