@@ -31,11 +31,11 @@ namespace GameServerStandIn
                             : p.Value.GetRawText();
             }
 
-            string Path1(string name, string fallback) => Path.GetFullPath(set.GetValueOrDefault(name, Path.Combine(baseDir, fallback)));
+            string SettingPath(string name, string fallback) => Path.GetFullPath(set.GetValueOrDefault(name, Path.Combine(baseDir, fallback)));
             int Port(string name) => int.Parse(set.GetValueOrDefault(name, "0"));
 
-            var server = new GameServer(Path1("data", "data.json"), Port("loginPort"), Port("groupPort"), Port("gamePort"),
-                                        Port("chatPort"), Port("httpPort"), Path1("resources", "resources"));
+            var server = new GameServer(SettingPath("data", "data.json"), Port("loginPort"), Port("groupPort"), Port("gamePort"),
+                                        Port("chatPort"), Port("httpPort"), SettingPath("resources", "resources"));
             server.Start();
             Console.WriteLine("login " + server.LoginPort);
             Console.WriteLine("group " + server.GroupPort);

@@ -10,7 +10,7 @@ namespace Assets.valdaren.Spartacus.View {
 		/// Returns the value the list is sorted by: type 1 is the combat figure, types 2 to 6 read
 		/// fixed slots of sdata.property; any other type gives 0, so all rows tie.
 		/// </summary>
-		private int setSortNum(byte type, SoldierData sdata) {
+		private int getSortNum(byte type, SoldierData sdata) {
 			int num = 0;
 			if (type==1) {
 				num = Configration.getCombatNum(sdata);
@@ -240,12 +240,12 @@ namespace Assets.valdaren.Spartacus.View {
 					}
 				}
 				if (starType==0&&jobType==0) {
-					soldierList [index] = setSortNum (type, soldier);
+					soldierList [index] = getSortNum (type, soldier);
 					soldierKeyList [index] = soldier.sid;
 					index++;
 				}else if (starType==0&&jobType>0) {
 					if (soldier.job==jobType-1) {
-						soldierList [index] = setSortNum (type, soldier);
+						soldierList [index] = getSortNum (type, soldier);
 						soldierKeyList [index] = soldier.sid;
 						index++;
 					}else{
@@ -254,7 +254,7 @@ namespace Assets.valdaren.Spartacus.View {
 				}
 				else if (starType>0&&jobType==0) {
 					if (soldier.starLV==starType) {
-						soldierList [index] = setSortNum (type, soldier);
+						soldierList [index] = getSortNum (type, soldier);
 						soldierKeyList [index] = soldier.sid;
 						index++;
 					}
@@ -264,7 +264,7 @@ namespace Assets.valdaren.Spartacus.View {
 				}
 				else if (starType>0&&jobType>0) {
 					if (soldier.starLV==starType&&soldier.job==jobType-1) {
-						soldierList [index] = setSortNum (type, soldier);
+						soldierList [index] = getSortNum (type, soldier);
 						soldierKeyList [index] = soldier.sid;
 						index++;
 					}

@@ -1146,13 +1146,13 @@ namespace Assets.valdaren.Spartacus.View
 						UnityEngine.Debug.Log("isKaKaoBuilding or isCMCCBuilding or isIOSBuilding or is91IOSBuilding or iskyIOSBuilding or isPPIOSBuilding or isTBTIOSBuilding or isDLIOSBuilding " +
 							"autologin ");
 						isInLoginUserState=true;
-						string usermmm=gameStatus.CmccID+"|"+gameStatus.CmBillingAndroidDemoExtraArguments;
+						string channel=gameStatus.CmccID+"|"+gameStatus.CmBillingAndroidDemoExtraArguments;
 						Message loginMessage2 = new Message(MSG_Define.MSGSORT_LOGIN, MSG_Define.MSGSORT_LOGIN);
 				        	loginMessage2.writeShortString(gameStatus.Username);
 						loginMessage2.writeShortString(gameStatus.Password);
 						loginMessage2.writeShortString(SystemInfo.deviceModel+" "+SystemInfo.operatingSystem);
-						usermmm = Configration.QUDAOID;
-						loginMessage2.writeShortString(usermmm);
+						channel = Configration.QUDAOID;
+						loginMessage2.writeShortString(channel);
 						
 						Facade.RetrieveProxy("PROXY_SocketProxy").Data = loginMessage2;
 					}

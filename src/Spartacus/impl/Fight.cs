@@ -34,7 +34,7 @@ namespace Assets.valdaren.Spartacus.impl{
          	
         	long r = 100;                 //战斗随机种
         
-        	public int dg = 0; 
+        	public int damage = 0; 
         	public string texthp;
         	int currentDrtimes = 0;//debugrange 记录
 
@@ -196,10 +196,10 @@ namespace Assets.valdaren.Spartacus.impl{
                 }
             }
 
-            string aaa = "GameStatus : ";
+            string statusText = "GameStatus : ";
             for (int i = 0; i < playerlist.Count; i++)
             {
-                aaa += playerlist[i].name + "-" + playerlist[i].fight_index + " hp "+playerlist[i].property[0] +" delay "+ playerlist[i].delay+" | ";
+                statusText += playerlist[i].name + "-" + playerlist[i].fight_index + " hp "+playerlist[i].property[0] +" delay "+ playerlist[i].delay+" | ";
             }
         }
         private bool iscri(SoldierData soldier1, SoldierData soldier2)
@@ -362,11 +362,11 @@ namespace Assets.valdaren.Spartacus.impl{
 
             // Always returns a list, never null, so the callers' null checks never fire. Each
             // entry's fight_index must exist in gameStatus.Soldiers.
-            List<SoldierData> ddd = listdest.Count > 0 ? listdest : null;
-            if (ddd == null)
-                ddd = new List<SoldierData>();
+            List<SoldierData> targets = listdest.Count > 0 ? listdest : null;
+            if (targets == null)
+                targets = new List<SoldierData>();
             List<SoldierView> destlistsoldier = new List<SoldierView>();
-            foreach(SoldierData sd in ddd){
+            foreach(SoldierData sd in targets){
                 SoldierView sview = gameStatus.Soldiers[sd.fight_index]; 
                 destlistsoldier.Add(sview);
             }
@@ -381,7 +381,7 @@ namespace Assets.valdaren.Spartacus.impl{
                 sview.CurDamageTargetList = destlistsoldier;
                 sview.CurAttackSkill = skill;
             }
-            return ddd;
+            return targets;
         }
 
 
@@ -889,14 +889,14 @@ namespace Assets.valdaren.Spartacus.impl{
                 string result = soldier.name + Common.getLocaleString("cs_Fight_822_0") + soldier2.name;
                 if (soldier2.life > 0)
                 {
-                    dg = getDmg(soldier, soldier2);
+                    damage = getDmg(soldier, soldier2);
 
-                    if (dg == 0)
+                    if (damage == 0)
                     {
                         di.type = 2;
                         result = result + Common.getLocaleString("cs_Fight_829_0");
                     }
-                    else if (!isact && soldier2.buff_value[17] == 0 && soldier2.buff_value[20] == 0 && dg > 0)
+                    else if (!isact && soldier2.buff_value[17] == 0 && soldier2.buff_value[20] == 0 && damage > 0)
                     {
                         di.type = 4;
                         result = result + Common.getLocaleString("cs_Fight_834_0");
@@ -909,20 +909,20 @@ namespace Assets.valdaren.Spartacus.impl{
                             di.type = 3;
                             result = result + Common.getLocaleString("cs_Fight_842_0");
                             // A crit doubles damage before buff 25 raises it further.
-                            dg = dg * 200 / 100;
+                            damage = damage * 200 / 100;
                         }
                         
                         if(soldier2.buff_value[25] > 0)
                         {
-                            Debug.Log("//原伤害："+dg);
-                            dg+= dg*soldier2.buff_value[25]/100;
+                            Debug.Log("//原伤害："+damage);
+                            damage+= damage*soldier2.buff_value[25]/100;
                             // Passing removeTime 2 ticks buffs that expire per hit taken rather
                             // than per round.
                             updateBuffs(soldier2,2);
                             Debug.Log("//由buff25 加成 "+soldier2.buff_value[25]+"%//伤害");
                         }
-                        di.damage = dg;
-                        soldier2.life = soldier2.life - dg;
+                        di.damage = damage;
+                        soldier2.life = soldier2.life - damage;
                         gameStatus.LastSoldierLife = soldier2.life;
 
                         if (di.damage > 0)
@@ -935,7 +935,7 @@ namespace Assets.valdaren.Spartacus.impl{
                                 soldier.life = soldier.maxHp;
 
                         }
-                        result = result + Common.getLocaleString("cs_Fight_871_0") + dg + Common.getLocaleString("cs_Fight_871_1") + soldier2.life + "/" + soldier2.maxHp;
+                        result = result + Common.getLocaleString("cs_Fight_871_0") + damage + Common.getLocaleString("cs_Fight_871_1") + soldier2.life + "/" + soldier2.maxHp;
                         texthp = Common.getLocaleString("cs_Fight_872_0") + soldier2.life + "/" + soldier2.maxHp;
 
                     }
@@ -1033,16 +1033,16 @@ namespace Assets.valdaren.Spartacus.impl{
                 b = y = type == 0 ? soldier2.property[6] : soldier2.property[7];
 
             }
-            string bbb = "SF" + soldier1.sid + " ";
+            string buffLog = "SF" + soldier1.sid + " ";
             for (int i = 0; i < soldier1.buff_value.Length; i++)
-                bbb += "B[" + i + "]" + soldier1.buff_value[i] + " , ";
+                buffLog += "B[" + i + "]" + soldier1.buff_value[i] + " , ";
             
-            Debug.Log(bbb);
+            Debug.Log(buffLog);
             
-            bbb = "ST" + soldier2.sid + " ";
+            buffLog = "ST" + soldier2.sid + " ";
             for (int i = 0; i < soldier2.buff_value.Length; i++)
-                bbb += "B[" + i + "]" + soldier2.buff_value[i] + " , ";
-            Debug.Log(bbb);
+                buffLog += "B[" + i + "]" + soldier2.buff_value[i] + " , ";
+            Debug.Log(buffLog);
 
             int rateA = 100, rateD = 100;
 
@@ -1087,7 +1087,7 @@ namespace Assets.valdaren.Spartacus.impl{
 
                 // A negative magic skill value returns early and skips defence, rate and
                 // multiplier. Buff 3 changes its size. Callers treat a negative value as healing,
-                // since life -= dg adds to it.
+                // since life -= damage adds to it.
                 if (a < 0)
                 {
                     a = a - a * soldier1.buff_value[3] / 100;
@@ -1188,14 +1188,14 @@ namespace Assets.valdaren.Spartacus.impl{
                         case 0:
                             List<SoldierData> playingplayerlist = soldier.side == 0 ? friendlyforces : hostileforces;
                             Debug.LogWarning("playingplayerlist -------------"+ playingplayerlist.Count);
-                            foreach (SoldierData sdd in playingplayerlist)
+                            foreach (SoldierData ally in playingplayerlist)
                             {
-                                if (sdd.life < sdd.maxHp)
+                                if (ally.life < ally.maxHp)
                                 {
                                     istarget = true;
                                     break;
                                 }
-                                Debug.LogWarning("istarget --------------------------------------->" + " "+sdd.name +" "+sdd.life+"/"+sdd.maxHp);
+                                Debug.LogWarning("istarget --------------------------------------->" + " "+ally.name +" "+ally.life+"/"+ally.maxHp);
                             }
                             break;
                         case 2:
