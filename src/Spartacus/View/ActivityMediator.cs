@@ -73,9 +73,9 @@ namespace Assets.valdaren.Spartacus.View
          public override IList<string> ListNotificationInterests()
          {
              List<String> list = new List<String>();
-             list.Add(MSG_Define.MSG_HEADER_NAME[(int)MSG_Define.MSG_ACTIVITY]);
-             list.Add(MSG_Define.MSG_HEADER_NAME[(int)MSG_Define.MSG_SHOP]);
-             list.Add(MSG_Define.MSG_HEADER_NAME[(int)MSG_Define.MSG_HALL]);
+             list.Add(MSG_Define.MSG_HEADER_NAME[MSG_Define.MSG_ACTIVITY]);
+             list.Add(MSG_Define.MSG_HEADER_NAME[MSG_Define.MSG_SHOP]);
+             list.Add(MSG_Define.MSG_HEADER_NAME[MSG_Define.MSG_HALL]);
              list.Add(NotificationDefine.NOTIFICATION_MYINFO_CHANGED);
              return list;
          }
@@ -151,10 +151,10 @@ namespace Assets.valdaren.Spartacus.View
 
             // The list request and the invite count request go out one after another. Each reply
             // is handled in processActivity by its command byte.
-            Message message = new Message((int)MSG_Define.MSG_ACTIVITY, (int)MSG_Define.MSG_ACTIVITYMISSION_STATUS);
+            Message message = new Message(MSG_Define.MSG_ACTIVITY, MSG_Define.MSG_ACTIVITYMISSION_STATUS);
             Facade.RetrieveProxy("PROXY_SocketProxy").Data = message;
 
-            Message message4 = new Message((int)MSG_Define.MSG_ACTIVITY, (int)MSG_Define.MSG_ACTIVITY_INVITER_COUNTER);
+            Message message4 = new Message(MSG_Define.MSG_ACTIVITY, MSG_Define.MSG_ACTIVITY_INVITER_COUNTER);
             Facade.RetrieveProxy("PROXY_SocketProxy").Data = message4;
          
         }
@@ -188,7 +188,7 @@ namespace Assets.valdaren.Spartacus.View
            
             byte cmd = dis.readByte();
             // Only the MSG_HALL_GETPOWER reply is handled. Other hall commands are ignored.
-            if(cmd != (byte)MSG_Define.MSG_HALL_GETPOWER )
+            if(cmd != MSG_Define.MSG_HALL_GETPOWER )
             {
                 return ;
             }
@@ -238,7 +238,7 @@ namespace Assets.valdaren.Spartacus.View
             switch (cmd)
             {
 
-                case (byte)MSG_Define.MSG_ACTIVITYMISSION_STATUS:
+                case MSG_Define.MSG_ACTIVITYMISSION_STATUS:
                     short count = dis.readShort();
                     status = new int[count];
                     activityid = new short[count];
@@ -255,7 +255,7 @@ namespace Assets.valdaren.Spartacus.View
                     initActivityList(initType + 1);
                     SendNotification(LoadingMediator.HIDE_LOADING);
                     break;
-                case (byte)MSG_Define.MSG_ACTIVITY_INVITER_ID:
+                case MSG_Define.MSG_ACTIVITY_INVITER_ID:
                     short result = dis.readShort();
                     UnityEngine.Debug.LogWarning("result=" + result);
                     if (result == 0)
@@ -293,7 +293,7 @@ namespace Assets.valdaren.Spartacus.View
                     }
                     
                     break;
-                case (byte)MSG_Define.MSG_ACTIVITY_REWARD:
+                case MSG_Define.MSG_ACTIVITY_REWARD:
                     byte tresult  = dis.readByte();
                     UnityEngine.Debug.LogWarning("result" + tresult);
                     // id comes from the clicked "but_*_id" button, so status is indexed from 1.
@@ -301,7 +301,7 @@ namespace Assets.valdaren.Spartacus.View
                     status[id - 1] = tresult;
                    
                     break;
-                case (byte)MSG_Define.MSG_ACTIVITY_INVITER_COUNTER:
+                case MSG_Define.MSG_ACTIVITY_INVITER_COUNTER:
                     inviternum = dis.readNumber();
                     inviternumlab.text = Common.getLocaleString("cs_ActivityMediator_95_0") + inviternum;
                     break;
@@ -314,7 +314,7 @@ namespace Assets.valdaren.Spartacus.View
             switch (cmd)
             {
               
-                case (byte)MSG_Define.MSG_SHOP_BUYGOLDTICKET_INFO:
+                case MSG_Define.MSG_SHOP_BUYGOLDTICKET_INFO:
                     curpulltype = dis.readByte();
                     UnityEngine.Debug.Log("curpulltype = " + curpulltype);
                     // The server sends the current draw tier. Values 0 to 4 index pullmoney; any
@@ -330,7 +330,7 @@ namespace Assets.valdaren.Spartacus.View
                     }
                     
                     break;
-                case (byte)MSG_Define.MSG_SHOP_BUYGOLDTICKET:
+                case MSG_Define.MSG_SHOP_BUYGOLDTICKET:
                     short presult = dis.readShort();
                     UnityEngine.Debug.LogWarning("result=" + presult);
                     if (presult == 0)
@@ -371,7 +371,7 @@ namespace Assets.valdaren.Spartacus.View
 
                     }
                     break;
-                case (byte)MSG_Define.MSG_SHOP_CDKEY:
+                case MSG_Define.MSG_SHOP_CDKEY:
                     short cdresult = dis.readShort();
                     if (cdresult == 0)
                     {
@@ -475,7 +475,7 @@ namespace Assets.valdaren.Spartacus.View
                     {
                         pullbag.SetActive(true);
                         //预留
-                        Message message = new Message((int)MSG_Define.MSG_SHOP, (int)MSG_Define.MSG_SHOP_BUYGOLDTICKET_INFO);
+                        Message message = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_BUYGOLDTICKET_INFO);
                         Facade.RetrieveProxy("PROXY_SocketProxy").Data = message;
                     }
 
@@ -708,7 +708,7 @@ namespace Assets.valdaren.Spartacus.View
                     Facade.RemoveMediator(MEDIATOR_NAME);
                     break;
                 case "getpower":
-                    Message message1 = new Message((int)MSG_Define.MSG_HALL, (int)MSG_Define.MSG_HALL_GETPOWER);
+                    Message message1 = new Message(MSG_Define.MSG_HALL, MSG_Define.MSG_HALL_GETPOWER);
                     Facade.RetrieveProxy("PROXY_SocketProxy").Data = message1;
                     break;
                 case "tovip":
@@ -747,7 +747,7 @@ namespace Assets.valdaren.Spartacus.View
                         // sends one draw request. It is turned back on after a failed result or
                         // after the animation ends.
                         pullbabutton.gameObject.GetComponent<BoxCollider>().enabled = false;
-                        Message message4 = new Message((int)MSG_Define.MSG_SHOP, (int)MSG_Define.MSG_SHOP_BUYGOLDTICKET);
+                        Message message4 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_BUYGOLDTICKET);
                         Facade.RetrieveProxy("PROXY_SocketProxy").Data = message4;
                     }
                     break;
@@ -770,7 +770,7 @@ namespace Assets.valdaren.Spartacus.View
                     initActivityList(initType + 1);
                     break;
                 case "cdkey" :
-                    Message message44 = new Message((int)MSG_Define.MSG_SHOP, (int)MSG_Define.MSG_SHOP_CDKEY);
+                    Message message44 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_CDKEY);
                     // num1 stays null until something is typed into txtnum1.
                     message44.writeShortString(num1);
                     Facade.RetrieveProxy("PROXY_SocketProxy").Data = message44;
@@ -783,8 +783,8 @@ namespace Assets.valdaren.Spartacus.View
                         
                         if (gameStatus.IsCDKey)
                         {
-                            Message message18 = new Message((int)MSG_Define.MSG_ACTIVITY,
-                                                                    (int)MSG_Define.MSG_ACTIVITY_INVITER_ID);
+                            Message message18 = new Message(MSG_Define.MSG_ACTIVITY,
+                                                                    MSG_Define.MSG_ACTIVITY_INVITER_ID);
                             UnityEngine.Debug.LogWarning("id" + num);
                             message18.writeInt(num);
                             Facade.RetrieveProxy("PROXY_SocketProxy").Data = message18;
@@ -819,8 +819,8 @@ namespace Assets.valdaren.Spartacus.View
                     }
                     else if (temp[0].Equals("but"))
                     {
-                        Message message3 = new Message((int)MSG_Define.MSG_ACTIVITY,
-                                                            (int)MSG_Define.MSG_ACTIVITY_REWARD);
+                        Message message3 = new Message(MSG_Define.MSG_ACTIVITY,
+                                                            MSG_Define.MSG_ACTIVITY_REWARD);
                         // Button names are split on '_' and the third part is the activity id. A
                         // name with fewer parts makes this index throw.
                         id = Convert.ToInt16(temp[2]);

@@ -99,7 +99,7 @@ namespace Assets.valdaren.Spartacus.View
         public override IList<string> ListNotificationInterests()
         {
             IList<string> arr = new List<string>();
-            arr.Add(MSG_Define.MSG_HEADER_NAME[(int)MSG_Define.MSG_ARENA]);
+            arr.Add(MSG_Define.MSG_HEADER_NAME[MSG_Define.MSG_ARENA]);
             arr.Add(NotificationDefine.NOTIFICATION_MYINFO_CHANGED);
             arr.Add(NotificationDefine.NOTIFICATION_GUIDE_CHANGED);
             return arr;
@@ -296,7 +296,7 @@ namespace Assets.valdaren.Spartacus.View
 
             switch (dis.readByte())
             {
-                case (byte)MSG_Define.MSG_ARENA_INFO:
+                case MSG_Define.MSG_ARENA_INFO:
                     {
                         for (int i = 0; i < 3; i++)
                         {
@@ -326,7 +326,7 @@ namespace Assets.valdaren.Spartacus.View
                         Debug.LogWarning("sfsdfsfs");
                         break;
                     }
-                case (byte)MSG_Define.MSG_ARENA_REGISTER:
+                case MSG_Define.MSG_ARENA_REGISTER:
                     {
                         bool check = dis.readBool();
                         if (check)
@@ -369,7 +369,7 @@ namespace Assets.valdaren.Spartacus.View
                         break;
                     }
 
-                case (byte)MSG_Define.MSG_ARENA_CHALLENGE:
+                case MSG_Define.MSG_ARENA_CHALLENGE:
                     {
                         bool check = dis.readBool();
                         if (check)
@@ -397,7 +397,7 @@ namespace Assets.valdaren.Spartacus.View
                         }
                         break;
                     }
-                case (byte)MSG_Define.MSG_ARENA_REWARD:
+                case MSG_Define.MSG_ARENA_REWARD:
                     {
                         bool check = dis.readBool();
                         if (check)

@@ -39,7 +39,7 @@ namespace Assets.valdaren.Spartacus.View
         {
             List<string> notifaction = new List<string>();
             notifaction.Add(FIGHT_CHOOSEFIGHTDIFMEDIATOR);
-            notifaction.Add(MSG_Define.MSG_HEADER_NAME[(int)MSG_Define.MSG_FIGHTINGTOWER]);
+            notifaction.Add(MSG_Define.MSG_HEADER_NAME[MSG_Define.MSG_FIGHTINGTOWER]);
             notifaction.Add("NOTIFICATION_GUIDE_CHANGED");
             notifaction.Add(STARCHANGE);
             return notifaction;
@@ -182,7 +182,7 @@ namespace Assets.valdaren.Spartacus.View
                                 bg.enabled = false;
                             }
                         }
-                        Message msg = new Message((sbyte)MSG_Define.MSG_FIGHTINGTOWER, (sbyte)MSG_Define.MSG_FIGHTINGTOWER_FIGHT);
+                        Message msg = new Message(MSG_Define.MSG_FIGHTINGTOWER, MSG_Define.MSG_FIGHTINGTOWER_FIGHT);
                         msg.writeByte(Convert.ToByte(names[1]));
                         Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
                     }
@@ -229,7 +229,7 @@ namespace Assets.valdaren.Spartacus.View
             Debug.LogWarning("processTower");
             switch (dis.readByte())
             {
-                case (byte)MSG_Define.MSG_FIGHTINGTOWER_FIGHT:
+                case MSG_Define.MSG_FIGHTINGTOWER_FIGHT:
                     Debug.LogWarning("MSG_FIGHTINGTOWER_FIGHT");
                     if (dis.readBool())
                     {

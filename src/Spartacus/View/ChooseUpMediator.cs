@@ -48,7 +48,7 @@ namespace Assets.valdaren.Spartacus.View
         public override IList<string> ListNotificationInterests()
         {
             List<string> notifaction = new List<string>();
-            notifaction.Add(MSG_Define.MSG_HEADER_NAME[(int)MSG_Define.MSG_FIGHTINGTOWER]);
+            notifaction.Add(MSG_Define.MSG_HEADER_NAME[MSG_Define.MSG_FIGHTINGTOWER]);
             notifaction.Add("NOTIFICATION_GUIDE_CHANGED");
             return notifaction;
         }
@@ -72,7 +72,7 @@ namespace Assets.valdaren.Spartacus.View
             }
             // Asks for the boost info as soon as the view is built, and the screen is filled in
             // when the reply arrives.
-            Message msg = new Message((sbyte)MSG_Define.MSG_FIGHTINGTOWER, (sbyte)MSG_Define.MSG_FIGHTINGTOWER_IMPROVEATTRIB_INFO);
+            Message msg = new Message(MSG_Define.MSG_FIGHTINGTOWER, MSG_Define.MSG_FIGHTINGTOWER_IMPROVEATTRIB_INFO);
             Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
         }
         private void setLabel(short[] index)
@@ -127,7 +127,7 @@ namespace Assets.valdaren.Spartacus.View
                         // The clicked button's index is kept so the purchase reply can look up its
                         // cost. A second click before the reply arrives replaces it.
                         removeType = Convert.ToByte(names[1]);
-                        Message msg = new Message((sbyte)MSG_Define.MSG_FIGHTINGTOWER, (sbyte)MSG_Define.MSG_FIGHTINGTOWER_IMPROVEATTRIB);
+                        Message msg = new Message(MSG_Define.MSG_FIGHTINGTOWER, MSG_Define.MSG_FIGHTINGTOWER_IMPROVEATTRIB);
                         msg.writeByte(removeType);
                         Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
                     }
@@ -156,7 +156,7 @@ namespace Assets.valdaren.Spartacus.View
             // percentages, read in that order.
             switch (dis.readByte())
             {
-                case (byte)MSG_Define.MSG_FIGHTINGTOWER_IMPROVEATTRIB_INFO:
+                case MSG_Define.MSG_FIGHTINGTOWER_IMPROVEATTRIB_INFO:
                     Debug.LogWarning("MSG_FIGHTINGTOWER_IMPROVEATTRIB_INFO");
                     for (int i = 0; i < 3; i++)
                     {
@@ -173,7 +173,7 @@ namespace Assets.valdaren.Spartacus.View
                     this.setLabel(this.addnum);
                     
                     break;
-                case (byte)MSG_Define.MSG_FIGHTINGTOWER_IMPROVEATTRIB:
+                case MSG_Define.MSG_FIGHTINGTOWER_IMPROVEATTRIB:
                     short type = dis.readShort();
                     Debug.LogWarning("result_" + type.ToString("g"));
                     // A result of 0 means success; any other value is a message key passed to

@@ -298,8 +298,8 @@ namespace Assets.valdaren.Spartacus.View
             // Both server replies arrive as notifications named by the message header.
             // HandleNotification matches them by the literal strings "MSG_SOLDIER" and "MSG_SHOP",
             // so these header names must stay equal to those literals.
-            list.Add(MSG_Define.MSG_HEADER_NAME[(int)MSG_Define.MSG_SOLDIER]);
-            list.Add(MSG_Define.MSG_HEADER_NAME[(int)MSG_Define.MSG_SHOP]);
+            list.Add(MSG_Define.MSG_HEADER_NAME[MSG_Define.MSG_SOLDIER]);
+            list.Add(MSG_Define.MSG_HEADER_NAME[MSG_Define.MSG_SHOP]);
             list.Add("NOTIFICATION_GUIDE_CHANGED");
             list.Add(ADD_LIGHTS_IN_CHURCHMediator);
             list.Add(REMOVE_LIGHTS_IN_CHURCHMediator);
@@ -855,7 +855,7 @@ namespace Assets.valdaren.Spartacus.View
             dis.setPosition(1);
             switch (dis.readByte())
             {
-                case (byte)MSG_Define.MSG_SOLDIER_FIRE:
+                case MSG_Define.MSG_SOLDIER_FIRE:
                     // On success the reward shown is looked up by the hero's star and level, both
                     // 1-based. The hero is then removed from the local roster under the id of the
                     // last recruited hero.
@@ -956,7 +956,7 @@ namespace Assets.valdaren.Spartacus.View
             dis.setPosition(1);
             switch (dis.readByte())
             {
-                case (byte)MSG_Define.MSG_SHOP_CALLSOLDIER:
+                case MSG_Define.MSG_SHOP_CALLSOLDIER:
                     if (dis.readBool())
                     {
                         // Refreshes the normal-recruit cost display after a recruit, using the
@@ -1127,7 +1127,7 @@ namespace Assets.valdaren.Spartacus.View
                         {
                             gameStatus.NewbieGuideStep++;
                             gameStatus.saveUserProfile();
-                            Message newbieGuide = new Message((byte)MSG_Define.MSGSORT_LOGIN, 0x11);
+                            Message newbieGuide = new Message(MSG_Define.MSGSORT_LOGIN, 0x11);
                             newbieGuide.writeByte(gameStatus.NewbieGuideStep);
                             Facade.RetrieveProxy("PROXY_SocketProxy").Data = newbieGuide;
                             int fightingSid = 0;
@@ -1146,7 +1146,7 @@ namespace Assets.valdaren.Spartacus.View
                                     }
                                 }
                             }
-                            Message fightMsg = new Message((byte)MSG_Define.MSG_SOLDIER, 6);
+                            Message fightMsg = new Message(MSG_Define.MSG_SOLDIER, 6);
                             fightMsg.writeByte(1);
                             fightMsg.writeByte(1);
                             fightMsg.writeInt(fightingSid);
@@ -1206,7 +1206,7 @@ namespace Assets.valdaren.Spartacus.View
                         }
                     }
                     break;
-                case (byte)MSG_Define.MSG_SHOP_REFRESH10TIMES:
+                case MSG_Define.MSG_SHOP_REFRESH10TIMES:
                     bool flag = dis.readBool();
                     if (flag)
                     {
@@ -1449,7 +1449,7 @@ namespace Assets.valdaren.Spartacus.View
                 case "tenRecruitButton":
                     recruitType = 1;
                     magicType = 1;
-                    Message msg2 = new Message((byte)MSG_Define.MSG_SHOP, (byte)MSG_Define.MSG_SHOP_REFRESH10TIMES);
+                    Message msg2 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_REFRESH10TIMES);
 
                     Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg2;
                     break;
@@ -1476,7 +1476,7 @@ namespace Assets.valdaren.Spartacus.View
                     {
                         SendNotification(REMOVE_ALLBUTTONBOXCOLLODER);
                         recruitType = 0;
-                        Message msg = new Message((byte)MSG_Define.MSG_SHOP, (byte)MSG_Define.MSG_SHOP_CALLSOLDIER);
+                        Message msg = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_CALLSOLDIER);
                         msg.writeByte((byte)this.recruitType);
 
                         Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
@@ -1486,7 +1486,7 @@ namespace Assets.valdaren.Spartacus.View
                     SendNotification(REMOVE_ALLBUTTONBOXCOLLODER);
                     magicType = 0;
                     recruitType = 1;
-                    Message msg1 = new Message((byte)MSG_Define.MSG_SHOP, (byte)MSG_Define.MSG_SHOP_CALLSOLDIER);
+                    Message msg1 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_CALLSOLDIER);
                     msg1.writeByte((byte)this.recruitType);
 
                     Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg1;
@@ -1496,7 +1496,7 @@ namespace Assets.valdaren.Spartacus.View
                     if (myInfo.ShopValue >= 100)
                     {
                         recruitType = 2;
-                        Message msg3 = new Message((byte)MSG_Define.MSG_SHOP, (byte)MSG_Define.MSG_SHOP_CALLSOLDIER);
+                        Message msg3 = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_CALLSOLDIER);
                         msg3.writeByte((byte)this.recruitType);
                         Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg3;
                     }
@@ -1750,7 +1750,7 @@ namespace Assets.valdaren.Spartacus.View
                         gameStatus.NewbieGuideStep++;
                         gameStatus.saveUserProfile();
 
-                        Message newbieGuide1 = new Message((byte)MSG_Define.MSGSORT_LOGIN, 0x11);
+                        Message newbieGuide1 = new Message(MSG_Define.MSGSORT_LOGIN, 0x11);
                         newbieGuide1.writeByte(gameStatus.NewbieGuideStep);
                         Facade.RetrieveProxy("PROXY_SocketProxy").Data = newbieGuide1;
                         SendNotification("NOTIFICATION_GUIDE_RETURN");
@@ -1788,7 +1788,7 @@ namespace Assets.valdaren.Spartacus.View
             {
                 SendNotification(REMOVE_ALLBUTTONBOXCOLLODER);
                 recruitType = 0;
-                Message msg = new Message((byte)MSG_Define.MSG_SHOP, (byte)MSG_Define.MSG_SHOP_CALLSOLDIER);
+                Message msg = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_CALLSOLDIER);
                 msg.writeByte((byte)this.recruitType);
 
                 Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
@@ -1798,7 +1798,7 @@ namespace Assets.valdaren.Spartacus.View
             {
                 SendNotification(REMOVE_ALLBUTTONBOXCOLLODER);
                 recruitType = 1;
-                Message msg = new Message((byte)MSG_Define.MSG_SHOP, (byte)MSG_Define.MSG_SHOP_CALLSOLDIER);
+                Message msg = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_CALLSOLDIER);
                 msg.writeByte((byte)this.recruitType);
 
                 Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
@@ -1808,7 +1808,7 @@ namespace Assets.valdaren.Spartacus.View
             {
                 SendNotification(REMOVE_ALLBUTTONBOXCOLLODER);
                 recruitType = 2;
-                Message msg = new Message((byte)MSG_Define.MSG_SHOP, (byte)MSG_Define.MSG_SHOP_CALLSOLDIER);
+                Message msg = new Message(MSG_Define.MSG_SHOP, MSG_Define.MSG_SHOP_CALLSOLDIER);
                 msg.writeByte((byte)this.recruitType);
 
                 Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
@@ -1819,7 +1819,7 @@ namespace Assets.valdaren.Spartacus.View
                 
                     // Offers the currently shown hero, sdata, back to the server. Clicks are
                     // blocked until the reply and replay.
-                    Message msg = new Message((byte)MSG_Define.MSG_SOLDIER, (byte)MSG_Define.MSG_SOLDIER_FIRE);
+                    Message msg = new Message(MSG_Define.MSG_SOLDIER, MSG_Define.MSG_SOLDIER_FIRE);
                     msg.writeInt(sdata.sid);
                     Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
 

@@ -40,7 +40,7 @@ namespace Assets.valdaren.Spartacus.View
         public override IList<string> ListNotificationInterests()
         {
             List<string> messageList = new List<string>();
-            messageList.Add(MSG_Define.MSG_HEADER_NAME[(int)MSG_Define.MSG_SOLDIER]);
+            messageList.Add(MSG_Define.MSG_HEADER_NAME[MSG_Define.MSG_SOLDIER]);
             return messageList;
         }
         public override void OnInitializeViewCompleted(ValdarenView view)

@@ -44,7 +44,7 @@ namespace Assets.valdaren.Spartacus.View
             messageList.Add(SHOW_CRYSTALTOGOLDMEDIATOR);
             messageList.Add(HIDE_CRYSTALTOGOLDMEDIATOR);
             messageList.Add(NotificationDefine.NOTIFICATION_MYINFO_CHANGED);
-            messageList.Add(MSG_Define.MSG_HEADER_NAME[(int)MSG_Define.MSG_HALL]);
+            messageList.Add(MSG_Define.MSG_HEADER_NAME[MSG_Define.MSG_HALL]);
             return messageList;
         }
 

@@ -112,9 +112,9 @@ namespace Assets.valdaren.Spartacus.View
         public override IList<string> ListNotificationInterests()
         {
             List<string> list = new List<string>();
-            list.Add(MSG_Define.MSG_HEADER_NAME[(int)MSG_Define.MSG_NEW_EXPLORE]);
-            list.Add(MSG_Define.MSG_HEADER_NAME[(int)MSG_Define.MSG_EXPLORE]);
-            list.Add(MSG_Define.MSG_HEADER_NAME[(int)MSG_Define.MSG_HALL]);
+            list.Add(MSG_Define.MSG_HEADER_NAME[MSG_Define.MSG_NEW_EXPLORE]);
+            list.Add(MSG_Define.MSG_HEADER_NAME[MSG_Define.MSG_EXPLORE]);
+            list.Add(MSG_Define.MSG_HEADER_NAME[MSG_Define.MSG_HALL]);
             list.Add("NOTIFICATION_MYINFO_CHANGED");
             list.Add(REMOVE);
             return list;
@@ -683,7 +683,7 @@ namespace Assets.valdaren.Spartacus.View
                         doDestory();
                         Facade.RemoveMediator(MEDIATOR_NAME);
                         SendNotification("SET_CAMERA2D_CLEARFLAG_TO_SOLIDCOLOR");
-                        Message message = new Message((int)MSG_Define.MSG_EXPLORE, 0);
+                        Message message = new Message(MSG_Define.MSG_EXPLORE, 0);
 
                         Facade.RetrieveProxy("PROXY_SocketProxy").Data = message;
                     }
@@ -717,7 +717,7 @@ namespace Assets.valdaren.Spartacus.View
                         doDestory();
                         Facade.RemoveMediator(MEDIATOR_NAME);
                         SendNotification("SET_CAMERA2D_CLEARFLAG_TO_SOLIDCOLOR");
-                        Message message = new Message((int)MSG_Define.MSG_EXPLORE, 0);
+                        Message message = new Message(MSG_Define.MSG_EXPLORE, 0);
 
                         Facade.RetrieveProxy("PROXY_SocketProxy").Data = message;
                     }
@@ -768,7 +768,7 @@ namespace Assets.valdaren.Spartacus.View
                         // Only praising a type 4 boss leads on to the reward card draw.
                         if (gameStatus.NewExploreType == 4)
                         {
-                            Message message = new Message((int)MSG_Define.MSG_NEW_EXPLORE, (int)MSG_Define.MSG_NEW_EXPLORE_CARD_INIT);
+                            Message message = new Message(MSG_Define.MSG_NEW_EXPLORE, MSG_Define.MSG_NEW_EXPLORE_CARD_INIT);
 
                             Facade.RetrieveProxy("PROXY_SocketProxy").Data = message;
                         }
@@ -960,7 +960,7 @@ namespace Assets.valdaren.Spartacus.View
             base.OnDialogResult(result);
             if (result.Equals("openbag"))
             {
-                Message message = new Message((int)MSG_Define.MSG_HALL, (int)MSG_Define.MSG_HALL_UPGRADEBAG);
+                Message message = new Message(MSG_Define.MSG_HALL, MSG_Define.MSG_HALL_UPGRADEBAG);
                 Facade.RetrieveProxy("PROXY_SocketProxy").Data = message;
 
             }
@@ -1021,7 +1021,7 @@ namespace Assets.valdaren.Spartacus.View
             else if (result.Equals("addpower"))
             {
 
-                Message message = new Message((int)MSG_Define.MSG_HALL, (int)MSG_Define.MSG_HALL_SUPPLEMENTPOWER);
+                Message message = new Message(MSG_Define.MSG_HALL, MSG_Define.MSG_HALL_SUPPLEMENTPOWER);
                 // The flag byte is 0 when the player owns item 324 and 1 otherwise. The confirm
                 // text in OnClick is chosen the same way.
                 if (myInfo.countEquipmentById(324) != 0)
@@ -1242,7 +1242,7 @@ namespace Assets.valdaren.Spartacus.View
                         // The party starts running before the request is sent, so the scroll
                         // covers the wait for the reply.
                         Run();
-                        Message message = new Message((int)MSG_Define.MSG_NEW_EXPLORE, (int)MSG_Define.MSG_NEW_EXPLORE_EXPLORE);
+                        Message message = new Message(MSG_Define.MSG_NEW_EXPLORE, MSG_Define.MSG_NEW_EXPLORE_EXPLORE);
 
                         Facade.RetrieveProxy("PROXY_SocketProxy").Data = message;
                         
@@ -1250,13 +1250,13 @@ namespace Assets.valdaren.Spartacus.View
                     break;
                 case "exploreOpen":
                     Debug.LogWarning("开启");
-                    Message openmessage = new Message((int)MSG_Define.MSG_NEW_EXPLORE, (int)MSG_Define.MSG_NEW_EXPLORE_OPENBOX);
+                    Message openmessage = new Message(MSG_Define.MSG_NEW_EXPLORE, MSG_Define.MSG_NEW_EXPLORE_OPENBOX);
 
                     Facade.RetrieveProxy("PROXY_SocketProxy").Data = openmessage;
                     break;
                 case "exploreFriend":
                     Debug.LogWarning("好友");
-                    Message friendmessage = new Message((int)MSG_Define.MSG_NEW_EXPLORE, (int)MSG_Define.MSG_NEW_EXPLORE_USE_ADDFRIEND);
+                    Message friendmessage = new Message(MSG_Define.MSG_NEW_EXPLORE, MSG_Define.MSG_NEW_EXPLORE_USE_ADDFRIEND);
 
                     Facade.RetrieveProxy("PROXY_SocketProxy").Data = friendmessage;
                     // The party and the friend team cheer as soon as the request is sent, without
@@ -1269,14 +1269,14 @@ namespace Assets.valdaren.Spartacus.View
                     Debug.LogWarning("切搓");
                     // SkipValue is reset before each fight request from this screen.
                     gameStatus.SkipValue = 0;
-                    Message friendFightmessage = new Message((int)MSG_Define.MSG_NEW_EXPLORE, (int)MSG_Define.MSG_NEW_EXPLORE_USER_FIGHT);
+                    Message friendFightmessage = new Message(MSG_Define.MSG_NEW_EXPLORE, MSG_Define.MSG_NEW_EXPLORE_USER_FIGHT);
 
                     Facade.RetrieveProxy("PROXY_SocketProxy").Data = friendFightmessage;
                     break;
                 case "exploreFight":
                     Debug.LogWarning("战斗");
                     gameStatus.SkipValue = 0;
-                    Message fightmessage = new Message((int)MSG_Define.MSG_NEW_EXPLORE, (int)MSG_Define.MSG_NEW_EXPLORE_MONSTER_FIGHT);
+                    Message fightmessage = new Message(MSG_Define.MSG_NEW_EXPLORE, MSG_Define.MSG_NEW_EXPLORE_MONSTER_FIGHT);
 
                     Facade.RetrieveProxy("PROXY_SocketProxy").Data = fightmessage;
                     break;
@@ -1304,7 +1304,7 @@ namespace Assets.valdaren.Spartacus.View
                         }
                         else
                         {
-                            Message goodmessage = new Message((int)MSG_Define.MSG_NEW_EXPLORE, (int)MSG_Define.MSG_NEW_EXPLORE_MONSTER_LAUD);
+                            Message goodmessage = new Message(MSG_Define.MSG_NEW_EXPLORE, MSG_Define.MSG_NEW_EXPLORE_MONSTER_LAUD);
                             Facade.RetrieveProxy("PROXY_SocketProxy").Data = goodmessage;
                         }
                     }
@@ -1325,7 +1325,7 @@ namespace Assets.valdaren.Spartacus.View
                     }
                     else
                     {
-                        Message goodmessage = new Message((int)MSG_Define.MSG_NEW_EXPLORE, (int)MSG_Define.MSG_NEW_EXPLORE_MONSTER_LAUD);
+                        Message goodmessage = new Message(MSG_Define.MSG_NEW_EXPLORE, MSG_Define.MSG_NEW_EXPLORE_MONSTER_LAUD);
                         Facade.RetrieveProxy("PROXY_SocketProxy").Data = goodmessage;
                     }
                     break;
@@ -1394,7 +1394,7 @@ namespace Assets.valdaren.Spartacus.View
                         {
                             opencardNum--;
                             opencardIndex[Index] = 1;
-                            Message message = new Message((int)MSG_Define.MSG_NEW_EXPLORE, (int)MSG_Define.MSG_NEW_EXPLORE_CARD_OPEN);
+                            Message message = new Message(MSG_Define.MSG_NEW_EXPLORE, MSG_Define.MSG_NEW_EXPLORE_CARD_OPEN);
                             // The card position 0..5 is the only payload and comes from the
                             // cardlist_i object name.
                             message.writeByte(Index);

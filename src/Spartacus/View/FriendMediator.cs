@@ -75,7 +75,7 @@ namespace Assets.valdaren.Spartacus.View
             result.Add(HIDE_FRIENDMEDIATOR);
             result.Add(CHANGE_MYINFOMEDIATOR);
 
-            result.Add(MSG_Define.MSG_HEADER_NAME[(byte)MSG_Define.MSG_FRIEND]);
+            result.Add(MSG_Define.MSG_HEADER_NAME[MSG_Define.MSG_FRIEND]);
 
             result.Add(NotificationDefine.NOTIFICATION_MYINFO_CHANGED);
             result.Add(NotificationDefine.NOTIFICATION_FRIEND_CHANGED);
@@ -402,7 +402,7 @@ namespace Assets.valdaren.Spartacus.View
             byte id = dis.readByte();
             switch (id)
             {                    
-                case (byte)MSG_Define.MSG_FRIEND_DELETEFRIEND:
+                case MSG_Define.MSG_FRIEND_DELETEFRIEND:
                     byte delectType =dis.readByte();
                     Debug.Log("delectType ="+delectType);
                     // Type 1 asks the player to confirm. The dialog buttons send "del" or "cancel"
@@ -438,7 +438,7 @@ namespace Assets.valdaren.Spartacus.View
                         }                
                     }
                     break;
-                case (byte)MSG_Define.MSG_FRIEND_BOX:
+                case MSG_Define.MSG_FRIEND_BOX:
                     byte opType=dis.readByte();
                     // opType 0 means failure, with the reason sent as a string by the server. 1
                     // means the gift box was opened. 2 means the box was opened and a battle
@@ -504,7 +504,7 @@ namespace Assets.valdaren.Spartacus.View
                         SendNotification(StartBattleCommand.COMNAMD_NAME);
                     }
                     break;
-                case (byte)MSG_Define.MSG_FRIEND_PK:
+                case MSG_Define.MSG_FRIEND_PK:
                     bool isok = dis.readBool();
                     if (isok)
                     {
@@ -738,7 +738,7 @@ namespace Assets.valdaren.Spartacus.View
                         }
                         if (bfighting)
                         {
-                            Message request = new Message(MSG_Define.MSG_FRIEND, (byte)MSG_Define.MSG_FRIEND_BOX);
+                            Message request = new Message(MSG_Define.MSG_FRIEND, MSG_Define.MSG_FRIEND_BOX);
                             request.writeInt(selectid);
                             Facade.RetrieveProxy(SocketProxy.PROXY_NAME).Data = request;
                         }
@@ -779,7 +779,7 @@ namespace Assets.valdaren.Spartacus.View
                     {
                         // SkipValue is reset before the battle request is sent.
                         gameStatus.SkipValue = (byte)(0);
-                        Message pkrequest = new Message(MSG_Define.MSG_FRIEND, (byte)MSG_Define.MSG_FRIEND_PK);
+                        Message pkrequest = new Message(MSG_Define.MSG_FRIEND, MSG_Define.MSG_FRIEND_PK);
                         pkrequest.writeInt(selectid);
                         Facade.RetrieveProxy(SocketProxy.PROXY_NAME).Data = pkrequest;
                     }
@@ -803,7 +803,7 @@ namespace Assets.valdaren.Spartacus.View
                 case "delbut":
                     // Deletion first goes to the server; confirmation and local removal happen
                     // when the reply comes back in processFriend.
-                    Message dreqquest = new Message(MSG_Define.MSG_FRIEND, (byte)MSG_Define.MSG_FRIEND_DELETEFRIEND);
+                    Message dreqquest = new Message(MSG_Define.MSG_FRIEND, MSG_Define.MSG_FRIEND_DELETEFRIEND);
                     dreqquest.writeInt(selectid);
                     Facade.RetrieveProxy(SocketProxy.PROXY_NAME).Data = dreqquest;
                     break;

@@ -87,7 +87,7 @@ namespace Assets.valdaren.Spartacus.View
         public override IList<string> ListNotificationInterests()
         {
             List<string> msgList = new List<string>();
-            msgList.Add(MSG_Define.MSG_HEADER_NAME[(int)MSG_Define.MSG_HALL]);
+            msgList.Add(MSG_Define.MSG_HEADER_NAME[MSG_Define.MSG_HALL]);
             msgList.Add("NOTIFICATION_EQUIPMENT_CHANGE");
             return msgList;
         }
@@ -181,7 +181,7 @@ namespace Assets.valdaren.Spartacus.View
                         if (gamestatus.NewbieTask[2] == 0)//锻炼装备
                         {
                             gamestatus.NewBieTaskIndex = 2;
-                            Message msg = new Message(16, (byte)MSG_Define.MSG_TASK_CLIENTFINISH);
+                            Message msg = new Message(16, MSG_Define.MSG_TASK_CLIENTFINISH);
                             msg.writeByte(gamestatus.NewBieTaskIndex);
                             this.Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
                         }
@@ -191,7 +191,7 @@ namespace Assets.valdaren.Spartacus.View
                             // return path in OnClick.
                             gamestatus.NewbieGuideStep++;//进入到第15步引导
                             gamestatus.saveUserProfile();
-                            Message msg = new Message((int)MSG_Define.MSGSORT_LOGIN,  (byte)MSG_Define.MSG_LOGIN_NEWBIESTATUS);
+                            Message msg = new Message(MSG_Define.MSGSORT_LOGIN,  MSG_Define.MSG_LOGIN_NEWBIESTATUS);
                             msg.writeByte(gamestatus.NewbieGuideStep);
                             this.Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
                             // Guide success: reopen only the close button and move the ring and
@@ -240,7 +240,7 @@ namespace Assets.valdaren.Spartacus.View
                     SendNotification(LoadingMediator.HIDE_LOADING);
                     
                     break;
-                case (byte)MSG_Define.MSG_HALL_INCREASEEQUIPMENT_INFO://获取强化信息
+                case MSG_Define.MSG_HALL_INCREASEEQUIPMENT_INFO://获取强化信息
                     int errorCode = dis.readByte();
                     // Here errorCode 0 means a text reply; any other value is shown as the next
                     // level on the after label.
@@ -400,7 +400,7 @@ namespace Assets.valdaren.Spartacus.View
             labAfterIncreaseLv.text = Common.getLocaleString("cs_IncreaseEquipmentMediator_66_0") + (vo.equiplv + 1);
 
             //给服务器发消息请求获取强化信息
-            Message msg = new Message((int)MSG_Define.MSG_HALL, (byte)MSG_Define.MSG_HALL_INCREASEEQUIPMENT_INFO);
+            Message msg = new Message(MSG_Define.MSG_HALL, MSG_Define.MSG_HALL_INCREASEEQUIPMENT_INFO);
             msg.writeInt(equipmentID);
             this.Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
 
@@ -553,7 +553,7 @@ namespace Assets.valdaren.Spartacus.View
                         }
                         else if (vo.equiplv < (m +1)* 4)
                         {
-                            Message msg = new Message((int)MSG_Define.MSG_HALL, (byte)MSG_Define.MSG_HALL_INCREASEEQUIPMENT);
+                            Message msg = new Message(MSG_Define.MSG_HALL, MSG_Define.MSG_HALL_INCREASEEQUIPMENT);
                             msg.writeInt(equipmentID);
                             msg.writeByte(useStone);
                             this.Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;

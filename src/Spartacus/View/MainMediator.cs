@@ -182,7 +182,7 @@ namespace Assets.valdaren.Spartacus.View
 			mList.Add ("SOCK_LOGINGATECONNECTED");
 			mList.Add ("SOCK_GROUPCONNECTED");
 			mList.Add ("SOCK_GAMECONNECTED");
-			mList.Add(MSG_Define.MSG_HEADER_NAME[(int)MSG_Define.MSGSORT_LOGIN]);
+			mList.Add(MSG_Define.MSG_HEADER_NAME[MSG_Define.MSGSORT_LOGIN]);
 			mList.Add(SHOW_LOGIN);
 			mList.Add(HIDE_LOGIN);
 			mList.Add(SHOW_REGISTER);

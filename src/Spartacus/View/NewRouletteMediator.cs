@@ -41,7 +41,7 @@ namespace Assets.valdaren.Spartacus.View
         public override IList<string> ListNotificationInterests()
         {
             List<string> notifies = new List<string>();
-            notifies.Add(MSG_Define.MSG_HEADER_NAME[(byte)MSG_Define.MSG_GAME]);
+            notifies.Add(MSG_Define.MSG_HEADER_NAME[MSG_Define.MSG_GAME]);
             return notifies;
         }
 
@@ -80,7 +80,7 @@ namespace Assets.valdaren.Spartacus.View
             rouletteLabel = newrouletteView.getLabel("rouletteLabel");
             // Requests subtype 3 (the spin counts). The prize grid is built when that reply
             // arrives in processGame.
-            Message message = new Message((ushort)MSG_Define.MSG_GAME, 3);
+            Message message = new Message(MSG_Define.MSG_GAME, 3);
             Facade.RetrieveProxy("PROXY_SocketProxy").Data = message;
             SendNotification("MEDIATOR_NAME_HIDE_LOADING");
         }
@@ -667,7 +667,7 @@ namespace Assets.valdaren.Spartacus.View
                                             }
                                             break;
                                         }
-                                        Message message = new Message((ushort)MSG_Define.MSG_GAME, 4);
+                                        Message message = new Message(MSG_Define.MSG_GAME, 4);
                                         // The request body is the wheel number 1 to 3. The reply
                                         // is handled as subtype 4 in processGame.
                                         message.writeByte(alltype);
@@ -708,7 +708,7 @@ namespace Assets.valdaren.Spartacus.View
                                             }
                                             break;
                                         }
-                                        Message message = new Message((ushort)MSG_Define.MSG_GAME, 4);
+                                        Message message = new Message(MSG_Define.MSG_GAME, 4);
                                         message.writeByte(alltype);
                                         Facade.RetrieveProxy("PROXY_SocketProxy").Data = message;
                                         break;
@@ -748,7 +748,7 @@ namespace Assets.valdaren.Spartacus.View
                                             break;
                                         }
 
-                                        Message message = new Message((ushort)MSG_Define.MSG_GAME, 4);
+                                        Message message = new Message(MSG_Define.MSG_GAME, 4);
                                         message.writeByte(alltype);
                                         Facade.RetrieveProxy("PROXY_SocketProxy").Data = message;
                                         break;

@@ -59,7 +59,7 @@ namespace Assets.valdaren.Spartacus.View
         public override IList<string> ListNotificationInterests()
         {
             List<string> msgList = new List<string>();
-            msgList.Add(MSG_Define.MSG_HEADER_NAME[(int)MSG_Define.MSG_EXPLORE]);
+            msgList.Add(MSG_Define.MSG_HEADER_NAME[MSG_Define.MSG_EXPLORE]);
             return msgList;
         }
 
@@ -79,7 +79,7 @@ namespace Assets.valdaren.Spartacus.View
             quickResultDragPanel.verticalScrollBar = quickResultView.getScrollBar("scrollbar");
             // Asks the server for the quick-exploration results, sending the exploration id and
             // the round count; replies arrive through HandleNotification.
-            Message msg = new Message((int)MSG_Define.MSG_EXPLORE, (int)MSG_Define.MSG_EXPLORE_PLACE_AUTOFIGHT);
+            Message msg = new Message(MSG_Define.MSG_EXPLORE, MSG_Define.MSG_EXPLORE_PLACE_AUTOFIGHT);
             msg.writeShort(this.gameStatus.QuickResultid);
             msg.writeByte(this.gameStatus.QuickResultcount);
             Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
@@ -87,7 +87,7 @@ namespace Assets.valdaren.Spartacus.View
             if (this.gameStatus.NewbieTask[16] == 0)
             {
                 this.gameStatus.NewBieTaskIndex = 16;
-                Message m = new Message((int)MSG_Define.MSG_TASK, (int)MSG_Define.MSG_TASK_CLIENTFINISH);
+                Message m = new Message(MSG_Define.MSG_TASK, MSG_Define.MSG_TASK_CLIENTFINISH);
                 m.writeByte(this.gameStatus.NewBieTaskIndex);
                 Facade.RetrieveProxy("PROXY_SocketProxy").Data = m;
             }
@@ -156,7 +156,7 @@ namespace Assets.valdaren.Spartacus.View
             dis.setPosition(1);
             switch (dis.readByte())
             {
-                case (int)MSG_Define.MSG_EXPLORE_PLACE_AUTOFIGHT:
+                case MSG_Define.MSG_EXPLORE_PLACE_AUTOFIGHT:
                     byte quickresultcmd = dis.readByte();
                     switch (quickresultcmd)
                     {
@@ -190,7 +190,7 @@ namespace Assets.valdaren.Spartacus.View
                             break;
                     }
                     break;
-                case (int)MSG_Define.MSG_EXPLORE_PLACE_AUTOFIGHT_STOP:
+                case MSG_Define.MSG_EXPLORE_PLACE_AUTOFIGHT_STOP:
                     // isclose is set when the player closed early, so the reject dialog's result
                     // then closes this screen through OnDialogResult.
                     if (isclose)
@@ -240,7 +240,7 @@ namespace Assets.valdaren.Spartacus.View
                     if (quicknum < gameStatus.QuickResultcount)
                     {
                         isclose = true;
-                        Message msg = new Message((int)MSG_Define.MSG_EXPLORE, (int)MSG_Define.MSG_EXPLORE_PLACE_AUTOFIGHT_STOP);
+                        Message msg = new Message(MSG_Define.MSG_EXPLORE, MSG_Define.MSG_EXPLORE_PLACE_AUTOFIGHT_STOP);
                         Facade.RetrieveProxy("PROXY_SocketProxy").Data = msg;
                     }
                     else

@@ -35,7 +35,7 @@ namespace Assets.valdaren.Spartacus.View
         public override IList<string> ListNotificationInterests()
         {
             List<string> msgList = new List<string>();
-            msgList.Add(MSG_Define.MSG_HEADER_NAME[(int)MSG_Define.MSG_SCRIPT]);
+            msgList.Add(MSG_Define.MSG_HEADER_NAME[MSG_Define.MSG_SCRIPT]);
 
             return msgList;
         }
@@ -117,7 +117,7 @@ namespace Assets.valdaren.Spartacus.View
             switch (sender.name)
             {
                 case "closeDialog":
-                    Message closeClient = new Message(MSG_Define.MSG_SCRIPT, (byte)MSG_Define.MSG_SCRIPT_DIALOG);
+                    Message closeClient = new Message(MSG_Define.MSG_SCRIPT, MSG_Define.MSG_SCRIPT_DIALOG);
                     // A cancel is sent as -1 in the same message type as a confirmed choice, so
                     // the server tells them apart by this value alone.
                     closeClient.writeByte(-1);
@@ -127,7 +127,7 @@ namespace Assets.valdaren.Spartacus.View
                     Facade.RemoveMediator(MEDIATOR_NAME);
                     break;
                 case "selectOk":
-                    Message selectMsg = new Message(MSG_Define.MSG_SCRIPT, (byte)MSG_Define.MSG_SCRIPT_DIALOG);
+                    Message selectMsg = new Message(MSG_Define.MSG_SCRIPT, MSG_Define.MSG_SCRIPT_DIALOG);
                     selectMsg.writeByte(selectID);
                     Facade.RetrieveProxy("PROXY_SocketProxy").Data = selectMsg;
                     Facade.RemoveMediator(MEDIATOR_NAME);

@@ -103,8 +103,8 @@ namespace Assets.valdaren.Spartacus.View
         public override IList<string> ListNotificationInterests()
         {
             IList<string> lst = new List<string>();
-            lst.Add(MSG_Define.MSG_HEADER_NAME[(int)MSG_Define.MSGSORT_LOGIN]);
-            lst.Add(MSG_Define.MSG_HEADER_NAME[(int)MSG_Define.MSG_HALL]);
+            lst.Add(MSG_Define.MSG_HEADER_NAME[MSG_Define.MSGSORT_LOGIN]);
+            lst.Add(MSG_Define.MSG_HEADER_NAME[MSG_Define.MSG_HALL]);
             lst.Add(CHANGEHEAD);
             return lst;
         }
@@ -138,7 +138,7 @@ namespace Assets.valdaren.Spartacus.View
             byte byt = dis.readByte();
             switch (byt)
             {
-                case (byte)MSG_Define.MSG_LOGIN_CREATE:
+                case MSG_Define.MSG_LOGIN_CREATE:
                     bool isSuccess = dis.readBool();
                     Debug.Log("create role " + isSuccess);
                     if (isSuccess)

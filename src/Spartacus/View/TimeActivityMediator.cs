@@ -68,7 +68,7 @@ namespace Assets.valdaren.Spartacus.View
             interests.Add(SHOW_TIMEACTIVITYMEDIATOR);
             interests.Add(HIDE_TIMEACTIVITYMEDIATOR);
             interests.Add(INIT_TIMEACTIVITYMEDIATOR);
-            interests.Add(MSG_Define.MSG_HEADER_NAME[(int)MSG_Define.MSG_SIGNIN]);
+            interests.Add(MSG_Define.MSG_HEADER_NAME[MSG_Define.MSG_SIGNIN]);
             return interests;
         }
         public override void OnRegister()
@@ -96,7 +96,7 @@ namespace Assets.valdaren.Spartacus.View
             timeActivityGrid.maxPerLine = 5;
             timeActivityGrid.arrangement = UIGrid.Arrangement.Horizontal;
 
-            msg = new Message((int)MSG_Define.MSG_SIGNIN, (short)MSG_Define.MSG_SIGNIN_SHOW);
+            msg = new Message(MSG_Define.MSG_SIGNIN, MSG_Define.MSG_SIGNIN_SHOW);
             Facade.RetrieveProxy(SocketProxy.PROXY_NAME).Data = msg;
         }
 
@@ -504,7 +504,7 @@ namespace Assets.valdaren.Spartacus.View
             switch (dis.readByte())
             {
 
-                case (byte)MSG_Define.MSG_SIGNIN_SHOW:
+                case MSG_Define.MSG_SIGNIN_SHOW:
                     int v = dis.readInt();
                     int isvip = v >> 16;
                     // The server packs several values into one int: bits 8..15 give the number of
@@ -536,7 +536,7 @@ namespace Assets.valdaren.Spartacus.View
                         showList(supplenum);
                     SendNotification(INIT_TIMEACTIVITYMEDIATOR);
                     break;
-                case (byte)MSG_Define.MSG_SIGNIN_SUPPLEMENT://登陆
+                case MSG_Define.MSG_SIGNIN_SUPPLEMENT://登陆
                     bool result = dis.readBool();
                     if (result)
                     {
@@ -564,7 +564,7 @@ namespace Assets.valdaren.Spartacus.View
                         }
                     }
                     break;
-                case (byte)MSG_Define.MSG_SIGNIN_SUPPLEMENT_CONFIRM:
+                case MSG_Define.MSG_SIGNIN_SUPPLEMENT_CONFIRM:
                     bool result1 = dis.readBool();
                     if (result1)
                     {
@@ -609,7 +609,7 @@ namespace Assets.valdaren.Spartacus.View
                         }
                     }
                     break;
-                case (byte)MSG_Define.MSG_SIGNIN_REWARD:
+                case MSG_Define.MSG_SIGNIN_REWARD:
                     // A return code of 0 marks the open tab as claimed (status 2). Any other code
                     // is looked up as a message string.
                     short retcode = dis.readShort();
@@ -664,7 +664,7 @@ namespace Assets.valdaren.Spartacus.View
             switch (result)
             {
                 case "ok":
-                    msg = new Message((int)MSG_Define.MSG_SIGNIN, (short)MSG_Define.MSG_SIGNIN_SUPPLEMENT_CONFIRM);
+                    msg = new Message(MSG_Define.MSG_SIGNIN, MSG_Define.MSG_SIGNIN_SUPPLEMENT_CONFIRM);
                     msg.writeByte(suppleday);
                     Facade.RetrieveProxy(SocketProxy.PROXY_NAME).Data = msg;
                     break;
@@ -688,7 +688,7 @@ namespace Assets.valdaren.Spartacus.View
                 
                 case "getGiftButton":
                     Debug.Log("开始领取");
-                    Message msg1 = new Message((int)MSG_Define.MSG_SIGNIN, (short)MSG_Define.MSG_SIGNIN_REWARD);
+                    Message msg1 = new Message(MSG_Define.MSG_SIGNIN, MSG_Define.MSG_SIGNIN_REWARD);
                     Debug.LogWarning("senday="+sendday);
                     msg1.writeByte(sendday);
                     Facade.RetrieveProxy(SocketProxy.PROXY_NAME).Data = msg1;
@@ -702,7 +702,7 @@ namespace Assets.valdaren.Spartacus.View
                         // The text after the first underscore is the 1-based day number, and the
                         // cast to byte keeps it within 0..255.
                         suppleday = (byte)Convert.ToInt32(sender.name.Substring(sender.name.IndexOf("_") + 1));
-                        msg = new Message((int)MSG_Define.MSG_SIGNIN, (short)MSG_Define.MSG_SIGNIN_SUPPLEMENT);
+                        msg = new Message(MSG_Define.MSG_SIGNIN, MSG_Define.MSG_SIGNIN_SUPPLEMENT);
                         msg.writeByte(suppleday);
                         Facade.RetrieveProxy(SocketProxy.PROXY_NAME).Data = msg;
                     }
