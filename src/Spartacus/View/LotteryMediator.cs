@@ -433,7 +433,7 @@ namespace Assets.valdaren.Spartacus.View {
                     #region 抽奖提示
                     // The draw result is shown through the shared tips dialog. The text comes from
                     // the configuration string keyed by the won item id.
-                    gameStatus.TipsType = 2;
+                    gameStatus.TipsType = (int)DialogTipsMediator.TIPS_TYPE.ReadString;
 					gameStatus.dialogTips = Configration.getString(itemId);
 
 					// 显示提示
@@ -1314,7 +1314,7 @@ namespace Assets.valdaren.Spartacus.View {
 						int id = int.Parse(data[2]);
 						if (id != 159)
 						{
-							gameStatus.TipsType = 9;
+							gameStatus.TipsType = (int)DialogTipsMediator.TIPS_TYPE.ShowEquipment;
 							XmlElement element = Configration.getEquipmentConfig(id);
 							if (element != null)
 							{
