@@ -7,7 +7,7 @@ namespace Spartacus.Tests
         [Fact]
         public void TheChannelSignInLeadsThroughTheServersAndRoleSelectToTheHallWithThePlayersData()
         {
-            // the group service's reply (1, MSGSORT_LOGIN_GAME) is handled under the mended MSG_Define names
+            // the group service's reply (1, MSGSORT_LOGIN_GAME) is handled under the MSG_Define names
             string shown = HostRun.Run(HostRun.ToTheServerList + ";click startgameButton;wait 6;click ok_button;wait 12;show");
 
             Assert.DoesNotContain("Exception", shown);
