@@ -200,11 +200,11 @@ namespace Assets.valdaren.Spartacus.View
                     }
                     if (mail != null)
                     {
-                        Message mess3 = new Message(MSG_Define.MSG_MAIL, MSG_Define.MSG_MAIL_INFO);
-                        mess3.writeInt(mail.id);
+                        Message infoRequest = new Message(MSG_Define.MSG_MAIL, MSG_Define.MSG_MAIL_INFO);
+                        infoRequest.writeInt(mail.id);
 
-                        IProxy proxySocket3 = Facade.RetrieveProxy("PROXY_SocketProxy");
-                        proxySocket3.Data = mess3;
+                        IProxy socketProxy = Facade.RetrieveProxy("PROXY_SocketProxy");
+                        socketProxy.Data = infoRequest;
 
                         // Remembered here because the detail reply and the claim request both rely
                         // on it to know which mail they refer to.

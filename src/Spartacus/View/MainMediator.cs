@@ -1147,14 +1147,14 @@ namespace Assets.valdaren.Spartacus.View
 							"autologin ");
 						isInLoginUserState=true;
 						string channel=gameStatus.CmccID+"|"+gameStatus.CmBillingAndroidDemoExtraArguments;
-						Message loginMessage2 = new Message(MSG_Define.MSGSORT_LOGIN, MSG_Define.MSGSORT_LOGIN);
-				        	loginMessage2.writeShortString(gameStatus.Username);
-						loginMessage2.writeShortString(gameStatus.Password);
-						loginMessage2.writeShortString(SystemInfo.deviceModel+" "+SystemInfo.operatingSystem);
+						Message autoLoginMessage = new Message(MSG_Define.MSGSORT_LOGIN, MSG_Define.MSGSORT_LOGIN);
+				        	autoLoginMessage.writeShortString(gameStatus.Username);
+						autoLoginMessage.writeShortString(gameStatus.Password);
+						autoLoginMessage.writeShortString(SystemInfo.deviceModel+" "+SystemInfo.operatingSystem);
 						channel = Configration.QUDAOID;
-						loginMessage2.writeShortString(channel);
+						autoLoginMessage.writeShortString(channel);
 						
-						Facade.RetrieveProxy("PROXY_SocketProxy").Data = loginMessage2;
+						Facade.RetrieveProxy("PROXY_SocketProxy").Data = autoLoginMessage;
 					}
 				break;
 				

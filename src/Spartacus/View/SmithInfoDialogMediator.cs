@@ -246,9 +246,9 @@ namespace Assets.valdaren.Spartacus.View{
 			}
 
 			for(int i = 0;i < 4;++i){
-				XmlElement equipmentConfig1 = Configration.getEquipmentConfig(blueprintID);
+				XmlElement blueprintConfig = Configration.getEquipmentConfig(blueprintID);
 				string extendvalue = "extendvalue"+(i+2);
-				tempID[i] = short.Parse(equipmentConfig1.GetAttribute(extendvalue));
+				tempID[i] = short.Parse(blueprintConfig.GetAttribute(extendvalue));
 			}
 
 			// Picks the last drop place at or below the player's LastJumpID, assuming placeid
@@ -557,9 +557,9 @@ namespace Assets.valdaren.Spartacus.View{
 				// extendvalue2 to extendvalue5 of the blueprint's config list the four alternative
 				// blueprints. Each must parse as a short, or the parse throws.
 				for(int i = 0;i < 4;++i){
-					XmlElement equipmentConfig1 = Configration.getEquipmentConfig(blueprintID);
+					XmlElement blueprintConfig = Configration.getEquipmentConfig(blueprintID);
 					string extendvalue = "extendvalue"+(i+2);
-					tempID[i] = short.Parse(equipmentConfig1.GetAttribute(extendvalue));
+					tempID[i] = short.Parse(blueprintConfig.GetAttribute(extendvalue));
 				}
 
 				for (int i = 0; i < tempJumpID_3.Length; i++) {
