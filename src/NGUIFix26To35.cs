@@ -16,13 +16,13 @@ public static class NGUIFix26To35{
 	public static void SetGridPositon(this UIScrollView draggablePanel, UIGrid grid, Vector3 pos) {
 		// The placement is applied now and again one frame later, so a grid reposition or scroll
 		// reset that runs in between cannot leave the grid off position.
-		SetGridPositon2 (draggablePanel, grid, pos);
+		PlaceGrid (draggablePanel, grid, pos);
 		DelayExectue.DelayExectueFrame (1, () => {
-			SetGridPositon2 (draggablePanel, grid, pos);
+			PlaceGrid (draggablePanel, grid, pos);
 		});
 	}
 
-	private static void SetGridPositon2(UIScrollView draggablePanel, UIGrid grid, Vector3 pos) {
+	private static void PlaceGrid(UIScrollView draggablePanel, UIGrid grid, Vector3 pos) {
 		grid.transform.localPosition = pos;
 
 		// Alphabetic sorting makes the reposition order follow child names, not hierarchy order.

@@ -167,8 +167,8 @@ namespace Assets.valdaren.Spartacus.View
 			{
 				// The English build marks placeholders with the literal token "{s}", so ordinary
 				// letters 's' in the text are left alone.
-				string[] strss = {"{s}"};
-				String[] strArr = str.Split(strss, System.StringSplitOptions.None);
+				string[] separator = {"{s}"};
+				String[] strArr = str.Split(separator, System.StringSplitOptions.None);
 				for (int i = 0; i < strArr.Length - 1; i++)
 				{
 					// Each placeholder takes a pair of config values, a base and a per-level step,
@@ -478,7 +478,7 @@ namespace Assets.valdaren.Spartacus.View
 		public override void OnObjectTweenOver (GameObject obj)
 		{
 			base.OnObjectTweenOver (obj);
-			string[] strss = obj.name.Split('_');
+			string[] nameParts = obj.name.Split('_');
 			switch (obj.name)
 			{
 				// The first finished move fades the banner out. The second finished tween destroys
@@ -586,21 +586,21 @@ namespace Assets.valdaren.Spartacus.View
 					
 					// The card index comes from the object name, so "card_3" maps to slot 3. Slots
 					// never picked (opencardIndex 0) are tinted grey before their face turns in.
-					if(opencardIndex[int.Parse(strss[1])] == 0)
+					if(opencardIndex[int.Parse(nameParts[1])] == 0)
 					{
-						cardOpenEnd[int.Parse(strss[1])].GetComponentInChildren<UISprite>().color = Color.gray;
-						cardOpenEnd[int.Parse(strss[1])].transform.rotation = Quaternion.identity;
+						cardOpenEnd[int.Parse(nameParts[1])].GetComponentInChildren<UISprite>().color = Color.gray;
+						cardOpenEnd[int.Parse(nameParts[1])].transform.rotation = Quaternion.identity;
 						// The face is set edge-on at 90 degrees and then rotated to 0, which reads
 						// as the second half of a flip.
-						cardOpenEnd[int.Parse(strss[1])].transform.localRotation = Quaternion.Euler(new Vector3(0f, 90f, 0f));
-						addTween(TweenType.Rotation,cardOpenEnd[int.Parse(strss[1])],UITweener.Method.EaseInOut,0.8f,Quaternion.Euler(new Vector3(0f, 0.0f, 0f)));
+						cardOpenEnd[int.Parse(nameParts[1])].transform.localRotation = Quaternion.Euler(new Vector3(0f, 90f, 0f));
+						addTween(TweenType.Rotation,cardOpenEnd[int.Parse(nameParts[1])],UITweener.Method.EaseInOut,0.8f,Quaternion.Euler(new Vector3(0f, 0.0f, 0f)));
 						startTween(true);
 					}
 					else
 					{
-						cardOpenEnd[int.Parse(strss[1])].transform.rotation = Quaternion.identity;
-						cardOpenEnd[int.Parse(strss[1])].transform.localRotation = Quaternion.Euler(new Vector3(0f, 90f, 0f));
-						addTween(TweenType.Rotation,cardOpenEnd[int.Parse(strss[1])],UITweener.Method.EaseInOut,0.8f,Quaternion.Euler(new Vector3(0f, 0.0f, 0f)));
+						cardOpenEnd[int.Parse(nameParts[1])].transform.rotation = Quaternion.identity;
+						cardOpenEnd[int.Parse(nameParts[1])].transform.localRotation = Quaternion.Euler(new Vector3(0f, 90f, 0f));
+						addTween(TweenType.Rotation,cardOpenEnd[int.Parse(nameParts[1])],UITweener.Method.EaseInOut,0.8f,Quaternion.Euler(new Vector3(0f, 0.0f, 0f)));
 						startTween(true);
 					}
 					break;
@@ -2506,7 +2506,7 @@ namespace Assets.valdaren.Spartacus.View
 		public override void OnClick(GameObject sender)
 		{
 			base.OnClick(sender);
-			string[] strss = sender.name.Split('_');
+			string[] nameParts = sender.name.Split('_');
 			// Every click clears the reward money and experience, so the totals are consumed once
 			// any button is pressed.
 			gameStatus.GameRewardMoney = 0;
@@ -2839,9 +2839,9 @@ namespace Assets.valdaren.Spartacus.View
 					// A card pick is sent as message (30, 8) carrying the card index. The reply
 					// comes back in processNewExplore case 8, which reads the shared Index, so
 					// each reply is matched to the most recent pick.
-					if(strss[0].Equals("cardlist") && opencardNum > 0)
+					if(nameParts[0].Equals("cardlist") && opencardNum > 0)
 					{
-						Index = int.Parse(strss[1]);
+						Index = int.Parse(nameParts[1]);
 						// A card already marked 1 is ignored, so picking it twice spends nothing.
 						if(opencardIndex[Index] != 1)
 						{

@@ -216,12 +216,12 @@ namespace Assets.valdaren.Spartacus.View
 
                         }
                         // The combined text must contain a '|'. The two halves become the two
-                        // label lines, CC2[0] and CC2[1].
-                        string[] CC2 = detailstr.Split('|');
-                        detailstr = CC2[0] + "\n" + CC2[1];
+                        // label lines, detailLines[0] and detailLines[1].
+                        string[] detailLines = detailstr.Split('|');
+                        detailstr = detailLines[0] + "\n" + detailLines[1];
 
-                        formationListDialogView.AddLabel(g, "formationBuff_0", string.Empty, CC2[0], Color.white, new Vector3(50f, -22f, -1), Vector3.one * 16f, UILabel.Effect.Shadow, UIWidget.Pivot.Center);
-                        formationListDialogView.AddLabel(g, "formationBuff_1", string.Empty, CC2[1], Color.white, new Vector3(50f, -44f, -1), Vector3.one * 16f, UILabel.Effect.Shadow, UIWidget.Pivot.Center);
+                        formationListDialogView.AddLabel(g, "formationBuff_0", string.Empty, detailLines[0], Color.white, new Vector3(50f, -22f, -1), Vector3.one * 16f, UILabel.Effect.Shadow, UIWidget.Pivot.Center);
+                        formationListDialogView.AddLabel(g, "formationBuff_1", string.Empty, detailLines[1], Color.white, new Vector3(50f, -44f, -1), Vector3.one * 16f, UILabel.Effect.Shadow, UIWidget.Pivot.Center);
                     }
                     else if (type == 2)
                     {
@@ -234,36 +234,36 @@ namespace Assets.valdaren.Spartacus.View
                             detailstr = m[0] + string.Empty + Configration.myform[selectid].levelupnum[0][playerFormationInfo[selectid] - 1] + m[1] + string.Empty + Configration.myform[selectid].levelupnum[1][playerFormationInfo[selectid] - 1];
 
                         }
-                        string[] CC2 = detailstr.Split('|');
-                        detailstr = CC2[0] + "\n" + CC2[1];
+                        string[] detailLines = detailstr.Split('|');
+                        detailstr = detailLines[0] + "\n" + detailLines[1];
 
-                        formationListDialogView.AddLabel(g, "formationBuff_0", string.Empty, CC2[0], Color.white, new Vector3(-90f, -55f, -10), Vector3.one * 16f, UILabel.Effect.Shadow, UIWidget.Pivot.Center);
-                        formationListDialogView.AddLabel(g, "formationBuff_1", string.Empty, CC2[1], Color.white, new Vector3(-90f, -78f, -10), Vector3.one * 16f, UILabel.Effect.Shadow, UIWidget.Pivot.Center);
+                        formationListDialogView.AddLabel(g, "formationBuff_0", string.Empty, detailLines[0], Color.white, new Vector3(-90f, -55f, -10), Vector3.one * 16f, UILabel.Effect.Shadow, UIWidget.Pivot.Center);
+                        formationListDialogView.AddLabel(g, "formationBuff_1", string.Empty, detailLines[1], Color.white, new Vector3(-90f, -78f, -10), Vector3.one * 16f, UILabel.Effect.Shadow, UIWidget.Pivot.Center);
 
                         // The second column shows the next level. It uses index level (not
                         // level-1), so for level 3 it reads column 3.
                         detailstr = m[0] + string.Empty + Configration.myform[selectid].levelupnum[0][playerFormationInfo[selectid]] + m[1] + string.Empty + Configration.myform[selectid].levelupnum[1][playerFormationInfo[selectid]];
-                        string[] CC3 = detailstr.Split('|');
-                        formationListDialogView.AddLabel(g, "formationBuff_2", string.Empty, CC3[0], Color.white, new Vector3(90f, -55f, -10), Vector3.one * 16f, UILabel.Effect.Shadow, UIWidget.Pivot.Center);
-                        formationListDialogView.AddLabel(g, "formationBuff_3", string.Empty, CC3[1], Color.white, new Vector3(90f, -78f, -10), Vector3.one * 16f, UILabel.Effect.Shadow, UIWidget.Pivot.Center);
+                        string[] secondDetailLines = detailstr.Split('|');
+                        formationListDialogView.AddLabel(g, "formationBuff_2", string.Empty, secondDetailLines[0], Color.white, new Vector3(90f, -55f, -10), Vector3.one * 16f, UILabel.Effect.Shadow, UIWidget.Pivot.Center);
+                        formationListDialogView.AddLabel(g, "formationBuff_3", string.Empty, secondDetailLines[1], Color.white, new Vector3(90f, -78f, -10), Vector3.one * 16f, UILabel.Effect.Shadow, UIWidget.Pivot.Center);
                     }
                     else if (type == 3)
                     {
                         detailstr = m[0] + string.Empty + Configration.myform[selectid].levelupnum[0][playerFormationInfo[selectid] - 1] + m[1] + string.Empty + Configration.myform[selectid].levelupnum[1][playerFormationInfo[selectid] - 1];
-                        string[] CC2 = detailstr.Split('|');
-                        detailstr = CC2[0] + "\n" + CC2[1];
+                        string[] detailLines = detailstr.Split('|');
+                        detailstr = detailLines[0] + "\n" + detailLines[1];
 
-                        formationListDialogView.AddLabel(g, "formationBuff_0", string.Empty, CC2[0], Color.white, new Vector3(0f, -55f, -1), Vector3.one * 16f, UILabel.Effect.Shadow, UIWidget.Pivot.Center);
-                        formationListDialogView.AddLabel(g, "formationBuff_1", string.Empty, CC2[1], Color.white, new Vector3(0f, -78f, -1), Vector3.one * 16f, UILabel.Effect.Shadow, UIWidget.Pivot.Center);
+                        formationListDialogView.AddLabel(g, "formationBuff_0", string.Empty, detailLines[0], Color.white, new Vector3(0f, -55f, -1), Vector3.one * 16f, UILabel.Effect.Shadow, UIWidget.Pivot.Center);
+                        formationListDialogView.AddLabel(g, "formationBuff_1", string.Empty, detailLines[1], Color.white, new Vector3(0f, -78f, -1), Vector3.one * 16f, UILabel.Effect.Shadow, UIWidget.Pivot.Center);
                     }
                     else if (type == 1)
                     {
                         detailstr = m[0] + string.Empty + Configration.myform[selectid].levelupnum[0][0] + m[1] + string.Empty + Configration.myform[selectid].levelupnum[1][0];
-                        string[] CC2 = detailstr.Split('|');
-                        detailstr = CC2[0] + "\n" + CC2[1];
+                        string[] detailLines = detailstr.Split('|');
+                        detailstr = detailLines[0] + "\n" + detailLines[1];
 
-                        formationListDialogView.AddLabel(g, "formationBuff_0", string.Empty, CC2[0], Color.white, new Vector3(0f, -55f, -1), Vector3.one * 16f, UILabel.Effect.Shadow, UIWidget.Pivot.Center);
-                        formationListDialogView.AddLabel(g, "formationBuff_1", string.Empty, CC2[1], Color.white, new Vector3(0f, -78f, -1), Vector3.one * 16f, UILabel.Effect.Shadow, UIWidget.Pivot.Center);
+                        formationListDialogView.AddLabel(g, "formationBuff_0", string.Empty, detailLines[0], Color.white, new Vector3(0f, -55f, -1), Vector3.one * 16f, UILabel.Effect.Shadow, UIWidget.Pivot.Center);
+                        formationListDialogView.AddLabel(g, "formationBuff_1", string.Empty, detailLines[1], Color.white, new Vector3(0f, -78f, -1), Vector3.one * 16f, UILabel.Effect.Shadow, UIWidget.Pivot.Center);
                     }
                 }
                 else
@@ -323,11 +323,11 @@ namespace Assets.valdaren.Spartacus.View
                             detailstr = arrStr[0] + string.Empty + Configration.myform[selectid].levelupnum[0][playerFormationInfo[selectid] - 1] + arrStr[1] + string.Empty + Configration.myform[selectid].levelupnum[1][playerFormationInfo[selectid] - 1];
 
                         }
-                        string[] CC2 = detailstr.Split('|');
-                        detailstr = CC2[0] + "\n" + CC2[1];
+                        string[] detailLines = detailstr.Split('|');
+                        detailstr = detailLines[0] + "\n" + detailLines[1];
 
-                        formationListDialogView.AddLabel(g, "formationBuff_0", string.Empty, CC2[0], Color.white, new Vector3(50f, -22f, -1), Vector3.one * 16f, UILabel.Effect.Shadow, UIWidget.Pivot.Center);
-                        formationListDialogView.AddLabel(g, "formationBuff_1", string.Empty, CC2[1], Color.white, new Vector3(50f, -44f, -1), Vector3.one * 16f, UILabel.Effect.Shadow, UIWidget.Pivot.Center);
+                        formationListDialogView.AddLabel(g, "formationBuff_0", string.Empty, detailLines[0], Color.white, new Vector3(50f, -22f, -1), Vector3.one * 16f, UILabel.Effect.Shadow, UIWidget.Pivot.Center);
+                        formationListDialogView.AddLabel(g, "formationBuff_1", string.Empty, detailLines[1], Color.white, new Vector3(50f, -44f, -1), Vector3.one * 16f, UILabel.Effect.Shadow, UIWidget.Pivot.Center);
                     }
                     else if (type == 2)
                     {
@@ -340,36 +340,36 @@ namespace Assets.valdaren.Spartacus.View
                             detailstr = arrStr[0] + string.Empty + Configration.myform[selectid].levelupnum[0][playerFormationInfo[selectid] - 1] + arrStr[1] + string.Empty + Configration.myform[selectid].levelupnum[1][playerFormationInfo[selectid] - 1];
 
                         }
-                        string[] CC2 = detailstr.Split('|');
-                        detailstr = CC2[0] + "\n" + CC2[1];
+                        string[] detailLines = detailstr.Split('|');
+                        detailstr = detailLines[0] + "\n" + detailLines[1];
 
-                        formationListDialogView.AddLabel(g, "formationBuff_0", string.Empty, CC2[0], Color.white, new Vector3(-90f, -55f, -10), Vector3.one * 16f, UILabel.Effect.Shadow, UIWidget.Pivot.Center);
-                        formationListDialogView.AddLabel(g, "formationBuff_1", string.Empty, CC2[1], Color.white, new Vector3(-90f, -78f, -10), Vector3.one * 16f, UILabel.Effect.Shadow, UIWidget.Pivot.Center);
+                        formationListDialogView.AddLabel(g, "formationBuff_0", string.Empty, detailLines[0], Color.white, new Vector3(-90f, -55f, -10), Vector3.one * 16f, UILabel.Effect.Shadow, UIWidget.Pivot.Center);
+                        formationListDialogView.AddLabel(g, "formationBuff_1", string.Empty, detailLines[1], Color.white, new Vector3(-90f, -78f, -10), Vector3.one * 16f, UILabel.Effect.Shadow, UIWidget.Pivot.Center);
 
                         // The next-level column reads index level, one past the current level's
                         // index.
                         detailstr = arrStr[0] + string.Empty + Configration.myform[selectid].levelupnum[0][playerFormationInfo[selectid]] + arrStr[1] + string.Empty + Configration.myform[selectid].levelupnum[1][playerFormationInfo[selectid]];
-                        string[] CC3 = detailstr.Split('|');
-                        formationListDialogView.AddLabel(g, "formationBuff_2", string.Empty, CC3[0], Color.white, new Vector3(90f, -55f, -10), Vector3.one * 16f, UILabel.Effect.Shadow, UIWidget.Pivot.Center);
-                        formationListDialogView.AddLabel(g, "formationBuff_3", string.Empty, CC3[1], Color.white, new Vector3(90f, -78f, -10), Vector3.one * 16f, UILabel.Effect.Shadow, UIWidget.Pivot.Center);
+                        string[] secondDetailLines = detailstr.Split('|');
+                        formationListDialogView.AddLabel(g, "formationBuff_2", string.Empty, secondDetailLines[0], Color.white, new Vector3(90f, -55f, -10), Vector3.one * 16f, UILabel.Effect.Shadow, UIWidget.Pivot.Center);
+                        formationListDialogView.AddLabel(g, "formationBuff_3", string.Empty, secondDetailLines[1], Color.white, new Vector3(90f, -78f, -10), Vector3.one * 16f, UILabel.Effect.Shadow, UIWidget.Pivot.Center);
                     }
                     else if (type == 3)
                     {
                         detailstr = arrStr[0] + string.Empty + Configration.myform[selectid].levelupnum[0][playerFormationInfo[selectid] - 1] + arrStr[1] + string.Empty + Configration.myform[selectid].levelupnum[1][playerFormationInfo[selectid] - 1];
-                        string[] CC2 = detailstr.Split('|');
-                        detailstr = CC2[0] + "\n" + CC2[1];
+                        string[] detailLines = detailstr.Split('|');
+                        detailstr = detailLines[0] + "\n" + detailLines[1];
 
-                        formationListDialogView.AddLabel(g, "formationBuff_0", string.Empty, CC2[0], Color.white, new Vector3(0f, -55f, -1), Vector3.one * 16f, UILabel.Effect.Shadow, UIWidget.Pivot.Center);
-                        formationListDialogView.AddLabel(g, "formationBuff_1", string.Empty, CC2[1], Color.white, new Vector3(0f, -78f, -1), Vector3.one * 16f, UILabel.Effect.Shadow, UIWidget.Pivot.Center);
+                        formationListDialogView.AddLabel(g, "formationBuff_0", string.Empty, detailLines[0], Color.white, new Vector3(0f, -55f, -1), Vector3.one * 16f, UILabel.Effect.Shadow, UIWidget.Pivot.Center);
+                        formationListDialogView.AddLabel(g, "formationBuff_1", string.Empty, detailLines[1], Color.white, new Vector3(0f, -78f, -1), Vector3.one * 16f, UILabel.Effect.Shadow, UIWidget.Pivot.Center);
                     }
                     else if (type == 1)
                     {
                         detailstr = arrStr[0] + string.Empty + Configration.myform[selectid].levelupnum[0][0] + arrStr[1] + string.Empty + Configration.myform[selectid].levelupnum[1][0];
-                        string[] CC2 = detailstr.Split('|');
-                        detailstr = CC2[0] + "\n" + CC2[1];
+                        string[] detailLines = detailstr.Split('|');
+                        detailstr = detailLines[0] + "\n" + detailLines[1];
 
-                        formationListDialogView.AddLabel(g, "formationBuff_0", string.Empty, CC2[0], Color.white, new Vector3(0f, -55f, -1), Vector3.one * 16f, UILabel.Effect.Shadow, UIWidget.Pivot.Center);
-                        formationListDialogView.AddLabel(g, "formationBuff_1", string.Empty, CC2[1], Color.white, new Vector3(0f, -78f, -1), Vector3.one * 16f, UILabel.Effect.Shadow, UIWidget.Pivot.Center);
+                        formationListDialogView.AddLabel(g, "formationBuff_0", string.Empty, detailLines[0], Color.white, new Vector3(0f, -55f, -1), Vector3.one * 16f, UILabel.Effect.Shadow, UIWidget.Pivot.Center);
+                        formationListDialogView.AddLabel(g, "formationBuff_1", string.Empty, detailLines[1], Color.white, new Vector3(0f, -78f, -1), Vector3.one * 16f, UILabel.Effect.Shadow, UIWidget.Pivot.Center);
                     }
                 }
                 else

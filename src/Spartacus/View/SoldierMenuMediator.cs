@@ -993,8 +993,8 @@ namespace Assets.valdaren.Spartacus.View
             {
                 // English text marks the value slot with "{s}". Other builds split on the letter
                 // 's'. Only the text before and after the first marker is kept.
-                string[] ss4 = { "{s}" };
-                string[] infostr2 = Configration.constellationConfig[id][1].Split(ss4, StringSplitOptions.None);
+                string[] separator = { "{s}" };
+                string[] infostr2 = Configration.constellationConfig[id][1].Split(separator, StringSplitOptions.None);
                 infostr = infostr2[0] + Configration.constellValueConfig[id][sd.constellation[selectid][1] - 1 + (star - 1) * 10] + infostr2[1];
                 constellInfolab.text = infostr;
                 newConstellUIbg.spriteName = "constellbg_" + (star - 1);
@@ -2196,8 +2196,8 @@ namespace Assets.valdaren.Spartacus.View
             string newStr = string.Empty;
             if (Configration.isEngVerBuilding)
             {
-                string[] ss4 = { "{s}" };
-                string[] ss = str.Split(ss4, StringSplitOptions.None);
+                string[] separator = { "{s}" };
+                string[] ss = str.Split(separator, StringSplitOptions.None);
                 for (int i = 0; i < ss.Length - 1; i++)
                 {
                     if (i == 0)

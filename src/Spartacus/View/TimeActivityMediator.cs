@@ -172,13 +172,13 @@ namespace Assets.valdaren.Spartacus.View
                             }
                             if (int.Parse(propconfig.GetAttribute("extendvalue1")) > 0 && int.Parse(propconfig.GetAttribute("extendvalue1")) < 5)
                             {
-                                UISprite ig3 = timeActivityView.AddImage(box, "starimg", rewardatlas, "blueprintstar_" + int.Parse(propconfig.GetAttribute("extendvalue1")), new Vector3(-24, 1, box.transform.position.z - 3), Vector3.one, UISprite.Type.Simple, UIWidget.Pivot.Left);
-                                Configration.setAnchor(ig3,im,0,ig3.width,3,3+ig3.height, 0, 0,0,0);
+                                UISprite starImage = timeActivityView.AddImage(box, "starimg", rewardatlas, "blueprintstar_" + int.Parse(propconfig.GetAttribute("extendvalue1")), new Vector3(-24, 1, box.transform.position.z - 3), Vector3.one, UISprite.Type.Simple, UIWidget.Pivot.Left);
+                                Configration.setAnchor(starImage,im,0,starImage.width,3,3+starImage.height, 0, 0,0,0);
                             }
                             else
                             {
-                                UISprite ig3 = timeActivityView.AddImage(box, "starimg", rewardatlas, "blueprintstar_" + int.Parse(propconfig.GetAttribute("extendvalue1")), new Vector3(38, 1, box.transform.position.z - 3), Vector3.one, UISprite.Type.Simple, UIWidget.Pivot.Right);
-                                Configration.setAnchor(ig3,im,-ig3.width,0,3,3+ig3.height,1,1,0,0);
+                                UISprite starImage = timeActivityView.AddImage(box, "starimg", rewardatlas, "blueprintstar_" + int.Parse(propconfig.GetAttribute("extendvalue1")), new Vector3(38, 1, box.transform.position.z - 3), Vector3.one, UISprite.Type.Simple, UIWidget.Pivot.Right);
+                                Configration.setAnchor(starImage,im,-starImage.width,0,3,3+starImage.height,1,1,0,0);
                             }
                         }
                     }
@@ -404,7 +404,7 @@ namespace Assets.valdaren.Spartacus.View
                     Debug.LogWarning("itemid="+itemtype);
                     if (itemtype == 10)
                     {
-                        UISprite rw1=timeActivityView.AddImage(reward, "equipimg", rewardatlas, "equip_" + Configration.getEquipmentIcon(int.Parse(rewardELM.GetAttribute("itemid"))), new Vector3(0, 2, reward.transform.position.z - 1), Vector3.one);
+                        UISprite rewardImage=timeActivityView.AddImage(reward, "equipimg", rewardatlas, "equip_" + Configration.getEquipmentIcon(int.Parse(rewardELM.GetAttribute("itemid"))), new Vector3(0, 2, reward.transform.position.z - 1), Vector3.one);
                         XmlElement propconfig = Configration.getEquipmentConfig(int.Parse(rewardELM.GetAttribute("itemid")));
                         if (propconfig != null)
                         {
@@ -416,15 +416,15 @@ namespace Assets.valdaren.Spartacus.View
                             if (int.Parse(propconfig.GetAttribute("extendvalue1")) > 0 && int.Parse(propconfig.GetAttribute("extendvalue1")) < 5)
                             {
                                 UIPanel starpanel = timeActivityView.AddPane(reward, "starimg", new Vector3(0, 0, -4), Vector3.one);
-                                UISprite ig3 = timeActivityView.AddImage(starpanel.gameObject, "starimg", rewardatlas, "blueprintstar_" + int.Parse(propconfig.GetAttribute("extendvalue1")), new Vector3(-30, 1, reward.transform.position.z - 1), Vector3.one, UISprite.Type.Simple, UIWidget.Pivot.Left);
-                                Configration.setAnchor(ig3,rw1,0,ig3.width,3,3+ig3.height, 0, 0,0,0);
+                                UISprite starImage = timeActivityView.AddImage(starpanel.gameObject, "starimg", rewardatlas, "blueprintstar_" + int.Parse(propconfig.GetAttribute("extendvalue1")), new Vector3(-30, 1, reward.transform.position.z - 1), Vector3.one, UISprite.Type.Simple, UIWidget.Pivot.Left);
+                                Configration.setAnchor(starImage,rewardImage,0,starImage.width,3,3+starImage.height, 0, 0,0,0);
                             }
                             else
                             {
                                 UIPanel starpanel = timeActivityView.AddPane(reward, "starimg", new Vector3(0, 0, -4), Vector3.one);
 
-                                UISprite ig3 = timeActivityView.AddImage(starpanel.gameObject, "starimg", rewardatlas, "blueprintstar_" + int.Parse(propconfig.GetAttribute("extendvalue1")), new Vector3(32, 1, reward.transform.position.z - 1), Vector3.one, UISprite.Type.Simple, UIWidget.Pivot.Right);
-                                Configration.setAnchor(ig3,rw1,-ig3.width,0,3,3+ig3.height, 1, 1,0,0);
+                                UISprite starImage = timeActivityView.AddImage(starpanel.gameObject, "starimg", rewardatlas, "blueprintstar_" + int.Parse(propconfig.GetAttribute("extendvalue1")), new Vector3(32, 1, reward.transform.position.z - 1), Vector3.one, UISprite.Type.Simple, UIWidget.Pivot.Right);
+                                Configration.setAnchor(starImage,rewardImage,-starImage.width,0,3,3+starImage.height, 1, 1,0,0);
                             }
                         }
                     }

@@ -108,7 +108,7 @@ namespace Assets.valdaren.Spartacus.Model.vo
             }
         }
 
-        private byte[] d;
+        private byte[] socketData;
         /// <summary>
         /// 由Socket将数据推到表现层处理
         /// </summary>
@@ -273,13 +273,13 @@ namespace Assets.valdaren.Spartacus.Model.vo
                     // Messages are handled oldest first and the queue is emptied completely within
                     // the same frame. A message that arrives while sockProxy is null is still
                     // dequeued and dropped.
-                    d = sockDatas.First();
+                    socketData = sockDatas.First();
                     sockDatas.RemoveAt(0);
                     if (sockProxy != null)
                     {
                         // processMessage runs while the lock is held. Socket threads that add data
                         // during this time wait until the whole batch has finished.
-                        sockProxy.processMessage(d);
+                        sockProxy.processMessage(socketData);
                     }
                 }
             }
@@ -287,11 +287,11 @@ namespace Assets.valdaren.Spartacus.Model.vo
             {
                 while (chatSockDatas.Count > 0)//处理Socket层发来的事件（聊天服务器端）
                 {
-                    d = chatSockDatas.First();
+                    socketData = chatSockDatas.First();
                     chatSockDatas.RemoveAt(0);
                     if (chatSockProxy != null)
                     {
-                        chatSockProxy.processMessage(d);
+                        chatSockProxy.processMessage(socketData);
                     }
                 }
             }
