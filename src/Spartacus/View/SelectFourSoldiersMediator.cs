@@ -400,7 +400,10 @@ namespace Assets.valdaren.Spartacus.View
                         // what the server receives.
                         byte index = Convert.ToByte(str[1]);
                         gameStatus.SelectIndex = Convert.ToByte(str[2]);
-                        fbxBottomGO.transform.localPosition = soldierV[index];
+                        if (fbxBottomGO != null)
+                        {
+                            fbxBottomGO.transform.localPosition = soldierV[index];
+                        }
                         soldierViews[index].PlayBehavior((int)SoldierView.BehaviorType.AttackWithArrows);
                         showInfo(index);
                     }
