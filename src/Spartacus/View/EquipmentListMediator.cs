@@ -84,28 +84,9 @@ namespace Assets.valdaren.Spartacus.View
 
         private void GetEquipmentList()
         {
-            foreach (KeyValuePair<short, short[]> pair in Configration.equipmentConfig)
-            {
-                // IDs of 130 and above are skipped. Key 0 and weapon kinds of 5 and up are also
-                // excluded, matching the filter used in the fill loop below.
-                if (pair.Key >= 130)
-                {
-                    continue;
-                }
-                short[] equipProperty = pair.Value;
-                //装备（equipment）
-                if (equipProperty[2] < 5 && pair.Key != 0 && pair.Key < 130)	//第三个值是武器种类（0是默认类）
-                {
-                
-                    // This count is replaced below by the number of entries actually filled.
-                    this.equipnum++;
-                }
-            }
-
             // The entries are collected in a list, so the array size and equipnum follow the
             // number of produce row and equipment pairs that match.
             List<short> equipList = new List<short>();
-            int j = 0;
             foreach (KeyValuePair<short, int[]> pair in Configration.produceConfig)
             {
                 int[] produce = pair.Value;
@@ -116,12 +97,11 @@ namespace Assets.valdaren.Spartacus.View
                     if (equipProperty[2] < 5 && produce[1] == equip.Key && equip.Key != 0 && equip.Key < 130)	//第三个值是武器种类（0是默认类）
                     {
                         equipList.Add((short)produce[12]);
-                        j++;
                     }
                 }
             }
             this.allequipnum = equipList.ToArray();
-            this.equipnum = j;
+            this.equipnum = equipList.Count;
         }
 
         //显示装备
