@@ -304,14 +304,6 @@ namespace Assets.valdaren.Spartacus.View
 
 								normaelnames[index] = msgVo.nickname;
 
-								string[] names = alltalk[index].name.Split('_');
-								// The sender id is appended only while the name still has two
-								// parts. After the branches the name is rebuilt with the current
-								// sender id, so a reused label always matches its message.
-								if (names.Length < 3) {
-									alltalk[index].name = alltalk[index].name + "_" + msgVo.id;
-								}
-
 							}
 							else if (msgVo.type == 8)
 							{
@@ -319,11 +311,6 @@ namespace Assets.valdaren.Spartacus.View
 								alltalk[index].color = new Color32(255, 0, 255, 255);
 
 								normaelnames[index] = msgVo.nickname;
-								string[] names = alltalk[index].name.Split('_');
-								if (names.Length < 3)
-								{
-									alltalk[index].name = alltalk[index].name + "_" + msgVo.id;
-								}
 							}
 							else 
 							{
@@ -331,14 +318,10 @@ namespace Assets.valdaren.Spartacus.View
 								alltalk[index].color = Color.white;
 
 								normaelnames[index] = msgVo.nickname;
-								string[] names = alltalk[index].name.Split('_');
-								if (names.Length < 3)
-								{
-									alltalk[index].name = alltalk[index].name + "_" + msgVo.id;
-								}
 							}
 
 
+							// The name carries the current sender's id, so a reused label matches its message.
 							alltalk[index].name = "talk_" + index.ToString("x2") + "_" + msgVo.id;
 
 							// Dragging is turned on only when there are more than 4 messages,
@@ -400,31 +383,16 @@ namespace Assets.valdaren.Spartacus.View
 							{
                                 privatetalk[index].text = msgVo.nickname + Common.getLocaleString("cs_FightChatMediator_185_0") + msgVo.msgBody;
 								privatetalk[index].color = new Color32(255, 255, 0, 255);
-								string[] names = privatetalk[index].name.Split('_');
-								if (names.Length < 3)
-								{
-									privatetalk[index].name = privatetalk[index].name + "_" + msgVo.id;
-								}
 							}
 							else if (msgVo.type == 8)
 							{
                                 privatetalk[index].text = msgVo.nickname + Common.getLocaleString("cs_FightChatMediator_191_0") + msgVo.msgBody;
 								privatetalk[index].color = new Color32(255, 0, 255, 255);
-								string[] names = privatetalk[index].name.Split('_');
-								if (names.Length < 3)
-								{
-									privatetalk[index].name = privatetalk[index].name + "_" + msgVo.id;
-								}
 							}
 							else 
 							{
                                 privatetalk[index].text = msgVo.nickname + Common.getLocaleString("cs_FightChatMediator_185_0") + msgVo.msgBody;
 								privatetalk[index].color = Color.white;
-								string[] names = privatetalk[index].name.Split('_');
-								if (names.Length < 3)
-								{
-									privatetalk[index].name = privatetalk[index].name + "_" + msgVo.id;
-								}
 							}
 
 							privatetalk[index].name = "privatetalk_" + index.ToString("x2") + "_" + msgVo.id;
