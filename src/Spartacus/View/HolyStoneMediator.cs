@@ -119,7 +119,7 @@ namespace Assets.valdaren.Spartacus.View
 
             //stoneLvel 圣石当前等级从服务器拉取最新的数据
 
-            setsoldierID = 0;
+            setsoldierID = System.Array.IndexOf(soldierList, gamestatus.soldierId);
 
 
             showFBX(Configration.SoldierShowType.In_SoldierMenu_Equip);
@@ -544,6 +544,7 @@ namespace Assets.valdaren.Spartacus.View
                 // Sent after a soldier is picked from the list: redraws the model, portrait and
                 // stats, then asks the server for that soldier's stone levels.
                 case SHOW_SOLDIERHEAD:
+                    setsoldierID = System.Array.IndexOf(soldierList, gamestatus.soldierId);
                     showFBX(Configration.SoldierShowType.In_SoldierMenu_Equip);
 
                     showSelectSoilder();
@@ -654,9 +655,7 @@ namespace Assets.valdaren.Spartacus.View
                         dictionary75["玩家等级"] = "" + myInfo.Level;
                         Umeng.Analytics.Event("addstatistical75", dictionary75);
                         #endregion
-                        // setsoldierID is an index into soldierList, not a soldier id; it starts
-                        // at 0 whatever soldier was selected on entry, so the first step is
-                        // counted from the lowest id.
+                        // setsoldierID is the shown soldier's index in soldierList, not a soldier id.
                         setsoldierID--;
                         gamestatus.soldierId = soldierList[setsoldierID];
                         showFBX(Configration.SoldierShowType.In_SoldierMenu_Equip);
