@@ -410,6 +410,7 @@ namespace Assets.valdaren.Spartacus.View
                     this.inheritexplab.text = Common.getLocaleString("cs_BreakthroughMediator_223_0");
 
                     this.inheritView.getImage("inheriticon").gameObject.SetActive(false);
+                    this.isInheritStone = false;
 
                     this.inheritbut = this.inheritView.getImageButton("inheritbut");
                     // Inherit cannot be requested until a preview makes both fighters valid.
