@@ -449,8 +449,7 @@ namespace Assets.valdaren.Spartacus.View
                 composeView.AddImage(boxbgg, "box", "newgeneralAtlas", "box", Vector3.zero, Vector3.one, UISprite.Type.Simple, UIWidget.Pivot.Center, UISprite.FillDirection.Horizontal);
 
                 // Only the first item (i == 0) sets composeid and composeInfoid when its key
-                // matches. Later items overwrite them on every loop pass, so after the loop they
-                // hold the values of the last entry in blueprintListConfig.
+                // matches. Later items read their own ids and leave that selection as it is.
                 foreach (KeyValuePair<short, int[]> item in Configration.blueprintListConfig)
                 {
                     int[] values = item.Value;
@@ -482,30 +481,30 @@ namespace Assets.valdaren.Spartacus.View
                     }
                     else
                     {
-                        composeid = item.Key;
-                        composeInfoid = (short)values[1];
+                        short blueprintId = item.Key;
+                        short blueprintInfoId = (short)values[1];
                         if (item.Key == temps[i])
                         {
                             // The first grid item whose blueprint id is 179 is saved in
                             // tempComposeg.
-                            if (composeid == 179 && num1 == 0)
+                            if (blueprintId == 179 && num1 == 0)
                             {
                                 num1 = 1;
                                 tempComposeg = boxbgg;
                             }
-                            UISprite bgsred = composeView.AddImage(boxbgg, "itembg_" + temps[i].ToString("x4"), "materialAtlas", "equip_" + Configration.equipmentblueprint[composeInfoid][2], new Vector3(0, 0, -1), Vector3.one, UISprite.Type.Simple, UIWidget.Pivot.Center, UISprite.FillDirection.Horizontal);
-                            if (Configration.equipmentblueprint[composeInfoid][0] > 0)
+                            UISprite bgsred = composeView.AddImage(boxbgg, "itembg_" + temps[i].ToString("x4"), "materialAtlas", "equip_" + Configration.equipmentblueprint[blueprintInfoId][2], new Vector3(0, 0, -1), Vector3.one, UISprite.Type.Simple, UIWidget.Pivot.Center, UISprite.FillDirection.Horizontal);
+                            if (Configration.equipmentblueprint[blueprintInfoId][0] > 0)
                             {
-                                composeView.AddImage(boxbgg, "jobimg", "materialAtlas", "blueprintjob_" + Configration.equipmentblueprint[composeInfoid][0], new Vector3(0, 0, boxbgg.transform.position.z - 5), Vector3.one, UISprite.Type.Simple, UIWidget.Pivot.Center, UISprite.FillDirection.Horizontal);
+                                composeView.AddImage(boxbgg, "jobimg", "materialAtlas", "blueprintjob_" + Configration.equipmentblueprint[blueprintInfoId][0], new Vector3(0, 0, boxbgg.transform.position.z - 5), Vector3.one, UISprite.Type.Simple, UIWidget.Pivot.Center, UISprite.FillDirection.Horizontal);
                             }
-                            if (Configration.equipmentblueprint[composeInfoid][1] > 0 && Configration.equipmentblueprint[composeInfoid][1] < 5)
+                            if (Configration.equipmentblueprint[blueprintInfoId][1] > 0 && Configration.equipmentblueprint[blueprintInfoId][1] < 5)
                             {
-                                UISprite uis = composeView.AddImage(boxbgg, "starimg", "materialAtlas", "blueprintstar_" + Configration.equipmentblueprint[composeInfoid][1], new Vector3(-30, 1, boxbgg.transform.position.z - 5), Vector3.one, UISprite.Type.Simple, UIWidget.Pivot.Left, UISprite.FillDirection.Horizontal);
+                                UISprite uis = composeView.AddImage(boxbgg, "starimg", "materialAtlas", "blueprintstar_" + Configration.equipmentblueprint[blueprintInfoId][1], new Vector3(-30, 1, boxbgg.transform.position.z - 5), Vector3.one, UISprite.Type.Simple, UIWidget.Pivot.Left, UISprite.FillDirection.Horizontal);
                                 Configration.setAnchor(uis, bgsred, 0, uis.width, 3, 3 + uis.height, 0, 0, 0, 0);
                             }
                             else
                             {
-                                UISprite uis = composeView.AddImage(boxbgg, "starimg", "materialAtlas", "blueprintstar_" + Configration.equipmentblueprint[composeInfoid][1], new Vector3(29, 1, boxbgg.transform.position.z - 5), Vector3.one, UISprite.Type.Simple, UIWidget.Pivot.Right, UISprite.FillDirection.Horizontal);
+                                UISprite uis = composeView.AddImage(boxbgg, "starimg", "materialAtlas", "blueprintstar_" + Configration.equipmentblueprint[blueprintInfoId][1], new Vector3(29, 1, boxbgg.transform.position.z - 5), Vector3.one, UISprite.Type.Simple, UIWidget.Pivot.Right, UISprite.FillDirection.Horizontal);
                                 Configration.setAnchor(uis, bgsred, -uis.width, 0, 3, 3 + uis.height, 1, 1, 0, 0);
                             }
 
@@ -807,8 +806,8 @@ namespace Assets.valdaren.Spartacus.View
 
                 // The inventory holds the player's count of the first material. The supplement
                 // button appears when that count is short, and the completed mark is removed from
-                // the selected item. Each material's result overwrites the button state, so the
-                // second material decides the final visibility.
+                // the selected item. A second material held in full keeps the button as the first
+                // material left it.
                 foreach (Equipment eq in myInfo.Equipments.Values)
                 {
                     if (eq.configId == Configration.produceConfig[id][4])
@@ -938,7 +937,7 @@ namespace Assets.valdaren.Spartacus.View
                         }
                         else
                         {
-                            supplementButton.gameObject.SetActive(false);
+                            supplementButton.gameObject.SetActive(supplementCount_1 > 0);
                         }
                         material3.text = eq.count + "/" + Configration.produceConfig[id][7];
                         break;
@@ -1060,10 +1059,10 @@ namespace Assets.valdaren.Spartacus.View
                 case "allbaggrid":
                     switch (dragDirection)
                     {
+                        case DragVO.DragDirection.LEFT:
                         case DragVO.DragDirection.RIGHT:
                         // The grid's colliders are turned back on and the arrows and page label
-                        // are updated only once the slide ends. A LEFT direction takes neither
-                        // branch, so isOnDrag would stay true.
+                        // are updated only once the slide ends.
                         case DragVO.DragDirection.NONE:
                             Collider[] colls = composeGrid.gameObject.GetComponentsInChildren<Collider>();
                             foreach (Collider coll in colls)
