@@ -662,9 +662,8 @@ namespace Assets.valdaren.Spartacus.View
 	            {
 		            string tempp = Configration.equipmentprotpery[equip.property[j][0]];
 		            int nums = equip.property[j][1];
-		            // Replace swaps every letter "s" in the template for the value, not only a
-		            // placeholder.
-		            tempp = tempp.Replace("s", string.Empty + nums);
+		            // English templates use a "{s}" placeholder; other builds replace every bare "s".
+		            tempp = tempp.Replace(Configration.isEngVerBuilding ? "{s}" : "s", string.Empty + nums);
 		            string tempc = Configration.equippropertyColor[equip.property[j][2]];
 		            this.equipImproveView.AddLabel(this.initequipg, "labProperty_" + j, string.Empty, tempc+tempp+"[-]", Color.white, new Vector3(-305f, -10f+-20*j, -2.0f), Vector3.one * 16f, UILabel.Effect.Shadow, UIWidget.Pivot.Left);
 	            }
@@ -704,7 +703,7 @@ namespace Assets.valdaren.Spartacus.View
             {
                 string tempp = Configration.equipmentprotpery[equip.property[j][0]];
                 int nums = equip.property[j][1];
-                tempp = tempp.Replace("s", string.Empty + nums);
+                tempp = tempp.Replace(Configration.isEngVerBuilding ? "{s}" : "s", string.Empty + nums);
                 string tempc = Configration.equippropertyColor[equip.property[j][2]];
                 this.equipImproveView.AddLabel(this.shownewequipg, "labProperty_" + j, string.Empty, tempc + tempp + "[-]", Color.white, new Vector3(155f, -10f + -20 * j, -2.0f), Vector3.one * 16f, UILabel.Effect.Shadow, UIWidget.Pivot.Left);
             }
@@ -1856,7 +1855,7 @@ namespace Assets.valdaren.Spartacus.View
 				return;
 			}
 			string name = sender.name;
-			if (name.StartsWith("List") || name.Equals("BGBOX"))
+			if (name.StartsWith("smithList_") || name.Equals("BGBOX"))
 			{
 				if (!isDown)
 				{
@@ -1869,7 +1868,7 @@ namespace Assets.valdaren.Spartacus.View
 		{
 			base.OnDrag(sender, delta);
 			string name = sender.name;
-			if (name.StartsWith("List") || name.Equals("BGBOX"))
+			if (name.StartsWith("smithList_") || name.Equals("BGBOX"))
 			{
 				if(!this.isDrag)
 				{
