@@ -74,8 +74,7 @@ namespace Assets.valdaren.Spartacus.View
                     gameStatus.dialogTips = Common.getLocaleString("cs_DialogTipsMediator_58_0");
 					break;
 				case 8: //"打造加成中"
-                    // Type 8 uses the same locale key as type 0.
-                    gameStatus.dialogTips = Common.getLocaleString("cs_DialogTipsMediator_54_0");
+                    gameStatus.dialogTips = Common.getLocaleString("cs_DialogTipsMediator_60_0");
 					break;
 				case 3: //"补给完成"
                     gameStatus.dialogTips = Common.getLocaleString("cs_DialogTipsMediator_62_0");
