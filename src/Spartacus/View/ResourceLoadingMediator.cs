@@ -62,7 +62,7 @@ namespace Assets.valdaren.Spartacus.View
         private GameObject[] soldierFBXGOs;
 
         private int soldierNumber;
-        private Timer timer;
+        private bool isTicking;
         public static GameObject blobShadowProjector = null;
 
         public ResourceLoadingMediator(string loadingType)
@@ -140,15 +140,15 @@ namespace Assets.valdaren.Spartacus.View
                     resourceLoadingView.StartCoroutine(loadSoldiersData());
                     // Adds 1% every second, starting at once, so the bar keeps moving during long
                     // steps; real progress is only applied when it is higher.
-                    timer = new Timer(new TimerCallback(this.OnTick), 1, 0, 1000);
+                    resourceLoadingView.StartCoroutine(OnTick());
                     break;
                 case ResourceLoadingMediator_ShowExplore:
                     resourceLoadingView.StartCoroutine(loadSoldiersData());
-                    timer = new Timer(new TimerCallback(this.OnTick), 1, 0, 1000);
+                    resourceLoadingView.StartCoroutine(OnTick());
                     break;
                 case ResourceLoadingMediator_ShowSelectFourSoldiers:
                     resourceLoadingView.StartCoroutine(loadExistsFourSoldiers());
-                    timer = new Timer(new TimerCallback(this.OnTick), 1, 0, 1000);
+                    resourceLoadingView.StartCoroutine(OnTick());
                     break;
             }
             SendNotification(LoadingMediator.HIDE_LOADING);
@@ -186,11 +186,16 @@ namespace Assets.valdaren.Spartacus.View
             addTween(TweenType.Position, imgCrystal.gameObject, UITweener.Method.EaseOut, 2f, imgCrystal.gameObject.transform.localPosition);
             startTween();
         }
-        void OnTick(object tick)
+        IEnumerator OnTick()
         {
-            // Runs on a thread-pool thread, not Unity's main thread, yet its setter writes to UI
-            // labels.
-            LoadProgress += 1;
+            // Runs on Unity's main thread, as its setter writes to UI labels, until the load
+            // clears isTicking.
+            isTicking = true;
+            while (isTicking)
+            {
+                LoadProgress += 1;
+                yield return new WaitForSeconds(1f);
+            }
         }
         public override IList<string> ListNotificationInterests()
         {
@@ -291,9 +296,9 @@ namespace Assets.valdaren.Spartacus.View
                 soldierFBXGOs[count++] = o;
                 this.LoadProgress = count * 100 / (fourSoldiersDic.Count + 1);
             }
-            // Stops the timer before the bar is forced to 100%, so a late tick cannot change the
+            // Stops the ticks before the bar is forced to 100%, so a late tick cannot change the
             // text after that.
-            timer.Dispose();
+            isTicking = false;
             percentStatus.text = "100%";
             rateUI.fillAmount = 1;
 
@@ -367,7 +372,7 @@ namespace Assets.valdaren.Spartacus.View
 
                 this.LoadProgress = (1 + i) * 100 / (soldierNumber + 1);
             }
-            timer.Dispose();
+            isTicking = false;
 
             percentStatus.text = "100%";
             rateUI.fillAmount = 1;
