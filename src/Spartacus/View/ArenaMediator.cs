@@ -156,14 +156,6 @@ namespace Assets.valdaren.Spartacus.View
                 {
                     arenaView.getImage("heroicon_" + i).gameObject.SetActive(true);
                     arenaView.getImage("heroicon_" + i).spriteName = "nohead";
-                    // A button's name drives OnClick, so renaming it to "sign_i", "fight_i" or
-                    // "get_i" is what picks the request that a click sends.
-                    if (arenaButton[i].active)
-                    {
-                        arenaButton[i].name = "sign_" + i;
-                        arenaButton[i].GetComponentInChildren<UILabel>().text = Common.getLocaleString("cs_ArenaMediator_95_0");
-                    }
-
                     // isArena comes from the last byte of the init reply. When true, the sign-up
                     // and challenge buttons stay hidden for every open or held slot.
                     if (isArena)
@@ -174,6 +166,14 @@ namespace Assets.valdaren.Spartacus.View
                     {
                         arenaButton[i].gameObject.SetActive(true);
                     }
+                    // A button's name drives OnClick, so renaming it to "sign_i", "fight_i" or
+                    // "get_i" is what picks the request that a click sends.
+                    if (arenaButton[i].active)
+                    {
+                        arenaButton[i].name = "sign_" + i;
+                        arenaButton[i].GetComponentInChildren<UILabel>().text = Common.getLocaleString("cs_ArenaMediator_95_0");
+                    }
+
                     arenaView.getLabel("nameLabel_" + i).text = Common.getLocaleString("cs_ArenaMediator_97_0");
                     if (arenaView.getLabel("signnumLabel_" + i).active)
                     {
@@ -186,12 +186,6 @@ namespace Assets.valdaren.Spartacus.View
                 {
                     arenaView.getImage("heroicon_" + i).gameObject.SetActive(true);
                     arenaView.getImage("heroicon_" + i).spriteName = "headicon_" + arenainfo[i].headicon;
-                    if (arenaButton[i].active)
-                    {
-                        arenaButton[i].name = "fight_" + i;
-                        arenaButton[i].GetComponentInChildren<UILabel>().text = Common.getLocaleString("cs_ArenaMediator_107_0");
-                    }
-
                     if (isArena)
                     {
                         arenaButton[i].gameObject.SetActive(false);
@@ -200,6 +194,12 @@ namespace Assets.valdaren.Spartacus.View
                     {
                         arenaButton[i].gameObject.SetActive(true);
                     }
+                    if (arenaButton[i].active)
+                    {
+                        arenaButton[i].name = "fight_" + i;
+                        arenaButton[i].GetComponentInChildren<UILabel>().text = Common.getLocaleString("cs_ArenaMediator_107_0");
+                    }
+
                     arenaView.getLabel("nameLabel_" + i).text = arenainfo[i].username;
                     if (arenaView.getLabel("signnumLabel_" + i).active)
                     {
