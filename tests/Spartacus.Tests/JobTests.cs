@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using Xunit;
 
 namespace Spartacus.Tests
@@ -9,19 +11,33 @@ namespace Spartacus.Tests
     public class JobTests
     {
         /// <summary>All that the screens showed, from the hall on through the clicks, with no exception and every click found.</summary>
-        static string Played(string clicks)
+        static string Played(string clicks, params string[] args)
         {
-            string played = HostRun.Run(HostRun.ToTheHall + clicks + ";show");
+            string played = HostRun.Run(HostRun.ToTheHall + clicks + ";show", args);
             Assert.DoesNotContain("Exception", played);
             Assert.DoesNotContain("nothing named", played);
             return played;
         }
 
         /// <summary>What the screens showed at the end.</summary>
-        static string Shown(string clicks)
+        static string Shown(string clicks, params string[] args)
         {
-            string played = Played(clicks);
+            string played = Played(clicks, args);
             return played.Substring(played.LastIndexOf("> show"));
+        }
+
+        /// <summary>The host's option for a copy of the stand-in's data with each text replaced by the one after it.</summary>
+        static string[] DataWith(params string[] replaced)
+        {
+            string data = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data.json"));
+            for (int i = 0; i < replaced.Length; i += 2)
+            {
+                Assert.Contains(replaced[i], data);
+                data = data.Replace(replaced[i], replaced[i + 1]);
+            }
+            string file = Path.Combine(Path.GetTempPath(), "spartacus-data-" + Guid.NewGuid().ToString("N") + ".json");
+            File.WriteAllText(file, data);
+            return new[] { "--data", file };
         }
 
         [Fact]
@@ -49,6 +65,17 @@ namespace Spartacus.Tests
             Assert.Contains("trainQuick_0_label: 元宝加速", training);
             Assert.Contains("trainQuickGold_0_label: 银币加速", training);
             Assert.Contains("labCaption: 立即完成训练需要花费 1 元宝，是否继续？", training);
+            // the holy stone opens on the fight room's first fighter, and its arrow steps on from the soldier shown
+            string holyStone = Shown("click closeButton;wait 1;click buildroom_arena_button;wait 3;click toHoly;wait 3;click rightbutton;wait 2");
+            Assert.Contains("labsoldierName: OenomausLv.18", holyStone);
+            // the inheritance's stone bought, the tabs switched: the new inherit view shows it off, so the preview asks without it
+            const string preview = "        // (4,30) inheritance preview";
+            string inherit = Shown("click mainmenubut;wait 2;click mainicon_4;wait 3;click soldierList_0_0_3_3_101_0;wait 3;click soldierToBreakthrough;wait 3;"
+                + "click butTab_1;wait 2;click soldierList;wait 1;click butYes;wait 1;click butTab_0;wait 2;click butTab_1;wait 2;"
+                + "click soldier1;wait 3;click soldierList_0_0_0_0_0_4_3_107;wait 3;click soldier2;wait 3;click soldierList_0_0_1_4_3_108;wait 3",
+                DataWith(preview, "{\"head\": 4, \"sub\": 30, \"match\": [{\"int\": 108}, {\"int\": 107}, {\"bool\": true}], \"reply\": [[{\"byte\": 4}, {\"byte\": 30}, "
+                    + "{\"bool\": true}, {\"short\": 99}" + string.Concat(System.Linq.Enumerable.Repeat(", {\"int\": 1}", 10)) + "]]},\n" + preview));
+            Assert.Contains("lablevel_1: Lv 20 --> Lv 24", inherit);
         }
 
         [Fact]
@@ -59,6 +86,16 @@ namespace Spartacus.Tests
             Assert.Contains("Equipment 3", shown);
             Assert.Contains("Equipment 159[-]", shown);
             Assert.Contains("equiplab: 5", shown);
+            // composing: with the second material held in full and not the first, the missing one is offered; the blueprint
+            // tab's compound asks for the blueprint shown
+            const string otherRecipes = "      // compose (2,6) other recipes";
+            string compose = Played("click closeButton;wait 1;click buildroom_compose_button;wait 3;show;click butTab_1;wait 2;click CompoundButton;wait 0.5",
+                DataWith("{\"string\":\"Shop Item 753\"}, {\"short\":753}", "{\"string\":\"Material 702\"}, {\"short\":702}", otherRecipes,
+                    "{\"head\": 2, \"sub\": 6, \"match\": [{\"short\": 175}], \"reply\": [[{\"byte\": 2}, {\"byte\": 6}, {\"byte\": 0}, {\"string\": \"Recipe 175\"}]]},\n" + otherRecipes));
+            string recipes = compose.Split("> show")[1];
+            Assert.Contains("MaterialNum_2: 5/1", recipes);
+            Assert.Contains("supplementButtonlab: 补齐材料", recipes);
+            Assert.Contains("dialogTips: Recipe 175", compose);
         }
 
         [Fact]
