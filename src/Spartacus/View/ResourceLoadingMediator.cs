@@ -13,7 +13,6 @@ using Assets.valdaren.Spartacus.impl;
 using Assets.valdaren.Spartacus.Controller;
 using Assets.valdaren.Spartacus.View.Component;
 using PureMVC.Interfaces;
-using System.Threading;
 using Assets.valdaren.framework.Net;
 
 namespace Assets.valdaren.Spartacus.View
